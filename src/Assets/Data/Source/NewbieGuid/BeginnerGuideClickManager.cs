@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BeginnerGuideClickManager : MonoBehaviour
+{
+	void OnDisable ()
+    {
+        Destroy(gameObject);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Shop_BuyTipsBtnObjManager : MonoBehaviour 
+{
+    public GameObject n_ButtonBuy;
+}

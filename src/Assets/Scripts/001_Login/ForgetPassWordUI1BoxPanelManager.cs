@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ForgetPassWordUI1BoxPanelManager : MonoBehaviour {
+    public GameObject n_InputUserName;
+}

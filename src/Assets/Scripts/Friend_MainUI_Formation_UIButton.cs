@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Friend_MainUI_Formation_UIButton : MonoBehaviour {
+
+    void OnClick()
+    {
+        GameObject paihanbangManager = GameObject.FindGameObjectWithTag("PaihanbangManager");
+        if (paihanbangManager == null)
+        {
+            paihanbangManager = GameObject.FindGameObjectWithTag("FriendPanelManager");
+        }
+        paihanbangManager.GetComponent<Friend_MainUI_TipsPanelManager>().ClosePanel(Friend_MainUI_TipsPanelManager.PanelType.ThirdPanel);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ShopManager : MonoBehaviour {
+
+    public GameObject n_MainUIPanel;
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+}

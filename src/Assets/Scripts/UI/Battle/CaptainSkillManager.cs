@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CaptainSkillManager : MonoBehaviour 
+{
+	public UISprite role;
+	public UILabel nameLabel;
+}

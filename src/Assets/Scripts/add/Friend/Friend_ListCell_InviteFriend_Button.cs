@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Friend_ListCell_InviteFriend_Button : MonoBehaviour {
+
+    private void OnClick()
+    {
+        Transform temp = base.gameObject.GetComponent<Transform>();
+        Transform parentTemp = temp.parent;
+        parentTemp.GetComponent<Friend_ListCell_InviteFriend_ButtonManager>().F_FunctionButton();
+        return;
+    }
+}

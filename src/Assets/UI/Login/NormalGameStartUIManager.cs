@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class NormalGameStartUIManager : MonoBehaviour
+{
+
+    void Start()
+    {
+	
+    }
+	
+    void Update()
+    {
+	
+    }
+    
+	
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TestScript : MonoBehaviour {
+
+	private void OnClick()
+	{
+		Debug.Log("QQQ");
+	}
+}
