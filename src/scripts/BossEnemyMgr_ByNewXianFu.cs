@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameSoundManager;
+using static GameSoundManager;
 
 //------------BOSS管理器
 public class BossEnemy_ByNewXianFuMgr : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml;
-using Constant;
 using System.Collections.Generic;
 
 public class NewFeaturesInspector : MonoBehaviour

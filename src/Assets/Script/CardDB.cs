@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Data;
 using System.Security.Cryptography;
-using System.Data.SqlClient;
 using System.Linq;
 using Mono.Data.Sqlite;
 using UnityEngine;

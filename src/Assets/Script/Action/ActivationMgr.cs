@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using Mono.Xml; 
 using System.Security.Cryptography;
 
 public class Activation_Btn : MonoBehaviour

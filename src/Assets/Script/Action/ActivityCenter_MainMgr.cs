@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic; 
 using System.Xml;
 using System.Xml.Serialization;
-using Mono.Xml; 
 using System.Security.Cryptography;
 
 public class ActivityCenter_MainMgr : MonoBehaviour {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using CustomDelegate;
-using BeginnerGuideDataType;
+using static BeginnerGuideDataType;
 
 public class HitTheEnemy : MonoBehaviour {
 	public GameObject obj_destroyTaget;

@@ -1,4 +1,3 @@
-using Assets.Script.NetManager;
 using UnityEngine;
 
 /// <summary>

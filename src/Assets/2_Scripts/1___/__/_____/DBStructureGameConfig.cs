@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Xml;
-using System.Data.SqlClient;
 using System.Data.Common;
 using Mono.Data.Sqlite;
 using UnityEngine;

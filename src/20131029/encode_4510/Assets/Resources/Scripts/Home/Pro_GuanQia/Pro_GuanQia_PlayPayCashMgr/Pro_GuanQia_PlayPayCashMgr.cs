@@ -1,6 +1,5 @@
 using UnityEngine;
 using CustomDelegate;
-using ConfigDB;
 public class Pro_GuanQia_PlayPayCashMgr : IAlertBase
 {
     public UILabel lbl_Cash;

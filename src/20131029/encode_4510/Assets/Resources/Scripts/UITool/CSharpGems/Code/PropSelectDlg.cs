@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
-using ConfigDB;
 using CustomDelegate;
 public class PropSelectDlg : MonoBehaviour {
 

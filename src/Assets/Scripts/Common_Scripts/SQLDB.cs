@@ -1,19 +1,19 @@
 using UnityEngine;
 using Mono.Data.Sqlite;
 
-public class DbAccess
+public class SQLDB
 {
 
     private SqliteConnection dbConnection;
     private SqliteCommand dbCommand;
     private SqliteDataReader reader;
 
-    public DbAccess(string connectionString)
+    public SQLDB(string connectionString)
     {
         OpenDB(connectionString);
     }
 
-    public DbAccess() { }
+    public SQLDB() { }
 
     /// <summary>
     /// 打开数据库
