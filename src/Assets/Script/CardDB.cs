@@ -732,8 +732,8 @@ public class CardDB : DataBase {
                 }
                 tmpCard.baseInfo = tmpBaseData;
                 tmpCard.NeedExp = m_DBMgr.m_ConfigDB.m_GameConfig.F_getLimitGnlExp(tmpCard.level);
-                if (tmpCard.baseInfo.type == (int)EM_ZBStyle.ZuoJi ||
-                    tmpCard.baseInfo.type == (int)EM_ZBStyle.ZhenBao)
+                if (tmpCard.baseInfo.type == (int)EM_ZBStyle.ZuoQi ||
+                    tmpCard.baseInfo.type == (int)EM_ZBStyle.FaBao)
                 {
                     tmpCard.end_maxAtk = tmpCard.lv_maxAtk = CountCardEndLevelVal(tmpCard.level, tmpCard.baseInfo.maxAtk, tmpCard.baseInfo.growMaxAtk);
                     tmpCard.end_maxDef = tmpCard.lv_maxDef = CountCardEndLevelVal(tmpCard.level, tmpCard.baseInfo.maxDef, tmpCard.baseInfo.growMaxDef);
@@ -872,8 +872,8 @@ public class CardDB : DataBase {
         public void CountEquCardInfo(HasEquCard CountCard)
         {
             CountCard.NeedExp = m_DBMgr.m_ConfigDB.m_GameConfig.F_getLimitGnlExp(CountCard.level);
-            if (CountCard.baseInfo.type == (int)EM_ZBStyle.ZuoJi ||
-                CountCard.baseInfo.type == (int)EM_ZBStyle.ZhenBao)
+            if (CountCard.baseInfo.type == (int)EM_ZBStyle.ZuoQi ||
+                CountCard.baseInfo.type == (int)EM_ZBStyle.FaBao)
             {
                 CountCard.end_maxAtk = CountCard.lv_maxAtk = CountCardEndLevelVal(CountCard.level, CountCard.baseInfo.maxAtk, CountCard.baseInfo.growMaxAtk);
                 CountCard.end_maxDef = CountCard.lv_maxDef = CountCardEndLevelVal(CountCard.level, CountCard.baseInfo.maxDef, CountCard.baseInfo.growMaxDef);

@@ -964,7 +964,7 @@ public class PUR_ListPanel_CreateListCellManager : MonoBehaviour {
 
 	//判断当前是否有2星以上卡牌点击回调
 	private void F_StarCheckTipsFunction (AlertMgr.EM_AlertRetVal n_ClickButtonType) {
-		if (n_ClickButtonType == AlertMgr.EM_AlertRetVal.EM_AlertRetVal_OK) {
+		if (n_ClickButtonType == AlertMgr.EM_AlertRetVal.OK) {
 			//Clear all selData
 			if (n_LastSelCardDataType != n_DataCopyType) {
 				F_ClearAllSelData();

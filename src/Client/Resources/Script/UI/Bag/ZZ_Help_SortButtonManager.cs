@@ -51,7 +51,7 @@ public class ZZ_Help_SortButtonManager : MonoBehaviour {
 
 	private void CallBack_SeachXX( AlertMgr.EM_AlertRetVal n_ButtonType )
 	{
-		if( AlertMgr.EM_AlertRetVal.ok == n_ButtonType )
+		if( AlertMgr.EM_AlertRetVal.OK == n_ButtonType )
 		{
 
 			string nSortId = "1";
