@@ -23,7 +23,8 @@ public class UnderBarNew_BtnMgr : MonoBehaviour
 		Activity,
 		Message,
 		
-		MaxType
+		MaxType,
+		noShowBtn
 	}
 	
 	public GameObject[] bg;

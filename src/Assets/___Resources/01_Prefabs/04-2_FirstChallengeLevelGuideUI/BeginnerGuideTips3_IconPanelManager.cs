@@ -16,6 +16,7 @@ public class BeginnerGuideTips3_IconPanelManager : MonoBehaviour {
     {
         Left = 0,
         Right = 1,
+        OffTheIconOfCoin,
     }
 
     private void Start()
