@@ -115,6 +115,11 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
+	public class TrailRenderer : Renderer
+	{
+		public float startWidth, endWidth, time;
+	}
+
 	public class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }

@@ -247,7 +247,7 @@ namespace UnityEngine
 
 		public static Object[] LoadAll(string path) { return new Object[0]; }
 
-		public static void UnloadUnusedAssets() { }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
 		public static void UnloadAsset(Object asset) { }
 	}

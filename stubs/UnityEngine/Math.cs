@@ -247,9 +247,12 @@ namespace UnityEngine
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ width.GetHashCode() ^ height.GetHashCode(); }
 	}
 
+	/// <summary>A linear map held as its three columns (translation is not kept).</summary>
 	public struct Matrix4x4
 	{
-		public static Matrix4x4 identity { get { return new Matrix4x4(); } }
+		internal Vector3 m_X, m_Y, m_Z;
+		public static Matrix4x4 identity { get { return new Matrix4x4 { m_X = Vector3.right, m_Y = Vector3.up, m_Z = Vector3.forward }; } }
+		public Vector3 MultiplyVector(Vector3 v) { return m_X * v.x + m_Y * v.y + m_Z * v.z; }
 	}
 
 	public struct Bounds

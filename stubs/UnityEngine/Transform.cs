@@ -123,6 +123,15 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
+		public Matrix4x4 worldToLocalMatrix
+		{
+			get
+			{
+				Vector3 o = InverseTransformPoint(Vector3.zero);
+				return new Matrix4x4 { m_X = InverseTransformPoint(Vector3.right) - o, m_Y = InverseTransformPoint(Vector3.up) - o, m_Z = InverseTransformPoint(Vector3.forward) - o };
+			}
+		}
+
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
 		public void Translate(Vector3 translation, Space relativeTo)

@@ -11,7 +11,7 @@ public class InstantiateTool {
 	/// <param name="scale">生成的Obj的比率.</param>
 	/// <param name="position">生成的Obj的位置.</param>
 	/// <param name="trash">true为了回收.</param>
-	public static GameObject InstantiateByPrefab(UnityEngine.Object prefab,Transform parent,Vector3 scale,Vector3 position,bool trash)
+	public static GameObject InstantiateByPrefab(UnityEngine.Object prefab,Transform parent,Vector3 scale,Vector3 position,bool trash = false)
 	{
 		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
 		go.transform.parent = parent;

@@ -230,7 +230,7 @@ public class AlertMgr : EventHandler
 		return m_functionName;
 	}
 	
-	public bool F_ShowAlert(EM_AlertStyle style, string alertParameter,GameObject CallBackObj = null, string CallBackFunName = "")
+	public bool F_ShowAlert(EM_AlertStyle style, string alertParameter = "",GameObject CallBackObj = null, string CallBackFunName = "")
 	{//call CallBackFun when Alert Window return a MsgContext
 
         Debug.Log("F_ShowAlert____________________________01+style:"+style+"_alertParameter:"+alertParameter+"_CallBackObj:"+CallBackObj+"_CallBackFunName:"+CallBackFunName);
@@ -267,7 +267,7 @@ public class AlertMgr : EventHandler
 
 
 
-    public bool F_ShowAlert(GameObject PreAlertObj, string alertParameter, GameObject CallBackObj = null, string CallBackFunName = "",string CallBackFunName_Canel="")
+    public bool F_ShowAlert(GameObject PreAlertObj, string alertParameter = "", GameObject CallBackObj = null, string CallBackFunName = "",string CallBackFunName_Canel="")
     {//call CallBackFun when Alert Window return a MsgContext
         if (m_IsShowAlert == false)
         {

@@ -452,7 +452,7 @@ public class AtlasManager : DataStorageMonoBehaviour
 		}
 
 		//卡牌图集
-		public bool F_ChangeCardAtlas(GameObject Image, string nImagePath, ImageType nImageType, SpriteType nSpriteType,bool clone = false, bool original = false)
+		public bool F_ChangeCardAtlas(GameObject Image, string nImagePath, ImageType nImageType, SpriteType nSpriteType = SpriteType.FilledSprite,bool clone = false, bool original = false)
 		{
 				bool bl = true;
 				string CardPath = GetPathByType(nImagePath, nImageType);

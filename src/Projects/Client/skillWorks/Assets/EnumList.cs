@@ -38,6 +38,7 @@ public enum android_channel
 	nearme = 3,		    //oppo
     wdj = 4, //豌豆荚
     uc = 5, //uc
+    other,
 }
 
 public enum EM_GameVerType
@@ -93,6 +94,7 @@ public enum EM_GameNetType
 	Wan37,
 	AppStoreBig,			//appStore
 	Android_Test,			//测试服务器
+	Normal,
 }
 
 #region PATTERN
@@ -118,7 +120,9 @@ public enum EM_SHOWINFO
     selUseCard_faBao,//法宝替换 
     selUseCard_props,  //道具替换
     selUseCard_DuoBao,
-    tuJianInfo
+    tuJianInfo,
+    HAS_HUMCARD,
+    cardInfo,
 }
 #endregion
 
@@ -314,6 +318,7 @@ public enum pay_type
 	nearme,
 	wdj,
 	uc,
+	null_ = unknown,
 }
 
 public enum qihoo_login_type

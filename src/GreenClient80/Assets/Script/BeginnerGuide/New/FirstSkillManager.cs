@@ -22,7 +22,7 @@ public class FirstSkillManager : BeginnerGuideDataType{
 
         if (nStep == BeginnerGuideStep.Five)
         {
-            n_DBManager.m_LoginDB.F_SendGameGuideRequest(LoginDB.GameGuideType.SkillFinishStatus);
+            n_DBManager.m_LoginDB.F_SendGameGuideRequest(LoginDB.GameGuideType.SkillFinishStatus, -1);
         }
 
 
