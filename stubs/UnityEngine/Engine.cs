@@ -101,7 +101,10 @@ namespace UnityEngine
 			s_LevelIndex++;
 			Time.LevelLoaded();
 			Debug.Log("[scene] " + name);
-			if (SceneLoader != null) SceneLoader(name);
+			PlayerLoop.Loading = true;
+			try { if (SceneLoader != null) SceneLoader(name); }
+			finally { PlayerLoop.Loading = false; }
+			GameObject.WakeScene();
 			foreach (GameObject go in GameObject.s_All.ToArray())
 				go.SendMessage("OnLevelWasLoaded", s_LevelIndex, SendMessageOptions.DontRequireReceiver);
 		}
@@ -217,6 +220,13 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
+
+		/// <summary>Makes a game object tree a prefab (an asset, as the editor saves it), for a host to hand to scripts.</summary>
+		public static GameObject AsPrefab(GameObject go)
+		{
+			go.MakePrefab();
+			return go;
+		}
 
 		/// <summary>Puts an asset in the Resources folder (the host's prefabs and the like).</summary>
 		public static void Register(string path, Object asset) { s_Assets[path] = asset; }

@@ -123,6 +123,7 @@ namespace UnityEngine
 		internal readonly List<Component> m_Components = new List<Component>();
 		internal bool m_ActiveSelf = true;
 		internal bool m_KeepOnLoad;
+		internal bool m_IsPrefab;
 		Transform m_Transform;
 
 		public string tag = "Untagged";
@@ -153,7 +154,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_Destroyed || !m_ActiveSelf) return false;
+				if (m_Destroyed || !m_ActiveSelf || m_IsPrefab) return false;
 				Transform p = m_Transform.parent;
 				return p == null || p.gameObject.activeInHierarchy;
 			}
@@ -183,6 +184,7 @@ namespace UnityEngine
 
 		internal void PropagateActive(bool now)
 		{
+			if (PlayerLoop.Loading) return;
 			foreach (Component c in m_Components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
@@ -266,7 +268,7 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
-			if (c is MonoBehaviour && activeInHierarchy)
+			if (c is MonoBehaviour && activeInHierarchy && !PlayerLoop.Loading)
 			{
 				MonoBehaviour mb = (MonoBehaviour)c;
 				mb.EnsureAwake();
@@ -367,6 +369,30 @@ namespace UnityEngine
 			copy.m_ActiveSelf = false;
 			copy.SetActive(m_ActiveSelf);
 			return copy;
+		}
+
+		/// <summary>Makes this tree an asset: out of the scene, never found, awoken or updated; Instantiate copies it.</summary>
+		/// <summary>After a scene is built: Awake and OnEnable of what is active and not yet awoken.</summary>
+		internal static void WakeScene()
+		{
+			foreach (GameObject go in s_All.ToArray())
+			{
+				if (!go.activeInHierarchy) continue;
+				foreach (Component c in go.m_Components.ToArray())
+				{
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb == null || mb.m_Awoken || mb.m_Destroyed) continue;
+					mb.EnsureAwake();
+					if (mb.enabled && !mb.m_Destroyed) mb.CallMessage("OnEnable");
+				}
+			}
+		}
+
+		internal void MakePrefab()
+		{
+			m_IsPrefab = true;
+			s_All.Remove(this);
+			foreach (Transform child in m_Transform.Children()) child.gameObject.MakePrefab();
 		}
 
 		GameObject CopyShape(Dictionary<Object, Object> map)

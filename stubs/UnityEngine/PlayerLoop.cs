@@ -10,6 +10,9 @@ namespace UnityEngine
 {
 	public static class PlayerLoop
 	{
+		/// <summary>True while a scene's objects are being built: nothing is awoken until it is whole.</summary>
+		internal static bool Loading;
+
 		/// <summary>Seconds of game time that one frame lasts.</summary>
 		public static float FrameTime = 1f / 30f;
 

@@ -266,6 +266,7 @@ public class CheckResouresUpdate : MonoBehaviour {
 		if (n_UpdateConfig)
 		{
 			n_UpdateConfig = false;
+			n_DBManager.m_SQLBaseHandle.openDbAssetsGame();
 			n_DBManager.m_ConfigDB.F_InitAllConfig ();	
 		}
 		GetComponent<CheckResouresLocal> ().F_SaveLocalData ();

@@ -1,0 +1,182 @@
+// The start of the game, as Unity would do it: it starts the game server's stand-in, points
+// the game at it (GAME_SERVER_URL), builds the objects of each scene that the game loads, with
+// their tags, components and inspector fields, and runs the player loop. The tests boot the
+// game through this class too.
+using System;
+using System.IO;
+using GameServerStandIn;
+using UnityEngine;
+
+namespace GameHost
+{
+	public sealed partial class Game : IDisposable
+	{
+		public readonly GameServer Server;
+		public readonly string Folder;
+
+		/// <summary>Boots the game: the server stand-in, then the first scene ("login").</summary>
+		public Game()
+		{
+			Server = GameServer.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.BaseUrl);
+			Folder = Path.Combine(Path.GetTempPath(), "cardgame-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			PlayerLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			Application.RootFolder = Path.Combine(Folder, "player");
+			Application.platform = RuntimePlatform.LinuxPlayer;
+			Application.SceneLoader = LoadScene;
+			Application.StartScene("login");
+		}
+
+		public DBManager DB { get { return Tagged<DBManager>("DBManager"); } }
+
+		public static T Tagged<T>(string tag) where T : Component
+		{
+			GameObject go = GameObject.FindGameObjectWithTag(tag);
+			return go != null ? go.GetComponent<T>() : null;
+		}
+
+		/// <summary>Runs frames until the condition holds; false if it did not within the time given.</summary>
+		public bool RunUntil(Func<bool> done, int maxFrames = 3000)
+		{
+			return PlayerLoop.RunUntil(done, maxFrames);
+		}
+
+		public void Frames(int count) { PlayerLoop.RunFrames(count); }
+
+		/// <summary>A player's tap on a button: the OnClick message that NGUI sends.</summary>
+		public static void Click(GameObject button)
+		{
+			button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>A player's typing into an input field.</summary>
+		public static void Type(GameObject input, string text)
+		{
+			input.GetComponent<UIInput>().text = text;
+		}
+
+		void LoadScene(string name)
+		{
+			if (name == "login") BuildLogin();
+			else BuildEmptyScene(name);
+		}
+
+		/// <summary>A scene that the host does not build yet: its UI root only.</summary>
+		void BuildEmptyScene(string name)
+		{
+			UIRoot();
+		}
+
+		/// <summary>The NGUI root every scene has ("UI Root (2D)" with its camera and anchor).</summary>
+		static GameObject UIRoot()
+		{
+			GameObject root = new GameObject("UI Root (2D)");
+			root.AddComponent<UIRoot>();
+			GameObject camera = Child(root, "Camera");
+			camera.AddComponent<Camera>();
+			camera.AddComponent<UICamera>();
+			GameObject anchor = Child(camera, "Anchor");
+			anchor.AddComponent<UIAnchor>();
+			return root;
+		}
+
+		public static GameObject Child(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+			go.transform.localScale = Vector3.one;
+			return go;
+		}
+
+		public static GameObject Label(GameObject parent, string name, string text = "")
+		{
+			GameObject go = Child(parent, name);
+			go.AddComponent<UILabel>().text = text;
+			return go;
+		}
+
+		/// <summary>The managers that live through every scene, tagged as the scripts look for them.</summary>
+		void BuildManagers()
+		{
+			GameObject control = new GameObject("ControlManager");
+			control.tag = "ControlManager";
+			ControlManager cm = control.AddComponent<ControlManager>();
+
+			GameObject db = new GameObject("DBManager");
+			db.tag = "DBManager";
+			DBManager dbm = db.AddComponent<DBManager>();
+			AtlasManager atlas = db.AddComponent<AtlasManager>();
+
+			GameObject net = new GameObject("NetManager");
+			net.tag = "NetManager";
+			NetManager nm = net.AddComponent<NetManager>();
+			GameSoundManager sound = net.AddComponent<GameSoundManager>();
+			net.AddComponent<DelegateMgr>();
+			ThreadSafeHandle safe = net.AddComponent<ThreadSafeHandle>();
+			net.AddComponent<LoginADDB>();
+			net.AddComponent<RunAtAllScenes>();
+
+			GameObject ev = new GameObject("EventManager");
+			ev.tag = "EventManager";
+			EventManager em = ev.AddComponent<EventManager>();
+			AlertMgr alert = ev.AddComponent<AlertMgr>();
+			InitTipsManager tips = ev.AddComponent<InitTipsManager>();
+			ev.AddComponent<RunAtAllScenes>();
+
+			GameObject tipsPrefab = TipsPrefab();
+			tips.n_TipsPrefab = tipsPrefab;
+			dbm.n_InitTipsManager = tips;
+			dbm.n_TipsPrefab = tipsPrefab;
+			safe.n_TipsPrefab = tipsPrefab;
+			safe.n_NoManaTipsPrefab = tipsPrefab;
+			alert.Alert_PopPanel = AlertPanelPrefab();
+			alert.Tips_OftenUse = new GameObject[] { tipsPrefab, tipsPrefab, tipsPrefab, tipsPrefab };
+			foreach (string field in new[] { "BackGroundMusic", "BtnPressEff", "CeleEff", "SlideEff", "FightEff", "DeadEff", "AllSpell", "comAction", "BossEff", "AnimEff", "EnviEff", "EnviAdderEff", "DaZhaoEff", "MonstAtkEff" })
+				typeof(GameSoundManager).GetField(field).SetValue(sound, Clips(field, 40));
+
+			cm.m_DBMgr = dbm;
+			cm.m_NetMgr = nm;
+			cm.m_AtlasMgr = atlas;
+			cm.m_AlertMgr = alert;
+			cm.m_EventMgr = em;
+			cm.m_SoundMgr = sound;
+		}
+
+		/// <summary>Sounds are not shipped: each is a blank clip with a name.</summary>
+		static AudioClip[] Clips(string name, int count)
+		{
+			AudioClip[] clips = new AudioClip[count];
+			for (int i = 0; i < count; i++) clips[i] = new AudioClip { name = name + i };
+			return clips;
+		}
+
+		/// <summary>The tip that slides in with a text (LoginUI_TipsManager).</summary>
+		static GameObject TipsPrefab()
+		{
+			GameObject tip = new GameObject("TipsPrefab");
+			LoginUI_TipsManager m = tip.AddComponent<LoginUI_TipsManager>();
+			m.n_LabelTips = Label(tip, "Label").GetComponent<UILabel>();
+			m.n_SlicedSpriteTipsBG = Child(tip, "BG").AddComponent<UISlicedSprite>();
+			m.npc = Child(tip, "Npc").AddComponent<UISprite>();
+			return Resources.AsPrefab(tip);
+		}
+
+		/// <summary>The alert layer that AlertMgr puts its windows on.</summary>
+		static GameObject AlertPanelPrefab()
+		{
+			GameObject panel = new GameObject("AlertPanel");
+			panel.AddComponent<UIPanel>();
+			Child(panel, "Back").AddComponent<UIFilledSprite>();
+			return Resources.AsPrefab(panel);
+		}
+
+		public void Dispose()
+		{
+			PlayerLoop.Reset();
+			Server.Dispose();
+			try { Directory.Delete(Folder, true); } catch (Exception) { }
+		}
+	}
+}

@@ -1,0 +1,92 @@
+// The start of the game: the login played as a player plays it, through the login
+// panels' own buttons and inputs.
+using System;
+using UnityEngine;
+
+namespace GameHost
+{
+	public sealed partial class Game
+	{
+		static bool Shown(GameObject panel) { return panel != null && panel.activeInHierarchy; }
+
+		GameObject AlertWindow(Type panel)
+		{
+			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(panel)) return ((Component)o).gameObject;
+			return null;
+		}
+
+		/// <summary>From the start to the first login screen: the resource check, with its download prompt.</summary>
+		public bool ReachLoginScreens()
+		{
+			return RunUntil(() =>
+			{
+				GameObject prompt = AlertWindow(typeof(UpdatePanelSP));
+				if (prompt != null) Click(prompt.GetComponent<UpdatePanelSP>().n_button_OK);
+				return Shown(Panels.FirstGameUI) || Shown(Panels.NormalGameUI);
+			});
+		}
+
+		/// <summary>Opens the account login panel from the start screen.</summary>
+		public void OpenLoginPanel()
+		{
+			if (Shown(Panels.FirstGameUI)) Click(Panels.FirstGameUI.transform.Find("ChangeAccount").gameObject);
+			else if (Shown(Panels.NormalGameUI)) Click(Panels.NormalGameUI.transform.Find("Inputer").gameObject);
+			RunUntil(() => Shown(Panels.LoginUI), 10);
+		}
+
+		/// <summary>Registers a new account on the register panel; true when the server list shows.</summary>
+		public bool SignUp(string account, string password)
+		{
+			OpenLoginPanel();
+			Click(Panels.LoginUI.transform.Find("Register").gameObject);
+			RunUntil(() => Shown(Panels.RegisterUI), 10);
+			BoxPanelManager box = Panels.RegisterUI.GetComponentInChildren<BoxPanelManager>();
+			Type(box.n_InputEmail, account);
+			Type(box.n_InputPassWord1, password);
+			Type(box.n_InputPassWord2, password);
+			Click(RegisterButton);
+			return RunUntil(() => Shown(Panels.SelectServiceUI), 300);
+		}
+
+		/// <summary>Logs in on the login panel; true when the server list shows.</summary>
+		public bool LogIn(string account, string password)
+		{
+			OpenLoginPanel();
+			LoginUIBoxPanelManager box = Panels.LoginUI.GetComponentInChildren<LoginUIBoxPanelManager>();
+			Type(box.n_InputAccount, account);
+			Type(box.n_InputPassWord, password);
+			Click(LoginButton);
+			return RunUntil(() => Shown(Panels.SelectServiceUI), 300);
+		}
+
+		/// <summary>Picks the first server of the list and enters it.</summary>
+		public void EnterFirstServer()
+		{
+			CreateServiceItemManager list = Panels.SelectServiceUI.GetComponent<CreateServiceItemManager>();
+			ServiceItemManager first = list.ItemParent.GetComponentInChildren<ServiceItemManager>();
+			if (first != null) Click(first.gameObject);
+			Click(list.lastSelectedServiceObjs[0]);
+		}
+
+		/// <summary>After the server: choose the role and its name if the game asks, until the next scene loads.</summary>
+		public bool EnterGame()
+		{
+			bool named = false;
+			return RunUntil(() =>
+			{
+				if (Shown(Panels.SelectCharaterUI))
+				{
+					Click(Panels.SelectCharaterUI.transform.Find("Buttons/Select").gameObject);
+					Frames(40);
+				}
+				else if (Shown(Panels.CMMsgUI) && !named)
+				{
+					Click(Panels.CMMsgUI.transform.Find("RandomName").gameObject);
+					named = RunUntil(() => Panels.CMMsgUI.GetComponent<CMMsgUIManager>().F_GetInputStatus()[0], 300);
+					Click(Panels.CMMsgUI.transform.Find("Confirm").gameObject);
+				}
+				return Application.loadedLevelName != "login";
+			}, 5000);
+		}
+	}
+}
