@@ -218,7 +218,7 @@ public class TaskDB : DataBase
         if (xmlList.Count > 0)
         {
             taskAndAct_BtnMgr.getInstance().taskCount--;
-            taskAndAct_BtnMgr.getInstance().SetTaskCount();
+            taskAndAct_BtnMgr.getInstance().SetTaskCount(true);
             foreach (XmlNode xn in xmlList)
             {
                 nInt = int.Parse(xn.Attributes["gold"].Value);

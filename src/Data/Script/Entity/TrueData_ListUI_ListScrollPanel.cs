@@ -37,7 +37,7 @@ public class TrueData_ListUI_ListScrollPanel : MonoBehaviour {
 			
 			SetStartNum(_Card.baseInfo.start);
 			
-			ConfigDB.GeneralTableConfig _GeneralInfo;
+			GeneralConfigDB.generalBase _GeneralInfo;
 		   
 		    _GeneralInfo = n_DBManager.m_ConfigDB.m_GeneralConfig.F_GetCardInfoById(_Card.baseInfo.id);
 		    _Pic = _GeneralInfo.pic;
@@ -51,7 +51,7 @@ public class TrueData_ListUI_ListScrollPanel : MonoBehaviour {
 			
 			SetStartNum(_EquCard.baseInfo.start);
 			
-			ConfigDB.EquTableConfig _EquInfo;
+			WeaponConfigDB.EquBase _EquInfo;
 		  
 		    _EquInfo = n_DBManager.m_ConfigDB.m_WeaponConfig.F_GetEquInfoById(_EquCard.baseInfo.id);
 		    _Pic = _EquInfo.pic;

@@ -187,9 +187,9 @@ public class TaskScene_MainMgr : MonoBehaviour
 
         foreach (KeyValuePair<int, TaskDB.TaskStatus> item in Dic_TaskDB)
         {
-            if (item.Value.Status == (int)EM_TaskDB_Status.COMPLETE ||
-                item.Value.Status == (int)EM_TaskDB_Status.REWARD ||
-                item.Value.Status == (int)EM_TaskDB_Status.EXPIRE
+            if (item.Value.Status == (int)EM_TaskDB_Status.complete ||
+                item.Value.Status == (int)EM_TaskDB_Status.notComplete ||
+                item.Value.Status == (int)EM_TaskDB_Status.waitting
                 )
             {
 
