@@ -652,6 +652,7 @@ public class TuJianConfigDB : ConfigDBBase
 /// </summary>
 public class WeaponConfigDB : ConfigDBBase
 {
+    public enum E_EQUSLOT { WEAPON = (int)EM_ZBStyle.WuQi, COSMIC = (int)EM_ZBStyle.FangJu, MIRACLE = (int)EM_ZBStyle.ZuoQi } // EquBase.type 的值
     #region 数据结构
     public class EquBase
     {

@@ -112,28 +112,28 @@ public class ShenJiangView : MonoBehaviour {
         string spriteName = string.Empty;
         switch(m_CardInfo.baseInfo.type)
         {
-            case (int)HumanCardType.REN:
+            case (int)EM_SJStyle.Ren:
                 spriteName = "Ui_ShenJiang_01_ren";
                 break;
-            case (int)HumanCardType.SHEN:
+            case (int)EM_SJStyle.Xian:
                 spriteName = "Ui_ShenJiang_01_shen";
                 break;
-            case (int)HumanCardType.YAO:
+            case (int)EM_SJStyle.Yao:
                 spriteName = "Ui_ShenJiang_01_yao";
                 break;
-            case (int)HumanCardType.FO:
+            case (int)EM_SJStyle.fo:
                 spriteName = "Ui_ShenJiang_01_fo";
                 break;
-            case (int)EquCardType.WUQI:
+            case (int)EM_ZBStyle.WuQi:
                 spriteName = "Ui_ShenJiang_01_wuqi";
                 break;
-            case (int)EquCardType.FANGJU:
+            case (int)EM_ZBStyle.FangJu:
                 spriteName = "Ui_ShenJiang_01_fangju";
                 break;
-            case (int)EquCardType.ZUOQI:
+            case (int)EM_ZBStyle.ZuoQi:
                 spriteName = "Ui_ShenJiang_01_zuoqi";
                 break;
-            case (int)EquCardType.FABAO:
+            case (int)EM_ZBStyle.FaBao:
                 spriteName = "Ui_ShenJiang_01_fabao";
                 break;
         }

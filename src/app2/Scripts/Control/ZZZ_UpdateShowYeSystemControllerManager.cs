@@ -289,7 +289,7 @@ public class ZZZ_UpdateShowYeSystemControllerManager : MonoBehaviour
             }
         }
 
-        if (n_ControllerManager.mGshowBtn_type != ControlManager.showBtnType.None)
+        if (n_ControllerManager.mGshowBtn_type != UnderBarNew_BtnMgr.showBtn_type.ShouYe)
         {
             n_UpdateShowYeSystemCover.GetComponent<BoxCollider>().enabled = false;
         }

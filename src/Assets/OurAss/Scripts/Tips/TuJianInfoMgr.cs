@@ -77,17 +77,17 @@ public class TuJianInfoMgr : MonoBehaviour
 		string par = string.Empty;
 		if (m_DBMgr.m_ConfigDB.m_GeneralConfig.F_IsHumanCardId(m_BaseId))
 		{
-			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_CARDKIND.HumanTujian).ToString();
+			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_SHOWINFO.tuJianInfo).ToString();
 			m_AlertMgr.F_ShowAlert(AlertMgr.EM_AlertStyle.DetailDesc, par);
 		}
 		else if (m_DBMgr.m_ConfigDB.m_WeaponConfig.F_IsEquCardId(m_BaseId))
 		{
-			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_CARDKIND.EquTujian).ToString();
+			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_SHOWINFO.tuJianInfo).ToString();
 			m_AlertMgr.F_ShowAlert(AlertMgr.EM_AlertStyle.DetailDesc, par);
 		}
 		else if (m_DBMgr.m_ConfigDB.m_TuJianConfig.F_isTuJianSkill(m_BaseId))
 		{
-			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_CARDKIND.EquTujian).ToString();
+			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_SHOWINFO.tuJianInfo).ToString();
 			m_AlertMgr.F_ShowAlert(AlertMgr.EM_AlertStyle.DetailDesc, par);
 		}
 	}

@@ -91,7 +91,7 @@ public class BattlerView : DataStorageMonoBehaviour
     private void ShowBattlerIcon(bool _isboss)
     {
         atlasManager.F_ChangeCardAtlas(battlerIcon, atlasManager.GetPicPathByCardId(cardID),
-        _isboss ? AtlasManager.ImageType.Double : AtlasManager.ImageType.Normal,
+        _isboss ? AtlasManager.ImageType.Background : AtlasManager.ImageType.Monster,
         AtlasManager.SpriteType.FilledSprite, false, false);
         battlerIcon.GetComponent<UISprite>().enabled = true;
         battlerIcon.GetComponent<UISprite>().MakePixelPerfect();
