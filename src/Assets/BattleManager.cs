@@ -87,7 +87,7 @@ public class BattleManager : MonoBehaviour {
     //-------------------------------------------------------------------
     private int nDropAnimNum = 0;
 
-    private StoryObstacleConfigDB.ChildObstacleConfigBasic n_ChildObstacleConfigBasic = null;
+    private StoryObstacleConfigDB.ChildObstacleConfigBasic n_ChildObstacleConfigBasic;
    
     private int nCardNum = 0;
     private int nCardBossNum = 0;

@@ -42,8 +42,8 @@ public class LightAnimationManager : MonoBehaviour
 	public void F_PlayAnimation()
 	{
 		n_AnimationObject.enabled = true;
-		n_AnimationPlayer.F_StartPlayAnim( isLoop:true , isAutoAlpha:false , target:this.gameObject
-										, funcName:"F_UpdateAnimation");
+		n_AnimationPlayer.F_StartPlayAnim( isLoop:true , callObj:this.gameObject
+										, callFun:"F_UpdateAnimation");
 	}
 	
 	/// <summary>

@@ -31,7 +31,7 @@ public class PlusIconTipsAnimationManager : MonoBehaviour
 	public void F_PlayAnimation()
 	{
 		n_AnimationObject.enabled = true;
-		n_AnimationPlayer.F_StartPlayAnim( isLoop:true , isAutoAlpha:true , target:null
-										, funcName:String.Empty);
+		n_AnimationPlayer.F_StartPlayAnim( isLoop:true , callObj:null
+										, callFun:String.Empty);
 	}
 }

@@ -95,6 +95,12 @@ public class BattleDB : DataBase
         Revenge = 6
     }
 
+    //battleResult 的值 (isAttackerWin)
+    public enum EM_BattleResult { FAIL = 0, WIN = 1 }
+
+    //我方站位里的特殊位置: 协战好友 (InitMyHelper 的 index)
+    public enum EM_SelfObjSlot { FRIEND_CARD = -2 }
+
 
     public override void F_GetGameDataFromServer()
     {

@@ -173,13 +173,13 @@ public class BattleUI : MonoBehaviour {
 
 	private void OnTimeOverWordEndDelayDo()
 	{	
-		if (scriptDBManager.m_BattleDB.curScene == BattleDB.EM_BattleScene.FairyMap)
+		if (scriptDBManager.m_BattleDB.curScene == BattleDB.SceneType.Faery)
 		{
 			this.ShowFailResultUI();
 		}
 		else 
 		{	
-			scriptDBManager.m_BattleDB.battleResult = BattleDB.EM_BattleResult.FAIL;
+			scriptDBManager.m_BattleDB.battleResult = (int)BattleDB.EM_BattleResult.FAIL;
 			
 			if (scriptDBManager.m_BattleDB.onResultCallBack != null)
 			{
@@ -218,7 +218,7 @@ public class BattleUI : MonoBehaviour {
 	{
 		Debug.Log("F_Invoke<ShowFriendCard>("+ (this.scriptDBManager.m_StoryObstacleDB.CurrentFriend != null) +")");
 		if(this.scriptDBManager.m_StoryObstacleDB.CurrentFriend == null || 
-		   this.scriptDBManager.m_BattleDB.curScene != BattleDB.EM_BattleScene.FairyMap)
+		   this.scriptDBManager.m_BattleDB.curScene != BattleDB.SceneType.Faery)
 		{
 			if (func != null) func();
 			return;
@@ -257,13 +257,13 @@ public class BattleUI : MonoBehaviour {
 	{
 		Destroy(seq.transform.parent.gameObject);
 		
-		if (scriptDBManager.m_BattleDB.curScene == BattleDB.EM_BattleScene.FairyMap)
+		if (scriptDBManager.m_BattleDB.curScene == BattleDB.SceneType.Faery)
 		{
 			this.ShowFailResultUI();
 		}
 		else 
 		{	
-			scriptDBManager.m_BattleDB.battleResult = BattleDB.EM_BattleResult.FAIL;
+			scriptDBManager.m_BattleDB.battleResult = (int)BattleDB.EM_BattleResult.FAIL;
 			
 			if (scriptDBManager.m_BattleDB.onResultCallBack != null)
 			{
@@ -310,14 +310,14 @@ public class BattleUI : MonoBehaviour {
 		
 		if (this.onFinishAnimDelegate == null)
 		{
-			if (scriptDBManager.m_BattleDB.curScene == BattleDB.EM_BattleScene.FairyMap)
+			if (scriptDBManager.m_BattleDB.curScene == BattleDB.SceneType.Faery)
 			{
 				this.onFinishAnimDelegate = ShowWinSettleUI;
 			}
 			else 
 			{
 				this.scriptDBManager.OnLevelWasLoaded(1);
-				scriptDBManager.m_BattleDB.battleResult = BattleDB.EM_BattleResult.WIN;
+				scriptDBManager.m_BattleDB.battleResult = (int)BattleDB.EM_BattleResult.WIN;
 				
 				this.onFinishAnimDelegate = scriptDBManager.m_BattleDB.onResultCallBack;
 			}
@@ -333,7 +333,7 @@ public class BattleUI : MonoBehaviour {
 		
 		starCount = 3;
 		
-		if (scriptDBManager.m_BattleDB.curScene == BattleDB.EM_BattleScene.FairyMap)
+		if (scriptDBManager.m_BattleDB.curScene == BattleDB.SceneType.Faery)
 		{	
 			StoryObstacleConfigDB.ChildObstacleConfigBasic obstacle = scriptDBManager.m_ConfigDB.m_StoryObstacleConfigDB.GetCurrObstacleInfo();
 			
@@ -356,7 +356,7 @@ public class BattleUI : MonoBehaviour {
 		KOBossEffectMgr nKOBossEffectMgr = m_BossAnimObj.GetComponent <KOBossEffectMgr> ();
 		nKOBossEffectMgr.PlayAnimate(starCount, onFinishAnimDelegate);
 		
-		if (scriptDBManager.m_BattleDB.curScene != BattleDB.EM_BattleScene.FairyMap)
+		if (scriptDBManager.m_BattleDB.curScene != BattleDB.SceneType.Faery)
 		{
 			nKOBossEffectMgr.stars[0].transform.parent.parent.gameObject.SetActive (false);
 		}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Timers;
 using UnityEngine;
+using EM__PlaySlideEff_Type = GameSoundManager.EM_FightEff;
 
 public class RefreshEnemy : MonoBehaviour
 {

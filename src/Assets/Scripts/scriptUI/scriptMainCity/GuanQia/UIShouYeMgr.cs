@@ -25,7 +25,7 @@ public class UIShouYeMgr : MonoBehaviour
 
     private int CruChapter = 0;
 
-    private StoryObstacleConfigDB.storyObstacleConfigBasic Obj_story = null;
+    private StoryObstacleConfigDB.storyObstacleConfigBasic Obj_story;
 
     private Dictionary<int, StoryObstacleConfigDB.ChildObstacleConfigBasic> Obj_Child = null;
 
