@@ -32,6 +32,7 @@ namespace GameHost
 			if (Shown(Panels.FirstGameUI)) Click(Panels.FirstGameUI.transform.Find("ChangeAccount").gameObject);
 			else if (Shown(Panels.NormalGameUI)) Click(Panels.NormalGameUI.transform.Find("Inputer").gameObject);
 			RunUntil(() => Shown(Panels.LoginUI), 10);
+			Frames(2);
 		}
 
 		/// <summary>Registers a new account on the register panel; true when the server list shows.</summary>
@@ -40,6 +41,7 @@ namespace GameHost
 			OpenLoginPanel();
 			Click(Panels.LoginUI.transform.Find("Register").gameObject);
 			RunUntil(() => Shown(Panels.RegisterUI), 10);
+			Frames(2);
 			BoxPanelManager box = Panels.RegisterUI.GetComponentInChildren<BoxPanelManager>();
 			Type(box.n_InputEmail, account);
 			Type(box.n_InputPassWord1, password);
@@ -56,7 +58,16 @@ namespace GameHost
 			Type(box.n_InputAccount, account);
 			Type(box.n_InputPassWord, password);
 			Click(LoginButton);
-			return RunUntil(() => Shown(Panels.SelectServiceUI), 300);
+			RunUntil(() => Shown(Panels.SelectServiceUI) || TipText() != null, 300);
+			return Shown(Panels.SelectServiceUI);
+		}
+
+		/// <summary>The text of the tip that shows now (InitTipsManager's TipPanel), or null.</summary>
+		public static string TipText()
+		{
+			GameObject panel = GameObject.Find("TipPanel");
+			UILabel label = panel != null ? panel.GetComponentInChildren<UILabel>() : null;
+			return label != null ? label.text : null;
 		}
 
 		/// <summary>Picks the first server of the list and enters it.</summary>
@@ -65,6 +76,7 @@ namespace GameHost
 			CreateServiceItemManager list = Panels.SelectServiceUI.GetComponent<CreateServiceItemManager>();
 			ServiceItemManager first = list.ItemParent.GetComponentInChildren<ServiceItemManager>();
 			if (first != null) Click(first.gameObject);
+			Frames(2);
 			Click(list.lastSelectedServiceObjs[0]);
 		}
 
@@ -76,11 +88,13 @@ namespace GameHost
 			{
 				if (Shown(Panels.SelectCharaterUI))
 				{
+					Frames(2);
 					Click(Panels.SelectCharaterUI.transform.Find("Buttons/Select").gameObject);
 					Frames(40);
 				}
 				else if (Shown(Panels.CMMsgUI) && !named)
 				{
+					Frames(2);
 					Click(Panels.CMMsgUI.transform.Find("RandomName").gameObject);
 					named = RunUntil(() => Panels.CMMsgUI.GetComponent<CMMsgUIManager>().F_GetInputStatus()[0], 300);
 					Click(Panels.CMMsgUI.transform.Find("Confirm").gameObject);

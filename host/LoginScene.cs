@@ -33,7 +33,9 @@ namespace GameHost
 
 			gp.UpdateUI = UpdatePanel(anchor, gp);
 			gp.FirstGameUI = Panel(anchor, "Z_FirstGameStartUI");
-			gp.FirstGameUI.AddComponent<UIPanelSwitcherButton>();
+			UIPanelSwitcherButton switcher = gp.FirstGameUI.AddComponent<UIPanelSwitcherButton>();
+			switcher.hidePanels = new GameObject[0];
+			switcher.showPanels = new GameObject[0];
 			gp.FirstGameUI.AddComponent<FirstGameStartHelper>();
 			Button(gp.FirstGameUI, "QuickStart", ButtonID.FirstButton);
 			Button(gp.FirstGameUI, "ChangeAccount", ButtonID.FirstChangeAccountButton);
@@ -163,10 +165,8 @@ namespace GameHost
 			b.title = Child(box, "Title").AddComponent<UISprite>();
 			b.titleBanding = Label(box, "TitleBanding").GetComponent<UILabel>();
 			b.returnButton = Button(box, "Return", ButtonID.BackButton);
-			RegisterButton = Button(box, "Register", ButtonID.NormalRegisterButton);
-			UIButtonMessage check = RegisterButton.AddComponent<UIButtonMessage>();
-			check.target = box;
-			check.functionName = "ChackAllWritedown";
+			RegisterButton = MessageButton(box, "Register", box, "ChackAllWritedown");
+			RegisterButton.AddComponent<LoginUIButton>().n_ButtonType = ButtonID.NormalRegisterButton;
 			b.n_Btns = new[] { RegisterButton, b.returnButton, Child(box, "Banding") };
 			return p;
 		}

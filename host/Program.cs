@@ -1,6 +1,5 @@
 // The start: dotnet run --project host [account] [password]
-// Boots the game against the server stand-in, registers the account (logs in if it is
-// known), enters the first server, names the role, and runs until the next scene loads.
+// Boots the game against the server stand-in, registers the account, enters the first server, names the role, and runs until the next scene loads.
 using System;
 using UnityEngine;
 
@@ -16,8 +15,7 @@ namespace GameHost
 			{
 				Console.WriteLine("[host] game server stand-in at " + game.Server.BaseUrl);
 				if (!game.ReachLoginScreens()) return Fail("the login screens did not show");
-				bool entered = game.SignUp(account, password) || game.LogIn(account, password);
-				if (!entered) return Fail("the account was not accepted");
+				if (!game.SignUp(account, password)) return Fail("the account was not accepted");
 				game.EnterFirstServer();
 				if (!game.EnterGame()) return Fail("the game did not leave the login scene");
 				game.Frames(30);

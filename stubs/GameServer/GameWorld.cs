@@ -79,6 +79,7 @@ namespace GameServerStandIn
 		public string Version()
 		{
 			return "<data><Ver DataBaseVer=\"" + DataBaseVersion + "\" ImageResourceVer=\"0\" ADVer=\"0\" AppVersion=\"1.0\""
+				+ " ImageAllSize=\"0\" ADSize=\"0\" DataBaseSize=\"" + ResourcePack.AssetsGameZip().Length + "\""
 				+ " FTP=\"" + m_Server.BaseUrl + "\" FTPPath=\"files\"/></data>";
 		}
 

@@ -37,9 +37,7 @@ namespace Game.Tests
 				game.Server.World.AddAccount("hero2026", "secret88");
 				Assert.True(game.ReachLoginScreens());
 				Assert.False(game.LogIn("hero2026", "wrong123"));
-				GameObject tips = GameObject.Find("TipPanel");
-				Assert.NotNull(tips);
-				Assert.Contains(tips.GetComponentsInChildren<UILabel>(), l => l.text == GameServerStandIn.ResourcePack.Strings[27]);
+				Assert.Equal(GameServerStandIn.ResourcePack.Strings[27], GameHost.Game.TipText());
 				Assert.False(game.Panels.SelectServiceUI.activeInHierarchy);
 			}
 		}

@@ -262,11 +262,11 @@ public class CheckResouresUpdate : MonoBehaviour {
 
 	void F_BeginGame() 
 	{
+		n_DBManager.m_SQLBaseHandle.openDbAssetsGame();
 		n_DBManager.F_InitGameDBInfo ();
 		if (n_UpdateConfig)
 		{
 			n_UpdateConfig = false;
-			n_DBManager.m_SQLBaseHandle.openDbAssetsGame();
 			n_DBManager.m_ConfigDB.F_InitAllConfig ();	
 		}
 		GetComponent<CheckResouresLocal> ().F_SaveLocalData ();
