@@ -4,6 +4,7 @@
 // game through this class too.
 using System;
 using System.IO;
+using System.Reflection;
 using GameServerStandIn;
 using UnityEngine;
 
@@ -25,6 +26,7 @@ namespace GameHost
 			Application.RootFolder = Path.Combine(Folder, "player");
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			Application.SceneLoader = LoadScene;
+			RegisterResources();
 			Application.StartScene("login");
 		}
 
@@ -56,10 +58,20 @@ namespace GameHost
 			input.GetComponent<UIInput>().text = text;
 		}
 
+		/// <summary>Builds a scene: the method Build_&lt;scene name&gt; of this class where one is written.</summary>
 		void LoadScene(string name)
 		{
-			if (name == "login") BuildLogin();
+			if (name == "login") { BuildLogin(); return; }
+			MethodInfo build = typeof(Game).GetMethod("Build_" + name, BindingFlags.Instance | BindingFlags.NonPublic);
+			if (build != null) build.Invoke(this, null);
 			else BuildEmptyScene(name);
+		}
+
+		/// <summary>The prefabs that scripts load from Resources: every method Resource_&lt;name&gt; registers its own.</summary>
+		void RegisterResources()
+		{
+			foreach (MethodInfo m in typeof(Game).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
+				if (m.Name.StartsWith("Resource_")) m.Invoke(this, null);
 		}
 
 		/// <summary>A scene that the host does not build yet: its UI root only.</summary>
@@ -69,7 +81,7 @@ namespace GameHost
 		}
 
 		/// <summary>The NGUI root every scene has ("UI Root (2D)" with its camera and anchor).</summary>
-		static GameObject UIRoot()
+		public static GameObject UIRoot()
 		{
 			GameObject root = new GameObject("UI Root (2D)");
 			root.AddComponent<UIRoot>();

@@ -7,7 +7,18 @@ namespace GameHost
 {
 	public sealed partial class Game
 	{
-		static bool Shown(GameObject panel) { return panel != null && panel.activeInHierarchy; }
+		/// <summary>Boots the game and plays the login of a new account up to the home scene, as host/ does.</summary>
+		public static Game LoggedIn(string account = "hero2026", string password = "secret88")
+		{
+			Game game = new Game();
+			if (!game.ReachLoginScreens() || !game.SignUp(account, password)) throw new System.InvalidOperationException("login failed");
+			game.EnterFirstServer();
+			if (!game.EnterGame()) throw new System.InvalidOperationException("the home scene did not load");
+			game.Frames(30);
+			return game;
+		}
+
+		public static bool Shown(GameObject panel) { return panel != null && panel.activeInHierarchy; }
 
 		GameObject AlertWindow(Type panel)
 		{

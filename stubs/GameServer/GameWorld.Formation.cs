@@ -7,7 +7,7 @@ namespace GameServerStandIn
 {
 	public sealed partial class GameWorld
 	{
-		void AddFormation()
+		void Commands_Formation()
 		{
 			m_Game["FORMATION_INFO"] = (p, r) => FormationInfo(p);
 			m_Game["FORMATION_ITEM_INFO"] = (p, r) => FormationItems(p);

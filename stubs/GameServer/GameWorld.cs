@@ -51,7 +51,8 @@ namespace GameServerStandIn
 			m_Game["ALL_MESSAGE_COUNT"] = (p, r) => "<Data><Row Amount=\"0\"/></Data>";
 			m_Game["GETEFFECTANDSKILL_PRICE"] = (p, r) => "<Data><Price Dazhao=\"10\" DaoGuang=\"10\"/></Data>";
 			m_Game["GET_PACKAGE_COUNT"] = (p, r) => "<Data><Package Count=\"" + p.Cards.Count + "\"/></Data>";
-			AddFormation();
+			foreach (System.Reflection.MethodInfo m in typeof(GameWorld).GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+				if (m.Name.StartsWith("Commands_")) m.Invoke(this, null);
 		}
 
 		/// <summary>A player by account (the tests look at what the game did).</summary>
