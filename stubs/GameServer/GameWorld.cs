@@ -9,7 +9,7 @@ using System.Text;
 
 namespace GameServerStandIn
 {
-	public sealed class Player
+	public sealed partial class Player
 	{
 		public string Account, Password, SessionId = "";
 		public string Nickname = "";
@@ -19,7 +19,7 @@ namespace GameServerStandIn
 		public readonly List<Card> Cards = new List<Card>();
 	}
 
-	public sealed class Card
+	public sealed partial class Card
 	{
 		public long Gid;
 		public int Id, Level = 1, Exp, Slot;
