@@ -2,6 +2,7 @@
 // bottom bar (UnderBarNew_BtnMgr) shows one of its six common panels, or instantiates one of
 // the other panels from Resources ("allPanel/..."). Each panel is built by a method
 // HomePanel_<showBtn_type name>(parent) where one is written; the others are bare panels.
+// The scene's other objects are added by each method HomePart_<name>(anchor).
 using System.Reflection;
 using UnityEngine;
 using BtnType = UnderBarNew_BtnMgr.showBtn_type;
@@ -41,6 +42,8 @@ namespace GameHost
 					: Panel(panels, name + "Panel").GetComponent<UIPanel>();
 				UnderBar.m_CommonPanel[i].gameObject.SetActive(false);
 			}
+			foreach (MethodInfo part in typeof(Game).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
+				if (part.Name.StartsWith("HomePart_")) part.Invoke(this, new object[] { anchor });
 		}
 	}
 }

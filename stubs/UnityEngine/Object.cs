@@ -429,7 +429,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.Name == "m_GameObject" || f.Name.StartsWith("<m_Run")) continue;
+					if (f.Name == "m_GameObject" || f.Name.StartsWith("<m_Run") || f.Name == "m_Awoken" || f.Name == "m_Started") continue;
 					object v = f.GetValue(src);
 					f.SetValue(dst, Remap(v, map));
 				}
