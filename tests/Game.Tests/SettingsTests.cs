@@ -46,24 +46,81 @@ namespace Game.Tests
 			using (GameHost.Game game = GameHost.Game.LoggedIn("hero2026", "secret88"))
 			{
 				GameObject panel = OpenSettings(game);
-				Console.WriteLine("ACC: [" + game.DB.m_LoginDB.F_GetLoginValue().m_bandingAccount + "] [" + game.DB.m_LoginDB.F_GetLoginValue().m_strAccount + "] active=" + Find(panel, "Account").activeInHierarchy + " mgr=" + Find(panel, "Account").GetComponent<AccountMessageManager>());
 				Assert.Equal("hero2026", Find(panel, "Account").GetComponent<UILabel>().text);
 
 				AudioSource music = GameHost.Game.Tagged<GameSoundManager>("NetManager").GetComponent<AudioSource>();
-				Console.WriteLine("MUSIC playing before: " + music.isPlaying);
+				Assert.True(music.isPlaying);
 				GameHost.Game.Click(Find(panel, "MainBox/BoxGameSetting/BGM"));
-				game.Frames(2);
 				Assert.False(music.isPlaying);
 				Assert.False(Find(panel, "MainBox/BoxGameSetting/BGM").GetComponent<UICheckbox>().isChecked);
+				// A restart reads the settings again, as DBManager does when it starts.
+				SettingDB restarted = new SettingDB();
+				restarted.F_InitData();
+				Assert.False(restarted.F_GetSettingData(SettingDB.SettingDataType.SettingBGM));
+				Assert.True(restarted.F_GetSettingData(SettingDB.SettingDataType.SettingSound));
 
 				ChangePassWord(game, panel, "secret88", "newpass99", "newpass99");
 				Assert.Equal("newpass99", game.Server.World.Find("hero2026").Password);
 				Assert.Equal(game.DB.F_GetStrById(210), GameHost.Game.TipText());
 
-				GameHost.Game.Click(Find(Find(panel, "MainBox/BoxGameAccount"), "ChangeAccount"));
+				GameHost.Game.Click(Find(panel, "MainBox/BoxGameAccount/ChangeAccount"));
 				Assert.True(game.RunUntil(() => Application.loadedLevelName == "login"));
 				Assert.True(game.ReachLoginScreens());
 				Assert.True(game.LogIn("hero2026", "newpass99"));
+			}
+		}
+
+		[Fact]
+		public void APassWordChangeIsRefusedWhenTheRepeatDiffersOrTheOldPassWordIsWrong()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn("hero2026", "secret88"))
+			{
+				GameObject panel = OpenSettings(game);
+				ChangePassWord(game, panel, "wrongpw1", "newpass99", "newpass99");
+				Assert.Equal(game.DB.F_GetStrById(26), GameHost.Game.TipText());
+				Assert.Equal("secret88", game.Server.World.Find("hero2026").Password);
+
+				game.Frames(90);
+				GameHost.Game.Click(Alert<AccountBox_ModifyPassWordManager>().n_ButtonManager.transform.Find("CancelButton").gameObject);
+				int sent = game.Server.Requests.Count;
+				ChangePassWord(game, panel, "secret88", "newpass99", "newpass98");
+				Assert.Equal(game.DB.F_GetStrById(14), GameHost.Game.TipText());
+				Assert.DoesNotContain("/game MODIFY_PASSWORD", game.Server.Requests.GetRange(sent, game.Server.Requests.Count - sent));
+			}
+		}
+
+		[Fact]
+		public void FeedbackIsSentAndAPhoneNumberIsBoundOnceForItsReward()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn("hero2026", "secret88"))
+			{
+				GameObject panel = OpenSettings(game);
+				GameHost.Game.Click(Find(panel, "MainBox/BoxGameSetting/Feedback"));
+				game.Frames(3);
+				AccountBox_SuggestFeedback_ButtonManager feedback = Alert<AccountBox_SuggestFeedback_ButtonManager>();
+				GameHost.Game.Type(feedback.n_InputSuggestFeedback.gameObject, "more levels please");
+				GameHost.Game.Click(feedback.transform.Find("ConfirmButton").gameObject);
+				Assert.True(game.RunUntil(() => GameHost.Game.TipText() == game.DB.F_GetStrById(213), 300));
+				Assert.Equal(new[] { "more levels please" }, game.Server.World.Find("hero2026").Suggestions);
+
+				GameObject bind = Find(panel, "BindPhone");
+				Assert.True(bind.activeSelf);
+				GameHost.Game.Click(bind);
+				game.Frames(3);
+				BindPhoneNumberDlg dialog = Alert<BindPhoneNumberDlg>();
+				GameHost.Game.Type(dialog.n_InputWt.gameObject, "12345");
+				GameHost.Game.Click(dialog.transform.Find("OK").gameObject);
+				Assert.Equal("手机号码不正确!", dialog.n_ErrorLabel.text);
+				Assert.DoesNotContain("/game SET_MOBILE", game.Server.Requests);
+
+				GameHost.Game.Type(dialog.n_InputWt.gameObject, "13812345678");
+				GameHost.Game.Click(dialog.transform.Find("OK").gameObject);
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == 100, 300));
+				game.Frames(2);
+				Assert.Equal("138*****678", Find(panel, "Phone").GetComponent<UILabel>().text);
+				Assert.False(bind.activeSelf);
+				Assert.Equal(100, game.Server.World.Find("hero2026").Cash);
+				Assert.Equal("13812345678", game.Server.World.Find("hero2026").Mobile);
 			}
 		}
 	}
