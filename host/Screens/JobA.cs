@@ -115,10 +115,10 @@ namespace GameHost
 			LoginPriceTurn turn = wheel.AddComponent<LoginPriceTurn>();
 			turn.n_LoginRewardPanelManager = m;
 			turn.n_IconParent = Child(wheel, "Items");
-			turn.n_PriceItem = PriceItem("PriceItem");
-			turn.n_PriceItem_Cash = PriceItem("PriceItem_Cash");
-			turn.n_PriceItem_Gold = PriceItem("PriceItem_Gold");
-			turn.n_PriceItem_EXP = PriceItem("PriceItem_EXP");
+			turn.n_PriceItem = PriceItem("PriceItem", "Card");
+			turn.n_PriceItem_Cash = PriceItem("PriceItem_Cash", "Cash");
+			turn.n_PriceItem_Gold = PriceItem("PriceItem_Gold", "Gold");
+			turn.n_PriceItem_EXP = PriceItem("PriceItem_EXP", "Exp");
 			m.n_LoginPriceTurn = turn;
 
 			GameObject spin = Child(p, "Spin");
@@ -163,10 +163,11 @@ namespace GameHost
 			return s;
 		}
 
-		/// <summary>A prize on the wheel: its icon and its name or amount.</summary>
-		static GameObject PriceItem(string name)
+		/// <summary>A prize on the wheel: its kind's sprite, its icon and its name or amount.</summary>
+		static GameObject PriceItem(string name, string kind)
 		{
 			GameObject i = new GameObject(name);
+			Child(i, kind).AddComponent<UISprite>();
 			LoginPriceItemManager m = i.AddComponent<LoginPriceItemManager>();
 			m.n_Lable = Label(i, "Label").GetComponent<UILabel>();
 			m.n_SpriteIcon = Child(i, "Icon").AddComponent<UIFilledSprite>();

@@ -25,7 +25,8 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
+		/// <summary>Destroyed, or a component made with new rather than AddComponent: Unity's == holds both null.</summary>
+		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed || (o is Component && ((Component)o).m_GameObject == null); }
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
