@@ -39,7 +39,7 @@ namespace Game.Tests
 
 				game.Server.World.Find("hero2026").RewardPick = 5;    // 1000 gold
 				GameHost.Game.Click(wheel.n_LoginPriceButton.gameObject);
-				Assert.True(game.RunUntil(() => wheel.n_ImageManager.n_LableDescription.text == "1000!", 300));
+				Assert.True(game.RunUntil(() => wheel.n_ImageManager.n_LableDescription.text == "1000!"));
 				Assert.True(wheel.n_ImageManager.n_SpriteGold.enabled);
 				Assert.Equal("0", wheel.n_TimesManager.n_LableReward.text);
 				Assert.False(wheel.n_LoginPriceButton.gameObject.activeSelf);

@@ -37,7 +37,7 @@ namespace Game.Tests
 			Enter(inputs.n_InputNewPassWordManager.gameObject, next);
 			Enter(inputs.n_InputConfirmPassWordManager.gameObject, repeat);
 			GameHost.Game.Click(Find(Alert<AccountBox_ModifyPassWordManager>().n_ButtonManager, "ConfirmButton"));
-			game.RunUntil(() => !string.IsNullOrEmpty(GameHost.Game.TipText()), 300);
+			game.RunUntil(() => !string.IsNullOrEmpty(GameHost.Game.TipText()));
 		}
 
 		[Fact]
@@ -100,7 +100,7 @@ namespace Game.Tests
 				AccountBox_SuggestFeedback_ButtonManager feedback = Alert<AccountBox_SuggestFeedback_ButtonManager>();
 				GameHost.Game.Type(feedback.n_InputSuggestFeedback.gameObject, "more levels please");
 				GameHost.Game.Click(feedback.transform.Find("ConfirmButton").gameObject);
-				Assert.True(game.RunUntil(() => GameHost.Game.TipText() == game.DB.F_GetStrById(213), 300));
+				Assert.True(game.RunUntil(() => GameHost.Game.TipText() == game.DB.F_GetStrById(213)));
 				Assert.Equal(new[] { "more levels please" }, game.Server.World.Find("hero2026").Suggestions);
 
 				GameObject bind = Find(panel, "BindPhone");
@@ -115,7 +115,7 @@ namespace Game.Tests
 
 				GameHost.Game.Type(dialog.n_InputWt.gameObject, "13812345678");
 				GameHost.Game.Click(dialog.transform.Find("OK").gameObject);
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == 100, 300));
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == 100));
 				game.Frames(2);
 				Assert.Equal("138*****678", Find(panel, "Phone").GetComponent<UILabel>().text);
 				Assert.False(bind.activeSelf);
