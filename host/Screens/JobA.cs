@@ -31,6 +31,12 @@ namespace GameHost
 			Resources.Register("allPanel/SettingPanel", SettingPanel());
 		}
 
+		/// <summary>The commands the game has sent to the server so far.</summary>
+		public string[] SentCommands()
+		{
+			lock (Server.Requests) return Server.Requests.ToArray();
+		}
+
 		/// <summary>A player's Enter in an input field: NGUI submits the text typed.</summary>
 		public static void Submit(GameObject input)
 		{

@@ -69,7 +69,7 @@ namespace Game.Tests
 				GameHost.Game.Click(wheel.n_LoginPriceButton.gameObject);
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(LoginADUI_Manager)) != null, 60));
 				game.Frames(10);
-				Assert.DoesNotContain("/game GET_REWARD", game.Server.Requests);
+				Assert.DoesNotContain("/game GET_REWARD", game.SentCommands());
 				Assert.Equal(1000, game.DB.m_PlayerDB.F_getPlayerGold());
 				Assert.Empty(game.Server.World.Find("hero2026").RewardsWon);
 			}

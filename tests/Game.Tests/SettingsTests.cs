@@ -1,5 +1,4 @@
-using System;
-using GameServerStandIn;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -82,10 +81,10 @@ namespace Game.Tests
 
 				game.Frames(90);
 				GameHost.Game.Click(Alert<AccountBox_ModifyPassWordManager>().n_ButtonManager.transform.Find("CancelButton").gameObject);
-				int sent = game.Server.Requests.Count;
+				int sent = game.SentCommands().Length;
 				ChangePassWord(game, panel, "secret88", "newpass99", "newpass98");
 				Assert.Equal(game.DB.F_GetStrById(14), GameHost.Game.TipText());
-				Assert.DoesNotContain("/game MODIFY_PASSWORD", game.Server.Requests.GetRange(sent, game.Server.Requests.Count - sent));
+				Assert.DoesNotContain("/game MODIFY_PASSWORD", game.SentCommands().Skip(sent));
 			}
 		}
 
@@ -111,7 +110,7 @@ namespace Game.Tests
 				GameHost.Game.Type(dialog.n_InputWt.gameObject, "12345");
 				GameHost.Game.Click(dialog.transform.Find("OK").gameObject);
 				Assert.Equal("手机号码不正确!", dialog.n_ErrorLabel.text);
-				Assert.DoesNotContain("/game SET_MOBILE", game.Server.Requests);
+				Assert.DoesNotContain("/game SET_MOBILE", game.SentCommands());
 
 				GameHost.Game.Type(dialog.n_InputWt.gameObject, "13812345678");
 				GameHost.Game.Click(dialog.transform.Find("OK").gameObject);
