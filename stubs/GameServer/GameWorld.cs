@@ -158,8 +158,8 @@ namespace GameServerStandIn
 		string FirstLoginCheck(Player p, Request r)
 		{
 			return "<Data><Row isUpdateNickname=\"" + Bool(p.NicknameSet) + "\" isGetFirstCard=\"" + Bool(p.HasRole) + "\" nickname=\"" + Attr(p.Nickname)
-				+ "\" GameGuideSecenID=\"0\" GameGuideStep=\"0\"/>"
-				+ "<GuideStatus Cursade=\"true\" PowerUpFight=\"true\" PassLevel=\"true\" Formation=\"true\" SkillGuide=\"true\" EffectGuide=\"true\" ShopQKDStep=\"true\" DuoBaoFinishStatus=\"true\"/></Data>";
+				+ "\" GameGuideSecenID=\"" + Guide(p).GuideScene + "\" GameGuideStep=\"" + p.GuideStep + "\"/>"
+				+ GuideStatus(p) + "</Data>";
 		}
 
 		static string Bool(bool b) { return b ? "true" : "false"; }

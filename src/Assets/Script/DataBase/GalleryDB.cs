@@ -186,7 +186,7 @@ public class GalleryDB : DataBase
                 infoType += "skill";
             }
         }
-        m_NetMgr.F_SendGameRequestAsync("HAS_CARD_LIST" + infoType, func, null, false, 0, true);
+        m_NetMgr.F_SendGameRequestAsync("HAS_CARD_LIST&type=" + infoType, func, null, false, 0, true);
     }
     /// <summary>
     /// 图鉴收集统计接口

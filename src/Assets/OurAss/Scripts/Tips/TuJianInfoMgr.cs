@@ -82,12 +82,12 @@ public class TuJianInfoMgr : MonoBehaviour
 		}
 		else if (m_DBMgr.m_ConfigDB.m_WeaponConfig.F_IsEquCardId(m_BaseId))
 		{
-			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_SHOWINFO.tuJianInfo).ToString();
+			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_SHOWINFO.listInfo).ToString();
 			m_AlertMgr.F_ShowAlert(AlertMgr.EM_AlertStyle.DetailDesc, par);
 		}
 		else if (m_DBMgr.m_ConfigDB.m_TuJianConfig.F_isTuJianSkill(m_BaseId))
 		{
-			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_SHOWINFO.tuJianInfo).ToString();
+			par = m_BaseId.ToString() + "," + 1.ToString() + "," + 0.ToString() + "," + ((int)EM_SHOWINFO.listInfo).ToString();
 			m_AlertMgr.F_ShowAlert(AlertMgr.EM_AlertStyle.DetailDesc, par);
 		}
 	}

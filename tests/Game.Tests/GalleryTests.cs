@@ -1,0 +1,112 @@
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The card gallery (图鉴): counts, pages of cards with the collected ones unmasked, tabs, a card's detail.</summary>
+	[Collection("game")]
+	public class GalleryTests
+	{
+		/// <summary>Opens the gallery as the bottom bar's gallery button does, and waits for the server's counts.</summary>
+		static TuJianView Open(GameHost.Game game)
+		{
+			game.DB.F_ChangeStats(UnderBarNew_BtnMgr.showBtn_type.Tujian, false);
+			TuJianView view = null;
+			Assert.True(game.RunUntil(() =>
+			{
+				view = Object.FindObjectOfType<TuJianView>();
+				return view != null && view.chosePanel.humNum.text != "0/0" && game.DB.m_GalleryDB.F_IsCardHaved(60127);
+			}, 300));
+			return view;
+		}
+
+		static void Tap(GameHost.Game game, GameObject button)
+		{
+			GameHost.Game.Click(button);
+			game.Frames(2);
+		}
+
+		static TuJianInfoMgr[] Page(TuJianView view) { return view.viewPanel.ListManager.GetComponentsInChildren<TuJianInfoMgr>(); }
+
+		static bool Collected(TuJianInfoMgr card) { return card.infoMask.All(m => !m.enabled); }
+
+		static string NextSprite(TuJianView view) { return view.viewPanel.ListManager.Pre_NextBtn.GetComponent<UIFilledSprite>().spriteName; }
+
+		static string PageLabel(TuJianView view) { return view.viewPanel.ListManager.Pre_PageLabel.GetComponent<UILabel>().text; }
+
+		[Fact]
+		public void GalleryShowsTheCountsPagesThroughTheCardsAndOpensOne()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				TuJianView view = Open(game);
+				Assert.Equal("1/" + GalleryCatalog.Humans.Length, view.chosePanel.humNum.text);
+				Assert.Equal("0/" + GalleryCatalog.Equips.Length, view.chosePanel.equNum.text);
+				Assert.Equal("0/" + GalleryCatalog.Skills.Length, view.chosePanel.skillNum.text);
+
+				Tap(game, view.chosePanel.transform.Find("Human").gameObject);
+				TuJianInfoMgr[] page = Page(view);
+				Assert.Equal(12, page.Length);
+				Assert.Equal("逍遥剑仙", page[0].infoName.text);
+				Assert.True(Collected(page[0]));
+				Assert.DoesNotContain(page.Skip(1), Collected);
+				Assert.Equal("1/2", PageLabel(view));
+
+				Tap(game, page[0].gameObject);
+				CardInfo_DetailDescManager detail = Object.FindObjectOfType<CardInfo_DetailDescManager>();
+				Assert.Equal("逍遥剑仙", detail.m_CardDetailObj.GetComponent<CardDetailManager>().n_InfoPanelManager.n_CardNameLable.text);
+				CardDetail_MonsterDetailPanelManager story = detail.m_MonsterDetailPanelObj.GetComponent<CardDetail_MonsterDetailPanelManager>();
+				Assert.Equal("逍遥剑仙的传说", story.n_SimpleDescriptionLable.text);
+				Assert.Contains("剑气纵横", story.n_SkillDescriptionLable.text);
+				Tap(game, detail.m_rightBtnObj);
+				Assert.Null(Object.FindObjectOfType<CardInfo_DetailDescManager>());
+
+				Tap(game, view.viewPanel.ListManager.Pre_NextBtn);
+				Assert.Equal(2, Page(view).Length);
+				Assert.Equal("2/2", PageLabel(view));
+				Assert.Equal("NextBtnSpr_Dis", NextSprite(view));
+
+				Tap(game, view.switchPanel.transform.Find("Back").gameObject);
+				Tap(game, view.chosePanel.transform.Find("Equ").gameObject);
+				page = Page(view);
+				Assert.Equal(3, page.Length);
+				Assert.Equal("NextBtnSpr_Dis", NextSprite(view));
+				Tap(game, page[0].gameObject);
+				detail = Object.FindObjectOfType<CardInfo_DetailDescManager>();
+				Assert.Equal("青锋剑", detail.m_NormalDetailPanelObj.GetComponent<CardDetail_NormalDetailPanelManager>().n_CardNameLable.text);
+			}
+		}
+
+		[Fact]
+		public void PagesGoBackAndEachTabListsItsOwnKindOfCard()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				TuJianView view = Open(game);
+				Tap(game, view.chosePanel.transform.Find("Human").gameObject);
+				TuJianListPanelMgr pages = view.viewPanel.ListManager;
+				Tap(game, pages.Pre_NextBtn);
+				Tap(game, pages.Pre_NextBtn);
+				Assert.Equal("2/2", PageLabel(view));
+				Tap(game, pages.Pre_LastBtn);
+				Assert.Equal(12, Page(view).Length);
+				Assert.Equal("1/2", PageLabel(view));
+				Assert.Equal("NextBtnSpr", NextSprite(view));
+				Assert.Equal("NextBtnSpr_Dis", pages.Pre_LastBtn.GetComponent<UIFilledSprite>().spriteName);
+
+				TuJianTabBtn[] tabs = view.viewPanel.TabManager.GetComponentsInChildren<TuJianTabBtn>();
+				Assert.Equal(4, tabs.Length);
+				Tap(game, tabs[1].gameObject);
+				Assert.Equal(new[] { "云中仙子", "蓬莱童子" }, Page(view).Select(c => c.infoName.text).ToArray());
+				Assert.Equal("Tujian_XT_02_xian2", tabs[1].BtnBackImg.spriteName);
+
+				Tap(game, view.switchPanel.transform.Find("Back").gameObject);
+				Tap(game, view.chosePanel.transform.Find("Skill").gameObject);
+				Assert.Equal(2, view.viewPanel.TabManager.GetComponentsInChildren<TuJianTabBtn>().Length);
+				Assert.Equal("神将之力", Page(view).Single().infoName.text);
+			}
+		}
+	}
+}
