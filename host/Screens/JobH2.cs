@@ -211,5 +211,296 @@ namespace GameHost
 			m.nArrowObj_right = Child(root, "ArrowRight");
 			Resources.Register("AlertPrefab/CardInfo_DetailDesc", JobH2Kit.Prefab(root));
 		}
+			//--------------------------------------------------------------- guide
+		/// <summary>Named children that the guide's managers switch on one at a time (finger, tips box, cover animations).</summary>
+		static GameObject[] JobH2Frames(GameObject parent, string name, int count)
+		{
+			GameObject[] frames = new GameObject[count];
+			for (int i = 0; i < count; i++)
+			{
+				frames[i] = Child(parent, name + (i + 1));
+				frames[i].AddComponent<UISprite>();
+				frames[i].SetActive(false);
+			}
+			return frames;
+		}
+
+		static BeginnerGuide_FingerAniamtionManager JobH2Finger(GameObject parent, int count)
+		{
+			BeginnerGuide_FingerAniamtionManager m = JobH2Kit.Widget<BeginnerGuide_FingerAniamtionManager>(parent, "Finger");
+			m.n_FingerAnimation = JobH2Frames(m.gameObject, "Animation", count);
+			return m;
+		}
+
+		static BeginnerGuide_TipsCoverManager JobH2TipsCover(GameObject parent, int count)
+		{
+			BeginnerGuide_TipsCoverManager m = JobH2Kit.Widget<BeginnerGuide_TipsCoverManager>(parent, "TipsCover");
+			m.n_TipsCoverAnimation = JobH2Frames(m.gameObject, "TipsCoverAnimation", count);
+			return m;
+		}
+
+		static BeginnerGuide_TipsBoxAnimationManager JobH2TipsBox(GameObject parent)
+		{
+			BeginnerGuide_TipsBoxAnimationManager m = JobH2Kit.Widget<BeginnerGuide_TipsBoxAnimationManager>(parent, "TipsBox");
+			m.n_TipsBoxAnimation = JobH2Frames(m.gameObject, "TipsBoxAnimation", 3);
+			return m;
+		}
+
+		/// <summary>The finger-gestures object that the tips instantiate when the scene has none.</summary>
+		static GameObject JobH2Gestures()
+		{
+			GameObject g = JobH2Kit.Asset("Mouse Gestures");
+			g.AddComponent<FingerGestures>();
+			return JobH2Kit.Prefab(g);
+		}
+
+		/// <summary>The dialogue tip (BeginnerGuideTips3): two speakers' heads, the text, and the cover that a tap takes to the next step.</summary>
+		static BeginnerGuideTips3Manager JobH2Tips3(GameObject parent, GameObject gestures)
+		{
+			GameObject tips = Child(parent, "Tips3");
+			BeginnerGuideTips3Manager m = tips.AddComponent<BeginnerGuideTips3Manager>();
+			m.n_CoverPanelManager = JobH2Kit.Widget<BeginnerGuideTips3_CoverPanelManager>(tips, "CoverPanel");
+			BeginnerGuideTips3_CoverPanelButton cover;
+			m.n_CoverPanelManager.n_CoverObject = JobH2Kit.Tap(m.n_CoverPanelManager.gameObject, "Cover", out cover);
+			cover.n_Manager = m.n_CoverPanelManager;
+			BeginnerGuideTips3_IconPanelManager icons = JobH2Kit.Widget<BeginnerGuideTips3_IconPanelManager>(tips, "IconPanel");
+			icons.n_LeftPlayer = Child(icons.gameObject, "LeftPlayer");
+			icons.n_RightPlayer = Child(icons.gameObject, "RightPlayer");
+			icons.n_IconLeft = JobH2Kit.Widget<UIFilledSprite>(icons.n_LeftPlayer, "Icon");
+			icons.n_IconRight = JobH2Kit.Widget<UIFilledSprite>(icons.n_RightPlayer, "Icon");
+			icons.n_RightPlayerLable = JobH2Kit.Text(icons.n_RightPlayer, "Name");
+			m.n_IconPanelManager = icons;
+			m.n_LabelPanelManager = JobH2Kit.Widget<BeginnerGuideTips3_LablePanelManager>(tips, "LablePanel");
+			m.n_LabelPanelManager.n_Lable = JobH2Kit.Text(m.n_LabelPanelManager.gameObject, "Label");
+			BeginnerGuideTips3_AlphaManager alpha = tips.AddComponent<BeginnerGuideTips3_AlphaManager>();
+			alpha.n_FingerGesturesPrefab = gestures;
+			alpha.n_FingerGesturesPrefabParent = parent;
+			alpha.n_BGObject = JobH2Kit.Widget<UIFilledSprite>(tips, "BG");
+			alpha.n_IconLeftObject = icons.n_IconLeft;
+			alpha.n_IconRightObject = icons.n_IconRight;
+			alpha.n_LableObject = m.n_LabelPanelManager.n_Lable;
+			alpha.n_LeftNameBG = JobH2Kit.Widget<UIFilledSprite>(icons.n_LeftPlayer, "NameBG");
+			alpha.n_RightNameBG = JobH2Kit.Widget<UIFilledSprite>(icons.n_RightPlayer, "NameBG");
+			alpha.n_LeftNameLable = JobH2Kit.Text(icons.n_LeftPlayer, "Name");
+			alpha.n_RightNameLable = icons.n_RightPlayerLable;
+			m.n_AlphaManager = alpha;
+			return m;
+		}
+
+		/// <summary>An alert that the guide shows over its scene (fight lost / won): a panel with its text.</summary>
+		static GameObject JobH2Alert(string name)
+		{
+			GameObject a = JobH2Kit.Asset(name);
+			a.AddComponent<UIPanel>();
+			Label(a, "Text");
+			return JobH2Kit.Prefab(a);
+		}
+
+		/// <summary>The fight alert of the first fight: FightingAllViewCtrl reads the fight's parameters. The fight's play (MoveAndDisappearCtrl and its PK cards) is the fights' prefab and is not built here.</summary>
+		static GameObject JobH2FightAlert()
+		{
+			GameObject fight = JobH2Kit.Asset("Pro_Fighting");
+			fight.AddComponent<UIPanel>();
+			fight.AddComponent<FightingAllViewCtrl>();
+			return JobH2Kit.Prefab(fight);
+		}
+
+		/// <summary>The first fight (LoginDB.GameGuideType.PowerUpFight): the boss, the dialogue tips, the power-up and list panels that later steps open.</summary>
+		void Build_FirstPowerUpFight()
+		{
+			GameObject anchor = UIRoot().transform.Find("Camera/Anchor").gameObject;
+			GameObject gestures = JobH2Gestures();
+
+			GameObject managerObj = Child(anchor, "FirstPowerUpFightUIManager");
+			managerObj.tag = "DataManager";
+			FirstPowerUpFightUIManager m = managerObj.AddComponent<FirstPowerUpFightUIManager>();
+
+			GameObject bossUI = Child(anchor, "BossFightUIPanel");
+			FirstPowerUpFight_BossFightUIPanelManager boss = bossUI.AddComponent<FirstPowerUpFight_BossFightUIPanelManager>();
+			boss.n_Tips3Manager = JobH2Tips3(bossUI, gestures);
+			boss.n_TipsCoverManager = JobH2TipsCover(bossUI, 5);
+			boss.n_FingerAnimationManager = JobH2Finger(bossUI, 7);
+			boss.n_BossPanel = Child(bossUI, "BossPanel");
+			FirstPowerUpFight_MainUIPanel_Button hit;
+			JobH2Kit.Tap(boss.n_BossPanel, "Boss", out hit).AddComponent<UIFilledSprite>();
+			hit.n_ButtonType = Step.Five;
+			FirstPowerUpFight_TipsButtonManager skip;
+			JobH2Kit.Tap(bossUI, "Skip", out skip);
+			m.n_FirstPowerUpFight_BossFightUIPanelManager = boss;
+
+			GameObject powerUp = Child(anchor, "PowerUpPanel");
+			PowerUpPanelManager p = powerUp.AddComponent<PowerUpPanelManager>();
+			PowerUpPanelInitDataManager init = powerUp.AddComponent<PowerUpPanelInitDataManager>();
+			init.n_CardInfo = Child(powerUp, "IntoCard");
+			init.n_IntoCardLable = JobH2Kit.Text(init.n_CardInfo, "Label");
+			p.n_Tips3Manager = JobH2Tips3(powerUp, gestures);
+			p.n_TipsCoverManager = JobH2TipsCover(powerUp, 5);
+			p.n_FingerAnimationManager = JobH2Finger(powerUp, 5);
+			p.n_TipsBoxAnimationManager = JobH2TipsBox(powerUp);
+			p.n_MainUIPanelManager = JobH2Kit.Widget<PowerUpPanel_MainUIPanel>(powerUp, "MainUIPanel");
+			p.n_MainUIPanelManager.n_BackPanelManager = Child(p.n_MainUIPanelManager.gameObject, "BackPanel");
+			PowerUpPanel_MainUIPanel_InfoPanelManager info = JobH2Kit.Widget<PowerUpPanel_MainUIPanel_InfoPanelManager>(p.n_MainUIPanelManager.gameObject, "InfoPanel");
+			info.n_BtnSelectMainCard = Child(info.gameObject, "SelectMainCard");
+			info.n_CardInfo = Child(info.gameObject, "CardInfo");
+			info.n_SelectBack = Child(info.gameObject, "SelectBack");
+			p.n_MainUIPanelManager.n_InfoPanelManager = info;
+			p.n_FirstPowerUpFightUIManager = m;
+			p.n_Lable1 = Label(powerUp, "Lable1");
+			p.n_Lable2 = Label(powerUp, "Lable2");
+			m.n_PowerUpPanel = powerUp;
+			m.n_PowerUpPanelManager = p;
+			m.n_SelMainCard = Child(powerUp, "SelMainCard");
+
+			GameObject listUI = Child(anchor, "ListPanelUI");
+			FirstPowerUpFight_ListPanelManager list = listUI.AddComponent<FirstPowerUpFight_ListPanelManager>();
+			list.n_FingerAnimationManager = JobH2Finger(listUI, 3);
+			list.n_TipsBoxAnimationManager = JobH2TipsBox(listUI);
+			list.n_TipsCoverManager = JobH2TipsCover(listUI, 3);
+			list.n_BackGroundPanel = Child(listUI, "BackGround");
+			list.n_ListViewPanel = Child(listUI, "ListView");
+			list.n_TabBackGroudnPanel = Child(listUI, "TabBackGround");
+			list.n_TabButtonPanel = Child(listUI, "TabButton");
+			list.n_GamePanelManager = JobH2Kit.Widget<FirstPowerUpFight_ListPanel_GamePanelManager>(listUI, "GamePanel");
+			list.n_GamePanelManager.n_BGPanel = Child(list.n_GamePanelManager.gameObject, "BG");
+			list.n_GamePanelManager.n_ButtonPanel = Child(list.n_GamePanelManager.gameObject, "Buttons");
+			list.n_SelCardSign = JobH2Kit.Widget<UIFilledSprite>(listUI, "SelCardSign");
+			m.n_FirstPowerUpFight_ListPanelManager = list;
+			// The card list that step eight opens (a PropsView in the game) is the bag's screen: a bare panel here.
+			m.n_ListPanel = Child(anchor, "ListPanel");
+
+			GameObject fight = JobH2FightAlert();
+			m.n_FightAnimation = fight;
+			m.n_FightFailTips = JobH2Alert("FightFailTips");
+			m.n_FightSuccessTips = JobH2Alert("FightSuccessTips");
+
+			GameObject trueData = Child(anchor, "00TrueData_FirstPowerUpFight");
+			TrueData_FirstPowerUpFightMgr t = trueData.AddComponent<TrueData_FirstPowerUpFightMgr>();
+			t.enemy = JobH2Kit.Widget<UIFilledSprite>(trueData, "Enemy").gameObject;
+			t.n_FightAnimation = fight;
+			t.Card_Img = JobH2Kit.Widget<UIFilledSprite>(trueData, "CardImg").gameObject;
+			t.Card_Name = Label(trueData, "CardName");
+			t.Label_Atk = Label(trueData, "Atk");
+			t.Label_Def = Label(trueData, "Def");
+			t.Lab_UpdateInfo = JobH2Kit.Text(trueData, "UpdateInfo");
+			t.Lab_PlayerCash = JobH2Kit.Text(trueData, "PlayerCash");
+			t.Lab_PlayerCash.text = "0";
+
+			powerUp.SetActive(false);
+			listUI.SetActive(false);
+			m.n_ListPanel.SetActive(false);
+		}
+
+		/// <summary>The first formation (LoginDB.GameGuideType.Formation): the formation screen as the guide draws it, its tips, step buttons and skip.</summary>
+		void Build_FirstFormation()
+		{
+			GameObject anchor = UIRoot().transform.Find("Camera/Anchor").gameObject;
+			GameObject gestures = JobH2Gestures();
+
+			GameObject managerObj = Child(anchor, "FirstFormationUIManager");
+			FirstFormationUIManager m = managerObj.AddComponent<FirstFormationUIManager>();
+			// The guide's own bottom bar, whose formation button step ten presses.
+			UnderBarNew_BtnMgr bar = managerObj.AddComponent<UnderBarNew_BtnMgr>();
+			bar.bg = new GameObject[5];
+			bar.GreedLight = new GameObject[5];
+			for (int i = 0; i < 5; i++)
+			{
+				bar.bg[i] = JobH2Kit.Widget<UISprite>(managerObj, "bg" + i).gameObject;
+				bar.GreedLight[i] = JobH2Kit.Widget<UISprite>(managerObj, "light" + i).gameObject;
+			}
+			bar.m_CommonPanel = new MonoBehaviour[6];
+			for (int i = 0; i < 6; i++) bar.m_CommonPanel[i] = JobH2Kit.Widget<UIPanel>(anchor, "CommonPanel" + i);
+
+			GameObject ui = Child(anchor, "FormationUIPanel");
+			BeginnerGuide_FormationUIPanelManager f = ui.AddComponent<BeginnerGuide_FormationUIPanelManager>();
+			f.n_FormationUIPanel = ui;
+			f.n_FormationMainUIPanel = Child(ui, "MainUI");
+			f.n_FormationListUIPanel = Child(ui, "ListUI");
+			f.n_FormationDetailUIPanel = Child(ui, "DetailUI");
+			f.n_FingerAnimationManager = JobH2Finger(ui, 8);
+			f.n_TipsBoxAnimationManager = JobH2TipsBox(ui);
+			f.n_TipsCoverManager = JobH2TipsCover(ui, 8);
+			f.n_TipsManager = JobH2Kit.Widget<BeginnerGuide_TipsManager>(ui, "Tips");
+			f.n_TipsManager.n_Input = Input(f.n_TipsManager.gameObject, "Input").GetComponent<UIInput>();
+
+			GameObject tips2 = Child(ui, "Tips2");
+			f.n_TipsManager2 = tips2.AddComponent<BeginnerGuide_TipsManager2>();
+			f.n_TipsManager2.n_Lable = JobH2Kit.Text(tips2, "Label");
+			TipsManager2_AlphaChangeManager alpha = tips2.AddComponent<TipsManager2_AlphaChangeManager>();
+			alpha.n_BGSprite = JobH2Kit.Widget<UISprite>(tips2, "BG");
+			alpha.n_LableSprite = f.n_TipsManager2.n_Lable;
+			BeginnerGuide_TipsSkipButton skip;
+			alpha.n_ButtonSprite = JobH2Kit.Tap(tips2, "Skip", out skip).AddComponent<UISprite>();
+			TipsManager2 fade = tips2.AddComponent<TipsManager2>();
+			fade.n_FingerGesturesPrefab = gestures;
+			fade.n_FingerGesturesParent = anchor;
+			fade.n_TipsManagerAlphaChangeManager = alpha;
+
+			f.n_FormationTipsManager = JobH2Kit.Widget<BeginnerGuide_FormationTipsManager>(ui, "FormationTips");
+			f.n_ButtonBarButton = JobH2Kit.Widget<BeginnerGuide_BottomBarButton>(ui, "BottomBarButton");
+
+			FirstFormation_MainUIManager main = f.n_FormationMainUIPanel.AddComponent<FirstFormation_MainUIManager>();
+			main.n_MainUI_Old = Child(f.n_FormationMainUIPanel, "Old");
+			main.n_MainUI_OpenNewSlotAfter = Child(f.n_FormationMainUIPanel, "OpenNewSlotAfter");
+			main.n_MainUI_OpenChangeSlotAfter = Child(f.n_FormationMainUIPanel, "ChangeSlotAfter");
+			f.n_FirstFormation_MainUIManager = main;
+			FirstFormation_ListUIManager lists = f.n_FormationListUIPanel.AddComponent<FirstFormation_ListUIManager>();
+			lists.n_ListUI_Card = Child(f.n_FormationListUIPanel, "CardList");
+			lists.n_ListUI_Weapon = Child(f.n_FormationListUIPanel, "WeaponList");
+			f.n_FirstFormation_ListUIManager = lists;
+			m.n_BeginnerGuideFormationUIPanelManager = f;
+
+			GameObject trueData = Child(anchor, "00TrueData_FirstFormation");
+			TrueData_FirstFormation_Mgr t = trueData.AddComponent<TrueData_FirstFormation_Mgr>();
+			t.Pic = new[] { JobH2Kit.Widget<UIFilledSprite>(main.n_MainUI_Old, "Pic").gameObject };
+			t.lab_Name = new[] { Label(main.n_MainUI_Old, "Name") };
+			t.Label_ATK = new[] { Label(main.n_MainUI_Old, "ATK") };
+			t.Label_DEF = new[] { Label(main.n_MainUI_Old, "DEF") };
+			t.Pic2 = new[] { JobH2Kit.Widget<UIFilledSprite>(main.n_MainUI_OpenChangeSlotAfter, "Pic").gameObject };
+			t.lab_Name2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "Name") };
+			t.Label_ATK2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "ATK") };
+			t.Label_DEF2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "DEF") };
+			t.BeginnerGuide_Tips2 = tips2;
+			t.n_TrueData_ListUI_ListScrollPanel = new[] { JobH2ListCell(lists.n_ListUI_Card, "Card", true) };
+			t.n_TrueData_ListUI_ListScrollPanel_WuQi = new[] { JobH2ListCell(lists.n_ListUI_Weapon, "Weapon", false) };
+			t.n_TrueData_AlertUI_CardInfoPanel = JobH2CardInfo(f.n_FormationDetailUIPanel);
+
+			// Each step's button: the player presses what the finger points at; both managers take the step.
+			GameObject[] stepParents = { main.n_MainUI_Old, main.n_MainUI_Old, main.n_MainUI_OpenNewSlotAfter, lists.n_ListUI_Card,
+				main.n_MainUI_OpenChangeSlotAfter, f.n_FormationDetailUIPanel, lists.n_ListUI_Weapon, main.n_MainUI_OpenChangeSlotAfter, main.n_MainUI_OpenChangeSlotAfter };
+			for (int i = 0; i < stepParents.Length; i++)
+			{
+				FirstFormation_StepButton b;
+				JobH2Kit.Tap(stepParents[i], "Step" + (i + 2), out b);
+				b.n_Step = Step.Two + i;
+				b.n_FirstFormationUIManager = m;
+				b.n_TrueData_FirstFormation_Mgr = t;
+			}
+		}
+
+		static TrueData_ListUI_ListScrollPanel JobH2ListCell(GameObject parent, string name, bool human)
+		{
+			TrueData_ListUI_ListScrollPanel cell = JobH2Kit.Widget<TrueData_ListUI_ListScrollPanel>(parent, name);
+			cell.Is_HasHumanCard = human;
+			cell.Pic = JobH2Kit.Widget<UIFilledSprite>(cell.gameObject, "Pic").gameObject;
+			cell.Name = Label(cell.gameObject, "Name");
+			cell.LevelValue = Label(cell.gameObject, "Level");
+			cell.StartNum = new GameObject[5];
+			for (int i = 0; i < 5; i++) cell.StartNum[i] = JobH2Kit.Widget<UISprite>(cell.gameObject, "Star" + i).gameObject;
+			return cell;
+		}
+
+		static TrueData_AlertUI_CardInfoPanel JobH2CardInfo(GameObject parent)
+		{
+			TrueData_AlertUI_CardInfoPanel c = JobH2Kit.Widget<TrueData_AlertUI_CardInfoPanel>(parent, "CardInfo");
+			c.Card_Img = JobH2Kit.Widget<UIFilledSprite>(c.gameObject, "Img").gameObject;
+			c.Label_Lv = Label(c.gameObject, "Lv");
+			c.Card_Name = Label(c.gameObject, "Name");
+			c.Card_Type = JobH2Kit.Widget<UISprite>(c.gameObject, "Type").gameObject;
+			c.Label_Atk = Label(c.gameObject, "Atk");
+			c.Label_Def = Label(c.gameObject, "Def");
+			c.Lable_Skill_Description = Label(c.gameObject, "Skill");
+			c.Background_2 = new[] { JobH2Kit.Widget<UISprite>(c.gameObject, "Background2").gameObject };
+			return c;
+		}
 	}
 }

@@ -210,7 +210,7 @@ namespace GameServerStandIn
 
 		static void Text(SqliteConnection c, int id, string text) { Exec(c, "INSERT INTO strDB VALUES ($0, $1, $1)", id, text); }
 
-		/// <summary>The gallery's config tables (columns as the loaders of GeneralConfigDB, WeaponConfigDB, TuJianConfigDB and SkillConfigDB read them) and texts.</summary>
+		/// <summary>The gallery's config tables (columns as the loaders of GeneralConfigDB, WeaponConfigDB, TuJianConfigDB and SkillConfigDB read them), its texts and the guide's.</summary>
 		static void Tables_JobH2(SqliteConnection c)
 		{
 			Exec(c, "CREATE TABLE IF NOT EXISTS generalDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
@@ -249,6 +249,8 @@ namespace GameServerStandIn
 				Text(c, s.Key, s.Value);
 			}
 			Text(c, 58, "图鉴");
+			// The new-player guide's lines (FirstPowerUpFight 427-439, FirstFormation 418-425, 415 the error tip); {0} is the player's name.
+			for (int id = 415; id <= 439; id++) Text(c, id, "引导" + id + (id == 416 || id == 425 || id == 431 ? "：{0}" : ""));
 		}
 	}
 }
