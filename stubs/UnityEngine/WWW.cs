@@ -41,7 +41,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		static int s_Pending;
-		internal static int Pending { get { return s_Pending; } }
+		public static int Pending { get { return s_Pending; } }
 
 		readonly string m_Url;
 		volatile bool m_Done;

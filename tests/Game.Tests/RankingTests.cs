@@ -1,0 +1,99 @@
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using BtnType = UnderBarNew_BtnMgr.showBtn_type;
+using Game_ = GameHost.Game;
+
+namespace Game.Tests
+{
+	[Collection("game")]
+	public class RankingTests
+	{
+		static TopItem[] Items() { return H1Steps.All<TopItem>().OrderBy(t => -t.transform.localPosition.y).ToArray(); }
+
+		/// <summary>Three players besides the new one: 甲 richest and 丙 highest.</summary>
+		static GameWorld Players(Game_ game)
+		{
+			GameWorld w = game.Server.World;
+			w.AddPlayer("a1", "甲", 30, 9000);
+			w.AddPlayer("a2", "乙", 20, 7000);
+			w.AddPlayer("a3", "丙", 40, 3000);
+			return w;
+		}
+
+		[Fact]
+		public void RankingsListPlayersInOrderWithTheTopThreeSpritesAndShowAPlayersFormation()
+		{
+			using (Game_ game = Game_.LoggedIn())
+			{
+				Players(game);
+				H1Steps.Open(game, BtnType.Paihanbang);
+				TopItem[] items = Items();
+				Assert.Equal(new[] { "甲 9000", "乙 7000", "丙 3000", game.DB.m_LoginDB.F_GetLoginValue().m_strName + " 1000" }, items.Select(t => t.NickName.text + " " + t.Content.text));
+				Assert.Equal(new[] { "No1", "No2", "No3" }, items.Take(3).Select(t => t.spr_BitsOnly_GYJ.enabled ? t.spr_BitsOnly_GYJ.spriteName : ""));
+				Assert.True(items[3].spr_BitsOnly.enabled && !items[3].spr_BitsOnly_GYJ.enabled);
+				Assert.Equal("4", items[3].spr_BitsOnly.spriteName);
+
+				H1Steps.Click(game, H1Steps.One<TopTitleListMgr>().LvBtn.gameObject);
+				Assert.Equal(new[] { "丙 40", "甲 30", "乙 20" }, Items().Take(3).Select(t => t.NickName.text + " " + t.Content.text));
+				Assert.Equal("等级", Items()[0].ContentTitle.text);
+
+				H1Steps.Click(game, Items()[0].gameObject);
+				Top_MainUI_DetailManager detail = H1Steps.One<Top_MainUI_DetailManager>();
+				Assert.Equal("丙", detail.nickName.text);
+				H1Steps.Click(game, detail, "LookOver");
+				Assert.Equal("逍遥仙", H1Steps.One<Friend_MainUI_FormationIconManager>().n_LableName.text);
+				Friend_MainUI_Formation_TopBarManager top = H1Steps.One<Friend_MainUI_Formation_TopBarManager>();
+				Assert.Equal("1 10-20", top.n_LableFormationCount.text + " " + top.n_LableATKCount.text);
+			}
+		}
+
+		[Fact]
+		public void TheScoreAndSilverListsShowTheRewardsByPlace()
+		{
+			using (Game_ game = Game_.LoggedIn())
+			{
+				H1Steps.Open(game, BtnType.Paihanbang);
+				TopReception list = H1Steps.One<TopReception>();
+				H1Steps.Click(game, H1Steps.One<TopTitleListMgr>().AtkBtn.gameObject);
+				Assert.Null(list.TopDespParent.GetComponentInChildren<UIButtonMessage>());
+
+				H1Steps.Click(game, H1Steps.One<TopTitleListMgr>().ScoreBtn.gameObject);
+				H1Steps.Click(game, list.TopDespParent.GetComponentInChildren<UIButtonMessage>().gameObject);
+				TopRewardCard[] rewards = H1Steps.All<TopRewardCard>().OrderBy(c => -c.transform.localPosition.y).ToArray();
+				Assert.Equal(new[] { "第 1 名 100 5000", "第 2-3 名 50 3000", "第 4-10 名 20 1000" }, rewards.Select(c => c.topIndexLabel.text + " " + c.moneyLabel.text + " " + c.goldLabel.text));
+				Assert.True(rewards[0].RewardPanels[0].activeSelf);
+				Assert.False(rewards[1].RewardPanels[0].activeSelf);
+				Assert.Equal(1000, game.DB.m_PlayerDB.F_getPlayerGold());
+			}
+		}
+
+		[Fact]
+		public void AnInviteFromTheRankingsReachesAStrangerOnceAndIsNotOfferedForFriendsOrOneself()
+		{
+			using (Game_ game = Game_.LoggedIn())
+			{
+				GameWorld w = Players(game);
+				Player me = w.Find("hero2026");
+				w.MakeFriends(me, w.Find("a2"));
+				H1Steps.Open(game, BtnType.Paihanbang);
+				for (int i = 0; i < 2; i++)
+				{
+					H1Steps.Click(game, Items()[0].gameObject);
+					Top_MainUI_DetailManager detail = H1Steps.One<Top_MainUI_DetailManager>();
+					Assert.True(detail.InviteFriendMgr.activeSelf);
+					H1Steps.Click(game, detail.InviteFriendMgr.GetComponentInChildren<UIButtonMessage>().gameObject);
+					Assert.Equal("好友邀请已发送", Game_.TipText());
+				}
+				Assert.Equal(me, w.Find("a1").Mails.Single(m => m.Type == 4).From);
+
+				H1Steps.Click(game, Items()[1].gameObject);
+				Assert.False(H1Steps.One<Top_MainUI_DetailManager>().InviteFriendMgr.activeSelf);
+				H1Steps.Click(game, H1Steps.One<Top_MainUI_DetailManager>(), "Close");
+				H1Steps.Click(game, Items()[3].gameObject);
+				Assert.False(H1Steps.One<Top_MainUI_DetailManager>().InviteFriendMgr.activeSelf);
+			}
+		}
+	}
+}
