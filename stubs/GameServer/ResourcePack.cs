@@ -1,8 +1,8 @@
 // Stand-in for the game's servers: the resource pack (DataBase/AssetsGame.zip) that the
 // game downloads on its first start. It holds AssetsGame.db with the language table strDB,
-// which the game's ConfigDB reads; each method Tables_<name> adds the config tables that a
-// job's screens read (the others the game creates itself, empty).
-// The texts are plain placeholders for the ids that the login and home screens show.
+// which the game's ConfigDB reads; the other config tables the game creates itself, empty.
+// The texts are plain placeholders for the ids that the login and home screens show. Each
+// Tables_<name>(connection) method of this class (in other files) adds its own tables and texts.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -20,8 +20,6 @@ namespace GameServerStandIn
 			{ 21, "背包已满" }, { 22, "请输入账号" }, { 23, "请输入密码" }, { 25, "注册成功" },
 			{ 27, "账号或密码错误" }, { 69, "名字不可用" }, { 70, "密码修改成功" }, { 71, "密码修改失败" },
 			{ 72, "邮箱绑定失败" }, { 73, "找回密码失败" }, { 207, "服务器正维护, 请稍后再试" }, { 400, "请选择一名武将" },
-			{ 12, "密码长度为6到12位" }, { 13, "密码只能是字母或数字" }, { 14, "两次输入的密码不一致" }, { 26, "密码错误" },
-			{ 210, "密码修改成功" }, { 213, "感谢您的反馈" }, { 217, "反馈发送失败" },
 		};
 
 		static byte[] s_Zip;
