@@ -812,6 +812,7 @@ public class CardDB : DataBase {
         }
         public override void F_GetGameDataFromServer()
         {
+            F_SendRequestForBag();
         }
         protected override void CheckAllDataReal()
         {

@@ -49,7 +49,7 @@ public class CellButton : MonoBehaviour
 
 		if (n_CellButtonType == CellButtonType.IconButton)
 		{
-			GameObject.FindGameObjectWithTag("EventManager").GetComponent<AlertMgr>().F_ShowAlert(AlertMgr.EM_AlertStyle.DetailDesc, tGID + "," + (int)EM_SHOWINFO.listInfo);
+			GameObject.FindGameObjectWithTag("EventManager").GetComponent<AlertMgr>().F_ShowAlert(AlertMgr.EM_AlertStyle.DetailDesc, tBaseID + "," + tGID);
 			return;
 		}
 

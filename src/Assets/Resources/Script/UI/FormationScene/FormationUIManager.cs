@@ -47,7 +47,7 @@ public class FormationUIManager : MonoBehaviour
 		}
 		n_DetailUI.SetActiveRecursively(nStatus);
 		
-		DetailUIManager tDetailUIManager = n_DetailUI.GetComponentInChildren<DetailUIManager>();
+		FormationDetailUIManager tDetailUIManager = n_DetailUI.GetComponentInChildren<FormationDetailUIManager>();
 		if(nStatus && tDetailUIManager != null && n_DetailCardData != string.Empty)
 		{
 			tDetailUIManager.F_InitPanel(n_DetailCardData + "," + n_DetailItemData);

@@ -1,0 +1,143 @@
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The formation (阵容): the home scene's Zhengrong panel, reached from the bottom bar.</summary>
+	[Collection("game")]
+	public class FormationTests
+	{
+		/// <summary>Logs in with three cards on the formation (the role card, 白衣书生, 山野小妖) and a sword in the bag, and opens the formation.</summary>
+		static GameHost.Game OpenFormation(out Player p)
+		{
+			GameHost.Game game = GameHost.Game.LoggedIn();
+			GameWorld world = game.Server.World;
+			p = world.Find("hero2026");
+			world.NewCard(p, 60002).Slot = 2;
+			world.NewCard(p, 60060).Slot = 3;
+			world.NewEquipment(p, 70001);
+			GameHost.Game.Click(game.UnderBar.transform.Find("F_Click_Zhengrong").gameObject);
+			Assert.True(game.RunUntil(() => Atk(game) == "80-110"));
+			game.Frames(2);
+			return game;
+		}
+
+		static FormationUIManager Formation(GameHost.Game game) { return GameHost.Game.Tagged<FormationUIManager>("FormationManager"); }
+
+		static TopBarManager Top(GameHost.Game game)
+		{
+			FormationUIManager f = Formation(game);
+			return f != null ? f.n_MainUI.GetComponentInChildren<TopBarManager>() : null;
+		}
+
+		/// <summary>The formation's total ATK on the top bar, once it shows.</summary>
+		static string Atk(GameHost.Game game) { TopBarManager top = Top(game); return top != null ? top.n_LableATK.text : null; }
+
+		static IconManager Slot(GameHost.Game game, int slot)
+		{
+			return Formation(game).n_MainUI.GetComponentsInChildren<IconManager>().FirstOrDefault(i => i.n_BtnIcon.TagIndex == slot - 1);
+		}
+
+		/// <summary>The change list's cells of the card or equipment named, in the list's order.</summary>
+		static CellManager[] ListCells(GameHost.Game game, string name)
+		{
+			return Formation(game).n_ListUI.GetComponentsInChildren<CellManager>().Where(c => c.n_LableName.text == name).ToArray();
+		}
+
+		static CellManager ListCell(GameHost.Game game, string name) { return ListCells(game, name).FirstOrDefault(); }
+
+		/// <summary>The formation card changes that the game has sent.</summary>
+		static int Updates(GameHost.Game game) { lock (game.Server.Requests) return game.Server.Requests.Count(r => r.EndsWith(" UPDATE_FORMATION_CARD")); }
+
+		[Fact]
+		public void SwapCardsEquipAWeaponAndPickTheCaptain()
+		{
+			Player p;
+			using (GameHost.Game game = OpenFormation(out p))
+			{
+				Assert.Equal("60-80", Top(game).n_LableDEF.text);
+				Assert.Equal("3/3", Top(game).n_LableMonsterCount.text);
+				Assert.Equal(3, Formation(game).n_MainUI.GetComponentsInChildren<IconManager>().Length);
+				Card scholar = p.Cards.First(c => c.Id == 60002), imp = p.Cards.First(c => c.Id == 60060);
+
+				// swap: slot 3's change button, then 白衣书生 (on slot 2) from the list
+				GameHost.Game.Click(Slot(game, 3).n_BtnChange.gameObject);
+				Assert.True(game.RunUntil(() => ListCell(game, "白衣书生") != null));
+				GameHost.Game.Click(ListCell(game, "白衣书生").n_BtnChange.gameObject);
+				Assert.True(game.RunUntil(() => scholar.Slot == 3 && Formation(game).n_MainUI.activeSelf && Slot(game, 3) != null));
+				Assert.Equal(2, imp.Slot);
+				Assert.Equal("80-110", Top(game).n_LableATK.text);
+
+				// equip: slot 1's details, the weapon button, 青锋剑 from the list
+				GameHost.Game.Click(Slot(game, 1).n_BtnIcon.gameObject);
+				game.Frames(2);
+				GameObject weapon = Object.FindObjectsOfType(typeof(DetailButton)).Cast<DetailButton>().First(b => b.n_DetailButtonType == DetailButtonManager.DetailButtonType.WeaponButton).gameObject;
+				weapon.SendMessage("OnPress", true);
+				Assert.True(game.RunUntil(() => ListCell(game, "青锋剑") != null));
+				GameHost.Game.Click(ListCell(game, "青锋剑").n_BtnChange.gameObject);
+				Assert.True(game.RunUntil(() => Atk(game) == "80-140"));
+				Assert.Equal(1, p.Equipments[0].Slot);
+
+				// captain: the switch, slot 2's card, the switch again
+				GameObject switcher = Formation(game).n_MainUI.transform.Find("BGPanel/SwitchCaptain").gameObject;
+				GameHost.Game.Click(switcher);
+				GameHost.Game.Click(Slot(game, 2).n_BtnIcon.gameObject);
+				Assert.True(Slot(game, 2).n_CaptainFrame.enabled);
+				Assert.False(Slot(game, 1).n_CaptainFrame.enabled);
+				GameHost.Game.Click(switcher);
+				Assert.True(game.RunUntil(() => p.Captains.SequenceEqual(new[] { 2 })));
+			}
+		}
+
+		[Fact]
+		public void ASlotNotOpenYetShowsTheTipAndTheLevelOpensIt()
+		{
+			Player p;
+			using (GameHost.Game game = OpenFormation(out p))
+			{
+				NewIconManager newSlot = Formation(game).n_MainUI.GetComponentInChildren<NewIconManager>();
+				Assert.Equal("5级开启", newSlot.n_NewIconTipsLable.GetComponent<UILabel>().text);
+				GameHost.Game.Click(newSlot.n_NewIconButton);
+				Assert.True(game.RunUntil(() => GameHost.Game.TipText() == ResourcePack.CardStrings[236]));
+				Assert.Equal(3, p.Cards.Count);
+				Assert.Equal(3, game.DB.m_FormationDB.F_GetOnFormationCardDataDic().Count);
+
+				p.Level = 5;
+				GameHost.Game.Click(newSlot.n_NewIconButton);
+				Assert.True(game.RunUntil(() => Top(game).n_LableMonsterCount.text == "4/4"));
+				Card drawn = p.Cards.Single(c => c.Slot == 4);
+				Assert.Equal(GameWorld.CardConfigs[drawn.Id].Name, Object.FindObjectOfType<UseBag>().Lab_cardName.text);
+				Assert.Equal(drawn.Gid.ToString(), game.DB.m_FormationDB.F_GetOnFormationCardDataDic()[4].n_CardGID);
+			}
+		}
+
+		[Fact]
+		public void ABagCardTakesASlotButNotASecondCardOfAOneOnlySkill()
+		{
+			Player p;
+			using (GameHost.Game game = OpenFormation(out p))
+			{
+				Card king = game.Server.World.NewCard(p, 60001), second = game.Server.World.NewCard(p, 60001), imp = p.Cards.First(c => c.Id == 60060);
+				GameHost.Game.Click(Slot(game, 3).n_BtnChange.gameObject);
+				Assert.True(game.RunUntil(() => ListCells(game, "镇岳天王").Length == 2));
+				GameHost.Game.Click(ListCell(game, "镇岳天王").n_BtnChange.gameObject);
+				Assert.True(game.RunUntil(() => Atk(game) == "130-170"));
+				Assert.Equal(3, king.Slot);
+				Assert.Equal(0, imp.Slot);
+
+				// 镇岳天王's skill allows one on the formation: the second is not sent to the server
+				game.Frames(2);
+				GameHost.Game.Click(Slot(game, 2).n_BtnChange.gameObject);
+				Assert.True(game.RunUntil(() => ListCells(game, "镇岳天王").Length == 2));
+				int sent = Updates(game);
+				GameHost.Game.Click(ListCells(game, "镇岳天王").Last().n_BtnChange.gameObject);
+				game.Frames(10);
+				Assert.Equal(sent, Updates(game));
+				Assert.Equal(0, second.Slot);
+				Assert.Equal(2, p.Cards.First(c => c.Id == 60002).Slot);
+			}
+		}
+	}
+}
