@@ -24,7 +24,7 @@ namespace Game.Tests
 		static void Click(GameObject bag, string name) { GameHost.Game.Click(bag.transform.Find(name).gameObject); }
 
 		/// <summary>The sort box: the options clicked, then OK.</summary>
-		static void Sort(GameHost.Game game, GameObject bag, params string[] options)
+		static void Sort(GameObject bag, params string[] options)
 		{
 			Click(bag, "Btn_paiXu");
 			GameObject box = Object.FindObjectOfType<AlertSelectItem>().gameObject;
@@ -47,7 +47,7 @@ namespace Game.Tests
 				Assert.Equal("4/ 1000", bag.GetComponent<BagManager>().n_LableText.text);
 				Assert.Equal(new[] { "镇岳天王", "逍遥剑仙", "白衣书生", "山野小妖" }, CardNames(bag));
 
-				Sort(game, bag, "Asc");
+				Sort(bag, "Asc");
 				Assert.True(game.RunUntil(() => CardNames(bag).SequenceEqual(new[] { "山野小妖", "白衣书生", "逍遥剑仙", "镇岳天王" })));
 
 				// items: a stamina pill (体力丹) restores half the stamina
@@ -95,7 +95,7 @@ namespace Game.Tests
 				GameHost.Game.Click(bag.GetComponentInChildren<Bag_MoreButtton>().gameObject);
 				Assert.True(game.RunUntil(() => CardNames(bag).Length == 12 && bag.GetComponentInChildren<Bag_MoreButtton>() == null));
 
-				Sort(game, bag, "OneStar");
+				Sort(bag, "OneStar");
 				Assert.True(game.RunUntil(() => CardNames(bag).Length == 6));
 				Assert.DoesNotContain("山野小妖", CardNames(bag));
 			}

@@ -133,10 +133,32 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => ListCells(game, "镇岳天王").Length == 2));
 				int sent = Updates(game);
 				GameHost.Game.Click(ListCells(game, "镇岳天王").Last().n_BtnChange.gameObject);
-				game.Frames(10);
+				game.RunUntil(() => false, 30);
 				Assert.Equal(sent, Updates(game));
 				Assert.Equal(0, second.Slot);
 				Assert.Equal(2, p.Cards.First(c => c.Id == 60002).Slot);
+			}
+		}
+
+		/// <summary>The other request shape (&amp;slot&amp;id&amp;type, as the home panel's helper and the guides send it): an equipment goes only into its own place, on a slot with a card.</summary>
+		[Fact]
+		public void AnEquipmentGoesOnlyIntoItsOwnPlaceOnASlotWithACard()
+		{
+			Player p;
+			using (GameHost.Game game = OpenFormation(out p))
+			{
+				Equipment sword = p.Equipments[0];
+				FormationDB db = game.DB.m_FormationDB;
+				// as armour (type 2), on slot 4 (no card), as a weapon on slot 2
+				foreach ((string post, string result) in new[] { ("&slot=2&type=2", "0"), ("&slot=4&type=1", "0"), ("&slot=2&type=1", "1") })
+				{
+					bool answered = false;
+					db.F_SetPostValue(post + "&id=" + sword.Gid);
+					db.F_SendRequestAsync(FormationDB.RequestType.ItemUpdate, () => answered = true);
+					Assert.True(game.RunUntil(() => answered));
+					Assert.Equal(result, db.F_GetOnFormationUpdateResult());
+				}
+				Assert.Equal(2, sword.Slot);
 			}
 		}
 	}
