@@ -378,18 +378,18 @@ namespace GameServerStandIn
 		/// <summary>The task table and the captain card's row, beside the texts.</summary>
 		static void Tables_JobH1(SqliteConnection c)
 		{
-			Exec(c, "CREATE TABLE IF NOT EXISTS TaskConfigDB (id int, UIBgType int, titleStrId int, contentStrId int, tagStrId int, preType int, preId text, preLv int, preTime int,"
+			ExecTasks(c, "CREATE TABLE IF NOT EXISTS TaskConfigDB (id int, UIBgType int, titleStrId int, contentStrId int, tagStrId int, preType int, preId text, preLv int, preTime int,"
 				+ " comId1 int, comCount1 int, comId2 int, comCount2 int, comId3 int, comCount3 int, DesVal int, RwGold int, RwExp int, RwCash int,"
 				+ " RwId1 int, RwCount1 int, RwId2 int, RwCount2 int, RwId3 int, RwCount3 int)");
 			foreach (TaskDef t in GameWorld.TaskTable)
-				Exec(c, "INSERT INTO TaskConfigDB VALUES (" + t.Id + "," + t.UIBgType + "," + t.Title + "," + t.Content + "," + t.Tag + ",0,'',0,0,"
+				ExecTasks(c, "INSERT INTO TaskConfigDB VALUES (" + t.Id + "," + t.UIBgType + "," + t.Title + "," + t.Content + "," + t.Tag + ",0,'',0,0,"
 					+ t.CollectId + "," + t.CollectCount + ",0,0,0,0,0," + t.Gold + "," + t.Exp + "," + t.Cash + ",0,0,0,0,0,0)");
-			Exec(c, "CREATE TABLE IF NOT EXISTS generalDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
+			ExecTasks(c, "CREATE TABLE IF NOT EXISTS generalDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
 				+ " growMaxAtk float, growMinAtk float, growMaxDef float, growMinDef float, pic text, skill_1 int, skill_2 int, skill_3 int, skill_4 int, skill_5 int,"
 				+ " skill_6 int, skill_7 int, win text, fight text, lose text, grp int, ImgOffsetX int, ImgOffsetY int, ImgSize float, ImgName text, Move_speed float,"
 				+ " Job_type int, Hp int, Hp_grow float, Battle_Skill int, Atk_range int, Anger_limit int, Atk_anger int, Def_anger int, Atk_time float,"
 				+ " Battle_size float, Battle_x int, Battle_y int)");
-			Exec(c, "INSERT INTO generalDB SELECT 60127, 6012, 3, 1, 6012, 20, 10, 20, 10, 1, 1, 1, 1, 'JS_60127', 0, 0, 0, 0, 0, 0, 0, '', '', '', 0,"
+			ExecTasks(c, "INSERT INTO generalDB SELECT 60127, 6012, 3, 1, 6012, 20, 10, 20, 10, 1, 1, 1, 1, 'JS_60127', 0, 0, 0, 0, 0, 0, 0, '', '', '', 0,"
 				+ " 0, 0, 1, 'JS_60127', 1, 1, 100, 1, 0, 1, 100, 10, 10, 1, 1, 0, 0 WHERE NOT EXISTS (SELECT 1 FROM generalDB WHERE id = 60127)");
 			foreach (KeyValuePair<int, string> s in JobH1Strings)
 			{
@@ -401,7 +401,7 @@ namespace GameServerStandIn
 			}
 		}
 
-		static void Exec(SqliteConnection c, string sql)
+		static void ExecTasks(SqliteConnection c, string sql)
 		{
 			SqliteCommand cmd = c.CreateCommand();
 			cmd.CommandText = sql;

@@ -200,7 +200,7 @@ namespace GameServerStandIn
 
 	public static partial class ResourcePack
 	{
-		static void Exec(SqliteConnection c, string sql, params object[] values)
+		static void ExecGallery(SqliteConnection c, string sql, params object[] values)
 		{
 			SqliteCommand cmd = c.CreateCommand();
 			cmd.CommandText = sql;
@@ -208,44 +208,44 @@ namespace GameServerStandIn
 			cmd.ExecuteNonQuery();
 		}
 
-		static void Text(SqliteConnection c, int id, string text) { Exec(c, "INSERT INTO strDB VALUES ($0, $1, $1)", id, text); }
+		static void Text(SqliteConnection c, int id, string text) { ExecGallery(c, "INSERT INTO strDB VALUES ($0, $1, $1)", new object[] { id, text }); }
 
 		/// <summary>The gallery's config tables (columns as the loaders of GeneralConfigDB, WeaponConfigDB, TuJianConfigDB and SkillConfigDB read them), its texts and the guide's.</summary>
 		static void Tables_JobH2(SqliteConnection c)
 		{
-			Exec(c, "CREATE TABLE IF NOT EXISTS generalDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
+			ExecGallery(c, "CREATE TABLE IF NOT EXISTS generalDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
 				+ " growMaxAtk float, growMinAtk float, growMaxDef float, growMinDef float, pic text, skill_1 int, skill_2 int, skill_3 int, skill_4 int, skill_5 int,"
 				+ " skill_6 int, skill_7 int, win text, fight text, lose text, grp int, ImgOffsetX int, ImgOffsetY int, ImgSize float, ImgName text, Move_speed float,"
 				+ " Job_type int, Hp int, Hp_grow float, Battle_Skill int, Atk_range int, Anger_limit int, Atk_anger int, Def_anger int, Atk_time float,"
 				+ " Battle_size float, Battle_x int, Battle_y int)");
-			Exec(c, "CREATE TABLE IF NOT EXISTS equDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
+			ExecGallery(c, "CREATE TABLE IF NOT EXISTS equDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
 				+ " growMaxAtk float, growMinAtk float, growMaxDef float, growMinDef float, pic text, AddType int, AddVal float, AddGrow float,"
 				+ " ImgOffsetX text, ImgOffsetY text, ImgSize text, ImgName text)");
-			Exec(c, "CREATE TABLE IF NOT EXISTS TuJian (id int, name int, desc int, isReLife int, pic text, ImgOffsetX text, ImgOffsetY text, ImgSize text, ImgName text)");
-			Exec(c, "CREATE TABLE IF NOT EXISTS SkillDB (SkillID int, NameID int, DescriptionID int, SkillType int, SkillEffectType int, Value text, SkillRelateCount int,"
+			ExecGallery(c, "CREATE TABLE IF NOT EXISTS TuJian (id int, name int, desc int, isReLife int, pic text, ImgOffsetX text, ImgOffsetY text, ImgSize text, ImgName text)");
+			ExecGallery(c, "CREATE TABLE IF NOT EXISTS SkillDB (SkillID int, NameID int, DescriptionID int, SkillType int, SkillEffectType int, Value text, SkillRelateCount int,"
 				+ " Tag1ID int, Tag2ID int, Tag3ID int, Tag4ID int, Tag5ID int, EffectsResourceId int, CdTimer int)");
 			foreach (GalleryCatalog.Entry e in GalleryCatalog.Humans)
 			{
-				Exec(c, "INSERT INTO generalDB VALUES ($0, $0, $1, $2, $3, 20, 10, 20, 10, 1, 1, 1, 1, $4, $5, 0, 0, 0, 0, 0, 0, '1', '1', '1', $0,"
+				ExecGallery(c, "INSERT INTO generalDB VALUES ($0, $0, $1, $2, $3, 20, 10, 20, 10, 1, 1, 1, 1, $4, $5, 0, 0, 0, 0, 0, 0, '1', '1', '1', $0,"
 					+ " 0, 0, 1, '', 1, 1, 100, 10, 0, 1, 100, 10, 10, 1, 1, 0, 0)", e.Id, e.Star, e.Type, e.Desc, e.Pic, e.Skill);
 				Text(c, e.Name, e.Text);
 				Text(c, e.Desc, e.Text + "的传说");
 			}
 			foreach (GalleryCatalog.Entry e in GalleryCatalog.Equips)
 			{
-				Exec(c, "INSERT INTO equDB VALUES ($0, $0, $1, $2, $3, 20, 10, 20, 10, 1, 1, 1, 1, $4, 0, 0, 0, '0', '0', '1', '')", e.Id, e.Star, e.Type, e.Desc, e.Pic);
+				ExecGallery(c, "INSERT INTO equDB VALUES ($0, $0, $1, $2, $3, 20, 10, 20, 10, 1, 1, 1, 1, $4, 0, 0, 0, '0', '0', '1', '')", e.Id, e.Star, e.Type, e.Desc, e.Pic);
 				Text(c, e.Name, e.Text);
 				Text(c, e.Desc, e.Text + "的来历");
 			}
 			foreach (GalleryCatalog.Entry e in GalleryCatalog.Skills)
 			{
-				Exec(c, "INSERT INTO TuJian VALUES ($0, $0, $1, $2, $3, '0', '0', '1', '')", e.Id, e.Desc, e.Type, e.Pic);
+				ExecGallery(c, "INSERT INTO TuJian VALUES ($0, $0, $1, $2, $3, '0', '0', '1', '')", e.Id, e.Desc, e.Type, e.Pic);
 				Text(c, e.Name, e.Text);
 				Text(c, e.Desc, e.Text + "的效果");
 			}
 			foreach (KeyValuePair<int, string> s in GalleryCatalog.CardSkills)
 			{
-				Exec(c, "INSERT INTO SkillDB VALUES ($0, $0, $0, 1, 0, '0', 0, 0, 0, 0, 0, 0, 0, 0)", s.Key);
+				ExecGallery(c, "INSERT INTO SkillDB VALUES ($0, $0, $0, 1, 0, '0', 0, 0, 0, 0, 0, 0, 0, 0)", s.Key);
 				Text(c, s.Key, s.Value);
 			}
 			Text(c, 58, "图鉴");
