@@ -2,6 +2,7 @@
 // bottom bar (UnderBarNew_BtnMgr) shows one of its six common panels, or instantiates one of
 // the other panels from Resources ("allPanel/..."). Each panel is built by a method
 // HomePanel_<showBtn_type name>(parent) where one is written; the others are bare panels.
+// Around them: the info bar and feature menu (HomeTop) and the bar's extras (HomeBar).
 using System.Reflection;
 using UnityEngine;
 using BtnType = UnderBarNew_BtnMgr.showBtn_type;
@@ -31,6 +32,7 @@ namespace GameHost
 				UnderBar.GreedLight[i] = Child(button, "light");
 				UnderBar.GreedLight[i].AddComponent<UISprite>();
 			}
+			HomeTop(anchor);
 			UnderBar.m_CommonPanel = new MonoBehaviour[6];
 			for (int i = 0; i < 6; i++)
 			{
@@ -41,6 +43,7 @@ namespace GameHost
 					: Panel(panels, name + "Panel").GetComponent<UIPanel>();
 				UnderBar.m_CommonPanel[i].gameObject.SetActive(false);
 			}
+			HomeBar(bar);
 		}
 	}
 }

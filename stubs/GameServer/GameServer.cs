@@ -77,10 +77,15 @@ namespace GameServerStandIn
 				status = 500;
 				body = Encoding.UTF8.GetBytes(e.ToString());
 			}
-			ctx.Response.StatusCode = status;
-			ctx.Response.ContentLength64 = body.Length;
-			ctx.Response.OutputStream.Write(body, 0, body.Length);
-			ctx.Response.Close();
+			try
+			{
+				ctx.Response.StatusCode = status;
+				ctx.Response.ContentLength64 = body.Length;
+				ctx.Response.OutputStream.Write(body, 0, body.Length);
+				ctx.Response.Close();
+			}
+			catch (Exception) { }	// the listener was stopped, or the game went away, while it was answered
+
 		}
 
 		byte[] Route(string path, string post, ref int status)

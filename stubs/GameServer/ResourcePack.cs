@@ -2,6 +2,7 @@
 // game downloads on its first start. It holds AssetsGame.db with the language table strDB,
 // which the game's ConfigDB reads; the other config tables the game creates itself, empty.
 // The texts are plain placeholders for the ids that the login and home screens show.
+// Each method Tables_<name>(connection) of this class adds the config tables of a screen.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -9,7 +10,7 @@ using Microsoft.Data.Sqlite;
 
 namespace GameServerStandIn
 {
-	public static class ResourcePack
+	public static partial class ResourcePack
 	{
 		/// <summary>strDB: id, Chinese text.</summary>
 		public static readonly Dictionary<int, string> Strings = new Dictionary<int, string>
@@ -43,6 +44,8 @@ namespace GameServerStandIn
 				SqliteCommand cmd = c.CreateCommand();
 				cmd.CommandText = "CREATE TABLE strDB (strid int, cn text, en text)";
 				cmd.ExecuteNonQuery();
+				foreach (System.Reflection.MethodInfo m in typeof(ResourcePack).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+					if (m.Name.StartsWith("Tables_")) m.Invoke(null, new object[] { c });
 				foreach (KeyValuePair<int, string> s in Strings)
 				{
 					cmd = c.CreateCommand();

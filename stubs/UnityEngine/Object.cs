@@ -25,7 +25,8 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
+		/// <summary>Null to the engine: no object, a destroyed one, or a component made with new that no game object holds.</summary>
+		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed || (o is Component && ReferenceEquals(((Component)o).m_GameObject, null)); }
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 

@@ -32,9 +32,11 @@ namespace UnityEngine
 		/// <summary>Called by a scene loader: the scene's objects before their first frame.</summary>
 		internal static void Register(MonoBehaviour mb) { s_Behaviours.Add(mb); }
 
-		/// <summary>Forgets every object, as a fresh start of the player does.</summary>
+		/// <summary>Ends the player as a quit does (each object is destroyed: OnDisable, OnDestroy), then forgets every object for a fresh start.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in GameObject.s_All.ToArray())
+				if (!go.m_Destroyed && go.transform.parent == null) DestroyNow(go);
 			foreach (GameObject go in GameObject.s_All.ToArray()) go.m_Destroyed = true;
 			GameObject.s_All.Clear();
 			s_Behaviours.Clear();

@@ -10,6 +10,7 @@ using System.Threading;
 /// 网络管理: 向登录服务器, 游戏服务器, 资源服务器发送请求 (HTTP POST "method=命令&参数"),
 /// 异步请求的返回在主线程交给 ReqAsyncDelegate(xml, AppDelegate), 由解析函数决定何时调用 AppDelegate.
 /// 登录服务器的地址由环境变量 GAME_SERVER_URL 设定; 游戏服务器的 IP 和端口由服务器列表设定.
+/// 计时器线程发出的请求排队, 在主线程的下一帧开始.
 /// </summary>
 public class NetManager : MonoBehaviour
 {
@@ -29,6 +30,21 @@ public class NetManager : MonoBehaviour
 	private bool n_IsLogining = false;
 	private NetLoadingAnimationType n_LoadingAnimation = NetLoadingAnimationType.UnLoading;
 	private float n_DownLoadProgress = 0;
+	private int n_MainThreadId = -1;
+	private readonly Queue<IEnumerator> n_ThreadRequests = new Queue<IEnumerator>();
+
+	void Awake() { n_MainThreadId = Thread.CurrentThread.ManagedThreadId; }
+
+	void Update()
+	{
+		lock (n_ThreadRequests) while (n_ThreadRequests.Count > 0) StartCoroutine(n_ThreadRequests.Dequeue());
+	}
+
+	private void F_StartRequest(IEnumerator nRequest)
+	{
+		if (Thread.CurrentThread.ManagedThreadId == n_MainThreadId) { StartCoroutine(nRequest); return; }
+		lock (n_ThreadRequests) n_ThreadRequests.Enqueue(nRequest);
+	}
 
 	//-------------------------------------------------------------------
 	/// 登录服务器地址 (设定项, 不写死)
@@ -96,28 +112,28 @@ public class NetManager : MonoBehaviour
 	//------------------------------------------------------------------- 异步请求
 	public void F_SendLoginRequestAsync(string nPostValue, CustomDelegate.ReqAsyncDelegate nReqDelegate, CustomDelegate.AppDelegate nAppDelegate = null, bool nShowLoading = true)
 	{
-		StartCoroutine(F_SendAsync(F_GetLoginURL(), F_LoginPost(nPostValue), nReqDelegate, nAppDelegate));
+		F_StartRequest(F_SendAsync(F_GetLoginURL(), F_LoginPost(nPostValue), nReqDelegate, nAppDelegate));
 	}
 
 	public void F_SendGameRequestAsync(string nPostValue, CustomDelegate.ReqAsyncDelegate nReqDelegate = null, CustomDelegate.AppDelegate nAppDelegate = null, bool nBackground = false, int nRetry = 0, bool isShowTxt = false)
 	{
-		StartCoroutine(F_SendAsync(F_GetGameURL(), F_GamePost(nPostValue), nReqDelegate, nAppDelegate));
+		F_StartRequest(F_SendAsync(F_GetGameURL(), F_GamePost(nPostValue), nReqDelegate, nAppDelegate));
 	}
 
 	public void F_SendBaseRequestAsync(string nUrl, CustomDelegate.ReqAsyncDelegate nReqDelegate, CustomDelegate.AppDelegate nAppDelegate = null, bool nShowLoading = false)
 	{
-		StartCoroutine(F_SendAsync(nUrl, null, nReqDelegate, nAppDelegate));
+		F_StartRequest(F_SendAsync(nUrl, null, nReqDelegate, nAppDelegate));
 	}
 
 	public void F_SendHttpRequestAsync2(string nUrl, CustomDelegate.ReqAsyncDelegate nReqDelegate, CustomDelegate.AppDelegate nAppDelegate, bool nShowLoading)
 	{
-		StartCoroutine(F_SendAsync(nUrl, null, nReqDelegate, nAppDelegate));
+		F_StartRequest(F_SendAsync(nUrl, null, nReqDelegate, nAppDelegate));
 	}
 
 	/// 统计日志, 不需要返回
 	public void F_SendRequestAsyncToLog(string nPathAndQuery, bool nShowLoading = false)
 	{
-		StartCoroutine(F_SendAsync(F_GetBaseURL() + "/log/" + nPathAndQuery, null, null, null));
+		F_StartRequest(F_SendAsync(F_GetBaseURL() + "/log/" + nPathAndQuery, null, null, null));
 	}
 
 	private IEnumerator F_SendAsync(string nUrl, byte[] nPost, CustomDelegate.ReqAsyncDelegate nReqDelegate, CustomDelegate.AppDelegate nAppDelegate)
