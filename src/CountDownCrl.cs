@@ -17,6 +17,7 @@ public class CountDownCrl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         n_playerMpNow = m_DBManager.GetComponent<DBManager>().m_PlayerDB.F_getPlayerMp();
+        n_playerMpMax = m_DBManager.GetComponent<DBManager>().m_PlayerDB.F_getPlayerMpMax();
 
         if (n_playerMpNow < n_playerMpMax)
         {

@@ -124,7 +124,7 @@ namespace GameHost
 				MessageButton(adder.Layer, click, bar, click);
 			UnderBarNew anim = bar.AddComponent<UnderBarNew>();
 			anim.BtnMgr = bar;
-			anim.m_UnderBarUIType = EM_UnderBarUI.ShouYe;
+			anim.m_UnderBarUIType = EM_UnderBarUI.XianFu;
 			anim.BoxAnim = Sprite(bar, "BoxAnim");
 			anim.BoxAnim_UIAtlas = Frames(bar, "BoxOpen", 5);
 		}
@@ -375,7 +375,7 @@ namespace GameHost
 		}
 
 		//--------------------------------------------------------------- prefabs loaded by name
-		/// <summary>The box-result window (AlertMgr's Home_Pro_ComfirmBox) and the glow of a feature just unlocked, unless another screen registered them.</summary>
+		/// <summary>The box-result window (AlertMgr's Home_Pro_ComfirmBox), the window of the features that can open, and the glow of a feature just unlocked, unless another screen registered them.</summary>
 		void Resource_JobBHome()
 		{
 			if (Resources.Load("AlertPrefab/Pro_ComfirmBox") == null)
@@ -388,6 +388,24 @@ namespace GameHost
 				ui.Lab_CardDef = Text(ui.gameObject, "Def");
 				MessageButton(box, "Ok", ui.gameObject, "OnClick_ok");
 				Resources.Register("AlertPrefab/Pro_ComfirmBox", Resources.AsPrefab(box));
+			}
+			if (Resources.Load("AlertPrefab/FeaturesOpen/FeaturesOpenPanel") == null)
+			{
+				GameObject window = new GameObject("FeaturesOpenPanel");
+				FeaturesOpenActivity open = window.AddComponent<FeaturesOpenActivity>();
+				open.itemsLayer = Child(window, "Items").transform;
+				open.verticalInterval = 90;
+				MessageButton(window, "Return", window, "OnReturn");
+				GameObject item = new GameObject("FeatureItem");
+				item.AddComponent<BoxCollider>();
+				FeatureItem f = item.AddComponent<FeatureItem>();
+				f.icon = Sprite(item, "Icon").GetComponent<UISprite>();
+				f.icon.atlas = Frames(item, "FeatureIcons", 0);
+				foreach (string icon in FeaturePrompt.iconNames) f.icon.atlas.spriteList.Add(new UIAtlas.Sprite { name = icon });
+				f.extendAtlas = f.icon.atlas;
+				f.desp = Text(item, "Desc");
+				open.itemPrefab = Resources.AsPrefab(item);
+				Resources.Register("AlertPrefab/FeaturesOpen/FeaturesOpenPanel", Resources.AsPrefab(window));
 			}
 			if (Resources.Load("GuanqiaOhter/unlockEf_small_prefab") == null)
 			{

@@ -172,11 +172,17 @@ namespace GameServerStandIn
 			return "<Data><info unlockable=\"" + string.Join(",", able) + "\" unlocked=\"" + string.Join(",", p.Unlocked) + "\"/></Data>";
 		}
 
+		/// <summary>The player saw the features open (one id, or the list the feature window was given): each that could open is confirmed.</summary>
 		string ConfirmUnlock(Player p, Request r)
 		{
-			int feature = r.Int("featureId");
-			bool ok = Unlockable(p, feature);
-			if (ok) p.Unlocked.Add(feature);
+			bool ok = false;
+			foreach (string id in r["featureId"].Split(','))
+			{
+				int feature;
+				if (!int.TryParse(id, out feature) || !Unlockable(p, feature)) continue;
+				p.Unlocked.Add(feature);
+				ok = true;
+			}
 			return "<Data><result value=\"" + (ok ? 1 : 0) + "\"/></Data>";
 		}
 

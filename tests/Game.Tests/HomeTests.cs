@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using GameHost;
 using GameServerStandIn;
 using UnityEngine;
@@ -43,6 +45,90 @@ namespace Game.Tests
 					Assert.False(home.gameObject.activeInHierarchy);
 				}
 				Assert.Equal("XianFu_XT", Application.loadedLevelName);
+			}
+		}
+
+		/// <summary>Frames at the pace of the clock, for what the game counts in real seconds (its System.Timers).</summary>
+		static bool RealTime(GameHost.Game game, Func<bool> done, double seconds)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+			while (DateTime.UtcNow < end)
+			{
+				if (done()) return true;
+				game.Frames(1);
+				Thread.Sleep(33);
+			}
+			return done();
+		}
+
+		static bool Asked(GameHost.Game game, string command)
+		{
+			lock (game.Server.Requests) return game.Server.Requests.Contains("/game " + command);
+		}
+
+		[Fact]
+		public void MpComesBackWithTheCountdownUpToTheLevelsLimit()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				Player p = game.Server.World.Find("hero2026");
+				PlayerDB player = game.DB.m_PlayerDB;
+				p.Mp = 98;
+				game.DB.F_ChangeStats(BtnType.ShouYe);
+				Assert.True(game.RunUntil(() => player.F_getPlayerMp() == 98, 300));
+				UILabel timer = Label(game.HomeCommonUI, "MpTimer/Time");
+				Assert.True(RealTime(game, () => timer.text == "Mp:  00:00:02", 1));
+				Assert.True(RealTime(game, () => timer.text == "Mp:  00:00:01", 2));
+				Assert.Equal(98, player.F_getPlayerMp());
+				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 99, 2));
+				Assert.True(RealTime(game, () => Asked(game, "UPDATE_ENGERGY"), 3), "the regen clock asks the server");
+				Assert.True(game.RunUntil(() => p.Mp == 99, 100));
+				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 100, 3));
+				game.Frames(150);
+				Assert.Equal(100, player.F_getPlayerMp());
+				Assert.Equal("Mp:  00:00:00", timer.text);
+			}
+		}
+
+		[Fact]
+		public void ALockedFeatureShowsWhenItOpensAndOpensWithTheLevel()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				GameObject shop = game.HomeLocks.n_UpdateShowYeSystemLimitButtonArr[3], formation = game.HomeLocks.n_UpdateShowYeSystemLimitButtonArr[2];
+				GameObject shopLock = game.HomeLocks.n_UpdateShowYeSystemLimitButtonParentArr[3].transform.Find("LimitButton_Big(Clone)").gameObject;
+				Assert.False(shop.activeSelf);
+				GameHost.Game.Click(shopLock);
+				Assert.Equal(ResourcePack.Strings[5003], GameHost.Game.TipText());
+
+				Player p = game.Server.World.Find("hero2026");
+				p.Level = GameWorld.FeatureLevels[2];
+				NewFeaturesInspector.NewInstance().RequestNewFeatureIDList(NewFeaturesInspector.ReqType.AllFeature, null);
+				Assert.True(game.RunUntil(() => shop.activeSelf && shopLock == null, 300));
+				Assert.True(shop.GetComponent<BoxCollider>().enabled);
+				Assert.False(formation.GetComponent<BoxCollider>().enabled);
+				Assert.Empty(p.Unlocked);
+
+				FeatureItem shopItem = Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(FeatureItem)), f => ((FeatureItem)f).desp.text == ResourcePack.Strings[5003]) as FeatureItem;
+				GameHost.Game.Click(shopItem.gameObject);
+				Assert.True(game.RunUntil(() => p.Unlocked.Count == 3, 300));
+				Assert.True(game.UnderBar.m_CommonPanel[(int)BtnType.ShangCheng].gameObject.activeInHierarchy);
+			}
+		}
+
+		[Fact]
+		public void TheGameComesBackToTheHomeSceneOnThePanelItNames()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				game.DB.F_ChangeScence("Shop", BtnType.ShouYe);
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "Shop", 10));
+				game.DB.F_ChangeScence("XianFu_XT", BtnType.Zhengrong);
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 10));
+				game.Frames(5);
+				Assert.True(game.UnderBar.m_CommonPanel[(int)BtnType.Zhengrong].gameObject.activeInHierarchy);
+				Assert.False(game.UnderBar.m_CommonPanel[(int)BtnType.ShouYe].gameObject.activeInHierarchy);
+				Assert.Equal("Xianfu_bianse", game.UnderBar.bg[3].GetComponent<UISprite>().spriteName);
 			}
 		}
 	}
