@@ -3,8 +3,8 @@
 // features (UnderBar_ScrollMgr) with the locks of the features not yet open, the "more"
 // layer and box animation of the bottom bar, the ShouYe panel (current level and its
 // rewards, the GuanQiaCEO that switches it with the level choice and the level fight), and
-// the XianFu panel (the idle defence: RefreshEnemy, the boss, the box button, the "+N"
-// labels). Art is blank. The level choice and the level fight inside the GuanQiaCEO are
+// the XianFu panel (the idle defence: RefreshEnemy and the boss; the box button is on the
+// bar, the "+N" labels on the info bar). Art is blank. The level choice and the level fight inside the GuanQiaCEO are
 // built by a method GuanQiaCEO_<field>(parent) where one is written, bare panels otherwise.
 using System.Reflection;
 using UnityEngine;
@@ -47,6 +47,8 @@ namespace GameHost
 			anchor.transform.parent.gameObject.AddComponent<ScreenLocker>();
 			HomeCommonUI = Child(anchor, "CommonUI");
 			BasicPlayerInfoMgr info = Child(HomeCommonUI, "PlayerInfo").AddComponent<BasicPlayerInfoMgr>();
+			info.gameObject.AddComponent<BoxCollider>();
+			info.gameObject.AddComponent<Btn_PlayerInfo>();
 			info.PlayerLevel = Text(info.gameObject, "Level");
 			info.NickName = Text(info.gameObject, "NickName");
 			info.Gold = Text(info.gameObject, "Gold");
@@ -59,6 +61,8 @@ namespace GameHost
 			timer.CountDownTime = Label(timer.gameObject, "Time");
 			GuangBoTextChange news = Child(HomeCommonUI, "GuangBo").AddComponent<GuangBoTextChange>();
 			news.Lab_GuangBoTextObj = Label(news.gameObject, "Text");
+			AddNumLabels<Add_GoldNum>(HomeCommonUI, "Add_GoldNum");
+			AddNumLabels<Add_ExpNum>(HomeCommonUI, "Add_ExpNum");
 
 			GameObject menu = Child(anchor, "ScrollMenu");
 			HomeScroll = menu.AddComponent<UnderBar_ScrollMgr>();
@@ -112,7 +116,7 @@ namespace GameHost
 			return Resources.AsPrefab(b);
 		}
 
-		/// <summary>After the panels: the menu shows the same panels; the bar's "more" layer and box animation.</summary>
+		/// <summary>After the panels: the menu shows the same panels; the bar's "more" layer, box animation and the player's box button.</summary>
 		void HomeBar(GameObject bar)
 		{
 			HomeScroll.m_CommonPanel = UnderBar.m_CommonPanel;
@@ -127,6 +131,7 @@ namespace GameHost
 			anim.m_UnderBarUIType = EM_UnderBarUI.XianFu;
 			anim.BoxAnim = Sprite(bar, "BoxAnim");
 			anim.BoxAnim_UIAtlas = Frames(bar, "BoxOpen", 5);
+			BoxButton(bar);
 		}
 
 		//--------------------------------------------------------------- ShouYe
@@ -175,7 +180,7 @@ namespace GameHost
 		}
 
 		//--------------------------------------------------------------- XianFu
-		/// <summary>The XianFu idle defence: RefreshEnemy with its seats, prefabs and effects; the box button; the "+N" labels.</summary>
+		/// <summary>The XianFu idle defence: RefreshEnemy with its seats, prefabs and effects (its box button is on the bar, its "+N" labels on the info bar).</summary>
 		MonoBehaviour HomePanel_XianFu(GameObject parent)
 		{
 			GameObject p = Panel(parent, "XianFuPanel");
@@ -215,9 +220,6 @@ namespace GameHost
 			re.m_OtherActiveObj = new GameObject[0];
 			re.m_OtherObj = new GameObject[0];
 
-			AddNumLabels<Add_GoldNum>(p, "Add_GoldNum");
-			AddNumLabels<Add_ExpNum>(p, "Add_ExpNum");
-			BoxButton(p);
 			return re;
 		}
 
@@ -375,7 +377,7 @@ namespace GameHost
 		}
 
 		//--------------------------------------------------------------- prefabs loaded by name
-		/// <summary>The box-result window (AlertMgr's Home_Pro_ComfirmBox), the window of the features that can open, and the glow of a feature just unlocked, unless another screen registered them.</summary>
+		/// <summary>The box-result window (AlertMgr's Home_Pro_ComfirmBox), the window of the features that can open, the player's basic info window, and the glow of a feature just unlocked, unless another screen registered them.</summary>
 		void Resource_JobBHome()
 		{
 			if (Resources.Load("AlertPrefab/Pro_ComfirmBox") == null)
@@ -406,6 +408,12 @@ namespace GameHost
 				f.desp = Text(item, "Desc");
 				open.itemPrefab = Resources.AsPrefab(item);
 				Resources.Register("AlertPrefab/FeaturesOpen/FeaturesOpenPanel", Resources.AsPrefab(window));
+			}
+			if (Resources.Load("AlertPrefab/Pro_PlayerBasicInfo") == null)
+			{
+				GameObject basic = new GameObject("Pro_PlayerBasicInfo");
+				basic.AddComponent<UIPanel>();
+				Resources.Register("AlertPrefab/Pro_PlayerBasicInfo", Resources.AsPrefab(basic));
 			}
 			if (Resources.Load("GuanqiaOhter/unlockEf_small_prefab") == null)
 			{

@@ -32,6 +32,11 @@ namespace Game.Tests
 				UIShouYeMgr home = (UIShouYeMgr)game.UnderBar.m_CommonPanel[(int)BtnType.ShouYe];
 				Assert.Equal("第 1 关", home.m_LevelIndexLabel.text);
 				Assert.Equal("第一章", home.ChapterNum.text);
+				p.DefCount = 3;
+				GameHost.Game.Click(info.transform.Find("PlayerInfo").gameObject);
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getDefCount() == 3, 300), "DEFEN_COUNT");
+				Assert.NotNull(GameObject.Find("Alert_Home_PlayerBasicInfo"));
+				GameHost.Game.Tagged<AlertMgr>("EventManager").F_SetAlertRetVal(AlertMgr.EM_AlertRetVal.OK);
 
 				string[] clicks = { "F_Click_XianFuBtn", "F_Click_Qianghuan", "F_Click_Taofa", "F_Click_Zhengrong", "F_Click_ShangCheng" };
 				BtnType[] shows = { BtnType.XianFu, BtnType.Qianghuan, BtnType.Taofa, BtnType.Zhengrong, BtnType.ShangCheng };

@@ -263,6 +263,10 @@ public class DelegateMgr : EventHandler
         {
             IsBoss_LeaveTimeCD = true;
         }
+        else if (n_gameEvent == EM_GAMEEVENT.AsyncWait_OpenBox_XianFu)
+        {
+            IsAsyncWait_OpenBox_XianFu = true;
+        }
         else if (n_gameEvent == EM_GAMEEVENT.Add_GoldNum)
         {
             IsAdd_GoldNum = (int)par1;

@@ -194,12 +194,12 @@ public class ThreadSafeHandle : MonoBehaviour {
     }
 
     private void F_PlayerOpenBoxDataHandle() {
-        if (n_DBManager == null || n_DBManager.m_XianFuDB == null) {
+        if (n_DBManager == null || n_DBManager.m_PlayerDB == null) {
             return;
         }
-        if (n_DBManager.m_XianFuDB.F_GetCardDataResultStatus() == true) {
-            n_DBManager.m_XianFuDB.F_SetGetCardDataResultStatus();
-            n_DBManager.m_PlayerDB.AddPlayerThing(n_DBManager.m_XianFuDB.F_GetCardData().n_CardGID, n_DBManager.m_XianFuDB.F_GetCardData().n_CardID);
+        if (n_DBManager.m_PlayerDB.F_GetCardDataResultStatus() == true) {
+            n_DBManager.m_PlayerDB.F_SetGetCardDataResultStatus();
+            n_DBManager.m_PlayerDB.AddPlayerThing(n_DBManager.m_PlayerDB.F_GetCardData().n_CardGID, n_DBManager.m_PlayerDB.F_GetCardData().n_CardID);
             n_DelegateMgr.F_DelegateEM(EM_GAMEEVENT.AsyncWait_OpenBox_XianFu,null,null);
         }
     }

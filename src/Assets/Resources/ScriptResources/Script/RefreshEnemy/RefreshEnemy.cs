@@ -162,6 +162,12 @@ public class RefreshEnemy : MonoBehaviour
         }
     }
 
+    //底部导航栏切换到仙府面板时调用;
+    void ResetPanel()
+    {
+        ResetXianfu();
+    }
+
     public void ResetXianfu()
     {
         MonstParentRoot.SetActiveRecursively(false);
@@ -191,9 +197,9 @@ public class RefreshEnemy : MonoBehaviour
     void Update()
     {
         //是否需要增加怪物;
-        if (m_DelegateMgr.F_Get_IsAddMonster_Seat() != -1)
+        if (m_DelegateMgr.F_Get_IsAddMonster_Seat() > 0)
         {
-            m_AddMonstSeat = m_DelegateMgr.F_Get_IsAddMonster_Seat();
+            m_AddMonstSeat = m_DelegateMgr.F_Get_IsAddMonster_SeatEx().seatIndex;
             AddMonsterInList();
             m_DelegateMgr.F_ReSet_IsAddMonster_Seat();
 
