@@ -4,8 +4,10 @@
 // layer and box animation of the bottom bar, the ShouYe panel (current level and its
 // rewards, the GuanQiaCEO that switches it with the level choice and the level fight), and
 // the XianFu panel (the idle defence: RefreshEnemy and the boss; the box button is on the
-// bar, the "+N" labels on the info bar). Art is blank. The level choice and the level fight inside the GuanQiaCEO are
-// built by a method GuanQiaCEO_<field>(parent) where one is written, bare panels otherwise.
+// bar, the "+N" labels on the info bar). Art is blank. The level choice and the level fight
+// inside the GuanQiaCEO are built by a method GuanQiaCEO_<field>(parent) where one is
+// written, bare panels otherwise; its login reward and ad windows are the prefabs
+// "Prefabs/LoginRewardPanel" and "Prefabs/LoginADPanel" where a screen registers them.
 using System.Reflection;
 using UnityEngine;
 using BtnType = UnderBarNew_BtnMgr.showBtn_type;

@@ -85,7 +85,6 @@ namespace GameServerStandIn
 				ctx.Response.Close();
 			}
 			catch (Exception) { }	// the listener was stopped, or the game went away, while it was answered
-
 		}
 
 		byte[] Route(string path, string post, ref int status)

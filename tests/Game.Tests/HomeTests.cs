@@ -32,6 +32,7 @@ namespace Game.Tests
 				UIShouYeMgr home = (UIShouYeMgr)game.UnderBar.m_CommonPanel[(int)BtnType.ShouYe];
 				Assert.Equal("第 1 关", home.m_LevelIndexLabel.text);
 				Assert.Equal("第一章", home.ChapterNum.text);
+				Assert.Equal("100", home.RW_Gold.text);
 				p.DefCount = 3;
 				GameHost.Game.Click(info.transform.Find("PlayerInfo").gameObject);
 				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getDefCount() == 3, 300), "DEFEN_COUNT");
