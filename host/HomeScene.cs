@@ -3,6 +3,7 @@
 // the other panels from Resources ("allPanel/..."). Each panel is built by a method
 // HomePanel_<showBtn_type name>(parent) where one is written; the others are bare panels.
 // The scene's other objects are added by each method HomePart_<name>(anchor).
+// Around them: the info bar and feature menu (HomeTop) and the bar's extras (HomeBar).
 using System.Reflection;
 using UnityEngine;
 using BtnType = UnderBarNew_BtnMgr.showBtn_type;
@@ -32,6 +33,7 @@ namespace GameHost
 				UnderBar.GreedLight[i] = Child(button, "light");
 				UnderBar.GreedLight[i].AddComponent<UISprite>();
 			}
+			HomeTop(anchor);
 			UnderBar.m_CommonPanel = new MonoBehaviour[6];
 			for (int i = 0; i < 6; i++)
 			{
@@ -44,6 +46,7 @@ namespace GameHost
 			}
 			foreach (MethodInfo part in typeof(Game).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
 				if (part.Name.StartsWith("HomePart_")) part.Invoke(this, new object[] { anchor });
+			HomeBar(bar);
 		}
 	}
 }

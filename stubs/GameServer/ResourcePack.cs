@@ -44,6 +44,8 @@ namespace GameServerStandIn
 				SqliteCommand cmd = c.CreateCommand();
 				cmd.CommandText = "CREATE TABLE strDB (strid int, cn text, en text)";
 				cmd.ExecuteNonQuery();
+				foreach (System.Reflection.MethodInfo m in typeof(ResourcePack).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+					if (m.Name.StartsWith("Tables_")) m.Invoke(null, new object[] { c });
 				foreach (KeyValuePair<int, string> s in Strings)
 				{
 					cmd = c.CreateCommand();

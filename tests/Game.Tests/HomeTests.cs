@@ -1,0 +1,141 @@
+using System;
+using System.Threading;
+using GameHost;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using BtnType = UnderBarNew_BtnMgr.showBtn_type;
+
+namespace Game.Tests
+{
+	/// <summary>The home screen: the player's info, the MP timer, the news marquee, the bottom bar and the locked features.</summary>
+	[Collection("game")]
+	public class HomeTests
+	{
+		static UILabel Label(GameObject root, string path) { return root.transform.Find(path).GetComponent<UILabel>(); }
+
+		static GameObject BarButton(GameHost.Game game, string click) { return game.UnderBar.transform.Find(click).gameObject; }
+
+		[Fact]
+		public void HomeShowsThePlayerAndTheNewsAndTheBarSwitchesPanels()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				Player p = game.Server.World.Find("hero2026");
+				GameObject info = game.HomeCommonUI;
+				Assert.Equal(p.Nickname, Label(info, "PlayerInfo/NickName").text);
+				Assert.Equal("1", Label(info, "PlayerInfo/Level").text);
+				Assert.Equal("1000", Label(info, "PlayerInfo/Gold").text);
+				Assert.Equal("100 / 100", Label(info, "PlayerInfo/HpBar").text);
+				Assert.Equal("0 / 100", Label(info, "PlayerInfo/ExpBarFont").text);
+				Assert.Equal(game.Server.World.News[0].Value, Label(info, "GuangBo/Text").text);
+				UIShouYeMgr home = (UIShouYeMgr)game.UnderBar.m_CommonPanel[(int)BtnType.ShouYe];
+				Assert.Equal("第 1 关", home.m_LevelIndexLabel.text);
+				Assert.Equal("第一章", home.ChapterNum.text);
+				Assert.Equal("100", home.RW_Gold.text);
+				p.DefCount = 3;
+				GameHost.Game.Click(info.transform.Find("PlayerInfo").gameObject);
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getDefCount() == 3, 300), "DEFEN_COUNT");
+				Assert.NotNull(GameObject.Find("Alert_Home_PlayerBasicInfo"));
+				GameHost.Game.Tagged<AlertMgr>("EventManager").F_SetAlertRetVal(AlertMgr.EM_AlertRetVal.OK);
+
+				string[] clicks = { "F_Click_XianFuBtn", "F_Click_Qianghuan", "F_Click_Taofa", "F_Click_Zhengrong", "F_Click_ShangCheng" };
+				BtnType[] shows = { BtnType.XianFu, BtnType.Qianghuan, BtnType.Taofa, BtnType.Zhengrong, BtnType.ShangCheng };
+				for (int i = 0; i < clicks.Length; i++)
+				{
+					GameHost.Game.Click(BarButton(game, clicks[i]));
+					MonoBehaviour panel = game.UnderBar.m_CommonPanel[(int)shows[i]];
+					Assert.True(game.RunUntil(() => panel.gameObject.activeInHierarchy, 300), clicks[i]);
+					Assert.Equal("Xianfu_bianse", game.UnderBar.bg[i].GetComponent<UISprite>().spriteName);
+					Assert.True(game.UnderBar.GreedLight[i].GetComponent<UISprite>().enabled);
+					Assert.False(home.gameObject.activeInHierarchy);
+				}
+				Assert.Equal("XianFu_XT", Application.loadedLevelName);
+			}
+		}
+
+		/// <summary>Frames at the pace of the clock, for what the game counts in real seconds (its System.Timers).</summary>
+		static bool RealTime(GameHost.Game game, Func<bool> done, double seconds)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+			while (DateTime.UtcNow < end)
+			{
+				if (done()) return true;
+				game.Frames(1);
+				Thread.Sleep(33);
+			}
+			return done();
+		}
+
+		static bool Asked(GameHost.Game game, string command)
+		{
+			lock (game.Server.Requests) return game.Server.Requests.Contains("/game " + command);
+		}
+
+		[Fact]
+		public void MpComesBackWithTheCountdownUpToTheLevelsLimit()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				Player p = game.Server.World.Find("hero2026");
+				PlayerDB player = game.DB.m_PlayerDB;
+				p.Mp = 98;
+				game.DB.F_ChangeStats(BtnType.ShouYe);
+				Assert.True(game.RunUntil(() => player.F_getPlayerMp() == 98, 300));
+				UILabel timer = Label(game.HomeCommonUI, "MpTimer/Time");
+				Assert.True(RealTime(game, () => timer.text == "Mp:  00:00:02", 1));
+				Assert.True(RealTime(game, () => timer.text == "Mp:  00:00:01", 2));
+				Assert.Equal(98, player.F_getPlayerMp());
+				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 99, 2));
+				Assert.True(RealTime(game, () => Asked(game, "UPDATE_ENGERGY"), 3), "the regen clock asks the server");
+				Assert.True(game.RunUntil(() => p.Mp == 99, 100));
+				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 100, 3));
+				game.Frames(150);
+				Assert.Equal(100, player.F_getPlayerMp());
+				Assert.Equal("Mp:  00:00:00", timer.text);
+			}
+		}
+
+		[Fact]
+		public void ALockedFeatureShowsWhenItOpensAndOpensWithTheLevel()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				GameObject shop = game.HomeLocks.n_UpdateShowYeSystemLimitButtonArr[3], formation = game.HomeLocks.n_UpdateShowYeSystemLimitButtonArr[2];
+				GameObject shopLock = game.HomeLocks.n_UpdateShowYeSystemLimitButtonParentArr[3].transform.Find("LimitButton_Big(Clone)").gameObject;
+				Assert.False(shop.activeSelf);
+				GameHost.Game.Click(shopLock);
+				Assert.Equal(ResourcePack.Strings[5003], GameHost.Game.TipText());
+
+				Player p = game.Server.World.Find("hero2026");
+				p.Level = GameWorld.FeatureLevels[2];
+				NewFeaturesInspector.NewInstance().RequestNewFeatureIDList(NewFeaturesInspector.ReqType.AllFeature, null);
+				Assert.True(game.RunUntil(() => shop.activeSelf && shopLock == null, 300));
+				Assert.True(shop.GetComponent<BoxCollider>().enabled);
+				Assert.False(formation.GetComponent<BoxCollider>().enabled);
+				Assert.Empty(p.Unlocked);
+
+				FeatureItem shopItem = Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(FeatureItem)), f => ((FeatureItem)f).desp.text == ResourcePack.Strings[5003]) as FeatureItem;
+				GameHost.Game.Click(shopItem.gameObject);
+				Assert.True(game.RunUntil(() => p.Unlocked.Count == 3, 300));
+				Assert.True(game.UnderBar.m_CommonPanel[(int)BtnType.ShangCheng].gameObject.activeInHierarchy);
+			}
+		}
+
+		[Fact]
+		public void TheGameComesBackToTheHomeSceneOnThePanelItNames()
+		{
+			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			{
+				game.DB.F_ChangeScence("Shop", BtnType.ShouYe);
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "Shop", 10));
+				game.DB.F_ChangeScence("XianFu_XT", BtnType.Zhengrong);
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 10));
+				game.Frames(5);
+				Assert.True(game.UnderBar.m_CommonPanel[(int)BtnType.Zhengrong].gameObject.activeInHierarchy);
+				Assert.False(game.UnderBar.m_CommonPanel[(int)BtnType.ShouYe].gameObject.activeInHierarchy);
+				Assert.Equal("Xianfu_bianse", game.UnderBar.bg[3].GetComponent<UISprite>().spriteName);
+			}
+		}
+	}
+}
