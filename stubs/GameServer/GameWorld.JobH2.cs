@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the card gallery (GalleryDB: HAS_CARD_COUNT, HAS_CARD_LIST)
 // and the new-player guide (LoginDB's GAME_GUIDE, ServerNewerStatusHandle's GET_GAME_GUIDE_STEP
-// and RECORD_GAME_GUIDE_STEP, CommonTool's CONFIRM_UNLOCK), with the config tables the gallery
+// and RECORD_GAME_GUIDE_STEP), with the config tables the gallery
 // reads (generalDB, equDB, TuJian, SkillDB) in the resource pack.
 //
 // The gallery of a player holds every card it ever owned: each count request adds the cards
@@ -31,7 +31,6 @@ namespace GameServerStandIn
 		public readonly bool[] GuideTaken = new bool[10];
 		/// <summary>The home guide's step (ServerNewerStatusHandle: 0 new .. 5 done).</summary>
 		public int GuideRecordedStep;
-		public readonly HashSet<int> ConfirmedFeatures = new HashSet<int>();
 	}
 
 	public sealed partial class GameWorld
@@ -51,7 +50,6 @@ namespace GameServerStandIn
 			m_Game["GAME_GUIDE"] = GameGuide;
 			m_Game["GET_GAME_GUIDE_STEP"] = (p, r) => "<Data><Step value=\"" + Guide(p).GuideRecordedStep + "\"/></Data>";
 			m_Game["RECORD_GAME_GUIDE_STEP"] = RecordGuideStep;
-			m_Game["CONFIRM_UNLOCK"] = ConfirmUnlock;
 		}
 
 		//--------------------------------------------------------------- gallery
@@ -145,14 +143,6 @@ namespace GameServerStandIn
 			if (step < 0 || step > GuideStepsDone) return Result(false);
 			Guide(p).GuideRecordedStep = step;
 			return Result(true);
-		}
-
-		string ConfirmUnlock(Player p, Request r)
-		{
-			int feature = r.Int("featureId", 0);
-			if (feature <= 0) return "<Data><result value=\"0\"/></Data>";
-			p.ConfirmedFeatures.Add(feature);
-			return "<Data><result value=\"1\"/></Data>";
 		}
 	}
 
