@@ -261,6 +261,7 @@ namespace GameHost
 			CardInfo_DetailDescManager m = alert.AddComponent<CardInfo_DetailDescManager>();
 			m.m_CardDetailObj = Child(alert, "CardDetail");
 			m.m_CardDetailObj.AddComponent<CardDetailManager>().n_InfoPanelManager = CardInfoPanel(m.m_CardDetailObj);
+			m.m_CardDetailObj.GetComponent<CardDetailManager>().n_InfoPanelManager.gameObject.tag = "CardDetailInfoPanel";
 			m.m_LeftBtnObj = AlertButton(alert, "Left", out m.m_LeftBtnLableObj);
 			m.m_MidBtnObj = AlertButton(alert, "Mid", out m.m_MidBtnLableObj);
 			m.m_rightBtnObj = AlertButton(alert, "Right", out m.m_RightBtnLableObj);

@@ -1,5 +1,5 @@
 // The start of the game: the card gallery (allPanel/TujianPanel, opened from the home scene)
-// with the card detail alert that it opens (AlertPrefab/CardInfo_DetailDesc), and the scenes
+// (its card detail alert, AlertPrefab/CardInfo_DetailDesc, is the one of JobE.cs), and the scenes
 // of the new-player guide that the login sends a new player to (FirstPowerUpFight, the first
 // fight; FirstFormation, the first formation). Art is blank: sprites and labels are empty
 // widgets; the few atlases the scripts measure hold named sprites with a size.
@@ -153,63 +153,6 @@ namespace GameHost
 			JobH2Kit.Send(skill, "Close", skill, "OnClick_Close");
 			info.Pre_SkillInfo = JobH2Kit.Prefab(skill);
 			return JobH2Kit.Prefab(item);
-		}
-
-		/// <summary>The card detail alert (AlertMgr's DetailDesc): the card's face and either its story and skills or an item's text.</summary>
-		void Resource_JobH2CardDetail()
-		{
-			GameObject root = JobH2Kit.Asset("CardInfo_DetailDesc");
-			CardInfo_DetailDescManager m = root.AddComponent<CardInfo_DetailDescManager>();
-
-			m.m_CardDetailObj = Child(root, "CardDetail");
-			CardDetailManager detail = m.m_CardDetailObj.AddComponent<CardDetailManager>();
-			GameObject face = Child(m.m_CardDetailObj, "InfoPanel");
-			face.tag = "CardDetailInfoPanel";
-			CardDetail_InfoPanelManager f = face.AddComponent<CardDetail_InfoPanelManager>();
-			f.n_CardNameLable = JobH2Kit.Text(face, "Name");
-			f.n_CardLevelLable = JobH2Kit.Text(face, "Level");
-			f.n_CardATKTitleIco = JobH2Kit.Widget<UISprite>(face, "ATKTitleIco");
-			f.n_CardDEFTitleIco = JobH2Kit.Widget<UISprite>(face, "DEFTitleIco");
-			f.n_CardATKTitleLable = JobH2Kit.Text(face, "ATKTitle");
-			f.n_CardDEFTitleLable = JobH2Kit.Text(face, "DEFTitle");
-			f.n_CardATKLable = JobH2Kit.Text(face, "ATK");
-			f.n_CardDEFLable = JobH2Kit.Text(face, "DEF");
-			f.n_CardJOBTitleIco = JobH2Kit.Widget<UISprite>(face, "JOBTitleIco");
-			f.n_CardHPTitleIco = JobH2Kit.Widget<UISprite>(face, "HPTitleIco");
-			f.n_CardJOBLabel = JobH2Kit.Text(face, "JOB");
-			f.n_CardHPLabel = JobH2Kit.Text(face, "HP");
-			f.n_CardImageSprite = JobH2Kit.Widget<UISprite>(Child(face, "ImageFrame"), "Image");
-			f.n_CardBoxStyleSprite = JobH2Kit.Widget<UISprite>(face, "BoxStyle");
-			f.n_CardPropertySprite = JobH2Kit.Widget<UISprite>(face, "Property");
-			f.n_CardBGSprite = JobH2Kit.Widget<UISprite>(face, "BG");
-			f.n_CardExpSprite = JobH2Kit.Widget<UIFilledSprite>(face, "Exp");
-			f.n_StarSpriteArr = new UISprite[5];
-			for (int i = 0; i < 5; i++) f.n_StarSpriteArr[i] = JobH2Kit.Widget<UISprite>(face, "Star" + i);
-			detail.n_InfoPanelManager = f;
-
-			m.m_MonsterDetailPanelObj = Child(root, "MonsterDetailPanel");
-			CardDetail_MonsterDetailPanelManager human = m.m_MonsterDetailPanelObj.AddComponent<CardDetail_MonsterDetailPanelManager>();
-			human.n_MonsterDetailPanel = Child(m.m_MonsterDetailPanelObj, "More");
-			human.n_CardNameLable = JobH2Kit.Text(m.m_MonsterDetailPanelObj, "Name");
-			human.n_SimpleDescriptionLable = JobH2Kit.Text(m.m_MonsterDetailPanelObj, "Description");
-			human.n_SkillDescriptionLable = JobH2Kit.Text(m.m_MonsterDetailPanelObj, "Skills");
-			human.n_BattleSkillDescriptionLable = JobH2Kit.Text(m.m_MonsterDetailPanelObj, "BattleSkills");
-
-			m.m_NormalDetailPanelObj = Child(root, "NormalDetailPanel");
-			CardDetail_NormalDetailPanelManager item = m.m_NormalDetailPanelObj.AddComponent<CardDetail_NormalDetailPanelManager>();
-			item.n_CardDetailNormalDetail = Child(m.m_NormalDetailPanelObj, "More");
-			item.n_CardNameLable = JobH2Kit.Text(m.m_NormalDetailPanelObj, "Name");
-			item.n_SimpleDescriptionLable = JobH2Kit.Text(m.m_NormalDetailPanelObj, "Description");
-
-			m.m_LeftBtnObj = JobH2Kit.Send(root, "LeftBtn", root, "");
-			m.m_MidBtnObj = JobH2Kit.Send(root, "MidBtn", root, "");
-			m.m_rightBtnObj = JobH2Kit.Send(root, "RightBtn", root, "");
-			m.m_LeftBtnLableObj = Label(m.m_LeftBtnObj, "Label");
-			m.m_MidBtnLableObj = Label(m.m_MidBtnObj, "Label");
-			m.m_RightBtnLableObj = Label(m.m_rightBtnObj, "Label");
-			m.nArrowObj_left = Child(root, "ArrowLeft");
-			m.nArrowObj_right = Child(root, "ArrowRight");
-			Resources.Register("AlertPrefab/CardInfo_DetailDesc", JobH2Kit.Prefab(root));
 		}
 			//--------------------------------------------------------------- guide
 		/// <summary>Named children that the guide's managers switch on one at a time (finger, tips box, cover animations).</summary>

@@ -60,6 +60,13 @@ namespace GameServerStandIn
 		public int[] Tags = new int[0];
 	}
 
+	public sealed class GallerySkillConfig
+	{
+		public int Id, IsReLife;
+		public string Name, Desc;
+		public string Pic { get { return "JS_" + Id + ".png"; } }
+	}
+
 	public sealed partial class GameWorld
 	{
 		public const int ListPageSize = 10;
@@ -76,7 +83,18 @@ namespace GameServerStandIn
 			new CardConfig { Id = 60060, Star = 1, Race = 3, MinAtk = 30, MaxAtk = 40, MinDef = 20, MaxDef = 25, GrowAtk = 1, GrowDef = 1, Name = "山野小妖", Desc = "山里的小妖" },
 			new CardConfig { Id = 60002, Star = 2, Race = 1, MinAtk = 40, MaxAtk = 50, MinDef = 30, MaxDef = 35, GrowAtk = 2, GrowDef = 2, Job = 3, Name = "白衣书生", Desc = "读书的书生" },
 			new CardConfig { Id = 60001, Star = 4, Race = 4, MinAtk = 80, MaxAtk = 100, MinDef = 60, MaxDef = 80, GrowAtk = 5, GrowDef = 5, Skills = new[] { 1002, 0, 0, 0, 0 }, Name = "镇岳天王", Desc = "镇守山岳的天王" },
-		}.ToDictionary(c => c.Id);
+		}.Concat(GalleryCards()).ToDictionary(c => c.Id);
+
+		/// <summary>More cards, so that the gallery (图鉴) has pages: 人 (race 1) 4- to 1-star, two 仙 (race 2).</summary>
+		static IEnumerable<CardConfig> GalleryCards()
+		{
+			string[] ren = { "青云剑客", "长风刀客", "明月游侠", "山野樵夫", "江湖郎中", "镖局镖头", "书院书生", "村口铁匠", "渡口船夫", "酒楼掌柜", "茶馆说书", "街头货郎", "田间农夫" };
+			int[] stars = { 4, 4, 4, 3, 3, 3, 3, 2, 2, 2, 2, 1, 1 };
+			for (int i = 0; i < ren.Length; i++)
+				yield return new CardConfig { Id = 60101 + i, Star = stars[i], Race = 1, MinAtk = 10 * stars[i], MaxAtk = 15 * stars[i], MinDef = 10 * stars[i], MaxDef = 15 * stars[i], GrowAtk = stars[i], GrowDef = stars[i], Name = ren[i], Desc = ren[i] + "的传说" };
+			yield return new CardConfig { Id = 60201, Star = 3, Race = 2, MinAtk = 30, MaxAtk = 45, MinDef = 30, MaxDef = 45, GrowAtk = 3, GrowDef = 3, Name = "云中仙子", Desc = "云中仙子的传说" };
+			yield return new CardConfig { Id = 60202, Star = 2, Race = 2, MinAtk = 20, MaxAtk = 30, MinDef = 20, MaxDef = 30, GrowAtk = 2, GrowDef = 2, Name = "蓬莱童子", Desc = "蓬莱童子的传说" };
+		}
 
 		public static readonly Dictionary<int, EquipmentConfig> EquipmentConfigs = new[]
 		{
@@ -84,6 +102,9 @@ namespace GameServerStandIn
 			new EquipmentConfig { Id = 70002, Star = 2, Type = 12, AddType = 2, AddVal = 25, Name = "玄铁甲", Desc = "坚固的铠甲" },
 			new EquipmentConfig { Id = 70003, Star = 3, Type = 13, MinAtk = 10, MaxAtk = 15, MinDef = 5, MaxDef = 10, Name = "踏云驹", Desc = "踏云而行的骏马" },
 			new EquipmentConfig { Id = 70004, Star = 3, Type = 14, MinAtk = 5, MaxAtk = 10, MinDef = 10, MaxDef = 15, Name = "乾坤镜", Desc = "照见乾坤的宝镜" },
+			new EquipmentConfig { Id = 70005, Star = 1, Type = 11, AddType = 3, AddVal = 10, Name = "玄铁刀", Desc = "沉重的铁刀" },
+			new EquipmentConfig { Id = 70006, Star = 1, Type = 11, AddType = 1, AddVal = 5, Name = "木棍", Desc = "一根木棍" },
+			new EquipmentConfig { Id = 70007, Star = 2, Type = 12, AddType = 4, AddVal = 15, Name = "锁子甲", Desc = "铁环连成的铠甲" },
 		}.ToDictionary(e => e.Id);
 
 		public static readonly Dictionary<int, PropConfig> PropConfigs = new[]
@@ -99,6 +120,13 @@ namespace GameServerStandIn
 			new SkillConfig { Id = 1002, Effect = 11, Name = "镇岳", Desc = "阵容中只能有一张镇岳天王" },
 			new SkillConfig { Id = 1003, Effect = 2, Value = "0.05", Name = "统领", Desc = "队长: 全队防御提升" },
 		}.ToDictionary(s => s.Id);
+
+		/// <summary>The gallery's skills (图鉴, the TuJian table): IsReLife 1 神将 skill, 2 转生 skill.</summary>
+		public static readonly Dictionary<int, GallerySkillConfig> GallerySkillConfigs = new[]
+		{
+			new GallerySkillConfig { Id = 90101, IsReLife = 1, Name = "神将之力", Desc = "神将之力的效果" },
+			new GallerySkillConfig { Id = 90201, IsReLife = 2, Name = "转生之火", Desc = "转生之火的效果" },
+		}.ToDictionary(k => k.Id);
 
 		public static int HpMax(int level) { return 100 + 10 * (level - 1); }
 		public static int MpMax(int level) { return 100 + 10 * (level - 1); }
@@ -249,6 +277,7 @@ namespace GameServerStandIn
 			foreach (EquipmentConfig e in GameWorld.EquipmentConfigs.Values) { s[e.Id] = e.Name; s[100000 + e.Id] = e.Desc; }
 			foreach (PropConfig p in GameWorld.PropConfigs.Values) { s[p.Id] = p.Name; s[100000 + p.Id] = p.Desc; }
 			foreach (SkillConfig k in GameWorld.SkillConfigs.Values) { s[k.Id + 100] = k.Name; s[k.Id + 200] = k.Desc; }
+			foreach (GallerySkillConfig k in GameWorld.GallerySkillConfigs.Values) { s[k.Id] = k.Name; s[100000 + k.Id] = k.Desc; }
 			foreach (int level in GameWorld.SlotLevels.Distinct()) s[OpenLevelText(level)] = level + "级开启";
 			return s;
 		}
@@ -293,6 +322,12 @@ namespace GameServerStandIn
 					Exec(c, "INSERT INTO SkillDB VALUES (" + k.Id + "," + (k.Id + 100) + "," + (k.Id + 200) + ",0," + k.Effect + ",'" + k.Value + "'," + k.Tags.Length + ","
 						+ string.Join(",", tags) + ",0,0)");
 				}
+			}
+			if (!Exists(c, "TuJian"))
+			{
+				Exec(c, "CREATE TABLE TuJian (id int, name int, desc int, isReLife int, pic text, ImgOffsetX text, ImgOffsetY text, ImgSize text, ImgName text)");
+				foreach (GallerySkillConfig k in GameWorld.GallerySkillConfigs.Values)
+					Exec(c, "INSERT INTO TuJian VALUES (" + k.Id + "," + k.Id + "," + (100000 + k.Id) + "," + k.IsReLife + ",'" + k.Pic + "','0','0','1','')");
 			}
 			if (!Exists(c, "LimitDB"))
 			{

@@ -370,12 +370,12 @@ namespace GameServerStandIn
 		public static readonly Dictionary<int, string> JobH1Strings = new Dictionary<int, string>
 		{
 			{ 85, "好友: " }, { 99, "攻击" }, { 100, "防御" }, { 204, "对方已经是你的好友" }, { 205, "对方的好友已满" },
-			{ 206, "你的好友已满" }, { 209, "添加好友成功" }, { 216, "你还没有好友" }, { 501, "等级" }, { 6012, "逍遥仙" },
+			{ 206, "你的好友已满" }, { 209, "添加好友成功" }, { 216, "你还没有好友" }, { 501, "等级" },
 			{ 9011, "每日登录" }, { 9012, "登录游戏" }, { 9013, "今天登录一次" }, { 9021, "讨伐三次" }, { 9022, "讨伐" }, { 9023, "讨伐胜利三次" },
-			{ 9031, "收集卡牌" }, { 9032, "收集" }, { 9033, "收集两张逍遥仙" }, { 9111, "开服活动" }, { 9112, "活动" }, { 9113, "开服七天登录" },
+			{ 9031, "收集卡牌" }, { 9032, "收集" }, { 9033, "收集两张逍遥剑仙" }, { 9111, "开服活动" }, { 9112, "活动" }, { 9113, "开服七天登录" },
 		};
 
-		/// <summary>The task table and the captain card's row, beside the texts.</summary>
+		/// <summary>The task table, beside the texts (the cards are the world's catalogue, Tables_Cards).</summary>
 		static void Tables_JobH1(SqliteConnection c)
 		{
 			ExecTasks(c, "CREATE TABLE IF NOT EXISTS TaskConfigDB (id int, UIBgType int, titleStrId int, contentStrId int, tagStrId int, preType int, preId text, preLv int, preTime int,"
@@ -384,13 +384,6 @@ namespace GameServerStandIn
 			foreach (TaskDef t in GameWorld.TaskTable)
 				ExecTasks(c, "INSERT INTO TaskConfigDB VALUES (" + t.Id + "," + t.UIBgType + "," + t.Title + "," + t.Content + "," + t.Tag + ",0,'',0,0,"
 					+ t.CollectId + "," + t.CollectCount + ",0,0,0,0,0," + t.Gold + "," + t.Exp + "," + t.Cash + ",0,0,0,0,0,0)");
-			ExecTasks(c, "CREATE TABLE IF NOT EXISTS generalDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
-				+ " growMaxAtk float, growMinAtk float, growMaxDef float, growMinDef float, pic text, skill_1 int, skill_2 int, skill_3 int, skill_4 int, skill_5 int,"
-				+ " skill_6 int, skill_7 int, win text, fight text, lose text, grp int, ImgOffsetX int, ImgOffsetY int, ImgSize float, ImgName text, Move_speed float,"
-				+ " Job_type int, Hp int, Hp_grow float, Battle_Skill int, Atk_range int, Anger_limit int, Atk_anger int, Def_anger int, Atk_time float,"
-				+ " Battle_size float, Battle_x int, Battle_y int)");
-			ExecTasks(c, "INSERT INTO generalDB SELECT 60127, 6012, 3, 1, 6012, 20, 10, 20, 10, 1, 1, 1, 1, 'JS_60127', 0, 0, 0, 0, 0, 0, 0, '', '', '', 0,"
-				+ " 0, 0, 1, 'JS_60127', 1, 1, 100, 1, 0, 1, 100, 10, 10, 1, 1, 0, 0 WHERE NOT EXISTS (SELECT 1 FROM generalDB WHERE id = 60127)");
 			foreach (KeyValuePair<int, string> s in JobH1Strings)
 			{
 				SqliteCommand cmd = c.CreateCommand();

@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: the card gallery (GalleryDB: HAS_CARD_COUNT, HAS_CARD_LIST)
 // and the new-player guide (LoginDB's GAME_GUIDE, ServerNewerStatusHandle's GET_GAME_GUIDE_STEP
-// and RECORD_GAME_GUIDE_STEP, CommonTool's CONFIRM_UNLOCK), with the config tables the gallery
-// reads (generalDB, equDB, TuJian, SkillDB) in the resource pack.
+// and RECORD_GAME_GUIDE_STEP, CommonTool's CONFIRM_UNLOCK). The gallery shows the world's one
+// catalogue (GameWorld.Cards.cs: generalDB, equDB, SkillDB, TuJian in the resource pack).
 //
 // The gallery of a player holds every card it ever owned: each count request adds the cards
 // it owns now. The guide: FIRST_LOGIN_CHECK answers the scene the login sends the player to
@@ -55,18 +55,18 @@ namespace GameServerStandIn
 		}
 
 		//--------------------------------------------------------------- gallery
-		static bool IsHuman(int id) { return GalleryCatalog.Find(GalleryCatalog.Humans, id) != null; }
-		static bool IsEqu(int id) { return GalleryCatalog.Find(GalleryCatalog.Equips, id) != null; }
+		static bool IsHuman(int id) { return CardConfigs.ContainsKey(id); }
+		static bool IsEqu(int id) { return EquipmentConfigs.ContainsKey(id); }
 
 		void CollectGallery(Player p)
 		{
 			foreach (Card c in p.Cards) p.Gallery.Add(c.Id);
 		}
 
-		int Count(Player p, GalleryCatalog.Entry[] list)
+		static int Count(Player p, IEnumerable<int> ids)
 		{
 			int n = 0;
-			foreach (GalleryCatalog.Entry e in list) if (p.Gallery.Contains(e.Id)) n++;
+			foreach (int id in ids) if (p.Gallery.Contains(id)) n++;
 			return n;
 		}
 
@@ -74,10 +74,10 @@ namespace GameServerStandIn
 		{
 			CollectGallery(p);
 			int skills = 0;
-			foreach (GalleryCatalog.Entry e in GalleryCatalog.Skills) if (p.GallerySkills.Contains(e.Id)) skills++;
-			return "<Data><has CardHas=\"" + Count(p, GalleryCatalog.Humans) + "\" CardAll=\"" + GalleryCatalog.Humans.Length
-				+ "\" EquHas=\"" + Count(p, GalleryCatalog.Equips) + "\" EquAll=\"" + GalleryCatalog.Equips.Length
-				+ "\" SkillHas=\"" + skills + "\" SkillAll=\"" + GalleryCatalog.Skills.Length + "\"/></Data>";
+			foreach (int id in GallerySkillConfigs.Keys) if (p.GallerySkills.Contains(id)) skills++;
+			return "<Data><has CardHas=\"" + Count(p, CardConfigs.Keys) + "\" CardAll=\"" + CardConfigs.Count
+				+ "\" EquHas=\"" + Count(p, EquipmentConfigs.Keys) + "\" EquAll=\"" + EquipmentConfigs.Count
+				+ "\" SkillHas=\"" + skills + "\" SkillAll=\"" + GallerySkillConfigs.Count + "\"/></Data>";
 		}
 
 		/// <summary>The collected entries of the kinds asked ("god", "equ", "skill", comma-separated; none: all).</summary>
@@ -92,9 +92,9 @@ namespace GameServerStandIn
 				else if (want.Contains("equ") && IsEqu(id)) xml.Append("<equ id=\"" + id + "\"/>");
 			}
 			if (want.Contains("skill"))
-				foreach (GalleryCatalog.Entry e in GalleryCatalog.Skills)
+				foreach (GallerySkillConfig e in GallerySkillConfigs.Values)
 					if (p.GallerySkills.Contains(e.Id))
-						xml.Append("<skill id=\"" + e.Id + "\" name=\"" + e.Name + "\" desc=\"" + e.Desc + "\" pic=\"" + e.Pic + "\" type=\"" + (e.Type - 1) + "\"/>");
+						xml.Append("<skill id=\"" + e.Id + "\" name=\"" + e.Id + "\" desc=\"" + (100000 + e.Id) + "\" pic=\"" + e.Pic + "\" type=\"" + (e.IsReLife - 1) + "\"/>");
 			return xml.Append("</Data>").ToString();
 		}
 
@@ -156,98 +156,20 @@ namespace GameServerStandIn
 		}
 	}
 
-	/// <summary>The gallery's catalogue: the config rows of its cards, equipment and skills, with their texts.</summary>
-	public static class GalleryCatalog
-	{
-		public sealed class Entry
-		{
-			public int Id, Name, Desc, Star, Type, Skill;
-			public string Pic, Text;
-		}
-
-		static Entry E(int id, int star, int type, string text, int skill = 0)
-		{
-			return new Entry { Id = id, Name = id, Desc = id + 100000, Star = star, Type = type, Text = text, Skill = skill, Pic = "JS_" + id + ".png" };
-		}
-
-		/// <summary>Human cards (generalDB): type 1 人 (the role card first, the only five-star one), type 2 仙.</summary>
-		public static readonly Entry[] Humans =
-		{
-			E(60127, 5, 1, "逍遥剑仙", 1001), E(60101, 4, 1, "青云剑客", 1002), E(60102, 4, 1, "长风刀客"), E(60103, 4, 1, "明月游侠"),
-			E(60104, 3, 1, "山野樵夫"), E(60105, 3, 1, "江湖郎中"), E(60106, 3, 1, "镖局镖头"), E(60107, 3, 1, "书院书生"),
-			E(60108, 2, 1, "村口铁匠"), E(60109, 2, 1, "渡口船夫"), E(60110, 2, 1, "酒楼掌柜"), E(60111, 2, 1, "茶馆说书"),
-			E(60112, 1, 1, "街头货郎"), E(60113, 1, 1, "田间农夫"), E(60201, 3, 2, "云中仙子"), E(60202, 2, 2, "蓬莱童子"),
-		};
-
-		/// <summary>Equipment (equDB): type 11 weapons, 12 armour.</summary>
-		public static readonly Entry[] Equips =
-		{
-			E(70101, 3, 11, "青锋剑"), E(70102, 2, 11, "玄铁刀"), E(70103, 1, 11, "木棍"), E(70201, 2, 12, "锁子甲"),
-		};
-
-		/// <summary>Gallery skills (TuJian): Type is isReLife, 1 神将 skill, 2 转生 skill.</summary>
-		public static readonly Entry[] Skills = { E(90101, 0, 1, "神将之力"), E(90201, 0, 2, "转生之火") };
-
-		/// <summary>Card skills (SkillDB): id, text.</summary>
-		public static readonly Dictionary<int, string> CardSkills = new Dictionary<int, string> { { 1001, "剑气纵横" }, { 1002, "青云护体" } };
-
-		public static Entry Find(Entry[] list, int id)
-		{
-			foreach (Entry e in list) if (e.Id == id) return e;
-			return null;
-		}
-	}
-
 	public static partial class ResourcePack
 	{
-		static void ExecGallery(SqliteConnection c, string sql, params object[] values)
+		static void Text(SqliteConnection c, int id, string text)
 		{
 			SqliteCommand cmd = c.CreateCommand();
-			cmd.CommandText = sql;
-			for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("$" + i, values[i]);
+			cmd.CommandText = "INSERT INTO strDB VALUES ($0, $1, $1)";
+			cmd.Parameters.AddWithValue("$0", id);
+			cmd.Parameters.AddWithValue("$1", text);
 			cmd.ExecuteNonQuery();
 		}
 
-		static void Text(SqliteConnection c, int id, string text) { ExecGallery(c, "INSERT INTO strDB VALUES ($0, $1, $1)", new object[] { id, text }); }
-
-		/// <summary>The gallery's config tables (columns as the loaders of GeneralConfigDB, WeaponConfigDB, TuJianConfigDB and SkillConfigDB read them), its texts and the guide's.</summary>
+		/// <summary>The gallery's title and the guide's lines (the gallery's config tables are the world's catalogue, Tables_Cards).</summary>
 		static void Tables_JobH2(SqliteConnection c)
 		{
-			ExecGallery(c, "CREATE TABLE IF NOT EXISTS generalDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
-				+ " growMaxAtk float, growMinAtk float, growMaxDef float, growMinDef float, pic text, skill_1 int, skill_2 int, skill_3 int, skill_4 int, skill_5 int,"
-				+ " skill_6 int, skill_7 int, win text, fight text, lose text, grp int, ImgOffsetX int, ImgOffsetY int, ImgSize float, ImgName text, Move_speed float,"
-				+ " Job_type int, Hp int, Hp_grow float, Battle_Skill int, Atk_range int, Anger_limit int, Atk_anger int, Def_anger int, Atk_time float,"
-				+ " Battle_size float, Battle_x int, Battle_y int)");
-			ExecGallery(c, "CREATE TABLE IF NOT EXISTS equDB (id int, name int, start int, type int, desc int, maxAtk int, minAtk int, maxDef int, minDef int,"
-				+ " growMaxAtk float, growMinAtk float, growMaxDef float, growMinDef float, pic text, AddType int, AddVal float, AddGrow float,"
-				+ " ImgOffsetX text, ImgOffsetY text, ImgSize text, ImgName text)");
-			ExecGallery(c, "CREATE TABLE IF NOT EXISTS TuJian (id int, name int, desc int, isReLife int, pic text, ImgOffsetX text, ImgOffsetY text, ImgSize text, ImgName text)");
-			ExecGallery(c, "CREATE TABLE IF NOT EXISTS SkillDB (SkillID int, NameID int, DescriptionID int, SkillType int, SkillEffectType int, Value text, SkillRelateCount int,"
-				+ " Tag1ID int, Tag2ID int, Tag3ID int, Tag4ID int, Tag5ID int, EffectsResourceId int, CdTimer int)");
-			foreach (GalleryCatalog.Entry e in GalleryCatalog.Humans)
-			{
-				ExecGallery(c, "INSERT INTO generalDB VALUES ($0, $0, $1, $2, $3, 20, 10, 20, 10, 1, 1, 1, 1, $4, $5, 0, 0, 0, 0, 0, 0, '1', '1', '1', $0,"
-					+ " 0, 0, 1, '', 1, 1, 100, 10, 0, 1, 100, 10, 10, 1, 1, 0, 0)", e.Id, e.Star, e.Type, e.Desc, e.Pic, e.Skill);
-				Text(c, e.Name, e.Text);
-				Text(c, e.Desc, e.Text + "的传说");
-			}
-			foreach (GalleryCatalog.Entry e in GalleryCatalog.Equips)
-			{
-				ExecGallery(c, "INSERT INTO equDB VALUES ($0, $0, $1, $2, $3, 20, 10, 20, 10, 1, 1, 1, 1, $4, 0, 0, 0, '0', '0', '1', '')", e.Id, e.Star, e.Type, e.Desc, e.Pic);
-				Text(c, e.Name, e.Text);
-				Text(c, e.Desc, e.Text + "的来历");
-			}
-			foreach (GalleryCatalog.Entry e in GalleryCatalog.Skills)
-			{
-				ExecGallery(c, "INSERT INTO TuJian VALUES ($0, $0, $1, $2, $3, '0', '0', '1', '')", e.Id, e.Desc, e.Type, e.Pic);
-				Text(c, e.Name, e.Text);
-				Text(c, e.Desc, e.Text + "的效果");
-			}
-			foreach (KeyValuePair<int, string> s in GalleryCatalog.CardSkills)
-			{
-				ExecGallery(c, "INSERT INTO SkillDB VALUES ($0, $0, $0, 1, 0, '0', 0, 0, 0, 0, 0, 0, 0, 0)", s.Key);
-				Text(c, s.Key, s.Value);
-			}
 			Text(c, 58, "图鉴");
 			// The new-player guide's lines (FirstPowerUpFight 427-439, FirstFormation 418-425, 415 the error tip); {0} is the player's name.
 			for (int id = 415; id <= 439; id++) Text(c, id, "引导" + id + (id == 416 || id == 425 || id == 431 ? "：{0}" : ""));

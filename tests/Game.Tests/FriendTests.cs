@@ -65,7 +65,7 @@ namespace Game.Tests
 				Assert.Equal("李逍遥", detail.nickName.text);
 				H1Steps.Click(game, detail, "LookOver");
 				Friend_MainUI_FormationIconManager icon = H1Steps.One<Friend_MainUI_FormationIconManager>();
-				Assert.Equal("逍遥仙 10-20", icon.n_LableName.text + " " + icon.n_LableATK.text);
+				Assert.Equal(GameWorld.CardConfigs[60127].Name + " 10-20", icon.n_LableName.text + " " + icon.n_LableATK.text);
 				H1Steps.Click(game, icon.n_ButtonManager.gameObject);
 				Assert.Equal("1", H1Steps.One<CardDetail_InfoPanelManager>().n_CardLevelLable.text);
 				H1Steps.Click(game, H1Steps.One<Friend_MainUI_Formation_ThirdPanelManager>(), "Close");

@@ -36,42 +36,47 @@ namespace Game.Tests
 
 		static string PageLabel(TuJianView view) { return view.viewPanel.ListManager.Pre_PageLabel.GetComponent<UILabel>().text; }
 
+		/// <summary>The world's cards of a kind (generalDB's type: 1 人, 2 仙, ...).</summary>
+		static CardConfig[] Kind(int race) { return GameWorld.CardConfigs.Values.Where(c => c.Race == race).ToArray(); }
+
 		[Fact]
 		public void GalleryShowsTheCountsPagesThroughTheCardsAndOpensOne()
 		{
 			using (GameHost.Game game = GameHost.Game.LoggedIn())
 			{
 				TuJianView view = Open(game);
-				Assert.Equal("1/" + GalleryCatalog.Humans.Length, view.chosePanel.humNum.text);
-				Assert.Equal("0/" + GalleryCatalog.Equips.Length, view.chosePanel.equNum.text);
-				Assert.Equal("0/" + GalleryCatalog.Skills.Length, view.chosePanel.skillNum.text);
+				Assert.Equal("1/" + GameWorld.CardConfigs.Count, view.chosePanel.humNum.text);
+				Assert.Equal("0/" + GameWorld.EquipmentConfigs.Count, view.chosePanel.equNum.text);
+				Assert.Equal("0/" + GameWorld.GallerySkillConfigs.Count, view.chosePanel.skillNum.text);
 
+				// the 人 tab: two pages, none of them collected
 				Tap(game, view.chosePanel.transform.Find("Human").gameObject);
 				TuJianInfoMgr[] page = Page(view);
 				Assert.Equal(12, page.Length);
-				Assert.Equal("逍遥剑仙", page[0].infoName.text);
-				Assert.True(Collected(page[0]));
-				Assert.DoesNotContain(page.Skip(1), Collected);
+				Assert.DoesNotContain(page, Collected);
 				Assert.Equal("1/2", PageLabel(view));
+				Tap(game, view.viewPanel.ListManager.Pre_NextBtn);
+				Assert.Equal(Kind(1).Length - 12, Page(view).Length);
+				Assert.Equal("2/2", PageLabel(view));
+				Assert.Equal("NextBtnSpr_Dis", NextSprite(view));
 
-				Tap(game, page[0].gameObject);
+				// the 仙 tab holds the role card, the only one collected, and opens it
+				Tap(game, view.viewPanel.TabManager.GetComponentsInChildren<TuJianTabBtn>()[1].gameObject);
+				TuJianInfoMgr mine = Page(view).Single(Collected);
+				Assert.Equal("逍遥剑仙", mine.infoName.text);
+				Tap(game, mine.gameObject);
 				CardInfo_DetailDescManager detail = Object.FindObjectOfType<CardInfo_DetailDescManager>();
 				Assert.Equal("逍遥剑仙", detail.m_CardDetailObj.GetComponent<CardDetailManager>().n_InfoPanelManager.n_CardNameLable.text);
 				CardDetail_MonsterDetailPanelManager story = detail.m_MonsterDetailPanelObj.GetComponent<CardDetail_MonsterDetailPanelManager>();
-				Assert.Equal("逍遥剑仙的传说", story.n_SimpleDescriptionLable.text);
-				Assert.Contains("剑气纵横", story.n_SkillDescriptionLable.text);
+				Assert.Equal(GameWorld.CardConfigs[60127].Desc, story.n_SimpleDescriptionLable.text);
+				Assert.Contains(GameWorld.SkillConfigs[1001].Desc, story.n_SkillDescriptionLable.text);
 				Tap(game, detail.m_rightBtnObj);
 				Assert.Null(Object.FindObjectOfType<CardInfo_DetailDescManager>());
-
-				Tap(game, view.viewPanel.ListManager.Pre_NextBtn);
-				Assert.Equal(2, Page(view).Length);
-				Assert.Equal("2/2", PageLabel(view));
-				Assert.Equal("NextBtnSpr_Dis", NextSprite(view));
 
 				Tap(game, view.switchPanel.transform.Find("Back").gameObject);
 				Tap(game, view.chosePanel.transform.Find("Equ").gameObject);
 				page = Page(view);
-				Assert.Equal(3, page.Length);
+				Assert.Equal(GameWorld.EquipmentConfigs.Values.Count(e => e.Type == 11), page.Length);
 				Assert.Equal("NextBtnSpr_Dis", NextSprite(view));
 				Tap(game, page[0].gameObject);
 				detail = Object.FindObjectOfType<CardInfo_DetailDescManager>();
@@ -99,7 +104,7 @@ namespace Game.Tests
 				TuJianTabBtn[] tabs = view.viewPanel.TabManager.GetComponentsInChildren<TuJianTabBtn>();
 				Assert.Equal(4, tabs.Length);
 				Tap(game, tabs[1].gameObject);
-				Assert.Equal(new[] { "云中仙子", "蓬莱童子" }, Page(view).Select(c => c.infoName.text).ToArray());
+				Assert.Equal(Kind(2).Select(c => c.Name).OrderBy(n => n), Page(view).Select(c => c.infoName.text).OrderBy(n => n));
 				Assert.Equal("Tujian_XT_02_xian2", tabs[1].BtnBackImg.spriteName);
 
 				Tap(game, view.switchPanel.transform.Find("Back").gameObject);

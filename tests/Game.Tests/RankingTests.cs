@@ -43,7 +43,7 @@ namespace Game.Tests
 				Top_MainUI_DetailManager detail = H1Steps.One<Top_MainUI_DetailManager>();
 				Assert.Equal("丙", detail.nickName.text);
 				H1Steps.Click(game, detail, "LookOver");
-				Assert.Equal("逍遥仙", H1Steps.One<Friend_MainUI_FormationIconManager>().n_LableName.text);
+				Assert.Equal(GameWorld.CardConfigs[60127].Name, H1Steps.One<Friend_MainUI_FormationIconManager>().n_LableName.text);
 				Friend_MainUI_Formation_TopBarManager top = H1Steps.One<Friend_MainUI_Formation_TopBarManager>();
 				Assert.Equal("1 10-20", top.n_LableFormationCount.text + " " + top.n_LableATKCount.text);
 			}

@@ -22,7 +22,7 @@ namespace Game.Tests
 				Player me = game.Server.World.Find("hero2026");
 				H1Steps.Open(game, BtnType.TaskStats);
 				TaskItem[] rows = Rows();
-				Assert.Equal(new[] { "每日登录 登录游戏 今天登录一次", "讨伐三次 讨伐 讨伐胜利三次", "收集卡牌 收集 收集两张逍遥仙" }, rows.Select(t => Text(t.ItemNameBig) + " " + Text(t.lbl_NeiRong) + " " + Text(t.lbl_MuBiao)));
+				Assert.Equal(new[] { "每日登录 登录游戏 今天登录一次", "讨伐三次 讨伐 讨伐胜利三次", "收集卡牌 收集 收集两张逍遥剑仙" }, rows.Select(t => Text(t.ItemNameBig) + " " + Text(t.lbl_NeiRong) + " " + Text(t.lbl_MuBiao)));
 				Assert.Equal("1/2", Text(rows[2].Collect_NowCountAndNeed1));
 				Assert.Equal(new[] { true, false, false }, rows.Select(t => t.C_OrangeBtn.activeSelf));
 				Assert.Equal(new[] { "未完成", "等待" }, rows.Skip(1).Select(t => t.C_PurpleBtn.transform.Find("Label").GetComponent<UILabel>().text));

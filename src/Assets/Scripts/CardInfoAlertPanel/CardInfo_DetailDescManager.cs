@@ -400,7 +400,7 @@ public class CardInfo_DetailDescManager : MonoBehaviour
                 m_LeftBtnLableObj.GetComponent<UILabel>().text = "天劫预览";
                 m_isSuperCard = m_dbMgr.m_CardDB.F_IsSuper5StartCard(grpId, this.m_hasId);
             }
-            else
+            else if (m_TuJianNextCardId != -1)
             {
                 GeneralConfigDB.generalBase _cardBase2 = m_dbMgr.m_ConfigDB.m_GeneralConfig.F_GetCardInfoById(m_TuJianNextCardId);
                 Debug.LogError("___cardBase2:::  "+_cardBase2.start);
