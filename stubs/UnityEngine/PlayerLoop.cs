@@ -32,9 +32,15 @@ namespace UnityEngine
 		/// <summary>Called by a scene loader: the scene's objects before their first frame.</summary>
 		internal static void Register(MonoBehaviour mb) { s_Behaviours.Add(mb); }
 
-		/// <summary>Forgets every object, as a fresh start of the player does.</summary>
+		/// <summary>Forgets every object, as a fresh start of the player does; the scripts that woke hear OnDestroy first, as when the player quits.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in GameObject.s_All.ToArray())
+				foreach (Component c in go.m_Components.ToArray())
+				{
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb != null && mb.m_Awoken && !mb.m_Destroyed) mb.CallMessage("OnDestroy");
+				}
 			foreach (GameObject go in GameObject.s_All.ToArray()) go.m_Destroyed = true;
 			GameObject.s_All.Clear();
 			s_Behaviours.Clear();
