@@ -660,7 +660,7 @@ public class BattleManager : MonoBehaviour {
         nCardNum = 0;
         nCardBossNum = 0;
         nDropAnimNum = 0;
-        Monitor.Exit(this);
+        if (Monitor.IsEntered(this)) Monitor.Exit(this);
     }
     //---------------------------------------------------------------------
     private void BattleUpdata()
@@ -691,7 +691,7 @@ public class BattleManager : MonoBehaviour {
             }
             Monitor.Exit(this);
         }
-        Monitor.Exit(this);
+        if (Monitor.IsEntered(this)) Monitor.Exit(this);
     }
     void OnDisable()
     {

@@ -429,7 +429,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.Name == "m_GameObject" || f.Name.StartsWith("<m_Run")) continue;
+					if (f.Name == "m_GameObject" || f.Name == "m_Awoken" || f.Name == "m_Started" || f.Name.StartsWith("<m_Run")) continue;	// a copy's scripts are new: they wake and start
 					object v = f.GetValue(src);
 					f.SetValue(dst, Remap(v, map));
 				}
@@ -447,8 +447,19 @@ namespace UnityEngine
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
+			if (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+			{
+				// a list is serialized as an array: the copy has its own, its objects remapped and its serializable items copied
+				IList list = (IList)Activator.CreateInstance(v.GetType());
+				foreach (object item in (IList)v)
+					list.Add(item is Object || item == null || item is string || item is Delegate || !item.GetType().IsClass || !item.GetType().IsSerializable
+						? Remap(item, map) : s_MemberwiseClone.Invoke(item, null));
+				return list;
+			}
 			return v;
 		}
+
+		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 	}
 
 	public class Component : Object

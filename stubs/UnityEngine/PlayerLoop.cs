@@ -32,10 +32,16 @@ namespace UnityEngine
 		/// <summary>Called by a scene loader: the scene's objects before their first frame.</summary>
 		internal static void Register(MonoBehaviour mb) { s_Behaviours.Add(mb); }
 
-		/// <summary>Forgets every object, as a fresh start of the player does.</summary>
+		/// <summary>Forgets every object, as a fresh start of the player does (the last run's scripts told first, as a quit tells them).</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in GameObject.s_All.ToArray()) go.m_Destroyed = true;
+			foreach (GameObject go in GameObject.s_All.ToArray())
+				if (!go.m_Destroyed && go.transform.parent == null) DestroyNow(go);
+			foreach (GameObject go in GameObject.s_All.ToArray())
+			{
+				go.m_Destroyed = true;
+				foreach (Component c in go.m_Components) c.m_Destroyed = true;	// a script a static still holds is gone too
+			}
 			GameObject.s_All.Clear();
 			s_Behaviours.Clear();
 			s_Coroutines.Clear();

@@ -360,6 +360,7 @@ public class RefreshEnemy_ByGuanQia : MonoBehaviour {
 
     public void ResetXianfu()
     {
+        Init();
         m_Top_UI_Mgr.gameObject.SetActive(false);
         XianFu_GameBg.GetComponent<XianFu_GameBg>().UpdateEX();
         Script_ControlManager.mGshowBtn_type = UnderBarNew_BtnMgr.showBtn_type.XianFu;
@@ -372,7 +373,7 @@ public class RefreshEnemy_ByGuanQia : MonoBehaviour {
                 script_DBManager.m_ConfigDB.m_StoryObstacleConfigDB.F_SetLastObstacleId(script_DBManager.m_ConfigDB.m_StoryObstacleConfigDB.F_GetCurrentObstacleId());   
             }
         }
-        StartFight();
+        OpenPropDialog();
     }
     void OpenPropDialog()
     {

@@ -24,6 +24,7 @@ public class ServerNewerStatusHandle:MonoBehaviour {
 
 	private void Awake(){
 		handle = this;
+		result = "-1";
 	}
 
 	void OnEnable()

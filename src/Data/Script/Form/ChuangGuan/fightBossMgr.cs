@@ -46,6 +46,7 @@ public class FightBossMgr : MonoBehaviour {
 	}
 	
 	void AnimAlertClose(){
+		m_DBMgr.m_checkDB.F_GetAtkPointInfo(m_DBMgr.F_GetGlobalVal(EM_GlobalKey.ChuangGuanFriend, string.Empty));
 		m_DBMgr.m_checkDB.F_GetPointStyle(m_DBMgr.m_checkDB.V_ScenceId);
 
 		ViewChuangG.ChangeLayer(ChuangGuanView.ChuangGuanPanelStyle.point);

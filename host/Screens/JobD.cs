@@ -1,0 +1,709 @@
+// The start of the game: the story and the challenge map of the home scene "XianFu_XT".
+// The ShouYe panel holds the story's manager GuanQiaCEO: the home page of the story (UIShouYe),
+// the chapter map (GuanQiaChoice: FairyMapActivity, whose chapters open GuanQiaChoiceMgr) and,
+// beside it, the XianFu panel where a level is fought (RefreshEnemy_ByGuanQia with the auto
+// battle BattleManager). The prefabs that these screens load (helper list, prop dialog, battle
+// UI and units, result, the challenge map "allPanel/ChuanguanPanel"...) are registered here.
+using System.Collections.Generic;
+using UnityEngine;
+using static GameHost.Game.JobDParts;
+
+namespace GameHost
+{
+	public sealed partial class Game
+	{
+		/// <summary>The story's manager and its layers, as the tests reach them.</summary>
+		public GuanQiaCEOMgr StoryCEO;
+		public UIShouYeMgr StoryHome;
+		public FairyMapActivity StoryMap;
+		public XianFuPanelManager_ByGuanQia StoryFight;
+
+		/// <summary>The home page of the story under its manager, the chapter map, and the fight panel beside it.</summary>
+		MonoBehaviour HomePanel_ShouYe(GameObject parent)
+		{
+			GameObject ceoGo = Child(parent, "GuanQiaCEO");
+			ceoGo.tag = "GuanQiaCEO";
+			GuanQiaCEOMgr ceo = StoryCEO = ceoGo.AddComponent<GuanQiaCEOMgr>();
+
+			// the later bottom bar: the story calls its scroll layer and lamps; the home scene's bar (UnderBarNew_BtnMgr) does its work
+			GameObject scroll = Child(ceoGo, "UnderBar_Scroll");
+			UnderBar_ScrollMgr scrollMgr = scroll.AddComponent<UnderBar_ScrollMgr>();
+			scrollMgr.enabled = false;
+			scrollMgr.ScrollLayer = Child(scroll, "ScrollLayer");
+			ceo.Script_UnderBar_ScrollMgr = scrollMgr;
+			ceo.ScrollLayer = scrollMgr.ScrollLayer;
+			ceo.mCommonUIObj = Child(ceoGo, "CommonUI");
+			ceo.m_OtherObj = new GameObject[0];
+			ceo.CloseObj = new GameObject[0];
+			ceo.AlertObj = new GameObject[5];
+			GameObject tip = Child(ceoGo, "GuanQia_Tip");
+			GuanQia_TipMgr tipMgr = tip.AddComponent<GuanQia_TipMgr>();
+			tipMgr.Font_Tip = Label(tip, "Font");
+			tipMgr.Sprite_Tip = DSprite(tip, "Bg").gameObject;
+			ceo.Script_GuanQia_Tip = tipMgr;
+
+			// the home page of the story: the last level reached, its rewards, start and choose
+			GameObject home = Child(ceoGo, "UIShouYe");
+			UIShouYeMgr sy = StoryHome = home.AddComponent<UIShouYeMgr>();
+			sy.ChapterNum = Label(home, "ChapterNum").GetComponent<UILabel>();
+			sy.ChapterName = Label(home, "ChapterName").GetComponent<UILabel>();
+			sy.RW_Cash = Label(home, "RW_Cash").GetComponent<UILabel>();
+			sy.RW_Gold = Label(home, "RW_Gold").GetComponent<UILabel>();
+			sy.RW_Exp = Label(home, "RW_Exp").GetComponent<UILabel>();
+			sy.m_LevelIndexLabel = Label(home, "LevelIndex").GetComponent<UILabel>();
+			sy.Item01 = new[] { DFilled(home, "Item01").gameObject };
+			sy.Item02 = new[] { DFilled(home, "Item02").gameObject };
+			sy.script_UnderBar_ScrollMgr = scrollMgr;
+			sy.m_GuanQiaCEO = ceoGo;
+			MessageButton(home, "Start", home, "Button_Start");
+			MessageButton(home, "Choice", home, "Button_Choice");
+			ceo.UIShouYe = home;
+
+			// the chapter map
+			GameObject map = Child(ceoGo, "GuanQiaChoice");
+			FairyMapActivity fm = StoryMap = map.AddComponent<FairyMapActivity>();
+			fm.chapterLayer = Child(map, "ChapterLayer").transform;
+			fm.itemInterval = new Vector3(0f, -160f, 0f);
+			fm.chapterItemPrefab = ChapterItemPrefab();
+			FairyMenu menu = map.AddComponent<FairyMenu>();
+			menu.tabArray = new Tab[0];
+			menu.lockTips = new[] { "", "" };
+			ceo.GuanQiaChoice = map;
+
+			ceo.XianFuPanel = XianFuPanelOf(parent).gameObject;
+			ceo.DaoGuan_TX = ceo.XianFuPanel.transform.Find("DaoGuan_TX").gameObject;
+
+			// the beginner guide: it asks the server how far the player is (ServerNewerStatusHandle) and leaves when done
+			GameObject guide = Child(parent, "BeginnerGuide");
+			BeginnerGuideMain guideMain = guide.AddComponent<BeginnerGuideMain>();
+			guideMain.panels = new GameObject[0];
+			guideMain.guidePerfabs = new GameObject[6];
+			guideMain.isDone = new bool[6];
+			guide.AddComponent<ServerNewerStatusHandle>();
+			Child(parent, "ScreenLocker").AddComponent<ScreenLocker>();
+			ceoGo.SetActive(false);
+			return sy;
+		}
+
+		/// <summary>The fight panel of a level (the common panel XianFu): found beside the story's manager.</summary>
+		MonoBehaviour HomePanel_XianFu(GameObject parent)
+		{
+			return XianFuPanelOf(parent);
+		}
+
+		XianFuPanelManager_ByGuanQia XianFuPanelOf(GameObject parent)
+		{
+			if (StoryFight != null) return StoryFight;
+			GameObject panel = Child(parent, "XianFuPanel");
+			XianFuPanelManager_ByGuanQia xf = StoryFight = panel.AddComponent<XianFuPanelManager_ByGuanQia>();
+			GameObject bg = Child(panel, "XianFu_GameBg");
+			bg.AddComponent<XianFu_GameBg>().Game_Bg = DFilled(bg, "Bg").gameObject;
+
+			GameObject top = Child(panel, "Top_UI");
+			Top_UI_Mgr topMgr = TopUI(top);
+
+			GameObject game = Child(panel, "02GameMgr");
+			RefreshEnemy_ByGuanQia re = game.AddComponent<RefreshEnemy_ByGuanQia>();
+			BattleManager bm = game.AddComponent<BattleManager>();
+			bm.BattleMonstListParent = Child(game, "BattleMonstList");
+			re.MonstParentRoot = Child(game, "MonstParentRoot");
+			re.XianFu_GameBg = bg;
+			re.m_RootGameObj = panel;
+			re.m_Top_UI_Mgr = topMgr;
+			re.m_MonstAtkMask_Obj = Child(game, "MonstAtkMask");
+			re.m_OtherActiveObj = new GameObject[0];
+			re.m_OtherObj = new GameObject[0];
+			GameObject tx = Child(panel, "DaoGuan_TX");
+			tx.SetActive(false);
+			DaoGuan_TXMgr txMgr = tx.AddComponent<DaoGuan_TXMgr>();
+			txMgr.FG_Nu = DFilled(tx, "FG_Nu");
+			txMgr.FG_Lei = DFilled(tx, "FG_Lei");
+			txMgr.Yao_GeShu_Font = Label(tx, "Yao").GetComponent<UILabel>();
+			re.script_DaoGuan_TXMgr = txMgr;
+			xf.m_RefreshEnemy = re;
+			return xf;
+		}
+
+		/// <summary>The prefabs of a story level: helper list, props, start animation, battle UI and units, result.</summary>
+		void Resource_JobDStory()
+		{
+			Resources.Register("Guanqia/FriendHelpPanel", FriendHelpPanelPrefab());
+			Resources.Register("GuanqiaOhter/PropSelectDlg_Prefab", PropDialogPrefab());
+			Resources.Register("Guanqia/GuanQia_StartAnim", StartAnimPrefab());
+			Resources.Register("BattleView/BattleUIPanel", BattleUIPrefab());
+			Resources.Register("Guanqia/MonstObject", BattleUnitPrefab());
+			Resources.Register("GuanqiaOhter/DropTypeAnim", DropPrefab());
+			Resources.Register("GuanqiaOhter/BossAppear_Eff", BossAppearPrefab());
+			Resources.Register("GuanqiaOhter/KO_Boss_Pre", KOBossPrefab());
+			Resources.Register("GuanqiaOhter/05ResultUI", ResultPrefab());
+			Resources.Register("GuanqiaOhter/ResultCard_Prefab", ResultCardPrefab());
+			Resources.Register("AlertPrefab/Pro_NotEnoughtPower", NotEnoughPowerPrefab());
+		}
+
+		/// <summary>The challenge map (ChuangGuan): scenes, the waves of points of a scene, the fight with friends.</summary>
+		void Resource_JobDChallenge()
+		{
+			GameObject root = JobDParts.Asset("ChuanguanPanel");
+			root.AddComponent<UIPanel>();
+			ChuangGuanView view = root.AddComponent<ChuangGuanView>();
+
+			GameObject mapGo = Child(root, "MapPanel");
+			MapPanelMgr map = view.MapPanel = mapGo.AddComponent<MapPanelMgr>();
+			map.ChuangGuan_View = view;
+			map.Pre_PointBtn = SceneButtonPrefab();
+
+			GameObject pointGo = Child(root, "PointPanel");
+			PointPanedMgr point = view.PointPanel = pointGo.AddComponent<PointPanedMgr>();
+			point.ChuangGuan_View = view;
+			point.Pre_TabBtn = WaveTabPrefab();
+			point.Pre_MonstBtn = PointButtonPrefab();
+			MessageButton(root, "PointBack", root, "OnClickPointBack");
+
+			GameObject fightGo = Child(root, "FightPanel");
+			FightBossMgr fight = view.FightPanel = fightGo.AddComponent<FightBossMgr>();
+			fight.ViewChuangG = view;
+			fight.Game_back = DFilled(fightGo, "Game_back");
+			GameObject templates = Child(root, "Templates");
+			templates.SetActive(false);
+			fight.Pre_attackAlert = FightAlert(templates, "attackAlert", fightGo);
+			fight.Pre_MonsterAlert = FightAlert(templates, "MonsterAlert", fightGo);
+
+			GameObject friendGo = Child(root, "FriendPanel");
+			SelectFriendMgr friends = view.FriendPanel = friendGo.AddComponent<SelectFriendMgr>();
+			friends.viewChuangG = view;
+			friends.configBtnLab = DText(MessageButton(friendGo, "Ok", friendGo, "ClickOk"), "Label");
+			friends.friendBtnLab = DText(friendGo, "FriendBtn");
+			GameObject listGo = Child(friendGo, "FriendList");
+			FriendListGrp list = friends.friendList = listGo.AddComponent<FriendListGrp>();
+			list.FriendNumLab = DText(friendGo, "FriendNum");
+			list.Pre_FriendInfo = FriendItemPrefab();
+			Resources.Register("allPanel/ChuanguanPanel", Resources.AsPrefab(root));
+		}
+
+		/// <summary>The objects of these screens, built as their scenes and prefabs hold them.</summary>
+		internal static class JobDParts
+		{
+			/// <summary>The bar over a level: score, gold, hp, combo, level name, the props in use.</summary>
+			internal static Top_UI_Mgr TopUI(GameObject top)
+			{
+				Top_UI_Mgr t = top.AddComponent<Top_UI_Mgr>();
+				t.mPlayBtnSprite = Child(top, "PlayBtn").AddComponent<UISlicedSprite>();
+				t.m_HurtNumAttackScore = HurtNumber(top, "HurtScore");
+				t.m_HurtNumAttackPlayer = HurtNumber(top, "HurtPlayer");
+				t.m_Zongshanhai_Label = DText(top, "Zongshanhai");
+				t.m_Gold_Label = DText(top, "Gold");
+				t.m_PlayerHP_Label = DText(top, "PlayerHP");
+				t.m_Continuousattacks_Label = DText(top, "Continuousattacks");
+				t.m_Last_Continuousattacks_Label = DText(top, "LastContinuousattacks");
+				t.m_LevelNameLabel = DText(top, "LevelName");
+				t.m_CardNumLabel = DText(top, "CardNum");
+				GameObject hp = Child(top, "HP_Bar");
+				t.m_palyer_hp_bar = hp.AddComponent<UISlider>();
+				t.m_palyer_hp_bar.foreground = Child(hp, "Foreground").transform;
+				t.m_palyer_hp_bar.foreground.gameObject.AddComponent<UISlicedSprite>();
+				GameObject shine = Child(hp, "FrameShine");
+				shine.AddComponent<UISprite>();
+				shine.AddComponent<TweenAlpha>().enabled = false;
+				GameObject shineBar = Child(hp, "HP_ShineBar");
+				shineBar.AddComponent<UISlicedSprite>();
+				shineBar.AddComponent<TweenAlpha>().enabled = false;
+				t.cover_m_palyer_hp_bar = DFilled(top, "HP_Cover");
+				GameObject shineSlider = Child(top, "HP_Shine");
+				t.shine_palyer_hp_bar = shineSlider.AddComponent<UISlider>();
+				Child(shineSlider, "Bar").AddComponent<UISlicedSprite>();
+				t.m_baihuSprite = DSprite(Child(top, "Baihu"), "Sprite");
+				t.m_xunwuSprite = DSprite(Child(top, "Xunwu"), "Sprite");
+				t.m_baihuNumLabel = DText(top, "BaihuNum");
+				t.m_xunwuNumLabel = DText(top, "XunwuNum");
+				t.m_ObjProp00 = Child(top, "Prop00");
+				t.m_ObjProp01 = Child(top, "Prop01");
+				t.m_ObjProp02 = Child(top, "Prop02");
+				return t;
+			}
+
+			internal static HurtNum HurtNumber(GameObject parent, string name)
+			{
+				GameObject go = Child(parent, name);
+				HurtNum h = go.AddComponent<HurtNum>();
+				h.mHurtNumLabel = DText(go, "Label");
+				return h;
+			}
+
+			/// <summary>A chapter of the map: its name, stars, lock; a tap opens its level list (GuanQiaChoiceMgr).</summary>
+			internal static GameObject ChapterItemPrefab()
+			{
+				GameObject item = Asset("FairyChapterItem");
+				item.AddComponent<BoxCollider>();
+				FairyChapterItem c = item.AddComponent<FairyChapterItem>();
+				c.nameLabel = DText(item, "Name");
+				c.starsLabel = DText(item, "Stars");
+				c.lockSprite = DSprite(item, "Lock");
+				c.lockTip = "章节未开启";
+				c.chapterActivityPrefab = LevelListPrefab();
+				return Resources.AsPrefab(item);
+			}
+
+			/// <summary>The level list of a chapter: its levels, the stars of the chapter and its star chests.</summary>
+			internal static GameObject LevelListPrefab()
+			{
+				GameObject list = Asset("GuanQiaChoice");
+				GuanQiaChoiceMgr m = list.AddComponent<GuanQiaChoiceMgr>();
+				m.TitleFont = DText(list, "Title");
+				m.titleFrame = DSprite(list, "TitleFrame");
+				m.background = Child(list, "Background").AddComponent<UITexture>();
+				m.returnBtnBg = DSprite(MessageButton(list, "Return", list, "OnReturn"), "Bg");
+				m.mats = new List<Material> { new Material((Shader)null), new Material((Shader)null), new Material((Shader)null) };
+				m.typeNames = new List<string> { "Ordinary", "Hero", "Activity" };
+				m.SonPreList = Child(list, "SonPreList");
+				m.SonPreList.AddComponent<UIDraggablePanel>();
+				m.Lock_Pic = Child(list, "Lock_Pic");
+				m.GuanQiaChoiceSonPre = LevelItemPrefab();
+				GameObject chest = MessageButton(list, "Chest", list, "OnClickChest");
+				m.totalStarsFont = DText(chest, "TotalStars");
+				m.clickHint = DText(chest, "ClickHint");
+				m.rewardCountBg = DSprite(chest, "RewardCountBg");
+				m.rewardCountLb = DText(chest, "RewardCount");
+				m.chestShine = DSprite(chest, "ChestShine");
+				m.chest = DSprite(chest, "Chest");
+				m.rewardsBoard = StarsRewardBoard(list);
+				return Resources.AsPrefab(list);
+			}
+
+			/// <summary>The star chests of a chapter: three rewards, each taken once when the stars reach it.</summary>
+			internal static GameObject StarsRewardBoard(GameObject parent)
+			{
+				GameObject board = Child(parent, "RewardsBoard");
+				GuanQiaStarsRewardMgr b = board.AddComponent<GuanQiaStarsRewardMgr>();
+				MessageButton(board, "Close", board, "ClickCloseBtn");
+				b.RewardGroupList = new List<GuanQiaStarsRewardSon>();
+				for (int i = 0; i < 3; i++)
+				{
+					GameObject group = Child(board, "Reward" + i);
+					GuanQiaStarsRewardSon s = group.AddComponent<GuanQiaStarsRewardSon>();
+					s.titleStarsNum = DText(group, "TitleStars");
+					s.yuanbaoLabel = DText(group, "Yuanbao");
+					s.coinLabel = DText(group, "Coin");
+					GameObject button = MessageButton(group, "Receive", group, "ClickCardBtn");
+					s.statusLabel = DText(button, "Status");
+					s.statusBtnBg = DSprite(button, "Bg");
+					s.statusText = new[] { "未达成", "领取", "已领取" };
+					s.rwThings = new[] { DFilled(group, "Thing0").gameObject, DFilled(group, "Thing1").gameObject };
+					s.rwLabels = new UILabel[4];
+					for (int k = 0; k < 2; k++)
+					{
+						GameObject count = Child(group, "Count" + k);
+						DSprite(count, "Multiply");
+						s.rwLabels[k] = DText(count, "Label");
+					}
+					s.rwLabels[2] = DText(group, "Name0");
+					s.rwLabels[3] = DText(group, "Name1");
+					b.RewardGroupList.Add(s);
+				}
+				board.SetActive(false);
+				return board;
+			}
+
+			/// <summary>A level of a chapter: number, name, energy, challenges left, stars, its boss's drops; a tap starts it.</summary>
+			internal static GameObject LevelItemPrefab()
+			{
+				GameObject item = Asset("GuanQiaChoiceSon");
+				item.AddComponent<BoxCollider>();
+				GuanQiaChoiceSonMgr s = item.AddComponent<GuanQiaChoiceSonMgr>();
+				UIButtonMessage click = item.AddComponent<UIButtonMessage>();
+				click.target = item;
+				click.functionName = "F_OnClick";
+				s.Lbl_PointsNum = DText(item, "PointsNum");
+				s.Lbl_PointsName = DText(item, "PointsName");
+				s.LbI_Energy = DText(item, "Energy");
+				s.challengeLabel = DText(item, "Challenge");
+				s.ProgessFinished = DSprite(item, "Finished");
+				s.ProgessNewOp = Child(item, "NewOpen");
+				s.Stars = new[] { DSprite(item, "Star0"), DSprite(item, "Star1"), DSprite(item, "Star2") };
+				s.RwThing = new[] { DFilled(MessageButton(item, "Left", item, "ClickLeft"), "Icon").gameObject, DFilled(MessageButton(item, "Right", item, "ClickRight"), "Icon").gameObject };
+				s.background = DSprite(item, "Background");
+				s.bgNames = new[] { "Ordinary_bg", "Hero_bg", "Activity_bg" };
+				s.Yun = DSprite(item, "Yun");
+				return Resources.AsPrefab(item);
+			}
+
+			/// <summary>The helpers offered before a level, or the fight without one.</summary>
+			internal static GameObject FriendHelpPanelPrefab()
+			{
+				GameObject panel = Asset("FriendHelpPanel");
+				FriendHelpPanel p = panel.AddComponent<FriendHelpPanel>();
+				p.helperLayer = Child(Child(panel, "PlayerListPanel"), "Helpers").transform;
+				p.verticalInterval = 110f;
+				MessageButton(panel, "StartFight", panel, "OnClick_StartFight");
+
+				GameObject helper = Asset("HelpPlayerInfo");
+				helper.AddComponent<BoxCollider>();
+				HelpPlayerInfo h = helper.AddComponent<HelpPlayerInfo>();
+				UIButtonMessage pick = helper.AddComponent<UIButtonMessage>();
+				pick.target = helper;
+				pick.functionName = "F_OnClick";
+				h.nIsFriendSprite = DSprite(helper, "IsFriend");
+				h.nCardSprite = DSprite(MessageButton(helper, "CardIcon", helper, "F_OnClickCardIcon"), "Card");
+				h.nCardFrame = DSprite(helper, "CardFrame");
+				h.nRestSprite = DSprite(helper, "Rest");
+				h.nRestSprite.enabled = false;
+				h.nPlayerLVLabel = DText(helper, "PlayerLV");
+				GameObject cardLv = Child(helper, "CardLV");
+				h.nCardLVLabel = DText(cardLv, "Label");
+				DText(cardLv, "LVLabel_Desp");
+				h.nPlayerNameLabel = DText(helper, "PlayerName");
+				h.nCDHourLabel = DText(helper, "CDHour");
+				h.nCDMinLabel = DText(helper, "CDMin");
+				h.nCDSplit = DText(helper, "CDSplit");
+				h.nRestLabel = DText(helper, "RestLabel");
+				h.lockTip = "助战玩家休息中";
+				p.helperPrefab = Resources.AsPrefab(helper);
+				return Resources.AsPrefab(panel);
+			}
+
+			/// <summary>The fight props before a level: eight props to buy or pick, then the fight.</summary>
+			internal static GameObject PropDialogPrefab()
+			{
+				GameObject dlg = Asset("PropSelectDlg_Prefab");
+				PropSelectDlg d = dlg.AddComponent<PropSelectDlg>();
+				d.m_PropItemListObj = Child(dlg, "PropItemList");
+				d.m_PropItemListObj.AddComponent<UIDraggablePanel>();
+				d.m_ItemParentObj = Child(d.m_PropItemListObj, "Items");
+				d.m_yuanbaoLabel = DText(dlg, "Yuanbao");
+				d.m_yinlianLabel = DText(dlg, "Yinlian");
+				MessageButton(dlg, "Start", dlg, "StartFight");
+				MessageButton(dlg, "Back", dlg, "OnBackLastPanel");
+
+				GameObject item = Asset("FightPropDataItem");
+				item.AddComponent<BoxCollider>();
+				FightPropDataItem f = item.AddComponent<FightPropDataItem>();
+				f.m_PicObj = DFilled(item, "Pic").gameObject;
+				f.m_NameLabel = DText(item, "Name");
+				f.m_PriceLabel = DText(item, "Price");
+				f.m_NumLabel = DText(item, "Num");
+				f.m_ActiveObj = Child(item, "Active");
+				d.m_ItemPrefab = Resources.AsPrefab(item);
+
+				GameObject notEnough = Asset("GuanQia_NotEnoughTips");
+				notEnough.AddComponent<GuanQia_NotEnoughTipsMgr>();
+				DText(notEnough, "Text");
+				d.GuanQia_NotEnoughTips = Resources.AsPrefab(notEnough);
+				return Resources.AsPrefab(dlg);
+			}
+
+			/// <summary>The animation that opens the first level of a chapter: its 44 frames, the chapter's number and name.</summary>
+			internal static GameObject StartAnimPrefab()
+			{
+				GameObject anim = Asset("GuanQia_StartAnim");
+				GuanQia_StartAnimMgr a = anim.AddComponent<GuanQia_StartAnimMgr>();
+				a.Spr_BG = DSprite(anim, "Bg");
+				UIAtlas frames = Child(anim, "Frames").AddComponent<UIAtlas>();
+				for (int i = 0; i < 44; i++) frames.spriteList.Add(new UIAtlas.Sprite { name = "start_" + i.ToString("00") });
+				a.n_UIAtlasBG = new[] { frames };
+				a.ChapterName = DText(anim, "ChapterName");
+				a.FontNum = new GameObject[5];
+				for (int i = 0; i < 5; i++) { a.FontNum[i] = Child(anim, "FontNum" + i); DSprite(a.FontNum[i], "Font"); }
+				a.OneFont = new[] { DSprite(a.FontNum[0], "One") };
+				a.TwoFont = new[] { DSprite(a.FontNum[1], "Bits"), DSprite(a.FontNum[1], "Ten") };
+				a.ThreeFont = new[] { DSprite(a.FontNum[2], "Bits"), DSprite(a.FontNum[2], "Ten") };
+				a.huodongFont = new[] { DSprite(a.FontNum[4], "Huo"), DSprite(a.FontNum[4], "Dong") };
+				return Resources.AsPrefab(anim);
+			}
+
+			/// <summary>The UI of the auto battle: time, units alive on each side, items and coins, the words and the helper's card.</summary>
+			internal static GameObject BattleUIPrefab()
+			{
+				GameObject ui = Asset("BattleUIPanel");
+				BattleUI b = ui.AddComponent<BattleUI>();
+				GameObject layer = Child(ui, "UILayer");
+				b.UILayer = layer.transform;
+				b.playerCloud = Child(ui, "PlayerCloud").transform;
+				b.enemyCloud = Child(ui, "EnemyCloud").transform;
+				b.captainBtnsLayer = Child(layer, "CaptainBtns").transform;
+				b.skillBtnRefuser = Child(layer, "SkillBtnRefuser").AddComponent<BoxCollider>();
+				b.secondLabel = DText(layer, "Second");
+				b.playCampCount = DText(layer, "PlayCampCount");
+				b.enemyCampCount = DText(layer, "EnemyCampCount");
+				b.itemLabel = DText(layer, "Item", "0");
+				b.coinLabel = DText(layer, "Coin", "0");
+				GameObject speed = MessageButton(layer, "Speed", ui, "OnClickSpeedChangeButton");
+				b.speedIcon = DSprite(speed, "Icon");
+				b.speedStatus = DSprite(speed, "Status");
+				b.speedIconStrings = new[] { "X1", "X2", "30级开启加速" };
+				b.mask = Child(layer, "Mask").AddComponent<UISlicedSprite>();
+				b.light = Child(layer, "Light");
+				b.btnDistance = new Vector3(100f, 0f, 0f);
+				b.battleStart_Prefab = WordPrefab("BattleStart");
+				b.timeOver_Prefab = WordPrefab("TimeOver");
+				b.fullKilled_Prefab = WordPrefab("FullKilled");
+				GameObject card = Asset("FriendInfoCard");
+				FriendInfoCard f = card.AddComponent<FriendInfoCard>();
+				f.friendName = DText(card, "Name");
+				f.friendLevel = DText(card, "Level");
+				f.generalSprite = DSprite(card, "General");
+				b.friendInfo_Prefab = Resources.AsPrefab(card);
+				return Resources.AsPrefab(ui);
+			}
+
+			/// <summary>A word of the battle (start, time over, all killed): its "Root" plays a tween sequence.</summary>
+			internal static GameObject WordPrefab(string name)
+			{
+				GameObject word = Asset(name);
+				GameObject root = Child(word, "Root");
+				DSprite(root, "Word");
+				root.AddComponent<TweenSequence>();
+				return Resources.AsPrefab(word);
+			}
+
+			/// <summary>A unit of the auto battle: MonstObject and its view (icon, hp and anger bars, hit and death effects).</summary>
+			internal static GameObject BattleUnitPrefab()
+			{
+				GameObject unit = Asset("MonstObject");
+				unit.AddComponent<MonstObject>();
+				unit.AddComponent<SphereCollider>();
+				GameObject view = Child(unit, "View");
+				BattlerView v = view.AddComponent<BattlerView>();
+				TweenSequence gethit = view.AddComponent<TweenSequence>();
+				gethit.myName = "Gethit";
+				gethit.mRunOnEnable = false;
+				v.battlerIcon = DSprite(view, "Icon").gameObject;
+				v.hpSlot = DFilled(view, "HpSlot");
+				v.spSlot = DFilled(view, "SpSlot");
+				v.slotFrame = DSprite(view, "SlotFrame");
+				v.jobSprite = DSprite(view, "Job");
+				v.cloud = DSprite(view, "Cloud");
+				v.cloudAtlas = new[] { Child(view, "CloudAtlas0").AddComponent<UIAtlas>(), Child(view, "CloudAtlas1").AddComponent<UIAtlas>() };
+				v.countLayer = Child(view, "CountLayer").transform;
+				v.bubbleLayer = Child(view, "BubbleLayer").transform;
+				v.attackObject = EffectPrefab("Attack", 2);
+				v.gethitObject = EffectPrefab("Gethit", 2);
+				v.cureObject = EffectPrefab("Cure", 2);
+				v.dyingObject = EffectPrefab("Dying", 1);
+				v.ordCountPrefab = CountPrefab("OrdCount");
+				v.hurtCountPrefab = CountPrefab("HurtCount");
+				v.cureCountPrefab = CountPrefab("CureCount");
+				v.skillBorderPrefab = Resources.AsPrefab(Asset("SkillBorder"));
+				v.SkillIDGroup = new List<string>();
+				return Resources.AsPrefab(unit);
+			}
+
+			/// <summary>An effect with its frame animation <paramref name="depth"/> levels down (the view destroys from there up).</summary>
+			internal static GameObject EffectPrefab(string name, int depth)
+			{
+				GameObject effect = Asset(name);
+				GameObject at = effect;
+				for (int i = 0; i < depth; i++) at = Child(at, i == depth - 1 ? "Anim" : "Hand");
+				at.AddComponent<UISprite>();
+				at.AddComponent<NSpriteAnimation>();
+				return Resources.AsPrefab(effect);
+			}
+
+			internal static GameObject CountPrefab(string name)
+			{
+				GameObject count = Asset(name);
+				DText(Child(count, "Root"), "Value");
+				return Resources.AsPrefab(count);
+			}
+
+			internal static GameObject DropPrefab()
+			{
+				GameObject drop = Asset("DropTypeAnim");
+				DropGoldAnim d = drop.AddComponent<DropGoldAnim>();
+				d.m_DropSprite = drop.AddComponent<UISprite>();
+				return Resources.AsPrefab(drop);
+			}
+
+			/// <summary>The boss coming: three steps, the last a tween sequence whose end brings the boss in.</summary>
+			internal static GameObject BossAppearPrefab()
+			{
+				GameObject eff = Asset("BossAppear_Eff");
+				AnimationSequence a = eff.AddComponent<AnimationSequence>();
+				a.Animats = new GameObject[3];
+				for (int i = 0; i < 3; i++)
+				{
+					a.Animats[i] = Child(eff, "Step" + i);
+					DSprite(a.Animats[i], "Sprite");
+					a.Animats[i].SetActive(false);
+				}
+				a.Animats[2].AddComponent<TweenSequence>();
+				return Resources.AsPrefab(eff);
+			}
+
+			/// <summary>The boss knocked out: the blades, the particles, and the stars of the rating.</summary>
+			internal static GameObject KOBossPrefab()
+			{
+				GameObject ko = Asset("KO_Boss_Pre");
+				KOBossEffectMgr k = ko.AddComponent<KOBossEffectMgr>();
+				k.animate = Child(ko, "Animate").AddComponent<AnimationSequence>();
+				k.animate.mPlayOnEnable = false;
+				k.animate.Animats = new[] { Child(k.animate.gameObject, "Blades") };
+				DSprite(k.animate.Animats[0], "Sprite");
+				k.particle = Child(ko, "Particle").AddComponent<AnimationSequence>();
+				k.particle.mPlayOnEnable = false;
+				k.particle.Animats = new GameObject[0];
+				DSprite(k.particle.gameObject, "Sprite");
+				k.tweenActions = Child(ko, "TweenActions");
+				GameObject starLayer = Child(Child(k.tweenActions, "Stars"), "Layer");
+				k.stars = new GameObject[3];
+				k.starBgs = new UISprite[3];
+				for (int i = 0; i < 3; i++)
+				{
+					k.starBgs[i] = DSprite(starLayer, "StarBg" + i);
+					k.stars[i] = DSprite(starLayer, "Star" + i).gameObject;
+				}
+				k.blockCollider = ko.AddComponent<BoxCollider>();
+				UIButtonMessage tap = ko.AddComponent<UIButtonMessage>();
+				tap.target = ko;
+				tap.functionName = "ClickCallBack";
+				return Resources.AsPrefab(ko);
+			}
+
+			/// <summary>The result of a level: won or lost, the level, the rewards, the exp bar and the cards won.</summary>
+			internal static GameObject ResultPrefab()
+			{
+				GameObject result = Asset("05ResultUI");
+				ResultUIMgr r = result.AddComponent<ResultUIMgr>();
+				r.m_WinPanel = Child(result, "Win");
+				r.m_FailPanel = Child(result, "Fail");
+				r.m_TitleLabel = DText(result, "Title");
+				r.m_LvLabel = DText(result, "Lv");
+				r.m_GoldLabel = DText(r.m_WinPanel, "Gold");
+				r.m_CashLabel = DText(r.m_WinPanel, "Cash");
+				r.m_ExpLabel = DText(result, "Exp");
+				r.m_ExpBar = DFilled(result, "ExpBar");
+				r.m_CardLayer = Child(r.m_WinPanel, "Cards").transform;
+				MessageButton(result, "Back", result, "OnClickBack");
+				MessageButton(result, "QiangHua", result, "OnClickQiangHua");
+				MessageButton(result, "Shop", result, "OnClickShop");
+				return Resources.AsPrefab(result);
+			}
+
+			internal static GameObject ResultCardPrefab()
+			{
+				GameObject card = Asset("ResultCard_Prefab");
+				DFilled(card, "ResultCard");
+				DText(card, "Name");
+				return Resources.AsPrefab(card);
+			}
+
+			/// <summary>The alert "not enough energy": the potion to use or buy, the time until the energy is back.</summary>
+			internal static GameObject NotEnoughPowerPrefab()
+			{
+				GameObject alert = Asset("Pro_NotEnoughtPower");
+				NotEnoughtPowerAlert a = alert.AddComponent<NotEnoughtPowerAlert>();
+				a.BtnClose = MessageButton(alert, "Close", alert, "OnClickClose");
+				a.BtnBuy = MessageButton(alert, "Buy", alert, "OnClickBuy");
+				a.BtnUse = MessageButton(alert, "Use", alert, "OnClickUse");
+				a.BtnMoney = MessageButton(alert, "Money", alert, "OnClickMoney");
+				a.title = DText(alert, "Title");
+				a.info = DText(alert, "Info");
+				a.propNum = DText(alert, "PropNum");
+				a.needMoney = DText(alert, "NeedMoney");
+				a.CoolTimeStr = DText(alert, "CoolTimeStr");
+				a.CoolTime = DText(alert, "CoolTime");
+				a.useCountLabel = DText(alert, "UseCount");
+				a.useCountDesp = DText(alert, "UseCountDesp");
+				a.PropImg = DFilled(alert, "PropImg");
+				a.CashImg = DSprite(alert, "CashImg");
+				a.GoldImg = DSprite(alert, "GoldImg");
+				a.CanNotUse = DSprite(alert, "CanNotUse");
+				return Resources.AsPrefab(alert);
+			}
+
+			/// <summary>A scene of the map: name, image, the time before it may be reset; a tap enters it (or asks to reset it).</summary>
+			internal static GameObject SceneButtonPrefab()
+			{
+				GameObject b = Asset("PointBtn");
+				b.AddComponent<BoxCollider>();
+				CheckPointBtnGrp g = b.AddComponent<CheckPointBtnGrp>();
+				g.PtName = DText(b, "Name");
+				g.PtDesc = DText(b, "Desc");
+				g.PtTip = DText(b, "Tip");
+				g.PtImg = DFilled(b, "Img");
+				g.Pre_InitTip = TipsPrefab();
+
+				GameObject alert = Asset("RefreshAlert");
+				RefreshAlert r = alert.AddComponent<RefreshAlert>();
+				r.titleLab = DText(alert, "Title");
+				r.infoLab = DText(alert, "Info");
+				MessageButton(alert, "Close", alert, "OnClick_Close");
+				MessageButton(alert, "Left", alert, "OnClick_Left");
+				MessageButton(alert, "Right", alert, "OnClick_Right");
+				g.Pre_RefreshAlert = Resources.AsPrefab(alert);
+				return Resources.AsPrefab(b);
+			}
+
+			internal static GameObject WaveTabPrefab()
+			{
+				GameObject tab = Asset("PointTab");
+				PointTabBtnGrp t = tab.AddComponent<PointTabBtnGrp>();
+				t.FontImg = DSprite(tab, "Font");
+				t.PointLab = DText(tab, "Label");
+				return Resources.AsPrefab(tab);
+			}
+
+			/// <summary>A point of a wave: its life bar, picture, name and state (rest time, boss locked); a tap fights it.</summary>
+			internal static GameObject PointButtonPrefab()
+			{
+				GameObject b = Asset("MonstBtn");
+				b.AddComponent<BoxCollider>();
+				PointMonstBtn m = b.AddComponent<PointMonstBtn>();
+				m.XueLiangFont = DFilled(b, "LifeFont");
+				m.XueLiangBack = DSprite(b, "LifeBack");
+				m.MonsertFontImg = DSprite(b, "Font");
+				m.MonsertBackImg = DSprite(b, "Back");
+				m.MonsertName = DText(b, "Name");
+				m.MonsertState = DText(b, "State");
+				m.XiaoMeiAtlas = Child(b, "XiaoMeiAtlas").AddComponent<UIAtlas>();
+				GameObject pop = Asset("TipBubblePop");
+				TipBubblePop p = pop.AddComponent<TipBubblePop>();
+				p.PopInfo = DText(pop, "Info");
+				p.BackImg = Child(pop, "Back").AddComponent<UISlicedSprite>();
+				p.PointImg = DSprite(pop, "Point");
+				m.PopTip = Resources.AsPrefab(pop);
+				return Resources.AsPrefab(b);
+			}
+
+			/// <summary>The alert over the fight layer: pick friends, or fight (its close sends the fight).</summary>
+			internal static GameObject FightAlert(GameObject parent, string name, GameObject fightPanel)
+			{
+				GameObject alert = Child(parent, name);
+				DText(alert, "Text");
+				MessageButton(alert, "SelectFriend", fightPanel, "ClickSelectFriendBtn");
+				MessageButton(alert, "Attack", fightPanel, "AnimAlertClose");
+				return alert;
+			}
+
+			internal static GameObject FriendItemPrefab()
+			{
+				GameObject item = Asset("SelectFriendItem");
+				item.AddComponent<BoxCollider>();
+				SelectFriendItem s = item.AddComponent<SelectFriendItem>();
+				s.nameLab = DText(item, "Name");
+				s.AtkLab = DText(item, "Atk");
+				s.checkImg = DSprite(item, "Check");
+				return Resources.AsPrefab(item);
+			}
+
+			/// <summary>A prefab being built: an asset from the start, so that nothing in it wakes before it is instantiated.</summary>
+			internal static GameObject Asset(string name)
+			{
+				return Resources.AsPrefab(new GameObject(name));
+			}
+
+			internal static UILabel DText(GameObject parent, string name, string text = "")
+			{
+				return Label(parent, name, text).GetComponent<UILabel>();
+			}
+
+			internal static UISprite DSprite(GameObject parent, string name)
+			{
+				return Child(parent, name).AddComponent<UISprite>();
+			}
+
+			internal static UIFilledSprite DFilled(GameObject parent, string name)
+			{
+				return Child(parent, name).AddComponent<UIFilledSprite>();
+			}
+		}
+	}
+}
