@@ -38,19 +38,19 @@ namespace GameHost
 			ceo.AlertObj = new GameObject[5];
 			GameObject tip = Child(ceoGo, "GuanQia_Tip");
 			GuanQia_TipMgr tipMgr = tip.AddComponent<GuanQia_TipMgr>();
-			tipMgr.Font_Tip = Label(tip, "Font");
+			tipMgr.Font_Tip = DText(tip, "Font").gameObject;
 			tipMgr.Sprite_Tip = DSprite(tip, "Bg").gameObject;
 			ceo.Script_GuanQia_Tip = tipMgr;
 
 			// the home page of the story: the last level reached, its rewards, start and choose
 			GameObject home = Child(ceoGo, "UIShouYe");
 			UIShouYeMgr sy = StoryHome = home.AddComponent<UIShouYeMgr>();
-			sy.ChapterNum = Label(home, "ChapterNum").GetComponent<UILabel>();
-			sy.ChapterName = Label(home, "ChapterName").GetComponent<UILabel>();
-			sy.RW_Cash = Label(home, "RW_Cash").GetComponent<UILabel>();
-			sy.RW_Gold = Label(home, "RW_Gold").GetComponent<UILabel>();
-			sy.RW_Exp = Label(home, "RW_Exp").GetComponent<UILabel>();
-			sy.m_LevelIndexLabel = Label(home, "LevelIndex").GetComponent<UILabel>();
+			sy.ChapterNum = DText(home, "ChapterNum");
+			sy.ChapterName = DText(home, "ChapterName");
+			sy.RW_Cash = DText(home, "RW_Cash");
+			sy.RW_Gold = DText(home, "RW_Gold");
+			sy.RW_Exp = DText(home, "RW_Exp");
+			sy.m_LevelIndexLabel = DText(home, "LevelIndex");
 			sy.Item01 = new[] { DFilled(home, "Item01").gameObject };
 			sy.Item02 = new[] { DFilled(home, "Item02").gameObject };
 			sy.script_UnderBar_ScrollMgr = scrollMgr;
@@ -118,7 +118,7 @@ namespace GameHost
 			DaoGuan_TXMgr txMgr = tx.AddComponent<DaoGuan_TXMgr>();
 			txMgr.FG_Nu = DFilled(tx, "FG_Nu");
 			txMgr.FG_Lei = DFilled(tx, "FG_Lei");
-			txMgr.Yao_GeShu_Font = Label(tx, "Yao").GetComponent<UILabel>();
+			txMgr.Yao_GeShu_Font = DText(tx, "Yao");
 			re.script_DaoGuan_TXMgr = txMgr;
 			xf.m_RefreshEnemy = re;
 			return xf;

@@ -23,7 +23,7 @@ namespace GameServerStandIn
 		public int Id, Scene, Order, Wave, IsBoss, Life, Exp, Gold, CardId;
 	}
 
-	/// <summary>What a player did in the story: stars, entered levels, fight props, chests, helpers used.</summary>
+	/// <summary>What a player did in the story: stars, entered levels, fight props, cards won, chests and rewards taken, helpers used.</summary>
 	public sealed class StoryState
 	{
 		public readonly Dictionary<int, int> Stars = new Dictionary<int, int>();
@@ -32,6 +32,7 @@ namespace GameServerStandIn
 		public readonly Dictionary<int, int> Props = new Dictionary<int, int>();
 		public readonly Dictionary<int, int> Drops = new Dictionary<int, int>();
 		public readonly HashSet<int> Chests = new HashSet<int>();
+		public readonly HashSet<int> LevelRewards = new HashSet<int>();
 		public readonly List<string> HelpersUsed = new List<string>();
 		public readonly Dictionary<int, int> Kills = new Dictionary<int, int>();
 		public int Level;
@@ -101,25 +102,25 @@ namespace GameServerStandIn
 			m_Game["RECORD_GAME_GUIDE_STEP"] = (p, r) => { p.GuideStep = Math.Max(p.GuideStep, r.Int("step")); return "<Data><Step value=\"" + p.GuideStep + "\"/></Data>"; };
 			m_Game["PILL_USE_COUNT"] = (p, r) => "<Data><info count=\"0\"/></Data>";
 			// the story
-			m_Game["GET_XFAllBIGHURDLES_STATE"] = (p, r) => ChapterStates(p);
-			m_Game["XF_BIGHURDLES"] = (p, r) => ChapterLevels(p, r.Int("bigID", 1));
-			m_Game["HURDLES_PRIZE_NUMBER"] = (p, r) => ChestsTaken(p, r.Int("id", 1));
-			m_Game["BIG_HURDLES_RESULT"] = (p, r) => OpenChest(p, r.Int("id", 1), r.Int("number"));
-			m_Game["HELP_PLAYER_LIST"] = (p, r) => Helpers(p);
-			m_Game["HELPER_PLAYER"] = (p, r) => PickHelper(p, r["HelperAccount"]);
-			m_Game["ENTER_HURDLES"] = (p, r) => EnterLevel(p, r.Int("hurdlesId"));
-			m_Game["HURDLES_PROPS_LIST"] = (p, r) => PropList(p);
-			m_Game["BUY_HURDLES_PROPS"] = (p, r) => BuyProp(p, r.Int("configId"));
-			m_Game["USE_HURDLES_PROPS"] = (p, r) => UseProps(p, r["configIds"], r.Int("smallHurdlesId"));
-			m_Game["XF_SMALLHURDLES_UPDATE"] = (p, r) => KillUpdate(p, r.Int("id"), r.Int("completenum"));
-			m_Game["HURDLES_FIGHTING_RESULT"] = FightResult;
-			m_Game["XFSMALLHURDLES_EVALUATE"] = (p, r) => "<Data><PingJia value=\"" + Rating(p, r.Int("smallId")) + "\"/></Data>";
-			m_Game["GET_XFHURDLESREWARDS"] = (p, r) => LevelReward(p, r.Int("id"), r.Int("type"));
+			m_Game["GET_XFAllBIGHURDLES_STATE"] = (p, r) => StoryChapterStates(p);
+			m_Game["XF_BIGHURDLES"] = (p, r) => StoryChapterLevels(p, r.Int("bigID", 1));
+			m_Game["HURDLES_PRIZE_NUMBER"] = (p, r) => StoryChestsTaken(p, r.Int("id", 1));
+			m_Game["BIG_HURDLES_RESULT"] = (p, r) => StoryOpenChest(p, r.Int("id", 1), r.Int("number"));
+			m_Game["HELP_PLAYER_LIST"] = (p, r) => StoryHelpers(p);
+			m_Game["HELPER_PLAYER"] = (p, r) => StoryPickHelper(p, r["HelperAccount"]);
+			m_Game["ENTER_HURDLES"] = (p, r) => StoryEnterLevel(p, r.Int("hurdlesId"));
+			m_Game["HURDLES_PROPS_LIST"] = (p, r) => StoryPropList(p);
+			m_Game["BUY_HURDLES_PROPS"] = (p, r) => StoryBuyProp(p, r.Int("configId"));
+			m_Game["USE_HURDLES_PROPS"] = (p, r) => StoryUseProps(p, r["configIds"], r.Int("smallHurdlesId"));
+			m_Game["XF_SMALLHURDLES_UPDATE"] = (p, r) => StoryKillUpdate(p, r.Int("id"), r.Int("completenum"));
+			m_Game["HURDLES_FIGHTING_RESULT"] = StoryFightResult;
+			m_Game["XFSMALLHURDLES_EVALUATE"] = (p, r) => "<Data><PingJia value=\"" + StoryRating(p, r.Int("smallId")) + "\"/></Data>";
+			m_Game["GET_XFHURDLESREWARDS"] = (p, r) => StoryLevelReward(p, r.Int("id"), r.Int("type"));
 			// the challenge map
-			m_Game["BIGHURDLES_LIST"] = (p, r) => SceneList(p);
-			m_Game["SMALLHURDLES_LIST"] = (p, r) => PointList(p, r.Int("id"));
-			m_Game["UPDATE_HURDLES"] = (p, r) => FightPoint(p, r.Int("id"), r["frd"]);
-			m_Game["RESET_BIGHURDLES"] = (p, r) => ResetScene(p, r.Int("id"));
+			m_Game["BIGHURDLES_LIST"] = (p, r) => ChallengeSceneList(p);
+			m_Game["SMALLHURDLES_LIST"] = (p, r) => ChallengePointList(p, r.Int("id"));
+			m_Game["UPDATE_HURDLES"] = (p, r) => ChallengeFight(p, r.Int("id"), r["frd"]);
+			m_Game["RESET_BIGHURDLES"] = (p, r) => ChallengeReset(p, r.Int("id"));
 		}
 
 		//--------------------------------------------------------------- players and friends (for the tests and the helper lists)
@@ -148,47 +149,47 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>The friend list (FriendDB FriendListType): name, level, account, attack and defence of the formation.</summary>
-		string FriendList(Player p)
+		string FriendListXml(Player p)
 		{
 			StringBuilder x = new StringBuilder("<Data><CountData FriendAmount=\"" + p.Friends.Count + "\" FriendMaxAmount=\"20\"/>");
 			foreach (string account in p.Friends)
 			{
 				Player f;
 				if (!m_Players.TryGetValue(account, out f)) continue;
-				x.Append("<FriendData Name=\"" + Attr(f.Nickname) + "\" Level=\"" + f.Level + "\" Account=\"" + Attr(f.Account) + "\" ATKCount=\"" + Atk(f)
-					+ "\" DEFCount=\"" + Def(f) + "\"/>");
+				x.Append("<FriendData Name=\"" + Attr(f.Nickname) + "\" Level=\"" + f.Level + "\" Account=\"" + Attr(f.Account) + "\" ATKCount=\"" + CaptainAtk(f)
+					+ "\" DEFCount=\"" + CaptainDef(f) + "\"/>");
 			}
 			return x.Append("</Data>").ToString();
 		}
 
-		static Card Captain(Player p) { return p.Cards.Find(c => c.Slot == 1) ?? (p.Cards.Count > 0 ? p.Cards[0] : new Card { Id = 60127 }); }
-		static string Atk(Player p) { Card c = Captain(p); return c.AtkMin + "-" + c.AtkMax; }
-		static string Def(Player p) { Card c = Captain(p); return c.DefMin + "-" + c.DefMax; }
+		static Card CaptainCard(Player p) { return p.Cards.Find(c => c.Slot == 1) ?? (p.Cards.Count > 0 ? p.Cards[0] : new Card { Id = 60127 }); }
+		static string CaptainAtk(Player p) { Card c = CaptainCard(p); return c.AtkMin + "-" + c.AtkMax; }
+		static string CaptainDef(Player p) { Card c = CaptainCard(p); return c.DefMin + "-" + c.DefMax; }
 
 		//--------------------------------------------------------------- story: chapters and levels
-		static StoryLevel Level(int id) { return Array.Find(StoryLevels, l => l.Id == id); }
+		static StoryLevel StoryLevelOf(int id) { return Array.Find(StoryLevels, l => l.Id == id); }
 
-		static bool ChapterCleared(Player p, int chapter)
+		static bool StoryChapterCleared(Player p, int chapter)
 		{
 			foreach (StoryLevel l in StoryLevels) if (l.Chapter == chapter && !p.Story.Stars.ContainsKey(l.Id)) return false;
 			return true;
 		}
 
 		/// <summary>Each chapter's state (1 cleared, 2 open, 4 locked), its progress and stars.</summary>
-		string ChapterStates(Player p)
+		string StoryChapterStates(Player p)
 		{
 			StringBuilder x = new StringBuilder("<Data>");
 			for (int chapter = 1; chapter <= Chapters.Length; chapter++)
 			{
-				bool open = chapter == 1 || ChapterCleared(p, chapter - 1);
-				int status = ChapterCleared(p, chapter) ? 1 : open ? 2 : 4;
+				bool open = chapter == 1 || StoryChapterCleared(p, chapter - 1);
+				int status = StoryChapterCleared(p, chapter) ? 1 : open ? 2 : 4;
 				x.Append("<HurdlesStatus id=\"" + chapter + "\" Status=\"" + status + "\" progess=\"" + (status == 1 ? 100 : 0) + "\" TotalStar=\"" + p.Story.ChapterStars(chapter) + "\"/>");
 			}
 			return x.Append("</Data>").ToString();
 		}
 
 		/// <summary>The levels of a chapter: stars (scoreType), entered before (state 1), challenges today.</summary>
-		string ChapterLevels(Player p, int chapter)
+		string StoryChapterLevels(Player p, int chapter)
 		{
 			StringBuilder x = new StringBuilder("<Data>");
 			foreach (StoryLevel l in StoryLevels)
@@ -202,7 +203,7 @@ namespace GameServerStandIn
 			return x.Append("</Data>").ToString();
 		}
 
-		string ChestsTaken(Player p, int chapter)
+		string StoryChestsTaken(Player p, int chapter)
 		{
 			List<string> numbers = new List<string>();
 			for (int i = 1; i <= ChestStars.Length; i++) if (p.Story.Chests.Contains(chapter * 10 + i)) numbers.Add(i.ToString());
@@ -210,7 +211,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>A star chest of a chapter: once, when the chapter's stars reach its threshold.</summary>
-		string OpenChest(Player p, int chapter, int number)
+		string StoryOpenChest(Player p, int chapter, int number)
 		{
 			if (number < 1 || number > ChestStars.Length || p.Story.Chests.Contains(chapter * 10 + number) || p.Story.ChapterStars(chapter) < ChestStars[number - 1])
 				return "<Data><Error value=\"0\"/></Data>";
@@ -222,7 +223,7 @@ namespace GameServerStandIn
 
 		//--------------------------------------------------------------- story: helper, props, fight
 		/// <summary>The players who can help: friends first, then others, each with the captain of its formation.</summary>
-		string Helpers(Player p)
+		string StoryHelpers(Player p)
 		{
 			List<Player> list = new List<Player>();
 			foreach (Player o in m_Players.Values)
@@ -231,7 +232,7 @@ namespace GameServerStandIn
 			StringBuilder x = new StringBuilder("<Data>");
 			foreach (Player o in list.GetRange(0, Math.Min(5, list.Count)))
 			{
-				Card c = Captain(o);
+				Card c = CaptainCard(o);
 				x.Append("<info account=\"" + Attr(o.Account) + "\" name=\"" + Attr(o.Nickname) + "\" generalName=\"\" imgPath=\"JS_" + c.Id + ".png\" cardID=\"" + c.Id
 					+ "\" minAtk=\"" + c.AtkMin + "\" maxAtk=\"" + c.AtkMax + "\" minDef=\"" + c.DefMin + "\" maxDef=\"" + c.DefMax + "\" passivityID=\"-1\" level=\"" + o.Level
 					+ "\" cardLevel=\"" + c.Level + "\" isFriend=\"" + (p.Friends.Contains(o.Account) ? 1 : 0) + "\" cd=\"0\"/>");
@@ -239,16 +240,16 @@ namespace GameServerStandIn
 			return x.Append("</Data>").ToString();
 		}
 
-		string PickHelper(Player p, string account)
+		string StoryPickHelper(Player p, string account)
 		{
 			bool known = account.Length > 0 && m_Players.ContainsKey(account) && account != p.Account;
 			if (known) p.Story.HelpersUsed.Add(account);
 			return "<Data><info result=\"" + (known ? 1 : 0) + "\"/></Data>";
 		}
 
-		string EnterLevel(Player p, int id)
+		string StoryEnterLevel(Player p, int id)
 		{
-			if (Level(id) == null) return "<Data><result value=\"0\"/></Data>";
+			if (StoryLevelOf(id) == null) return "<Data><result value=\"0\"/></Data>";
 			p.Story.Level = id;
 			p.Story.Entered.Add(id);
 			int count;
@@ -257,7 +258,7 @@ namespace GameServerStandIn
 			return "<Data><result value=\"1\"/></Data>";
 		}
 
-		string PropList(Player p)
+		string StoryPropList(Player p)
 		{
 			StringBuilder x = new StringBuilder("<Data>");
 			foreach (KeyValuePair<int, int> prop in p.Story.Props) x.Append("<Props configId=\"" + prop.Key + "\" count=\"" + prop.Value + "\"/>");
@@ -265,7 +266,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>Buys one fight prop with gold or cash; the reply holds its count and the player's money.</summary>
-		string BuyProp(Player p, int id)
+		string StoryBuyProp(Player p, int id)
 		{
 			int i = id - FirstProp;
 			if (i < 0 || i >= PropPrice.Length || (PropCash[i] ? p.Cash : p.Gold) < PropPrice[i]) return "<Data/>";
@@ -277,9 +278,9 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>The fight starts: the props chosen are used up and the level's energy is spent.</summary>
-		string UseProps(Player p, string ids, int level)
+		string StoryUseProps(Player p, string ids, int level)
 		{
-			StoryLevel l = Level(level);
+			StoryLevel l = StoryLevelOf(level);
 			if (l != null && p.Mp >= l.NeedMp)
 			{
 				p.Mp -= l.NeedMp;
@@ -292,26 +293,26 @@ namespace GameServerStandIn
 			return "<Data><Result playerMp=\"" + p.Mp + "\"/></Data>";
 		}
 
-		string KillUpdate(Player p, int id, int killed)
+		string StoryKillUpdate(Player p, int id, int killed)
 		{
-			StoryLevel l = Level(id);
+			StoryLevel l = StoryLevelOf(id);
 			if (l == null) return "<Data/>";
 			int kills;
 			p.Story.Kills.TryGetValue(id, out kills);
 			p.Story.Kills[id] = kills + killed;
-			StoryLevel next = Level(id + 1);
+			StoryLevel next = StoryLevelOf(id + 1);
 			int nextId = next != null && next.Chapter == l.Chapter ? next.Id : -1;
 			int nextBig = nextId == -1 && next != null ? next.Chapter : -1;
-			return "<Data><childobstacle Id=\"" + id + "\" nextobstacleid=\"" + nextId + "\" nextBigId=\"" + nextBig + "\" parentcompleteProgress=\"" + (ChapterCleared(p, l.Chapter) ? 100 : 0) + "\"/></Data>";
+			return "<Data><childobstacle Id=\"" + id + "\" nextobstacleid=\"" + nextId + "\" nextBigId=\"" + nextBig + "\" parentcompleteProgress=\"" + (StoryChapterCleared(p, l.Chapter) ? 100 : 0) + "\"/></Data>";
 		}
 
 		/// <summary>
 		/// The end of a level's fight: stars (scoreType) above 0 win, keeping the best stars; the win gives the level's
 		/// exp and silver plus the gold picked up, and the cards dropped ("monster cards,boss cards").
 		/// </summary>
-		string FightResult(Player p, Request r)
+		string StoryFightResult(Player p, Request r)
 		{
-			StoryLevel l = Level(r.Int("id"));
+			StoryLevel l = StoryLevelOf(r.Int("id"));
 			int stars = Math.Min(3, r.Int("scoreType"));
 			StringBuilder goods = new StringBuilder();
 			if (l != null && stars > 0)
@@ -337,7 +338,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>The rating of a level: S for three stars, A for two, B for one, C before a win.</summary>
-		static string Rating(Player p, int id)
+		static string StoryRating(Player p, int id)
 		{
 			int stars;
 			p.Story.Stars.TryGetValue(id, out stars);
@@ -345,11 +346,11 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>The reward of a won level (its boss's card), once per level and type.</summary>
-		string LevelReward(Player p, int id, int type)
+		string StoryLevelReward(Player p, int id, int type)
 		{
-			StoryLevel l = Level(id);
-			if (l == null || !p.Story.Stars.ContainsKey(id) || p.Story.Chests.Contains(-(id * 10 + type))) return "<Data/>";
-			p.Story.Chests.Add(-(id * 10 + type));
+			StoryLevel l = StoryLevelOf(id);
+			if (l == null || !p.Story.Stars.ContainsKey(id) || p.Story.LevelRewards.Contains(id * 10 + type)) return "<Data/>";
+			p.Story.LevelRewards.Add(id * 10 + type);
 			int had;
 			p.Story.Drops.TryGetValue(l.BossDrop, out had);
 			p.Story.Drops[l.BossDrop] = had + 1;
@@ -357,61 +358,61 @@ namespace GameServerStandIn
 		}
 
 		//--------------------------------------------------------------- the challenge map
-		static IEnumerable<ChallengePoint> PointsOf(int scene)
+		static IEnumerable<ChallengePoint> ChallengePointsOf(int scene)
 		{
 			foreach (ChallengePoint c in ChallengePoints) if (c.Scene == scene) yield return c;
 		}
 
-		static int LifeOf(Player p, ChallengePoint c)
+		static int ChallengeLifeOf(Player p, ChallengePoint c)
 		{
 			int life;
 			return p.Challenge.Life.TryGetValue(c.Id, out life) ? life : c.Life;
 		}
 
 		/// <summary>The wave being fought: the first with a point alive (the last when all are dead).</summary>
-		static int WaveOf(Player p, int scene)
+		static int ChallengeWaveOf(Player p, int scene)
 		{
 			int last = 1;
-			foreach (ChallengePoint c in PointsOf(scene))
+			foreach (ChallengePoint c in ChallengePointsOf(scene))
 			{
-				if (LifeOf(p, c) > 0) return c.Wave;
+				if (ChallengeLifeOf(p, c) > 0) return c.Wave;
 				last = Math.Max(last, c.Wave);
 			}
 			return last;
 		}
 
 		/// <summary>The boss of the wave may be fought once the wave's other points are dead.</summary>
-		static bool CanFightBoss(Player p, int scene)
+		static bool ChallengeCanFightBoss(Player p, int scene)
 		{
-			int wave = WaveOf(p, scene);
-			foreach (ChallengePoint c in PointsOf(scene)) if (c.Wave == wave && c.IsBoss == 0 && LifeOf(p, c) > 0) return false;
+			int wave = ChallengeWaveOf(p, scene);
+			foreach (ChallengePoint c in ChallengePointsOf(scene)) if (c.Wave == wave && c.IsBoss == 0 && ChallengeLifeOf(p, c) > 0) return false;
 			return true;
 		}
 
-		static int SecondsLeft(Dictionary<int, DateTime> until, int key)
+		static int ChallengeSecondsLeft(Dictionary<int, DateTime> until, int key)
 		{
 			DateTime t;
 			return until.TryGetValue(key, out t) ? Math.Max(0, (int)Math.Ceiling((t - DateTime.UtcNow).TotalSeconds)) : 0;
 		}
 
 		/// <summary>Each scene and the seconds before it may be reset (counted from the player's first look).</summary>
-		string SceneList(Player p)
+		string ChallengeSceneList(Player p)
 		{
 			StringBuilder x = new StringBuilder("<Data>");
 			for (int scene = 1; scene <= SceneLevel.Length; scene++)
 			{
 				if (!p.Challenge.SceneReset.ContainsKey(scene)) p.Challenge.SceneReset[scene] = DateTime.UtcNow.AddSeconds(SceneResetSeconds);
-				x.Append("<scence Order=\"" + scene + "\" coolDown=\"" + SecondsLeft(p.Challenge.SceneReset, scene) + "\"/>");
+				x.Append("<scence Order=\"" + scene + "\" coolDown=\"" + ChallengeSecondsLeft(p.Challenge.SceneReset, scene) + "\"/>");
 			}
 			return x.Append("</Data>").ToString();
 		}
 
 		/// <summary>A scene's wave being fought, whether its boss may be fought, and each point's cooldown and life.</summary>
-		string PointList(Player p, int scene)
+		string ChallengePointList(Player p, int scene)
 		{
-			StringBuilder x = new StringBuilder("<Data><point scence=\"" + scene + "\" to=\"" + WaveOf(p, scene) + "\" canBoss=\"" + (CanFightBoss(p, scene) ? 1 : 0) + "\"/>");
-			foreach (ChallengePoint c in PointsOf(scene))
-				x.Append("<cp order=\"" + c.Order + "\" coolDown=\"" + SecondsLeft(p.Challenge.PointCoolDown, c.Id) + "\" life=\"" + LifeOf(p, c) + "\" isTalk=\"0\"/>");
+			StringBuilder x = new StringBuilder("<Data><point scence=\"" + scene + "\" to=\"" + ChallengeWaveOf(p, scene) + "\" canBoss=\"" + (ChallengeCanFightBoss(p, scene) ? 1 : 0) + "\"/>");
+			foreach (ChallengePoint c in ChallengePointsOf(scene))
+				x.Append("<cp order=\"" + c.Order + "\" coolDown=\"" + ChallengeSecondsLeft(p.Challenge.PointCoolDown, c.Id) + "\" life=\"" + ChallengeLifeOf(p, c) + "\" isTalk=\"0\"/>");
 			return x.Append("</Data>").ToString();
 		}
 
@@ -420,21 +421,21 @@ namespace GameServerStandIn
 		/// The point dies (a win: its exp and gold) or rests for a while (a loss). A point of a later wave, a boss
 		/// before its wave is clear, a dead or resting point cannot be fought.
 		/// </summary>
-		string FightPoint(Player p, int id, string friends)
+		string ChallengeFight(Player p, int id, string friends)
 		{
 			ChallengePoint c = Array.Find(ChallengePoints, x => x.Id == id);
-			if (c == null || p.Level < SceneLevel[c.Scene - 1] || c.Wave != WaveOf(p, c.Scene) || LifeOf(p, c) <= 0
-				|| SecondsLeft(p.Challenge.PointCoolDown, c.Id) > 0 || (c.IsBoss > 0 && !CanFightBoss(p, c.Scene)))
+			if (c == null || p.Level < SceneLevel[c.Scene - 1] || c.Wave != ChallengeWaveOf(p, c.Scene) || ChallengeLifeOf(p, c) <= 0
+				|| ChallengeSecondsLeft(p.Challenge.PointCoolDown, c.Id) > 0 || (c.IsBoss > 0 && !ChallengeCanFightBoss(p, c.Scene)))
 				return "<Data><Error value=\"1\"/></Data>";
 			int helpers = 0;
 			foreach (string f in friends.Split(',')) if (p.Friends.Contains(f)) helpers++;
-			int life = Math.Max(0, LifeOf(p, c) - 1 - Math.Min(helpers, 5));
+			int life = Math.Max(0, ChallengeLifeOf(p, c) - 1 - Math.Min(helpers, 5));
 			p.Challenge.Life[c.Id] = life;
 			p.Challenge.Fights.Add(id + ":" + friends);
 			bool win = life == 0;
 			if (win) { p.Exp += c.Exp; p.Gold += c.Gold; }
 			else p.Challenge.PointCoolDown[c.Id] = DateTime.UtcNow.AddSeconds(PointRestSeconds);
-			Card mine = Captain(p);
+			Card mine = CaptainCard(p);
 			return "<Data><fightingInfo><result type=\"1\"/><player atkMin=\"" + mine.AtkMin + "\" atkMax=\"" + mine.AtkMax + "\" battleGnlCount=\"1\"/>"
 				+ "<opponent CardId=\"" + c.CardId + "\" defMin=\"10\" defMax=\"20\" battleGnlCount=\"1\" nickName=\"\" level=\"" + p.Level + "\"/></fightingInfo>"
 				+ "<whetherVictory><result type=\"" + (win ? 1 : 2) + "\" bid=\"0\" cNumber=\"0\" getExp=\"" + (win ? c.Exp : 1) + "\" getGold=\"" + (win ? c.Gold : 0) + "\" loseGold=\"0\"/></whetherVictory>"
@@ -443,10 +444,10 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>Resets a scene whose wait is over: every point back to full life, no rest, a new wait.</summary>
-		string ResetScene(Player p, int scene)
+		string ChallengeReset(Player p, int scene)
 		{
-			if (scene < 1 || scene > SceneLevel.Length || SecondsLeft(p.Challenge.SceneReset, scene) > 0) return "<Data><Result value=\"0\"/></Data>";
-			foreach (ChallengePoint c in PointsOf(scene)) { p.Challenge.Life.Remove(c.Id); p.Challenge.PointCoolDown.Remove(c.Id); }
+			if (scene < 1 || scene > SceneLevel.Length || ChallengeSecondsLeft(p.Challenge.SceneReset, scene) > 0) return "<Data><Result value=\"0\"/></Data>";
+			foreach (ChallengePoint c in ChallengePointsOf(scene)) { p.Challenge.Life.Remove(c.Id); p.Challenge.PointCoolDown.Remove(c.Id); }
 			p.Challenge.SceneReset[scene] = DateTime.UtcNow.AddSeconds(SceneResetSeconds);
 			return "<Data><Result value=\"1\"/></Data>";
 		}
@@ -469,7 +470,7 @@ namespace GameServerStandIn
 			Exec(c, "CREATE TABLE IF NOT EXISTS Clearance (id int, name int, needLv int, PosX float, PosY float, sprName text, sprBack text)");
 			Exec(c, "CREATE TABLE IF NOT EXISTS CheckPoint (id int, ClearanceId int, ord int, kill int, wave int, ImgName text, isBoss int, monstName int, giveExp int, come int, dead int, needFaLi int, minDef int, maxDef int, off int, gold int, life int, bossSkill int, freeBox int, goldBox int)");
 
-			foreach (KeyValuePair<int, string> t in Texts)
+			foreach (KeyValuePair<int, string> t in StoryTexts)
 				Exec(c, "INSERT INTO strDB VALUES (" + t.Key + ", '" + t.Value + "', '" + t.Value + "')");
 			for (int chapter = 1; chapter <= GameWorld.Chapters.Length; chapter++)
 			{
@@ -492,27 +493,27 @@ namespace GameServerStandIn
 			foreach (ChallengePoint p in GameWorld.ChallengePoints)
 				Exec(c, "INSERT INTO CheckPoint VALUES (" + p.Id + ", " + p.Scene + ", " + p.Order + ", 1, " + p.Wave + ", 'MS_" + p.CardId + ".png', " + p.IsBoss + ", 0, " + p.Exp
 					+ ", 0, 0, 0, 10, 20, 0, " + p.Gold + ", " + p.Life + ", 0, " + (p.IsBoss > 0 ? 1 : -1) + ", -1)");
+
+			string Chest(int i)
+			{
+				return GameWorld.ChestStars[i] + ", " + GameWorld.ChestGold[i] + ", " + GameWorld.ChestCash[i] + ", '80001,1,80002," + (i + 1) + "'";
+			}
+
+			void Exec(SqliteConnection db, string sql)
+			{
+				SqliteCommand cmd = db.CreateCommand();
+				cmd.CommandText = sql;
+				cmd.ExecuteNonQuery();
+			}
 		}
 
 		/// <summary>The texts of these screens (strDB): the map's scenes, waves, friends, reset, rest and lock tips.</summary>
-		public static readonly Dictionary<int, string> Texts = new Dictionary<int, string>
+		public static readonly Dictionary<int, string> StoryTexts = new Dictionary<int, string>
 		{
 			{ 59, "需要等级{0}" }, { 60, "重置倒计时" }, { 61, "第一波" }, { 62, "第二波" }, { 63, "第三波" },
 			{ 85, "邀请好友" }, { 86, "已选好友:" }, { 87, "确定" }, { 94, "重置后本场景的怪物全部复活, 是否重置?" }, { 95, "重置场景" },
 			{ 133, "先击败本波的小怪" }, { 134, "休息中" }, { 191, "{0}, 你的精力不足" }, { 193, "精力恢复" }, { 211, "等级不足" },
 			{ 232, "青云山门" }, { 233, "落霞深谷" },
 		};
-
-		static string Chest(int i)
-		{
-			return GameWorld.ChestStars[i] + ", " + GameWorld.ChestGold[i] + ", " + GameWorld.ChestCash[i] + ", '80001,1,80002," + (i + 1) + "'";
-		}
-
-		static void Exec(SqliteConnection c, string sql)
-		{
-			SqliteCommand cmd = c.CreateCommand();
-			cmd.CommandText = sql;
-			cmd.ExecuteNonQuery();
-		}
 	}
 }

@@ -47,7 +47,7 @@ namespace GameServerStandIn
 			m_Game["GET_NICKNAME"] = (p, r) => "<Data><Text Name=\"" + Attr(RandomName()) + "\"/></Data>";
 			m_Game["CHECK_NICKNAME"] = (p, r) => Result(NameFree(r["nickname"], p));
 			m_Game["UPDATE_NICKNAME"] = UpdateNickname;
-			m_Game["FRIEND_LIST"] = (p, r) => FriendList(p);
+			m_Game["FRIEND_LIST"] = (p, r) => FriendListXml(p);
 			m_Game["ALL_MESSAGE_COUNT"] = (p, r) => "<Data><Row Amount=\"0\"/></Data>";
 			m_Game["GETEFFECTANDSKILL_PRICE"] = (p, r) => "<Data><Price Dazhao=\"10\" DaoGuang=\"10\"/></Data>";
 			m_Game["GET_PACKAGE_COUNT"] = (p, r) => "<Data><Package Count=\"" + p.Cards.Count + "\"/></Data>";
