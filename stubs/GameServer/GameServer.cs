@@ -84,7 +84,7 @@ namespace GameServerStandIn
 				ctx.Response.OutputStream.Write(body, 0, body.Length);
 				ctx.Response.Close();
 			}
-			catch (Exception) { } // the stand-in was stopped while it answered
+			catch (Exception) { }	// the server stopped (Dispose) while this request was answered
 		}
 
 		byte[] Route(string path, string post, ref int status)

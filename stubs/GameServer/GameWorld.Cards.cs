@@ -76,6 +76,9 @@ namespace GameServerStandIn
 			new CardConfig { Id = 60060, Star = 1, Race = 3, MinAtk = 30, MaxAtk = 40, MinDef = 20, MaxDef = 25, GrowAtk = 1, GrowDef = 1, Name = "山野小妖", Desc = "山里的小妖" },
 			new CardConfig { Id = 60002, Star = 2, Race = 1, MinAtk = 40, MaxAtk = 50, MinDef = 30, MaxDef = 35, GrowAtk = 2, GrowDef = 2, Job = 3, Name = "白衣书生", Desc = "读书的书生" },
 			new CardConfig { Id = 60001, Star = 4, Race = 4, MinAtk = 80, MaxAtk = 100, MinDef = 60, MaxDef = 80, GrowAtk = 5, GrowDef = 5, Skills = new[] { 1002, 0, 0, 0, 0 }, Name = "镇岳天王", Desc = "镇守山岳的天王" },
+			// the monsters of the story levels and the challenge map (EnemyInfoDB, CheckPoint)
+			new CardConfig { Id = 61001, Star = 1, Race = 3, MinAtk = 10, MaxAtk = 20, MinDef = 10, MaxDef = 20, Hp = 100, Name = "山魈", Desc = "山中的精怪" },
+			new CardConfig { Id = 61002, Star = 2, Race = 3, MinAtk = 10, MaxAtk = 20, MinDef = 10, MaxDef = 20, Hp = 100, Name = "山魈王", Desc = "山魈的首领" },
 		}.ToDictionary(c => c.Id);
 
 		public static readonly Dictionary<int, EquipmentConfig> EquipmentConfigs = new[]

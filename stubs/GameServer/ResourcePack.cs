@@ -54,8 +54,6 @@ namespace GameServerStandIn
 					cmd.Parameters.AddWithValue("$cn", s.Value);
 					cmd.ExecuteNonQuery();
 				}
-				foreach (System.Reflection.MethodInfo m in typeof(ResourcePack).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
-					if (m.Name.StartsWith("Tables_")) m.Invoke(null, new object[] { c });
 			}
 			MemoryStream zip = new MemoryStream();
 			using (ZipArchive a = new ZipArchive(zip, ZipArchiveMode.Create, true))

@@ -37,7 +37,11 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in GameObject.s_All.ToArray())
 				if (!go.m_Destroyed && go.transform.parent == null) DestroyNow(go);
-			foreach (GameObject go in GameObject.s_All.ToArray()) go.m_Destroyed = true;
+			foreach (GameObject go in GameObject.s_All.ToArray())
+			{
+				go.m_Destroyed = true;
+				foreach (Component c in go.m_Components) c.m_Destroyed = true;	// a script a static still holds is gone too
+			}
 			GameObject.s_All.Clear();
 			s_Behaviours.Clear();
 			s_Coroutines.Clear();
