@@ -2,7 +2,7 @@
 // regenerate with time up to the level's limits; the news the marquee shows; the features
 // that unlock with the player's level and are confirmed one by one; the ogre kills, boxes,
 // the boss and its box, the gold tree and the XianFu props. The config tables these
-// screens read (level limits, the story chapters) are in the resource pack.
+// screens read (level limits; the story chapters are the story job's) are in the resource pack.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -32,23 +32,14 @@ namespace GameServerStandIn
 
 	public static partial class ResourcePack
 	{
-		/// <summary>The level limits (LimitDB), the first chapter of the story levels, and the home screen's texts.</summary>
+		/// <summary>The level limits (LimitDB) and the home screen's texts.</summary>
 		static void Tables_JobB(SqliteConnection c)
 		{
 			Exec(c, "CREATE TABLE IF NOT EXISTS LimitDB (Level int, hpMax int, mpMax int, expMax int, GnlExpMax int, atk int, def int, battleGnlCount int, friendCount int, nStartGiveMaxExp int, nStartGiveMinExp int, nStartQHCost int)");
 			for (int lv = 1; lv <= GameWorld.MaxLevel; lv++)
 				Exec(c, "INSERT INTO LimitDB VALUES (" + lv + "," + GameWorld.LimitHp(lv) + "," + GameWorld.LimitMp(lv) + "," + GameWorld.LimitExp(lv) + "," + (50 * lv) + ","
 					+ (10 * lv) + "," + (10 * lv) + "," + Math.Min(5, 2 + lv / 5) + ",20," + (20 * lv) + "," + (10 * lv) + "," + (100 * lv) + ")");
-			Exec(c, "CREATE TABLE IF NOT EXISTS StoryObstacleDB (bigID int, TabTitle text, name text, storyDesc text, obstacleNum int, backImageFile text, boxItemList int, monstList text, difficulty int, playerRank int,"
-				+ " isActivity int, dazhaoId int, daoguangId int, mapimage text, chapterimageposition text, chapterimange text)");
-			Exec(c, "CREATE TABLE IF NOT EXISTS childObstacleDB (ID int, name text, dialogueType int, dialogue text, dialogueafter text, LevelType int, RefreshMonstInterval int, MonstNumListStr text, MonstListStr text, dropGold int,"
-				+ " dropboxgoods text, BossID int, BossSkillType int, BossSkillAbout text, BossDropList text, GoldMonstDropGold int, Star2Score int, Star3Score int, NeedMP int, RewardExperience int, RewardSliver int, bigID int, levelnum int)");
-			if (Count(c, "StoryObstacleDB") == 0)
-			{
-				Exec(c, "INSERT INTO StoryObstacleDB VALUES (1,'第一章','初入仙府','',2,'',0,'1/2',1,1,0,0,0,'','','')");
-				Exec(c, "INSERT INTO childObstacleDB VALUES (1,'山门',0,'','',0,3,'3','1',10,'60001,10,60002,5',0,0,'','60001,1,60002,1',5,100,200,5,20,100,1,10)");
-				Exec(c, "INSERT INTO childObstacleDB VALUES (2,'竹林',0,'','',0,3,'4','1',12,'60001,10,60002,5',1,0,'','60002,1,60003,1',5,120,240,6,25,120,1,10)");
-			}
+			// the story chapters and levels (StoryObstacleDB, childObstacleDB) are the story's (Tables_JobD)
 			Strings[1] = "欢迎来到搜神录";
 			Strings[801] = "{0}升到了{1}级";
 			Strings[803] = "{0}击败了{1}";

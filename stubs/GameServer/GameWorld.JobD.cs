@@ -430,7 +430,7 @@ namespace GameServerStandIn
 			foreach (KeyValuePair<int, string> t in StoryTexts) Strings[t.Key] = t.Value;
 			for (int chapter = 1; chapter <= GameWorld.Chapters.Length; chapter++)
 			{
-				Exec(c, "INSERT INTO StoryObstacleDB VALUES (" + chapter + ", '第" + chapter + "章', '" + GameWorld.Chapters[chapter - 1] + "', '', 2, 'BG_" + chapter + ".png', 0, '1', 1, 1, 0, 0, 0, '', '', '')");
+				Exec(c, "INSERT INTO StoryObstacleDB VALUES (" + chapter + ", '第" + "一二三四五六七八九十"[chapter - 1] + "章', '" + GameWorld.Chapters[chapter - 1] + "', '', 2, 'BG_" + chapter + ".png', 0, '1', 1, 1, 0, 0, 0, '', '', '')");
 				Exec(c, "INSERT INTO StarRewardDB VALUES (" + chapter + ", " + chapter + ", " + Chest(0) + ", " + Chest(1) + ", " + Chest(2) + ")");
 			}
 			foreach (StoryLevel l in GameWorld.StoryLevels)
