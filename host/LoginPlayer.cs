@@ -101,7 +101,7 @@ namespace GameHost
 				{
 					Frames(2);
 					Click(Panels.SelectCharaterUI.transform.Find("Buttons/Select").gameObject);
-					RunUntil(() => !Shown(Panels.SelectCharaterUI), 3000);
+					RunUntil(() => !Shown(Panels.SelectCharaterUI), 3000);	// the reply, before another tap
 				}
 				else if (Shown(Panels.CMMsgUI) && !named)
 				{

@@ -161,7 +161,8 @@ namespace GameHost
 
 			ceo.GuanQiaChoice = GuanQiaPart(ceoObj, "GuanQiaChoice");
 			ceo.XianFuPanel = GuanQiaPart(ceoObj, "XianFuPanel");
-			ceo.DaoGuan_TX = Child(ceoObj, "DaoGuan_TX");
+			Transform tx = ceo.XianFuPanel.transform.Find("DaoGuan_TX");
+			ceo.DaoGuan_TX = tx != null ? tx.gameObject : Child(ceoObj, "DaoGuan_TX");
 			ceo.BtnAdderMgr = Child(ceoObj, "BtnAdder");
 			ceo.AlertObj = new GameObject[5];
 			ceo.CloseObj = new GameObject[0];
