@@ -407,7 +407,31 @@ namespace GameHost
 				f.friendLevel = DText(card, "Level");
 				f.generalSprite = DSprite(card, "General");
 				b.friendInfo_Prefab = Resources.AsPrefab(card);
+				b.captainBtn_Prefab = CaptainButtonPrefab();
 				return Resources.AsPrefab(ui);
+			}
+
+			/// <summary>The button of a captain's skill (a card's skill_7): its icon (greyed by the atlas's material while cooling down), the cool-down fill, and the effect its click plays.</summary>
+			internal static GameObject CaptainButtonPrefab()
+			{
+				GameObject btn = Asset("CaptainSkillButton");
+				CaptainSkillButton c = btn.AddComponent<CaptainSkillButton>();
+				c.mCollider = btn.AddComponent<BoxCollider>();
+				c.icon = DSprite(btn, "Icon");
+				c.icon.atlas = Child(btn, "IconAtlas").AddComponent<UIAtlas>();
+				c.icon.atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+				c.cdSprite = DFilled(btn, "CD");
+				c.starsFrame = DSprite(btn, "StarsFrame");
+				c.statusTab = DSprite(btn, "Status");
+				c.activeSprite = DSprite(btn, "Active");
+				c.skillReleasing = DSprite(btn, "Releasing");
+				c.guideFiniger = Child(btn, "GuideFinger");
+				GameObject effect = Asset("CaptainSkillEffect");
+				CaptainSkillManager m = effect.AddComponent<CaptainSkillManager>();
+				m.role = DSprite(effect, "Role");
+				m.nameLabel = DText(effect, "Name");
+				c.skillEffectPrefab = Resources.AsPrefab(effect);
+				return Resources.AsPrefab(btn);
 			}
 
 			/// <summary>A word of the battle (start, time over, all killed): its "Root" plays a tween sequence.</summary>
