@@ -61,7 +61,8 @@ namespace UnityEngine
 			Task.Run(() => Fetch(postData));
 		}
 
-		void Fetch(byte[] postData)
+		/// <summary>Waits on the network without holding a pool thread (the server stand-in answers on the same pool).</summary>
+		async Task Fetch(byte[] postData)
 		{
 			try
 			{
@@ -75,10 +76,10 @@ namespace UnityEngine
 				{
 					ByteArrayContent body = new ByteArrayContent(postData);
 					body.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
-					r = s_Client.PostAsync(m_Url, body).Result;
+					r = await s_Client.PostAsync(m_Url, body);
 				}
-				else r = s_Client.GetAsync(m_Url).Result;
-				m_Bytes = r.Content.ReadAsByteArrayAsync().Result;
+				else r = await s_Client.GetAsync(m_Url);
+				m_Bytes = await r.Content.ReadAsByteArrayAsync();
 				if (!r.IsSuccessStatusCode) m_Error = ((int)r.StatusCode) + " " + r.ReasonPhrase;
 			}
 			catch (Exception e)
