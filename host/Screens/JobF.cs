@@ -179,6 +179,7 @@ namespace GameHost
 			Resources.Register("AlertPrefab/QHZSSucess", JobFParts.SuccessAnimAlert());
 			Resources.Register("AlertPrefab/Qiang2Hua4HumanLvUp", JobFParts.LevelUpAlert());
 			Resources.Register("AlertPrefab/Zhuan3Sheng3_Success", JobFParts.RebirthAlert());
+			Resources.Register("AlertPrefab/SelectInfo_Alert", JobFParts.SortAlert());
 			Resources.Register("AlertPrefab/Shop_BuyTips", JobFParts.BuyTips());
 			Resources.Register("AlertPrefab/Shop_NotEnoughTips", JobFParts.NotEnoughTips());
 			Resources.Register("AlertPrefab/ListCell_CashBuyUI", JobFParts.CashBuyUI());
@@ -506,6 +507,25 @@ namespace GameHost
 				a.Lab_title = Label(w, "Title");
 				a.Lab_oldName = Label(w, "OldName");
 				a.Lab_newName = Label(w, "NewName");
+				return Done(w);
+			}
+
+			/// <summary>Which stars to list and in which order: check boxes and radio buttons, each a back and a mark.</summary>
+			public static GameObject SortAlert()
+			{
+				GameObject w = Window("SelectInfo_Alert", "OK", "Click_Ok", "Cancel", "Click_cancel");
+				AlertSelectItem a = w.AddComponent<AlertSelectItem>();
+				GameObject[] boxes = new GameObject[11];
+				string[] clicks = { "Click_MUoneStart", "Click_MUtwoStart", "Click_MUsecStart", "Click_MUfouStart", "Click_MUfivStart", "Click_OrdAsc", "Click_OrdDesc", "Click_ByStart", "Click_ByLv", "Click_ByAtk", "Click_ByDef" };
+				for (int i = 0; i < boxes.Length; i++)
+				{
+					boxes[i] = MessageButton(w, clicks[i], w, clicks[i]);
+					Sprite<UIFilledSprite>(boxes[i], "Back");
+					Sprite<UIFilledSprite>(boxes[i], "Mark");
+					Label(boxes[i], "Label");
+				}
+				a.checkBtn_OneStart = boxes[0]; a.checkBtn_TwoStart = boxes[1]; a.checkBtn_SecStart = boxes[2]; a.checkBtn_FouStart = boxes[3]; a.checkBtn_FivStart = boxes[4];
+				a.RadioBtn_Acs = boxes[5]; a.RadioBtn_Desc = boxes[6]; a.RadioBtn_start = boxes[7]; a.RadioBtn_lv = boxes[8]; a.RadioBtn_atk = boxes[9]; a.RadioBtn_Def = boxes[10];
 				return Done(w);
 			}
 

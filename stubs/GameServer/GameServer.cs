@@ -77,10 +77,15 @@ namespace GameServerStandIn
 				status = 500;
 				body = Encoding.UTF8.GetBytes(e.ToString());
 			}
-			ctx.Response.StatusCode = status;
-			ctx.Response.ContentLength64 = body.Length;
-			ctx.Response.OutputStream.Write(body, 0, body.Length);
-			ctx.Response.Close();
+			try
+			{
+				ctx.Response.StatusCode = status;
+				ctx.Response.ContentLength64 = body.Length;
+				ctx.Response.OutputStream.Write(body, 0, body.Length);
+				ctx.Response.Close();
+			}
+			catch (ObjectDisposedException) { }	// the server was stopped while it answered: nobody waits for the answer
+			catch (HttpListenerException) { }
 		}
 
 		byte[] Route(string path, string post, ref int status)

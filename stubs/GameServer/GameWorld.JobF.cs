@@ -22,6 +22,7 @@ namespace GameServerStandIn
 		public readonly Dictionary<int, bool> Individuals = new Dictionary<int, bool>();
 		public int GameBg;
 		public int PillsUsedToday;
+		public DateTime PillDay;
 		/// <summary>Recharge orders made; none is ever paid.</summary>
 		public readonly List<string> Orders = new List<string>();
 	}
@@ -136,6 +137,62 @@ namespace GameServerStandIn
 
 		public static object[] PropById(int id) { return Array.Find(Props, p => (int)p[0] == id); }
 
+		const string GeneralColumns = "id, name, start, type, desc, pic, maxAtk, minAtk, maxDef, minDef, growMaxAtk, growMinAtk, growMaxDef, growMinDef, skill_1, skill_2, skill_3, skill_4, skill_5, skill_6, skill_7, win, fight, lose, grp, ImgOffsetX, ImgOffsetY, ImgSize, ImgName, Move_speed, Job_type, Hp, Hp_grow, Battle_Skill, Atk_range, Anger_limit, Atk_anger, Def_anger, Atk_time, Battle_size, Battle_x, Battle_y";
+		const string LimitColumns = "Level, hpMax, mpMax, expMax, GnlExpMax, atk, def, battleGnlCount, friendCount, nStartGiveMaxExp, nStartGiveMinExp, nStartQHCost";
+		const string ReLifeColumns = "start, one_card, one_prop, one_cash, two_card, two_prop, two_cash, sec_card, sec_prop, sec_cash";
+		const string PropsColumns = "id, nameId, type, val, descId, pic, ImgOffsetX, ImgOffsetY, ImgSize, ImgName";
+		const string ShopColumns = "ShopItemBaseID, ShopItemCount, ShopItemNameID, ShopItemDescriptionID, ShopItemPrice, PriceType, BelongType, ShopItemOff, ShopItemSaleType, ShopItemStatus, ShopIndiviImage, Star";
+
+		/// <summary>The config tables of these screens, as the resource pack holds them (tables that other screens fill too are made if missing).</summary>
+		public static void WriteTables(SqliteConnection c)
+		{
+			Exec(c, "CREATE TABLE IF NOT EXISTS generalDB (" + GeneralColumns + ")");
+			foreach (CardBase b in Cards)
+				Exec(c, "INSERT INTO generalDB (" + GeneralColumns + ") VALUES (" + b.Id + "," + b.Name + "," + b.Star + "," + b.Type + ",0,'" + b.Pic + "'," + b.MaxAtk + "," + b.MinAtk + "," + b.MaxDef + "," + b.MinDef
+					+ ",1.05,1.05,1.05,1.05,-1,-1,-1,-1,-1,-1,-1,'','',''," + b.Group + ",0,0,1,'" + b.Pic + "',1,1," + b.Hp + ",10,-1,1,100,10,10,1,1,0,0)");
+
+			Exec(c, "CREATE TABLE IF NOT EXISTS LimitDB (" + LimitColumns + ")");
+			for (int lv = 1; lv <= MaxLevel; lv++)
+			{
+				int star = lv < StarMinExp.Length ? lv : 0;
+				Exec(c, "INSERT INTO LimitDB (" + LimitColumns + ") VALUES (" + lv + "," + (90 + 10 * lv) + "," + (90 + 10 * lv) + "," + (100 * lv) + "," + CardExpToNext(lv) + "," + (10 * lv) + "," + (10 * lv)
+					+ ",5,20," + StarMaxExp[star] + "," + StarMinExp[star] + "," + StarPowerUpCost[star] + ")");
+			}
+
+			Exec(c, "CREATE TABLE IF NOT EXISTS reLifeDB (" + ReLifeColumns + ")");
+			for (int i = 0; i < Rebirth.GetLength(0); i++)
+			{
+				StringBuilder row = new StringBuilder("INSERT INTO reLifeDB (" + ReLifeColumns + ") VALUES (");
+				for (int j = 0; j < 10; j++) row.Append(j == 0 ? "" : ",").Append(Rebirth[i, j]);
+				Exec(c, row.Append(")").ToString());
+			}
+
+			Exec(c, "CREATE TABLE IF NOT EXISTS propsDB (" + PropsColumns + ")");
+			foreach (object[] p in Props)
+				Exec(c, "INSERT INTO propsDB (" + PropsColumns + ") VALUES (" + p[0] + "," + p[1] + "," + p[2] + "," + ((float)p[3]).ToString(CultureInfo.InvariantCulture) + "," + ((int)p[1] + 10) + ",'" + p[4] + "','0','0','1','" + p[4] + "')");
+
+			Exec(c, "CREATE TABLE IF NOT EXISTS ShopDB (" + ShopColumns + ")");
+			foreach (Goods g in Shop)
+				Exec(c, "INSERT INTO ShopDB (" + ShopColumns + ") VALUES (" + g.BaseId + "," + g.Count + "," + g.NameId + "," + g.DescId + "," + g.Price + "," + g.PriceType + "," + g.BelongType + ","
+					+ g.Off.ToString(CultureInfo.InvariantCulture) + "," + g.SaleType + "," + g.Status + ",'" + g.Image + "'," + g.Star + ")");
+
+			foreach (KeyValuePair<int, string> s in Strings)
+			{
+				SqliteCommand cmd = c.CreateCommand();
+				cmd.CommandText = "INSERT INTO strDB (strid, cn, en) VALUES ($id, $cn, $cn)";
+				cmd.Parameters.AddWithValue("$id", s.Key);
+				cmd.Parameters.AddWithValue("$cn", s.Value);
+				cmd.ExecuteNonQuery();
+			}
+		}
+
+		static void Exec(SqliteConnection c, string sql)
+		{
+			SqliteCommand cmd = c.CreateCommand();
+			cmd.CommandText = sql;
+			cmd.ExecuteNonQuery();
+		}
+
 		/// <summary>The reLifeDB costs (card, pill, cash) of a card's next rebirth, or null when there is none.</summary>
 		public static int[] RebirthCost(int firstStar, int reLife)
 		{
@@ -151,309 +208,276 @@ namespace GameServerStandIn
 	public static partial class ResourcePack
 	{
 		/// <summary>generalDB, LimitDB, reLifeDB, propsDB and ShopDB rows of the power-up and shop screens, and their texts.</summary>
-		static void Tables_JobF(SqliteConnection c)
-		{
-			Exec(c, "CREATE TABLE IF NOT EXISTS generalDB (id int, name int, start int, type int, desc int, pic text, maxAtk int, minAtk int, maxDef int, minDef int,"
-				+ " growMaxAtk float, growMinAtk float, growMaxDef float, growMinDef float, skill_1 int, skill_2 int, skill_3 int, skill_4 int, skill_5 int, skill_6 int, skill_7 int,"
-				+ " win text, fight text, lose text, grp int, ImgOffsetX int, ImgOffsetY int, ImgSize float, ImgName text, Move_speed float, Job_type int, Hp int, Hp_grow float,"
-				+ " Battle_Skill int, Atk_range int, Anger_limit int, Atk_anger int, Def_anger int, Atk_time float, Battle_size float, Battle_x int, Battle_y int)");
-			foreach (CardShopConfig.CardBase b in CardShopConfig.Cards)
-				Exec(c, "INSERT INTO generalDB VALUES (" + b.Id + "," + b.Name + "," + b.Star + "," + b.Type + ",0,'" + b.Pic + "'," + b.MaxAtk + "," + b.MinAtk + "," + b.MaxDef + "," + b.MinDef
-					+ ",1.05,1.05,1.05,1.05,-1,-1,-1,-1,-1,-1,-1,'','',''," + b.Group + ",0,0,1,'" + b.Pic + "',1,1," + b.Hp + ",10,-1,1,100,10,10,1,1,0,0)");
-
-			Exec(c, "CREATE TABLE IF NOT EXISTS LimitDB (Level int, hpMax int, mpMax int, expMax int, GnlExpMax int, atk int, def int, battleGnlCount int, friendCount int,"
-				+ " nStartGiveMaxExp int, nStartGiveMinExp int, nStartQHCost int)");
-			for (int lv = 1; lv <= CardShopConfig.MaxLevel; lv++)
-			{
-				int star = lv < CardShopConfig.StarMinExp.Length ? lv : 0;
-				Exec(c, "INSERT INTO LimitDB VALUES (" + lv + "," + (90 + 10 * lv) + "," + (90 + 10 * lv) + "," + (100 * lv) + "," + CardShopConfig.CardExpToNext(lv) + "," + (10 * lv) + "," + (10 * lv)
-					+ ",5,20," + CardShopConfig.StarMaxExp[star] + "," + CardShopConfig.StarMinExp[star] + "," + CardShopConfig.StarPowerUpCost[star] + ")");
-			}
-
-			Exec(c, "CREATE TABLE IF NOT EXISTS reLifeDB (start int, one_card int, one_prop int, one_cash int, two_card int, two_prop int, two_cash int, sec_card int, sec_prop int, sec_cash int)");
-			for (int i = 0; i < CardShopConfig.Rebirth.GetLength(0); i++)
-			{
-				StringBuilder row = new StringBuilder("INSERT INTO reLifeDB VALUES (");
-				for (int j = 0; j < 10; j++) row.Append(j == 0 ? "" : ",").Append(CardShopConfig.Rebirth[i, j]);
-				Exec(c, row.Append(")").ToString());
-			}
-
-			Exec(c, "CREATE TABLE IF NOT EXISTS propsDB (id int, nameId int, type int, val float, descId int, pic text, ImgOffsetX text, ImgOffsetY text, ImgSize text, ImgName text)");
-			foreach (object[] p in CardShopConfig.Props)
-				Exec(c, "INSERT INTO propsDB VALUES (" + p[0] + "," + p[1] + "," + p[2] + "," + ((float)p[3]).ToString(CultureInfo.InvariantCulture) + "," + ((int)p[1] + 10) + ",'" + p[4] + "','0','0','1','" + p[4] + "')");
-
-			Exec(c, "CREATE TABLE IF NOT EXISTS ShopDB (ShopItemBaseID int, ShopItemCount int, ShopItemNameID int, ShopItemDescriptionID int, ShopItemPrice int, PriceType int,"
-				+ " BelongType int, ShopItemOff float, ShopItemSaleType int, ShopItemStatus int, ShopIndiviImage text, Star int)");
-			foreach (CardShopConfig.Goods g in CardShopConfig.Shop)
-				Exec(c, "INSERT INTO ShopDB VALUES (" + g.BaseId + "," + g.Count + "," + g.NameId + "," + g.DescId + "," + g.Price + "," + g.PriceType + "," + g.BelongType + ","
-					+ g.Off.ToString(CultureInfo.InvariantCulture) + "," + g.SaleType + "," + g.Status + ",'" + g.Image + "'," + g.Star + ")");
-
-			foreach (KeyValuePair<int, string> s in CardShopConfig.Strings)
-			{
-				SqliteCommand cmd = c.CreateCommand();
-				cmd.CommandText = "INSERT INTO strDB VALUES ($id, $cn, $cn)";
-				cmd.Parameters.AddWithValue("$id", s.Key);
-				cmd.Parameters.AddWithValue("$cn", s.Value);
-				cmd.ExecuteNonQuery();
-			}
-		}
-
-		static void Exec(SqliteConnection c, string sql)
-		{
-			SqliteCommand cmd = c.CreateCommand();
-			cmd.CommandText = sql;
-			cmd.ExecuteNonQuery();
-		}
+		static void Tables_JobF(SqliteConnection c) { CardShopConfig.WriteTables(c); }
 	}
 
 	public sealed partial class GameWorld
 	{
-		const int PageSize = 10;
+		void Commands_JobF() { new CardShopCommands(this).Register(); }
 
-		void Commands_JobF()
+		/// <summary>The commands of these screens, each answered from the world and changing it.</summary>
+		sealed class CardShopCommands
 		{
-			m_Game["STRENGTHEN_CARD_LIST"] = (p, r) => CardList(p, r, c => true);
-			m_Game["STRENGTHEN_USE_LIST"] = (p, r) => CardList(p, r, c => c.Gid.ToString() != r["mainCard"] && c.Slot == 0);
-			m_Game["REBORN_CARD_LIST"] = (p, r) => CardList(p, r, c => CardShopConfig.RebirthCost(FirstStar(c), c.ReLife) != null);
-			m_Game["REBORN_USE_LIST"] = (p, r) => CardList(p, r, c => c.Gid.ToString() != r["mainCard"] && c.Slot == 0 && SameGroup(p, c, r["mainCard"]));
-			m_Game["STRENGTHEN"] = Strengthen;
-			m_Game["REBORN"] = Reborn;
-			m_Game["HAS_PROPS_LIST"] = (p, r) => PropsList(p);
-			m_Game["USE_PROPS"] = UseProps;
-			m_Game["PILL_USE_COUNT"] = (p, r) => "<Data><info count=\"" + p.PillsUsedToday + "\"/></Data>";
-			m_Game["BUY_GOODS"] = BuyGoods;
-			m_Game["FREE_QIAN_KUN_DAI_TIME"] = (p, r) => "<Data><Result type=\"1\" value=\"-1\"/><Result type=\"2\" value=\"-1\"/><Result type=\"3\" value=\"" + FreeDrawMinutes(p) + "\"/></Data>";
-			m_Game["Get_INDIVIDUAL"] = (p, r) => Individuals(p);
-			m_Game["SET_INDIVIDUAL"] = SetIndividual;
-			m_Game["APPSTORE_SHOPLIST"] = (p, r) => StoreProducts(p, r["type"]);
-			m_Game["GETANDROIDSHOPLIST"] = (p, r) => StoreProducts(p, r["type"]);
-			m_Game["CREATE_ORDER"] = CreateOrder;
-			m_Game["BUY_INGOT"] = (p, r) => "<Data><buyResult Result=\"0\"/></Data>";
-		}
+			const int PageSize = 10;
+			readonly GameWorld m_World;
 
-		//--------------------------------------------------------------- cards
-		static CardShopConfig.CardBase Base(Card c) { return CardShopConfig.CardById(c.Id); }
+			public CardShopCommands(GameWorld world) { m_World = world; }
 
-		static int FirstStar(Card c) { CardShopConfig.CardBase b = Base(c); return b == null ? 0 : b.Star - c.ReLife; }
-
-		static bool SameGroup(Player p, Card c, string mainGid)
-		{
-			Card main = p.Cards.Find(m => m.Gid.ToString() == mainGid);
-			CardShopConfig.CardBase a = main == null ? null : Base(main), b = Base(c);
-			return a != null && b != null && (b.Id == a.Id || b.Group == a.Group);
-		}
-
-		/// <summary>A page of the player's human cards of the stars asked for ("index" from 1), highest level first.</summary>
-		string CardList(Player p, Request r, Predicate<Card> fits)
-		{
-			if (r["type"].Length > 0 && r["type"] != "1") return "<Data/>";
-			List<string> stars = new List<string>(r["star"].Split(','));
-			List<Card> cards = p.Cards.FindAll(c => Base(c) != null && stars.Contains(Base(c).Star.ToString()) && fits(c));
-			cards.Sort((a, b) => b.Level != a.Level ? b.Level.CompareTo(a.Level) : a.Gid.CompareTo(b.Gid));
-			StringBuilder xml = new StringBuilder("<Data>");
-			int from = (Math.Max(r.Int("index", 1), 1) - 1) * PageSize;
-			for (int i = from; i < cards.Count && i < from + PageSize; i++)
+			public void Register()
 			{
-				Card c = cards[i];
-				xml.Append("<hascard id=\"" + c.Gid + "\" lv=\"" + c.Level + "\" exp=\"" + c.Exp + "\" zsSkill=\"" + c.RebirthSkill + "\" Reincar=\"" + c.ReLife
-					+ "\" use=\"" + (c.Slot > 0 ? 1 : 0) + "\" baseCardId=\"" + c.Id + "\"/>");
+				Dictionary<string, Func<Player, Request, string>> game = m_World.m_Game;
+				game["STRENGTHEN_CARD_LIST"] = (p, r) => CardList(p, r, c => true);
+				game["STRENGTHEN_USE_LIST"] = (p, r) => CardList(p, r, c => c.Gid.ToString() != r["mainCard"] && c.Slot == 0);
+				game["REBORN_CARD_LIST"] = (p, r) => CardList(p, r, c => CardShopConfig.RebirthCost(FirstStar(c), c.ReLife) != null);
+				game["REBORN_USE_LIST"] = (p, r) => CardList(p, r, c => c.Gid.ToString() != r["mainCard"] && c.Slot == 0 && SameGroup(p, c, r["mainCard"]));
+				game["STRENGTHEN"] = Strengthen;
+				game["REBORN"] = Reborn;
+				game["HAS_PROPS_LIST"] = (p, r) => PropsList(p);
+				game["USE_PROPS"] = UseProps;
+				game["PILL_USE_COUNT"] = (p, r) => "<Data><info count=\"" + PillsUsedToday(p) + "\"/></Data>";
+				game["BUY_GOODS"] = BuyGoods;
+				game["FREE_QIAN_KUN_DAI_TIME"] = (p, r) => "<Data><Result type=\"1\" value=\"-1\"/><Result type=\"2\" value=\"-1\"/><Result type=\"3\" value=\"" + FreeDrawMinutes(p) + "\"/></Data>";
+				game["Get_INDIVIDUAL"] = (p, r) => Individuals(p);
+				game["SET_INDIVIDUAL"] = SetIndividual;
+				game["APPSTORE_SHOPLIST"] = (p, r) => StoreProducts(p, r["type"]);
+				game["GETANDROIDSHOPLIST"] = (p, r) => StoreProducts(p, r["type"]);
+				game["CREATE_ORDER"] = CreateOrder;
+				game["BUY_INGOT"] = (p, r) => "<Data><buyResult Result=\"0\"/></Data>";
 			}
-			return xml.Append("</Data>").ToString();
-		}
 
-		/// <summary>Materials feed the main card: exp by their star and what they had gained, gold by the main card's star and their number.</summary>
-		string Strengthen(Player p, Request r)
-		{
-			Card main = p.Cards.Find(c => c.Gid.ToString() == r["id"]);
-			List<Card> used = new List<Card>();
-			foreach (string gid in r["useCards"].Split(','))
-			{
-				Card m = p.Cards.Find(c => c.Gid.ToString() == gid);
-				if (m != null && m != main && m.Slot == 0 && Base(m) != null && !used.Contains(m)) used.Add(m);
-			}
-			int cost = main == null || Base(main) == null ? 0 : CardShopConfig.StarPowerUpCost[Base(main).Star] * used.Count;
-			if (main == null || Base(main) == null || used.Count == 0 || p.Gold < cost)
-				return "<Data><qh lv=\"-1\" exp=\"-1\" card=\"-1\" c=\"\" gc=\"0\"/></Data>";
-			int gain = 0;
-			foreach (Card m in used)
-			{
-				int star = Base(m).Star;
-				gain += m_Random.Next(CardShopConfig.StarMinExp[star], CardShopConfig.StarMaxExp[star] + 1) + (int)((AllExpBefore(m.Level) + m.Exp) * 0.6);
-				p.Cards.Remove(m);
-			}
-			int top = Base(main).Star * 10;
-			main.Exp += gain;
-			while (main.Level < top && main.Exp >= CardShopConfig.CardExpToNext(main.Level))
-			{
-				main.Exp -= CardShopConfig.CardExpToNext(main.Level);
-				main.Level++;
-			}
-			if (main.Level >= top) main.Exp = 0;
-			p.Gold -= cost;
-			return "<Data><qh lv=\"" + main.Level + "\" exp=\"" + main.Exp + "\" card=\"" + main.Gid + "\" c=\"" + string.Join(",", used.ConvertAll(m => m.Gid.ToString()))
-				+ "\" gc=\"" + (-cost) + "\"/></Data>";
-		}
+			//--------------------------------------------------------------- cards
+			static CardShopConfig.CardBase Base(Card c) { return CardShopConfig.CardById(c.Id); }
 
-		static int AllExpBefore(int level)
-		{
-			int exp = 0;
-			for (int i = 1; i < level; i++) exp += CardShopConfig.CardExpToNext(i);
-			return exp;
-		}
+			static int FirstStar(Card c) { CardShopConfig.CardBase b = Base(c); return b == null ? 0 : b.Star - c.ReLife; }
 
-		/// <summary>A card at its top level moves one star up its group, back to level 1, paying rebirth pills (type 2) or cards of its group (type 1), and cash if asked.</summary>
-		string Reborn(Player p, Request r)
-		{
-			Card main = p.Cards.Find(c => c.Gid.ToString() == r["id"]);
-			CardShopConfig.CardBase b = main == null ? null : Base(main);
-			CardShopConfig.CardBase next = b == null ? null : Array.Find(CardShopConfig.Cards, n => n.Group == b.Group && n.Star == b.Star + 1);
-			int[] cost = b == null ? null : CardShopConfig.RebirthCost(FirstStar(main), main.ReLife);
-			bool pills = r["type"] == "2", cash = r["isUseCash"] == "1";
-			List<Card> used = new List<Card>();
-			if (!pills)
+			static bool SameGroup(Player p, Card c, string mainGid)
+			{
+				Card main = p.Cards.Find(m => m.Gid.ToString() == mainGid);
+				CardShopConfig.CardBase a = main == null ? null : Base(main), b = Base(c);
+				return a != null && b != null && (b.Id == a.Id || b.Group == a.Group);
+			}
+
+			/// <summary>A page of the player's human cards of the stars asked for ("index" from 1), in the order asked for.</summary>
+			string CardList(Player p, Request r, Predicate<Card> fits)
+			{
+				if (r["type"].Length > 0 && r["type"] != "1") return "<Data/>";
+				List<string> stars = new List<string>(r["star"].Split(','));
+				List<Card> cards = p.Cards.FindAll(c => Base(c) != null && stars.Contains(Base(c).Star.ToString()) && fits(c));
+				// field: 1 star, 2 level, 3 attack, 4 defence; order: 1 ascending, 2 descending
+				Func<Card, int> key = r["field"] == "2" ? (Func<Card, int>)(c => c.Level) : r["field"] == "3" ? (c => c.AtkMax) : r["field"] == "4" ? (c => c.DefMax) : (c => Base(c).Star);
+				int sign = r["order"] == "2" ? -1 : 1;
+				cards.Sort((a, b) => key(a) != key(b) ? sign * key(a).CompareTo(key(b)) : a.Gid.CompareTo(b.Gid));
+				StringBuilder xml = new StringBuilder("<Data>");
+				int from = (Math.Max(r.Int("index", 1), 1) - 1) * PageSize;
+				for (int i = from; i < cards.Count && i < from + PageSize; i++)
+				{
+					Card c = cards[i];
+					xml.Append("<hascard id=\"" + c.Gid + "\" lv=\"" + c.Level + "\" exp=\"" + c.Exp + "\" zsSkill=\"" + c.RebirthSkill + "\" Reincar=\"" + c.ReLife
+						+ "\" use=\"" + (c.Slot > 0 ? 1 : 0) + "\" baseCardId=\"" + c.Id + "\"/>");
+				}
+				return xml.Append("</Data>").ToString();
+			}
+
+			/// <summary>Materials feed the main card: exp by their star and what they had gained, gold by the main card's star and their number.</summary>
+			string Strengthen(Player p, Request r)
+			{
+				Card main = p.Cards.Find(c => c.Gid.ToString() == r["id"]);
+				List<Card> used = new List<Card>();
 				foreach (string gid in r["useCards"].Split(','))
 				{
 					Card m = p.Cards.Find(c => c.Gid.ToString() == gid);
-					if (m != null && m != main && SameGroup(p, m, r["id"])) used.Add(m);
+					if (m != null && m != main && m.Slot == 0 && Base(m) != null && !used.Contains(m)) used.Add(m);
 				}
-			int held;
-			p.Props.TryGetValue(CardShopConfig.RebirthPill, out held);
-			bool ok = next != null && cost != null && main.Level >= b.Star * 10
-				&& (pills ? held >= cost[1] : used.Count >= cost[0]) && (!cash || p.Cash >= cost[2]);
-			if (!ok)
-				return "<Data><result oldCardGuid=\"" + r["id"] + "\" newCardGuid=\"-1\" newCardId=\"0\" lv=\"0\" cash=\"" + p.Cash + "\" type=\"" + r["type"]
-					+ "\" useCardList=\"\" num=\"" + held + "\" buildSkill=\"-1\" reLifeCount=\"0\" isUse=\"0\"/></Data>";
-			if (pills) held = p.Props[CardShopConfig.RebirthPill] = held - cost[1];
-			foreach (Card m in used) p.Cards.Remove(m);
-			if (cash) p.Cash -= cost[2];
-			p.Cards.Remove(main);
-			Card born = AddCard(p, next.Id);
-			born.Slot = main.Slot;
-			born.ReLife = main.ReLife + 1;
-			return "<Data><result oldCardGuid=\"" + main.Gid + "\" newCardGuid=\"" + born.Gid + "\" newCardId=\"" + born.Id + "\" lv=\"" + born.Level + "\" cash=\"" + p.Cash
-				+ "\" type=\"" + (pills ? 2 : 1) + "\" useCardList=\"" + string.Join(",", used.ConvertAll(m => m.Gid.ToString())) + "\" num=\"" + held
-				+ "\" buildSkill=\"" + born.RebirthSkill + "\" reLifeCount=\"" + born.ReLife + "\" isUse=\"" + (born.Slot > 0 ? 1 : 0) + "\"/></Data>";
-		}
-
-		//--------------------------------------------------------------- props
-		static string PropsList(Player p)
-		{
-			StringBuilder xml = new StringBuilder("<Data>");
-			foreach (KeyValuePair<int, int> kv in p.Props)
-				if (kv.Value > 0) xml.Append("<hasProp baseProps=\"" + kv.Key + "\" num=\"" + kv.Value + "\"/>");
-			return xml.Append("</Data>").ToString();
-		}
-
-		/// <summary>Mana and stamina pills fill the player's mana or stamina by their share of the level's top, a few a day.</summary>
-		string UseProps(Player p, Request r)
-		{
-			int id = r.Int("cnumber"), num = Math.Max(r.Int("num", 1), 1), held;
-			p.Props.TryGetValue(id, out held);
-			object[] prop = CardShopConfig.PropById(id);
-			int type = prop == null ? 0 : (int)prop[2];
-			bool pill = type == 1 || type == 2;
-			if (pill && p.PillsUsedToday + num > CardShopConfig.PillsPerDay)
-				return "<Data><prop cnumber=\"" + id + "\" num=\"" + held + "\" limit=\"1\"/></Data>";
-			if (prop == null || held < num) return "<Data><prop cnumber=\"" + id + "\" num=\"-1\" limit=\"0\"/></Data>";
-			p.Props[id] = held - num;
-			int top = 90 + 10 * p.Level;
-			int add = (int)((float)prop[3] * num * top);
-			if (type == 1) p.Mp = Math.Min(top, p.Mp + add);
-			if (type == 2) p.Hp = Math.Min(top, p.Hp + add);
-			if (pill) p.PillsUsedToday += num;
-			return "<Data><prop cnumber=\"" + id + "\" num=\"" + p.Props[id] + "\" limit=\"0\"/></Data>";
-		}
-
-		//--------------------------------------------------------------- shop
-		static int FreeDrawMinutes(Player p)
-		{
-			return Math.Max(0, (int)Math.Ceiling((p.FreeDrawAt - DateTime.UtcNow).TotalMinutes));
-		}
-
-		/// <summary>Goods by their name id: props, a lucky draw (type 1 one draw, free when its countdown is over; type 2 ten) or a background.</summary>
-		string BuyGoods(Player p, Request r)
-		{
-			CardShopConfig.Goods g = CardShopConfig.GoodsByName(r.Int("ShopItemNameID"));
-			int draws = g != null && g.SaleType == CardShopConfig.SaleLuckyPoke ? (r["type"] == "2" ? 10 : 1) : 0;
-			bool free = draws == 1 && FreeDrawMinutes(p) == 0;
-			int cost = g == null ? 0 : g.Cost;
-			if (draws > 0)
-			{
-				// the draw's price is that of 90001 (one) or 90002 (ten), with the discount of the draw bought
-				CardShopConfig.Goods price = CardShopConfig.GoodsById(draws == 1 ? 90001 : 90002);
-				cost = free ? 0 : (g.Status == CardShopConfig.StatusOff ? (int)(price.Price * price.Off) : price.Price);
-			}
-			bool owned = g != null && g.SaleType == CardShopConfig.SaleBackground && p.Individuals.ContainsKey(g.NameId);
-			int purse = g == null ? 0 : (g.PriceType == CardShopConfig.PriceCash ? p.Cash : p.Gold);
-			if (g == null || owned || purse < cost) return "<Data><buyResult Result=\"0\" CardGID=\"0\" CardBaseID=\"0\" num=\"0\"/></Data>";
-			if (g.PriceType == CardShopConfig.PriceCash) p.Cash -= cost; else p.Gold -= cost;
-			StringBuilder xml = new StringBuilder("<Data>");
-			if (draws > 0)
-			{
-				if (free) p.FreeDrawAt = DateTime.UtcNow.AddMinutes(CardShopConfig.FreeDrawMinutes);
-				for (int i = 0; i < draws; i++)
+				int cost = main == null || Base(main) == null ? 0 : CardShopConfig.StarPowerUpCost[Base(main).Star] * used.Count;
+				if (main == null || Base(main) == null || used.Count == 0 || p.Gold < cost)
+					return "<Data><qh lv=\"-1\" exp=\"-1\" card=\"-1\" c=\"\" gc=\"0\"/></Data>";
+				int gain = 0;
+				foreach (Card m in used)
 				{
-					Card c = AddCard(p, CardShopConfig.Cards[m_Random.Next(CardShopConfig.Cards.Length)].Id);
-					xml.Append("<buyResult Result=\"1\" CardGID=\"" + c.Gid + "\" CardBaseID=\"" + c.Id + "\" num=\"1\"/>");
+					int star = Base(m).Star;
+					gain += m_World.m_Random.Next(CardShopConfig.StarMinExp[star], CardShopConfig.StarMaxExp[star] + 1) + (int)((AllExpBefore(m.Level) + m.Exp) * 0.6);
+					p.Cards.Remove(m);
 				}
+				int top = Base(main).Star * 10;
+				main.Exp += gain;
+				while (main.Level < top && main.Exp >= CardShopConfig.CardExpToNext(main.Level))
+				{
+					main.Exp -= CardShopConfig.CardExpToNext(main.Level);
+					main.Level++;
+				}
+				if (main.Level >= top) main.Exp = 0;
+				p.Gold -= cost;
+				return "<Data><qh lv=\"" + main.Level + "\" exp=\"" + main.Exp + "\" card=\"" + main.Gid + "\" c=\"" + string.Join(",", used.ConvertAll(m => m.Gid.ToString()))
+					+ "\" gc=\"" + (-cost) + "\"/></Data>";
 			}
-			else if (g.SaleType == CardShopConfig.SaleBackground)
+
+			static int AllExpBefore(int level)
 			{
-				p.Individuals[g.NameId] = false;
-				xml.Append("<buyResult Result=\"1\" CardGID=\"0\" CardBaseID=\"" + g.NameId + "\" num=\"1\"/>");
+				int exp = 0;
+				for (int i = 1; i < level; i++) exp += CardShopConfig.CardExpToNext(i);
+				return exp;
 			}
-			else
+
+			/// <summary>A card at its top level moves one star up its group, back to level 1, paying rebirth pills (type 2) or cards of its group (type 1), and cash if asked.</summary>
+			string Reborn(Player p, Request r)
 			{
+				Card main = p.Cards.Find(c => c.Gid.ToString() == r["id"]);
+				CardShopConfig.CardBase b = main == null ? null : Base(main);
+				CardShopConfig.CardBase next = b == null ? null : Array.Find(CardShopConfig.Cards, n => n.Group == b.Group && n.Star == b.Star + 1);
+				int[] cost = b == null ? null : CardShopConfig.RebirthCost(FirstStar(main), main.ReLife);
+				bool pills = r["type"] == "2", cash = r["isUseCash"] == "1";
+				List<Card> used = new List<Card>();
+				if (!pills)
+					foreach (string gid in r["useCards"].Split(','))
+					{
+						Card m = p.Cards.Find(c => c.Gid.ToString() == gid);
+						if (m != null && m != main && SameGroup(p, m, r["id"])) used.Add(m);
+					}
 				int held;
-				p.Props.TryGetValue(g.BaseId, out held);
-				p.Props[g.BaseId] = held + g.Count;
-				xml.Append("<buyResult Result=\"1\" CardGID=\"0\" CardBaseID=\"" + g.BaseId + "\" num=\"" + g.Count + "\"/>");
+				p.Props.TryGetValue(CardShopConfig.RebirthPill, out held);
+				bool ok = next != null && cost != null && main.Level >= b.Star * 10
+					&& (pills ? held >= cost[1] : used.Count >= cost[0]) && (!cash || p.Cash >= cost[2]);
+				if (!ok)
+					return "<Data><result oldCardGuid=\"" + r["id"] + "\" newCardGuid=\"-1\" newCardId=\"0\" lv=\"0\" cash=\"" + p.Cash + "\" type=\"" + r["type"]
+						+ "\" useCardList=\"\" num=\"" + held + "\" buildSkill=\"-1\" reLifeCount=\"0\" isUse=\"0\"/></Data>";
+				if (pills) held = p.Props[CardShopConfig.RebirthPill] = held - cost[1];
+				foreach (Card m in used) p.Cards.Remove(m);
+				if (cash) p.Cash -= cost[2];
+				p.Cards.Remove(main);
+				Card born = m_World.AddCard(p, next.Id);
+				born.Slot = main.Slot;
+				born.ReLife = main.ReLife + 1;
+				return "<Data><result oldCardGuid=\"" + main.Gid + "\" newCardGuid=\"" + born.Gid + "\" newCardId=\"" + born.Id + "\" lv=\"" + born.Level + "\" cash=\"" + p.Cash
+					+ "\" type=\"" + (pills ? 2 : 1) + "\" useCardList=\"" + string.Join(",", used.ConvertAll(m => m.Gid.ToString())) + "\" num=\"" + held
+					+ "\" buildSkill=\"" + born.RebirthSkill + "\" reLifeCount=\"" + born.ReLife + "\" isUse=\"" + (born.Slot > 0 ? 1 : 0) + "\"/></Data>";
 			}
-			return xml.Append("</Data>").ToString();
-		}
 
-		static void GiveDefaultBackground(Player p)
-		{
-			if (p.Individuals.Count > 0) return;
-			p.Individuals[CardShopConfig.DefaultBackground.NameId] = true;
-			p.GameBg = CardShopConfig.DefaultBackground.BaseId;
-		}
+			//--------------------------------------------------------------- props
+			static string PropsList(Player p)
+			{
+				StringBuilder xml = new StringBuilder("<Data>");
+				foreach (KeyValuePair<int, int> kv in p.Props)
+					if (kv.Value > 0) xml.Append("<hasProp baseProps=\"" + kv.Key + "\" num=\"" + kv.Value + "\"/>");
+				return xml.Append("</Data>").ToString();
+			}
 
-		static string Individuals(Player p)
-		{
-			GiveDefaultBackground(p);
-			StringBuilder xml = new StringBuilder("<Data>");
-			foreach (KeyValuePair<int, bool> kv in p.Individuals)
-				xml.Append("<IndiviData IndiviID=\"" + kv.Key + "\" UseStatus=\"" + (kv.Value ? 1 : 0) + "\" IndiviType=\"1\"/>");
-			return xml.Append("</Data>").ToString();
-		}
+			/// <summary>Mana and stamina pills fill the player's mana or stamina by their share of the level's top, a few a day.</summary>
+			string UseProps(Player p, Request r)
+			{
+				int id = r.Int("cnumber"), num = Math.Max(r.Int("num", 1), 1), held;
+				p.Props.TryGetValue(id, out held);
+				object[] prop = CardShopConfig.PropById(id);
+				int type = prop == null ? 0 : (int)prop[2];
+				bool pill = type == 1 || type == 2;
+				if (pill && PillsUsedToday(p) + num > CardShopConfig.PillsPerDay)
+					return "<Data><prop cnumber=\"" + id + "\" num=\"" + held + "\" limit=\"1\"/></Data>";
+				if (prop == null || held < num) return "<Data><prop cnumber=\"" + id + "\" num=\"-1\" limit=\"0\"/></Data>";
+				p.Props[id] = held - num;
+				int top = 90 + 10 * p.Level;
+				int add = (int)((float)prop[3] * num * top);
+				if (type == 1) p.Mp = Math.Min(top, p.Mp + add);
+				if (type == 2) p.Hp = Math.Min(top, p.Hp + add);
+				if (pill) p.PillsUsedToday += num;
+				return "<Data><prop cnumber=\"" + id + "\" num=\"" + p.Props[id] + "\" limit=\"0\"/></Data>";
+			}
 
-		/// <summary>Uses an owned background: the one used before is put away.</summary>
-		static string SetIndividual(Player p, Request r)
-		{
-			GiveDefaultBackground(p);
-			int id = r.Int("IndiviID");
-			CardShopConfig.Goods g = CardShopConfig.GoodsByName(id);
-			if (g == null || !p.Individuals.ContainsKey(id)) return "<Data><setResult Result=\"0\"/></Data>";
-			foreach (int k in new List<int>(p.Individuals.Keys)) p.Individuals[k] = k == id;
-			p.GameBg = g.BaseId;
-			return "<Data><setResult Result=\"1\"/></Data>";
-		}
+			static int PillsUsedToday(Player p)
+			{
+				if (p.PillDay != DateTime.UtcNow.Date) { p.PillDay = DateTime.UtcNow.Date; p.PillsUsedToday = 0; }
+				return p.PillsUsedToday;
+			}
 
-		/// <summary>The store's products; IsRecharge 0 while the player has never been paid for one.</summary>
-		static string StoreProducts(Player p, string type)
-		{
-			StringBuilder xml = new StringBuilder("<Data><IsRecharge result=\"0\"/>");
-			foreach (string[] s in CardShopConfig.Products)
-				xml.Append("<ShopList Type=\"" + Attr(type) + "\" ProductId=\"" + s[0] + "\" ProductLocalPrice=\"" + s[1] + "\" ProductCash=\"" + s[2] + "\"/>");
-			return xml.Append("</Data>").ToString();
-		}
+			//--------------------------------------------------------------- shop
+			static int FreeDrawMinutes(Player p)
+			{
+				return Math.Max(0, (int)Math.Ceiling((p.FreeDrawAt - DateTime.UtcNow).TotalMinutes));
+			}
 
-		string CreateOrder(Player p, Request r)
-		{
-			string order = "O" + p.Account + "-" + (p.Orders.Count + 1);
-			p.Orders.Add(order);
-			return "<Data><info Result=\"1\" orderId=\"" + Attr(order) + "\" platUid=\"" + Attr(p.Account) + "\"/></Data>";
+			/// <summary>Goods by their name id: props, a lucky draw (type 1 one draw, free when its countdown is over; type 2 ten) or a background.</summary>
+			string BuyGoods(Player p, Request r)
+			{
+				CardShopConfig.Goods g = CardShopConfig.GoodsByName(r.Int("ShopItemNameID"));
+				int draws = g != null && g.SaleType == CardShopConfig.SaleLuckyPoke ? (r["type"] == "2" ? 10 : 1) : 0;
+				bool free = draws == 1 && FreeDrawMinutes(p) == 0;
+				int cost = g == null ? 0 : g.Cost;
+				if (draws > 0)
+				{
+					// the draw's price is that of 90001 (one) or 90002 (ten), with the discount of the draw bought
+					CardShopConfig.Goods price = CardShopConfig.GoodsById(draws == 1 ? 90001 : 90002);
+					cost = free ? 0 : (g.Status == CardShopConfig.StatusOff ? (int)(price.Price * price.Off) : price.Price);
+				}
+				bool owned = g != null && g.SaleType == CardShopConfig.SaleBackground && p.Individuals.ContainsKey(g.NameId);
+				int purse = g == null ? 0 : (g.PriceType == CardShopConfig.PriceCash ? p.Cash : p.Gold);
+				if (g == null || owned || purse < cost) return "<Data><buyResult Result=\"0\" CardGID=\"0\" CardBaseID=\"0\" num=\"0\"/></Data>";
+				if (g.PriceType == CardShopConfig.PriceCash) p.Cash -= cost; else p.Gold -= cost;
+				StringBuilder xml = new StringBuilder("<Data>");
+				if (draws > 0)
+				{
+					if (free) p.FreeDrawAt = DateTime.UtcNow.AddMinutes(CardShopConfig.FreeDrawMinutes);
+					for (int i = 0; i < draws; i++)
+					{
+						Card c = m_World.AddCard(p, CardShopConfig.Cards[m_World.m_Random.Next(CardShopConfig.Cards.Length)].Id);
+						xml.Append("<buyResult Result=\"1\" CardGID=\"" + c.Gid + "\" CardBaseID=\"" + c.Id + "\" num=\"1\"/>");
+					}
+				}
+				else if (g.SaleType == CardShopConfig.SaleBackground)
+				{
+					p.Individuals[g.NameId] = false;
+					xml.Append("<buyResult Result=\"1\" CardGID=\"0\" CardBaseID=\"" + g.NameId + "\" num=\"1\"/>");
+				}
+				else
+				{
+					int held;
+					p.Props.TryGetValue(g.BaseId, out held);
+					p.Props[g.BaseId] = held + g.Count;
+					xml.Append("<buyResult Result=\"1\" CardGID=\"0\" CardBaseID=\"" + g.BaseId + "\" num=\"" + g.Count + "\"/>");
+				}
+				return xml.Append("</Data>").ToString();
+			}
+
+			static void GiveDefaultBackground(Player p)
+			{
+				if (p.Individuals.Count > 0) return;
+				p.Individuals[CardShopConfig.DefaultBackground.NameId] = true;
+				p.GameBg = CardShopConfig.DefaultBackground.BaseId;
+			}
+
+			static string Individuals(Player p)
+			{
+				GiveDefaultBackground(p);
+				StringBuilder xml = new StringBuilder("<Data>");
+				foreach (KeyValuePair<int, bool> kv in p.Individuals)
+					xml.Append("<IndiviData IndiviID=\"" + kv.Key + "\" UseStatus=\"" + (kv.Value ? 1 : 0) + "\" IndiviType=\"1\"/>");
+				return xml.Append("</Data>").ToString();
+			}
+
+			/// <summary>Uses an owned background: the one used before is put away.</summary>
+			static string SetIndividual(Player p, Request r)
+			{
+				GiveDefaultBackground(p);
+				int id = r.Int("IndiviID");
+				CardShopConfig.Goods g = CardShopConfig.GoodsByName(id);
+				if (g == null || !p.Individuals.ContainsKey(id)) return "<Data><setResult Result=\"0\"/></Data>";
+				foreach (int k in new List<int>(p.Individuals.Keys)) p.Individuals[k] = k == id;
+				p.GameBg = g.BaseId;
+				return "<Data><setResult Result=\"1\"/></Data>";
+			}
+
+			/// <summary>The store's products; IsRecharge 0 while the player has never been paid for one.</summary>
+			static string StoreProducts(Player p, string type)
+			{
+				StringBuilder xml = new StringBuilder("<Data><IsRecharge result=\"0\"/>");
+				foreach (string[] s in CardShopConfig.Products)
+					xml.Append("<ShopList Type=\"" + Attr(type) + "\" ProductId=\"" + s[0] + "\" ProductLocalPrice=\"" + s[1] + "\" ProductCash=\"" + s[2] + "\"/>");
+				return xml.Append("</Data>").ToString();
+			}
+
+			string CreateOrder(Player p, Request r)
+			{
+				string order = "O" + p.Account + "-" + (p.Orders.Count + 1);
+				p.Orders.Add(order);
+				return "<Data><info Result=\"1\" orderId=\"" + Attr(order) + "\" platUid=\"" + Attr(p.Account) + "\"/></Data>";
+			}
 		}
 	}
 }

@@ -30,7 +30,7 @@ namespace Game.Tests
 
 		static T[] Cells<T>(G game) where T : Component { return game.PowerUpPanel.GetComponentsInChildren<T>(); }
 
-		static string Name(Component cell, GameObject label) { return label.GetComponent<UILabel>().text; }
+		static string Name(GameObject label) { return label.GetComponent<UILabel>().text; }
 
 		/// <summary>The select button, then a card of the list by name: its use button.</summary>
 		static void ChooseMain(G game, string name)
@@ -39,7 +39,7 @@ namespace Game.Tests
 			G.Click(G.Shown(card.n_SelMainCard) ? card.n_SelMainCard : card.n_SelCardInfo);
 			game.Frames(1);
 			Assert.True(game.RunUntil(() => Cells<PUR_ListPanel_PowerUpCellManager>(game).Length > 0, 300));
-			PUR_ListPanel_PowerUpCellManager cell = Cells<PUR_ListPanel_PowerUpCellManager>(game).First(c => Name(c, c.Lab_name) == name);
+			PUR_ListPanel_PowerUpCellManager cell = Cells<PUR_ListPanel_PowerUpCellManager>(game).First(c => Name(c.Lab_name) == name);
 			G.Click(cell.transform.Find("UseButton").gameObject);
 			game.Frames(2);
 		}
@@ -51,7 +51,7 @@ namespace Game.Tests
 			game.Frames(1);
 			game.RunUntil(() => Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Length > 0, 300);
 			game.Frames(2);
-			return Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Select(c => Name(c, c.Lab_name)).ToArray();
+			return Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Select(c => Name(c.Lab_name)).ToArray();
 		}
 
 		/// <summary>The tip the game shows now (the one it replaced goes at the end of the frame).</summary>
@@ -121,7 +121,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MaterialsAreNeitherTheMainCardNorFormationCardsAndSelectingAllAboveTwoStarsAsksFirst()
+		public void MaterialsAreNeitherTheMainCardNorFormationCardsSortByStarAndSelectingAllAboveTwoStarsAsksFirst()
 		{
 			Player p; Card main;
 			using (G game = Open(out p, out main, Card1Star, Card2Star, Main3Star))
@@ -129,7 +129,12 @@ namespace Game.Tests
 				p.Cards.First(c => c.Id == Card2Star).Slot = 2;
 				ShowPanel(game);
 				ChooseMain(game, "青云剑仙");
-				Assert.Equal(new[] { "小妖", "青云剑仙" }, OpenMaterials(game).OrderBy(n => n).ToArray());
+				Assert.Equal(new[] { "小妖", "青云剑仙" }, OpenMaterials(game));
+				G.Click(game.PowerUpPanel.n_PUR_ListPanel_TopBarUIButtonManager.transform.Find("SortButton").gameObject);
+				AlertSelectItem sort = (AlertSelectItem)Object.FindObjectOfType(typeof(AlertSelectItem));
+				G.Click(sort.RadioBtn_Desc);
+				G.Click(sort.transform.Find("OK").gameObject);
+				Assert.True(game.RunUntil(() => Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Select(c => Name(c.Lab_name)).SequenceEqual(new[] { "青云剑仙", "小妖" }), 300));
 
 				G.Click(game.PowerUpPanel.GetComponentInChildren<PUR_ListPanel_AllSelectButton>().gameObject);
 				PUR_ListPanel_StarCheckTipsManager ask = (PUR_ListPanel_StarCheckTipsManager)Object.FindObjectOfType(typeof(PUR_ListPanel_StarCheckTipsManager));

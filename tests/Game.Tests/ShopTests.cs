@@ -1,0 +1,207 @@
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using G = GameHost.Game;
+using SaleType = ShopConfigDB.SaleType;
+
+namespace Game.Tests
+{
+	/// <summary>The home scene's ShangCheng panel: goods, lucky draws and backgrounds bought with cash; recharge that no store pays.</summary>
+	[Collection("game")]
+	public class ShopTests
+	{
+		/// <summary>Logs in, gives the player cash on the server, opens the shop from the bottom bar (which fetches the player anew).</summary>
+		static G Open(int cash, out Player p, int mp = 100)
+		{
+			G game = G.LoggedIn();
+			p = game.Server.World.Find("hero2026");
+			p.Cash = cash;
+			p.Mp = mp;
+			G.Click(game.UnderBar.transform.Find("F_Click_ShangCheng").gameObject);
+			Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == cash, 300));
+			Settle(game);
+			return game;
+		}
+
+		/// <summary>Plays on until the game has sent nothing for a while: the list, made anew at each reply about the bag, is then the last one.</summary>
+		static void Settle(G game)
+		{
+			int seen = -1;
+			for (int quiet = 0; quiet < 20; quiet = game.Server.Requests.Count == seen ? quiet + 1 : 0)
+			{
+				seen = game.Server.Requests.Count;
+				game.Frames(1);
+				System.Threading.Thread.Sleep(5);
+			}
+		}
+
+		static T[] Shown<T>(G game) where T : Component { return game.ShopPanel.GetComponentsInChildren<T>(); }
+
+		/// <summary>A tab of the top bar, then the cells of its list.</summary>
+		static T[] Tab<T>(G game, string tab) where T : Component
+		{
+			G.Click(game.ShopPanel.n_BGPanel.transform.Find("TopBar/" + tab).gameObject);
+			game.Frames(1);
+			Assert.True(game.RunUntil(() => Shown<T>(game).Length > 0, 300));
+			Settle(game);
+			return Shown<T>(game);
+		}
+
+		/// <summary>The one-card draw as the list shows it now (the list makes it anew each time it is told the bag's size).</summary>
+		static LuckyPoke OneDraw(G game) { return Shown<LuckyPoke>(game).FirstOrDefault(d => d.type == LuckyPoke.Type.one); }
+
+		static T Alert<T>(G game) where T : Object
+		{
+			game.RunUntil(() => Object.FindObjectOfType(typeof(T)) != null, 300);
+			return (T)Object.FindObjectOfType(typeof(T));
+		}
+
+		/// <summary>The buy button of a cell, then "sure" on the window that asks; true when the success alert shows.</summary>
+		static void BuyAndConfirm(G game, GameObject buy)
+		{
+			G.Click(buy);
+			G.Click(Alert<Shop_BuyTipsButtonManager>(game).transform.Find("Buttons/Sure").gameObject);
+		}
+
+		[Fact]
+		public void EachSaleTypeListsPriceAndDiscountAndTwoGoodsBoughtReachTheBag()
+		{
+			Player p;
+			using (G game = Open(1000, out p))
+			{
+				Shop_ListCell_LuckyPokeManager hot = Tab<Shop_ListCell_LuckyPokeManager>(game, "Hot").Single();
+				Assert.Equal("大法力丹", hot.n_LableManager.n_LableTitle.text);
+				Assert.Equal(new[] { "1000", "500" }, new[] { hot.n_LableManager.n_LableGold.text, hot.n_LableManager.n_LableGoldOff.text });
+				Assert.True(hot.n_ImageManager.n_SignOff.enabled && hot.n_ImageManager.n_IconGold.enabled);
+				LuckyPoke[] draws = Tab<LuckyPoke>(game, "LuckyPoke");
+				Assert.Equal(new[] { "280", "2520" }, draws.Select(d => d.priceLabel.text).ToArray());
+				Assert.Equal(2, Tab<Shop_ListCell_IndividualManager>(game, "Individual").Length);
+				Shop_ListCell_ItemManager[] items = Tab<Shop_ListCell_ItemManager>(game, "Item");
+				Assert.Equal(new[] { "法力丹 20", "体力丹 50", "转生丹 100" }, items.Select(c => c.n_LableManager.n_LableTitle.text + " " + c.n_LableManager.n_LableGold.text).ToArray());
+				Assert.True(items[1].n_LableManager.n_LableGoldOff.enabled);
+				Assert.Equal("40", items[1].n_LableManager.n_LableGoldOff.text);
+
+				foreach (Shop_ListCell_ItemManager item in items.Take(2))
+				{
+					BuyAndConfirm(game, item.n_ButtonManager.n_ButtonBuy);
+					G.Click(Alert<Shop_BuySuccessTipsManager>(game).transform.Find("OK").gameObject);
+					game.Frames(1);
+				}
+				Assert.Equal(1000 - 20 - 40, p.Cash);
+				Assert.Equal(p.Cash, game.DB.m_PlayerDB.F_getPlayerCash());
+				Assert.Equal(new[] { 1, 1 }, new[] { p.Props[80001], p.Props[80003] });
+				Assert.Equal(new[] { 1, 1 }, new[] { game.DB.m_PropsDB.F_GetHasPropsNum(80001), game.DB.m_PropsDB.F_GetHasPropsNum(80003) });
+			}
+		}
+
+		[Fact]
+		public void TheOneCardDrawIsFreeOnceThenCountsDownAndTheNextDrawCostsCash()
+		{
+			Player p;
+			using (G game = Open(300, out p))
+			{
+				Tab<LuckyPoke>(game, "LuckyPoke");
+				Assert.True(game.RunUntil(() => OneDraw(game) != null && OneDraw(game).timeLabel.text == "免费抽取一次", 300));
+				int cards = p.Cards.Count;
+				G.Click(OneDraw(game).transform.Find("Button").gameObject);
+				UseBag drawn = Alert<UseBag>(game);
+				Assert.NotEqual("", drawn.Lab_cardName.text);
+				G.Click(drawn.transform.Find("Close").gameObject);
+				Assert.True(game.RunUntil(() => OneDraw(game) != null && OneDraw(game).timeLabel.text == "免费时间：48小时后", 300));
+				Assert.Equal(300, game.DB.m_PlayerDB.F_getPlayerCash());
+
+				BuyAndConfirm(game, OneDraw(game).transform.Find("Button").gameObject);
+				Alert<UseBag>(game);
+				Assert.Equal(cards + 2, p.Cards.Count);
+				Assert.Equal(20, p.Cash);
+				Assert.Equal(20, game.DB.m_PlayerDB.F_getPlayerCash());
+			}
+		}
+
+		[Fact]
+		public void ABoughtBackgroundIsUsedInPlaceOfTheOldOne()
+		{
+			Player p;
+			using (G game = Open(100, out p))
+			{
+				Shop_ListCell_IndividualManager[] cells = Tab<Shop_ListCell_IndividualManager>(game, "Individual");
+				Assert.True(cells[0].n_ImageManager.n_SignItem.enabled);
+				Assert.False(cells[1].n_ImageManager.n_SignItem.enabled);
+				BuyAndConfirm(game, cells[1].n_ButtonManager.n_ButtonBuy);
+				Assert.True(game.RunUntil(() => G.Shown(cells[1].n_ButtonManager.n_ButtonUse), 300));
+				Assert.Equal(0, game.DB.m_PlayerDB.F_getPlayerCash());
+
+				G.Click(cells[1].n_ButtonManager.n_ButtonUse);
+				Assert.True(game.RunUntil(() => cells[1].n_ImageManager.n_SignItem.enabled, 300));
+				Assert.False(cells[0].n_ImageManager.n_SignItem.enabled);
+				Assert.Equal(2, game.DB.m_PlayerDB.F_getGameBgType());
+				Assert.Equal(2, p.GameBg);
+				Assert.Equal(0, p.Cash);
+			}
+		}
+
+		[Fact]
+		public void TooLittleCashShowsTheNotEnoughAlertAndRechargeStaysUnpaid()
+		{
+			Player p;
+			using (G game = Open(30, out p))
+			{
+				G.Click(Tab<Shop_ListCell_ItemManager>(game, "Item")[1].n_ButtonManager.n_ButtonBuy);
+				Shop_NotEnoughTipsButtonManager notEnough = Alert<Shop_NotEnoughTipsButtonManager>(game);
+				Assert.NotNull(notEnough);
+				Assert.Null(Object.FindObjectOfType(typeof(Shop_BuyTipsButtonManager)));
+
+				G.Click(notEnough.transform.Find("Buttons/Recharge").gameObject);
+				Assert.True(game.RunUntil(() => Object.FindObjectsOfType(typeof(ListCell_CashBuyManager)).Length == 2, 300));
+				ListCell_CashBuyManager product = (ListCell_CashBuyManager)Object.FindObjectsOfType(typeof(ListCell_CashBuyManager))[0];
+				G.Click(product.n_BuyButtonManager.gameObject);
+				Assert.Contains("AppStore payment cash_60", PlatformSDK.Calls);
+
+				// a channel build asks the server for an order and hands it to the channel's payment, which is never paid
+				game.DB.m_ShopDB.F_SendBuyCash91Request();
+				Assert.True(game.RunUntil(() => game.DB.m_ShopDB.F_GetShopDB91BuyCashOrderResult(), 300));
+				Assert.True(game.DB.m_ShopDB.F_Get91OrderResult());
+				game.DB.m_DeviceFun.payForCoin(game.DB.m_ShopDB.F_Get91OrderID(), 0, string.Empty);
+				Assert.Equal(new[] { game.DB.m_ShopDB.F_Get91OrderID() }, p.Orders.ToArray());
+				Assert.Contains("91 payment " + p.Orders[0], PlatformSDK.Calls);
+				game.Frames(30);
+				Assert.DoesNotContain(game.Server.Requests, r => r.EndsWith(" BUY_INGOT"));
+				Assert.Equal(30, p.Cash);
+				Assert.Equal(30, game.DB.m_PlayerDB.F_getPlayerCash());
+				Assert.False(p.Props.ContainsKey(80003));
+			}
+		}
+
+		[Fact]
+		public void TheRefillAlertBuysAndUsesAManaPillAndStopsAtThreeADay()
+		{
+			Player p;
+			using (G game = Open(100, out p, 0))
+			{
+				Assert.Equal(0, game.DB.m_PlayerDB.F_getPlayerMp());
+				G.Tagged<AlertMgr>("EventManager").F_ShowAlert(AlertMgr.EM_AlertStyle.Homg_Pro_NotEnoughtPower);
+				NotEnoughtPowerAlert refill = Alert<NotEnoughtPowerAlert>(game);
+				Assert.True(game.RunUntil(() => refill.useCountLabel.text == "3", 300));
+				Assert.False(G.Shown(refill.BtnUse));
+				G.Click(refill.BtnBuy);
+				Assert.True(game.RunUntil(() => G.Shown(refill.BtnUse), 300));
+				Assert.Equal(80, game.DB.m_PlayerDB.F_getPlayerCash());
+				G.Click(refill.BtnUse);
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerMp() == 50, 300));
+				Assert.Equal(new[] { 50, 0, 1 }, new[] { p.Mp, p.Props[80001], p.PillsUsedToday });
+
+				p.PillsUsedToday = 3;
+				G.Tagged<AlertMgr>("EventManager").F_ShowAlert(AlertMgr.EM_AlertStyle.Homg_Pro_NotEnoughtPower);
+				refill = Alert<NotEnoughtPowerAlert>(game);
+				Assert.True(game.RunUntil(() => refill.useCountLabel.text == "0", 300));
+				G.Click(refill.BtnBuy);
+				Assert.True(game.RunUntil(() => G.Shown(refill.BtnUse), 300));
+				G.Click(refill.BtnUse);
+				game.Frames(1);
+				Assert.Equal("大仙，今天你已经使用太多丹药，请明天再试。", G.TipText());
+				Assert.Equal(new[] { 50, 1 }, new[] { p.Mp, p.Props[80001] });
+			}
+		}
+	}
+}
