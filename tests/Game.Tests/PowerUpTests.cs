@@ -12,7 +12,7 @@ namespace Game.Tests
 	{
 		const int Main3Star = 62031, Card1Star = 62011, Card2Star = 62021;
 
-		/// <summary>Logs in with these cards on the server, then opens the panel from the bottom bar.</summary>
+		/// <summary>Logs in, then gives the player these cards on the server.</summary>
 		static G Open(out Player p, out Card main, params int[] others)
 		{
 			G game = G.LoggedIn();
@@ -22,6 +22,7 @@ namespace Game.Tests
 			return game;
 		}
 
+		/// <summary>The bottom bar's power-up button.</summary>
 		static void ShowPanel(G game)
 		{
 			G.Click(game.UnderBar.transform.Find("F_Click_Qianghuan").gameObject);

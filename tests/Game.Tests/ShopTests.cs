@@ -3,7 +3,6 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 using G = GameHost.Game;
-using SaleType = ShopConfigDB.SaleType;
 
 namespace Game.Tests
 {
@@ -57,7 +56,7 @@ namespace Game.Tests
 			return (T)Object.FindObjectOfType(typeof(T));
 		}
 
-		/// <summary>The buy button of a cell, then "sure" on the window that asks; true when the success alert shows.</summary>
+		/// <summary>The buy button of a cell, then "sure" on the window that asks.</summary>
 		static void BuyAndConfirm(G game, GameObject buy)
 		{
 			G.Click(buy);
@@ -151,8 +150,13 @@ namespace Game.Tests
 				Shop_NotEnoughTipsButtonManager notEnough = Alert<Shop_NotEnoughTipsButtonManager>(game);
 				Assert.NotNull(notEnough);
 				Assert.Null(Object.FindObjectOfType(typeof(Shop_BuyTipsButtonManager)));
+				Assert.False(p.Props.ContainsKey(80003));
 
-				G.Click(notEnough.transform.Find("Buttons/Recharge").gameObject);
+				G.Click(notEnough.transform.Find("Buttons/Cancel").gameObject);
+				game.Frames(1);
+				Assert.Equal(30, p.Cash);
+
+				G.Click(game.ShopPanel.n_BGPanel.transform.Find("RechargeButton").gameObject);
 				Assert.True(game.RunUntil(() => Object.FindObjectsOfType(typeof(ListCell_CashBuyManager)).Length == 2, 300));
 				ListCell_CashBuyManager product = (ListCell_CashBuyManager)Object.FindObjectsOfType(typeof(ListCell_CashBuyManager))[0];
 				G.Click(product.n_BuyButtonManager.gameObject);
@@ -169,7 +173,6 @@ namespace Game.Tests
 				Assert.DoesNotContain(game.Server.Requests, r => r.EndsWith(" BUY_INGOT"));
 				Assert.Equal(30, p.Cash);
 				Assert.Equal(30, game.DB.m_PlayerDB.F_getPlayerCash());
-				Assert.False(p.Props.ContainsKey(80003));
 			}
 		}
 
