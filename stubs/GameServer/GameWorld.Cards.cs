@@ -17,8 +17,15 @@ namespace GameServerStandIn
 		/// <summary>Items: config id, count. A new player starts with a few pills.</summary>
 		public readonly SortedDictionary<int, int> Props = new SortedDictionary<int, int>(GameWorld.StarterProps);
 		public readonly List<Equipment> Equipments = new List<Equipment>();
-		/// <summary>Minutes until the next free lucky bag (乾坤袋): 3-star, 4-star, any star; -1 = none.</summary>
-		public int FreeBag3Star = -1, FreeBag4Star = -1, FreeBagAllStar = 48 * 60;
+		/// <summary>Minutes until the next free lucky bag (乾坤袋): 3-star, 4-star; -1 = none.</summary>
+		public int FreeBag3Star = -1, FreeBag4Star = -1;
+		/// <summary>When the free lucky bag of any star (the shop's one-card draw) is free again (the past: free now).</summary>
+		public DateTime FreeDrawAt = DateTime.MinValue;
+		/// <summary>Minutes until the free lucky bag of any star: 0 = free now.</summary>
+		public int FreeBagAllStar { get { return Math.Max(0, (int)Math.Ceiling((FreeDrawAt - DateTime.UtcNow).TotalMinutes)); } }
+		/// <summary>Mana and stamina pills used on PillDay (a few a day).</summary>
+		public int PillsUsedToday;
+		public DateTime PillDay;
 	}
 
 	/// <summary>An equipment card the player owns; Slot = the formation slot it is worn on, 0 = in the bag.</summary>
@@ -31,6 +38,9 @@ namespace GameServerStandIn
 	public sealed class CardConfig
 	{
 		public int Id, Star, Race, MinAtk, MaxAtk, MinDef, MaxDef, Job = 1, Hp = 300, Leader;
+		/// <summary>A group of cards is named by its lowest card (rebirth moves a card one star up its group); 0 = the card alone (its own id).</summary>
+		public int Group;
+		public int GroupId { get { return Group != 0 ? Group : Id; } }
 		public float GrowAtk, GrowDef;
 		public int[] Skills = new int[5];
 		public string Name, Desc;
@@ -44,7 +54,7 @@ namespace GameServerStandIn
 		public string Name, Desc;
 	}
 
-	/// <summary>Type 1 mana (法力), 2 stamina (体力): Val of the maximum per item; 4 gold, 12 cash: Val per item.</summary>
+	/// <summary>Type 1 mana (法力), 2 stamina (体力): Val of the maximum per item; 4 gold, 12 cash: Val per item; 6 rebirth pill (转生, used by REBORN).</summary>
 	public sealed class PropConfig
 	{
 		public int Id, Type;
@@ -70,7 +80,9 @@ namespace GameServerStandIn
 	public sealed partial class GameWorld
 	{
 		public const int ListPageSize = 10;
-		public const int ManaPill = 80001, BigManaPill = 80002, StaminaPill = 80003;
+		public const int ManaPill = 80001, BigManaPill = 80002, StaminaPill = 80003, RebirthPill = 80011;
+		/// <summary>Mana and stamina pills a player may use a day.</summary>
+		public const int PillsPerDay = 3;
 
 		public static readonly Dictionary<int, int> StarterProps = new Dictionary<int, int> { { StaminaPill, 3 }, { ManaPill, 2 } };
 
@@ -86,6 +98,12 @@ namespace GameServerStandIn
 			// the monsters of the story levels and the challenge map (EnemyInfoDB, CheckPoint)
 			new CardConfig { Id = 61001, Star = 1, Race = 3, MinAtk = 10, MaxAtk = 20, MinDef = 10, MaxDef = 20, Hp = 100, Name = "山魈", Desc = "山中的精怪" },
 			new CardConfig { Id = 61002, Star = 2, Race = 3, MinAtk = 10, MaxAtk = 20, MinDef = 10, MaxDef = 20, Hp = 100, Name = "山魈王", Desc = "山魈的首领" },
+			// the cards of the power-up and rebirth screens and the shop's lucky draws (CardShopConfig.DrawCards); 62031-62051 are one group
+			new CardConfig { Id = 62011, Star = 1, Race = 1, MinAtk = 20, MaxAtk = 30, MinDef = 15, MaxDef = 25, GrowAtk = 1, GrowDef = 1, Hp = 300, Name = "小妖", Desc = "小妖的传说" },
+			new CardConfig { Id = 62021, Star = 2, Race = 2, MinAtk = 30, MaxAtk = 45, MinDef = 25, MaxDef = 35, GrowAtk = 1, GrowDef = 1, Hp = 400, Name = "山神", Desc = "山神的传说" },
+			new CardConfig { Id = 62031, Star = 3, Race = 3, Group = 62031, MinAtk = 50, MaxAtk = 70, MinDef = 40, MaxDef = 55, GrowAtk = 1, GrowDef = 1, Hp = 600, Name = "青云剑仙", Desc = "青云剑仙的传说" },
+			new CardConfig { Id = 62041, Star = 4, Race = 3, Group = 62031, MinAtk = 80, MaxAtk = 110, MinDef = 60, MaxDef = 85, GrowAtk = 1, GrowDef = 1, Hp = 900, Name = "青云剑圣", Desc = "青云剑圣的传说" },
+			new CardConfig { Id = 62051, Star = 5, Race = 3, Group = 62031, MinAtk = 120, MaxAtk = 160, MinDef = 90, MaxDef = 120, Hp = 1300, GrowAtk = 1, GrowDef = 1, Name = "青云剑神", Desc = "青云剑神的传说" },
 		}.Concat(GalleryCards()).ToDictionary(c => c.Id);
 
 		/// <summary>More cards, so that the gallery (图鉴) has pages: 人 (race 1) 4- to 1-star, two 仙 (race 2).</summary>
@@ -115,6 +133,7 @@ namespace GameServerStandIn
 			new PropConfig { Id = ManaPill, Type = 1, Val = 0.5f, Name = "小法力丹", Desc = "恢复一半法力" },
 			new PropConfig { Id = BigManaPill, Type = 1, Val = 1, Name = "大法力丹", Desc = "恢复全部法力" },
 			new PropConfig { Id = StaminaPill, Type = 2, Val = 0.5f, Name = "体力丹", Desc = "恢复一半体力" },
+			new PropConfig { Id = RebirthPill, Type = 6, Name = "转生丹", Desc = "转生用的丹药" },
 		}.ToDictionary(p => p.Id);
 
 		public static readonly Dictionary<int, SkillConfig> SkillConfigs = new[]
@@ -140,6 +159,7 @@ namespace GameServerStandIn
 			m_Game["HAS_EQUIPMENT_LIST"] = (p, r) => EquipmentList(p, r);
 			m_Game["HAS_PROPS_LIST"] = (p, r) => PropsList(p);
 			m_Game["USE_PROPS"] = UseProps;
+			m_Game["PILL_USE_COUNT"] = (p, r) => "<Data><info count=\"" + PillsUsedToday(p) + "\"/></Data>";
 			m_Game["FREE_QIAN_KUN_DAI_TIME"] = (p, r) => "<Data><Result type=\"1\" value=\"" + p.FreeBag3Star + "\"/><Result type=\"2\" value=\"" + p.FreeBag4Star
 				+ "\"/><Result type=\"3\" value=\"" + p.FreeBagAllStar + "\"/></Data>";
 		}
@@ -246,12 +266,16 @@ namespace GameServerStandIn
 			return xml.Append("</Data>").ToString();
 		}
 
-		/// <summary>USE_PROPS&amp;cnumber=id&amp;num=n: the items take effect and the count drops; an item the player lacks gives an empty reply.</summary>
+		/// <summary>USE_PROPS&amp;cnumber=id&amp;num=n: the items take effect and the count drops; an item the player lacks gives an empty reply;
+		/// mana and stamina pills beyond PillsPerDay a day are refused (limit 1).</summary>
 		string UseProps(Player p, Request r)
 		{
 			int id = r.Int("cnumber"), n = Math.Max(1, r.Int("num", 1)), have;
 			PropConfig cfg;
 			if (!p.Props.TryGetValue(id, out have) || have < n || !PropConfigs.TryGetValue(id, out cfg)) return "<Data/>";
+			bool pill = cfg.Type == 1 || cfg.Type == 2;
+			if (pill && PillsUsedToday(p) + n > PillsPerDay) return "<Data><prop cnumber=\"" + id + "\" num=\"" + have + "\" limit=\"1\"/></Data>";
+			if (pill) p.PillsUsedToday += n;
 			if (cfg.Type == 1) p.Mp = Math.Min(MpMax(p.Level), p.Mp + (int)(cfg.Val * n * MpMax(p.Level)));
 			else if (cfg.Type == 2) p.Hp = Math.Min(HpMax(p.Level), p.Hp + (int)(cfg.Val * n * HpMax(p.Level)));
 			else if (cfg.Type == 4) p.Gold += (int)(cfg.Val * n);
@@ -259,6 +283,12 @@ namespace GameServerStandIn
 			if (have == n) p.Props.Remove(id);
 			else p.Props[id] = have - n;
 			return "<Data><prop cnumber=\"" + id + "\" num=\"" + (have - n) + "\" limit=\"0\"/></Data>";
+		}
+
+		static int PillsUsedToday(Player p)
+		{
+			if (p.PillDay != DateTime.UtcNow.Date) { p.PillDay = DateTime.UtcNow.Date; p.PillsUsedToday = 0; }
+			return p.PillsUsedToday;
 		}
 	}
 
@@ -299,7 +329,7 @@ namespace GameServerStandIn
 				foreach (CardConfig k in GameWorld.CardConfigs.Values)
 					Exec(c, "INSERT INTO generalDB VALUES (" + k.Id + "," + k.Id + "," + k.Star + "," + k.Race + "," + (100000 + k.Id) + ",'JS_" + k.Id + ".png',"
 						+ k.MaxAtk + "," + k.MinAtk + "," + k.MaxDef + "," + k.MinDef + "," + k.GrowAtk + "," + k.GrowAtk + "," + k.GrowDef + "," + k.GrowDef + ","
-						+ string.Join(",", k.Skills) + ",0," + k.Leader + ",'2','2','2'," + k.Id + ",0,0,1,'BG_" + k.Id + "',1," + k.Job + "," + k.Hp + ",10,0,1,100,10,10,1,1,0,0)");
+						+ string.Join(",", k.Skills) + ",0," + k.Leader + ",'2','2','2'," + k.GroupId + ",0,0,1,'BG_" + k.Id + "',1," + k.Job + "," + k.Hp + ",10,0,1,100,10,10,1,1,0,0)");
 			}
 			if (!Exists(c, "equDB"))
 			{
@@ -336,9 +366,11 @@ namespace GameServerStandIn
 			{
 				Exec(c, "CREATE TABLE LimitDB (Level int, hpMax int, mpMax int, expMax int, GnlExpMax int, atk int, def int, battleGnlCount int, friendCount int,"
 					+ " nStartGiveMaxExp int, nStartGiveMinExp int, nStartQHCost int)");
+				// a card's exp to its next level (GnlExpMax) and, in rows 1-5 by a card's star, the power-up's exp a material gives and gold it costs (CardShopConfig)
 				for (int level = 1; level <= 100; level++)
-					Exec(c, "INSERT INTO LimitDB VALUES (" + level + "," + GameWorld.HpMax(level) + "," + GameWorld.MpMax(level) + "," + (100 * level) + "," + (50 * level)
-						+ ",0,0," + GameWorld.SlotLevels.Count(l => l <= level) + ",20,10,5,10)");
+					Exec(c, "INSERT INTO LimitDB VALUES (" + level + "," + GameWorld.HpMax(level) + "," + GameWorld.MpMax(level) + "," + (100 * level) + "," + CardShopConfig.CardExpToNext(level)
+						+ ",0,0," + GameWorld.SlotLevels.Count(l => l <= level) + ",20,"
+						+ (level < CardShopConfig.StarMaxExp.Length ? CardShopConfig.StarMaxExp[level] + "," + CardShopConfig.StarMinExp[level] + "," + CardShopConfig.StarPowerUpCost[level] : "10,5,10") + ")");
 			}
 		}
 
