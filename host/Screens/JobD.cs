@@ -103,7 +103,7 @@ namespace GameHost
 			Resources.Register("GuanqiaOhter/KO_Boss_Pre", KOBossPrefab());
 			Resources.Register("GuanqiaOhter/05ResultUI", ResultPrefab());
 			Resources.Register("GuanqiaOhter/ResultCard_Prefab", ResultCardPrefab());
-			Resources.Register("AlertPrefab/Pro_NotEnoughtPower", NotEnoughPowerPrefab());
+			// the alert "not enough energy" (AlertPrefab/Pro_NotEnoughtPower) is the shop's (Resource_JobFAlerts)
 		}
 
 		/// <summary>The challenge map (ChuangGuan): scenes, the waves of points of a scene, the fight with friends.</summary>
@@ -549,30 +549,6 @@ namespace GameHost
 				DFilled(card, "ResultCard");
 				DText(card, "Name");
 				return Resources.AsPrefab(card);
-			}
-
-			/// <summary>The alert "not enough energy": the potion to use or buy, the time until the energy is back.</summary>
-			internal static GameObject NotEnoughPowerPrefab()
-			{
-				GameObject alert = Asset("Pro_NotEnoughtPower");
-				NotEnoughtPowerAlert a = alert.AddComponent<NotEnoughtPowerAlert>();
-				a.BtnClose = MessageButton(alert, "Close", alert, "OnClickClose");
-				a.BtnBuy = MessageButton(alert, "Buy", alert, "OnClickBuy");
-				a.BtnUse = MessageButton(alert, "Use", alert, "OnClickUse");
-				a.BtnMoney = MessageButton(alert, "Money", alert, "OnClickMoney");
-				a.title = DText(alert, "Title");
-				a.info = DText(alert, "Info");
-				a.propNum = DText(alert, "PropNum");
-				a.needMoney = DText(alert, "NeedMoney");
-				a.CoolTimeStr = DText(alert, "CoolTimeStr");
-				a.CoolTime = DText(alert, "CoolTime");
-				a.useCountLabel = DText(alert, "UseCount");
-				a.useCountDesp = DText(alert, "UseCountDesp");
-				a.PropImg = DFilled(alert, "PropImg");
-				a.CashImg = DSprite(alert, "CashImg");
-				a.GoldImg = DSprite(alert, "GoldImg");
-				a.CanNotUse = DSprite(alert, "CanNotUse");
-				return Resources.AsPrefab(alert);
 			}
 
 			/// <summary>A scene of the map: name, image, the time before it may be reset; a tap enters it (or asks to reset it).</summary>

@@ -172,18 +172,16 @@ namespace GameHost
 			return m;
 		}
 
-		/// <summary>The alerts these screens open by name through AlertMgr ("AlertPrefab/...").</summary>
+		/// <summary>The alerts these screens open by name through AlertMgr ("AlertPrefab/..."); the sort box and the drawn card are the bag's (Resource_JobEAlerts).</summary>
 		void Resource_JobFAlerts()
 		{
 			Resources.Register("AlertPrefab/general_Alert", JobFParts.GeneralAlert());
 			Resources.Register("AlertPrefab/QHZSSucess", JobFParts.SuccessAnimAlert());
 			Resources.Register("AlertPrefab/Qiang2Hua4HumanLvUp", JobFParts.LevelUpAlert());
 			Resources.Register("AlertPrefab/Zhuan3Sheng3_Success", JobFParts.RebirthAlert());
-			Resources.Register("AlertPrefab/SelectInfo_Alert", JobFParts.SortAlert());
 			Resources.Register("AlertPrefab/Shop_BuyTips", JobFParts.BuyTips());
 			Resources.Register("AlertPrefab/Shop_NotEnoughTips", JobFParts.NotEnoughTips());
 			Resources.Register("AlertPrefab/ListCell_CashBuyUI", JobFParts.CashBuyUI());
-			Resources.Register("AlertPrefab/UsePropsQKD", JobFParts.UseBagAlert());
 			Resources.Register("AlertPrefab/Pro_NotEnoughtPower", JobFParts.NotEnoughPowerAlert());
 		}
 
@@ -510,25 +508,6 @@ namespace GameHost
 				return Done(w);
 			}
 
-			/// <summary>Which stars to list and in which order: check boxes and radio buttons, each a back and a mark.</summary>
-			public static GameObject SortAlert()
-			{
-				GameObject w = Window("SelectInfo_Alert", "OK", "Click_Ok", "Cancel", "Click_cancel");
-				AlertSelectItem a = w.AddComponent<AlertSelectItem>();
-				GameObject[] boxes = new GameObject[11];
-				string[] clicks = { "Click_MUoneStart", "Click_MUtwoStart", "Click_MUsecStart", "Click_MUfouStart", "Click_MUfivStart", "Click_OrdAsc", "Click_OrdDesc", "Click_ByStart", "Click_ByLv", "Click_ByAtk", "Click_ByDef" };
-				for (int i = 0; i < boxes.Length; i++)
-				{
-					boxes[i] = MessageButton(w, clicks[i], w, clicks[i]);
-					Sprite<UIFilledSprite>(boxes[i], "Back");
-					Sprite<UIFilledSprite>(boxes[i], "Mark");
-					Label(boxes[i], "Label");
-				}
-				a.checkBtn_OneStart = boxes[0]; a.checkBtn_TwoStart = boxes[1]; a.checkBtn_SecStart = boxes[2]; a.checkBtn_FouStart = boxes[3]; a.checkBtn_FivStart = boxes[4];
-				a.RadioBtn_Acs = boxes[5]; a.RadioBtn_Desc = boxes[6]; a.RadioBtn_start = boxes[7]; a.RadioBtn_lv = boxes[8]; a.RadioBtn_atk = boxes[9]; a.RadioBtn_Def = boxes[10];
-				return Done(w);
-			}
-
 			/// <summary>Asks before a purchase: its buttons sit in a row under the window (Shop_BuyTipsButton finds the window two up).</summary>
 			public static GameObject BuyTips()
 			{
@@ -583,19 +562,6 @@ namespace GameHost
 				c.n_FirstDoubleCashObj = Child(cell, "FirstDouble");
 				c.n_BuyButtonManager = Button<CashBuyUI_BuyButton>(cell, "Buy");
 				m.n_ListCell_CashBuyPrefab = Done(cell);
-				return Done(w);
-			}
-
-			/// <summary>The cards a lucky draw gave, one at a time.</summary>
-			public static GameObject UseBagAlert()
-			{
-				GameObject w = Window("UsePropsQKD", "Close", "OnClick_close", "Next", "OnClick_next", "Detail", "OnClick_detail");
-				UseBag u = w.AddComponent<UseBag>();
-				u.Lab_title = Text(w, "Title");
-				u.CardImg = Sprite<UIFilledSprite>(w, "Card");
-				u.Lab_cardName = Text(w, "CardName");
-				u.Lab_cardNum = Text(w, "CardNum");
-				u.Lab_cardIndex = Text(w, "CardIndex");
 				return Done(w);
 			}
 

@@ -10,13 +10,14 @@ namespace Game.Tests
 	[Collection("game")]
 	public class ShopTests
 	{
-		/// <summary>Logs in, gives the player cash on the server, opens the shop from the bottom bar (which fetches the player anew).</summary>
+		/// <summary>Logs in, gives the player cash and no items on the server, opens the shop from the bottom bar (which fetches the player anew).</summary>
 		static G Open(int cash, out Player p, int mp = 100)
 		{
 			G game = G.LoggedIn();
 			p = game.Server.World.Find("hero2026");
 			p.Cash = cash;
 			p.Mp = mp;
+			p.Props.Clear();	// none of a new player's pills: what is bought is all the player has
 			G.Click(game.UnderBar.transform.Find("F_Click_ShangCheng").gameObject);
 			Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == cash, 300));
 			Settle(game);
