@@ -96,7 +96,7 @@ namespace GameServerStandIn
 
 		void Commands_JobD()
 		{
-			m_Game["PILL_USE_COUNT"] = (p, r) => "<Data><info count=\"0\"/></Data>";
+			// PILL_USE_COUNT (the pills used today, which the "not enough energy" alert asks) is the items' (GameWorld.Cards.cs)
 			// the story
 			m_Game["GET_XFAllBIGHURDLES_STATE"] = (p, r) => StoryChapterStates(p);
 			m_Game["XF_BIGHURDLES"] = (p, r) => StoryChapterLevels(p, r.Int("bigID", 1));

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameServerStandIn;
 using UnityEngine;
@@ -17,7 +18,9 @@ namespace Game.Tests
 			p = game.Server.World.Find("hero2026");
 			p.Cash = cash;
 			p.Mp = mp;
-			p.Props.Clear();	// none of a new player's pills: what is bought is all the player has
+			p.Props.Clear();	// none of a new player's pills (the game asks for its items anew): what is bought is all the player has
+			game.DB.m_PropsDB.F_ReSetData();
+			game.DB.m_PropsDB.F_GetGameDataFromServer();
 			G.Click(game.UnderBar.transform.Find("F_Click_ShangCheng").gameObject);
 			Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == cash, 300));
 			Settle(game);
@@ -193,7 +196,7 @@ namespace Game.Tests
 				Assert.Equal(80, game.DB.m_PlayerDB.F_getPlayerCash());
 				G.Click(refill.BtnUse);
 				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerMp() == 50, 300));
-				Assert.Equal(new[] { 50, 0, 1 }, new[] { p.Mp, p.Props[80001], p.PillsUsedToday });
+				Assert.Equal(new[] { 50, 0, 1 }, new[] { p.Mp, p.Props.GetValueOrDefault(80001), p.PillsUsedToday });
 
 				p.PillsUsedToday = 3;
 				G.Tagged<AlertMgr>("EventManager").F_ShowAlert(AlertMgr.EM_AlertStyle.Homg_Pro_NotEnoughtPower);
