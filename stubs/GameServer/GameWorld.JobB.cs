@@ -32,13 +32,10 @@ namespace GameServerStandIn
 
 	public static partial class ResourcePack
 	{
-		/// <summary>The level limits (LimitDB) and the home screen's texts.</summary>
+		/// <summary>The home screen's texts.</summary>
 		static void Tables_JobB(SqliteConnection c)
 		{
-			Exec(c, "CREATE TABLE IF NOT EXISTS LimitDB (Level int, hpMax int, mpMax int, expMax int, GnlExpMax int, atk int, def int, battleGnlCount int, friendCount int, nStartGiveMaxExp int, nStartGiveMinExp int, nStartQHCost int)");
-			for (int lv = 1; lv <= GameWorld.MaxLevel; lv++)
-				Exec(c, "INSERT INTO LimitDB VALUES (" + lv + "," + GameWorld.LimitHp(lv) + "," + GameWorld.LimitMp(lv) + "," + GameWorld.LimitExp(lv) + "," + (50 * lv) + ","
-					+ (10 * lv) + "," + (10 * lv) + "," + Math.Min(5, 2 + lv / 5) + ",20," + (20 * lv) + "," + (10 * lv) + "," + (100 * lv) + ")");
+			// the level limits (LimitDB) are the card catalogue's (Tables_Cards), with the same hp, mana and exp as LimitHp, LimitMp, LimitExp
 			// the story chapters and levels (StoryObstacleDB, childObstacleDB) are the story's (Tables_JobD)
 			Strings[1] = "欢迎来到搜神录";
 			Strings[801] = "{0}升到了{1}级";
