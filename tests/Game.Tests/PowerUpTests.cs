@@ -39,7 +39,8 @@ namespace Game.Tests
 			PUR_MainPanel_SelMainCardInfoManager card = game.PowerUpPanel.n_PUR_MainPanel_SelMainCardInfoManager;
 			G.Click(G.Shown(card.n_SelMainCard) ? card.n_SelMainCard : card.n_SelCardInfo);
 			game.Frames(1);
-			Assert.True(game.RunUntil(() => Cells<PUR_ListPanel_PowerUpCellManager>(game).Length > 0, 300));
+			Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0 && Cells<PUR_ListPanel_PowerUpCellManager>(game).Length > 0, 300));
+			game.Frames(2);
 			PUR_ListPanel_PowerUpCellManager cell = Cells<PUR_ListPanel_PowerUpCellManager>(game).First(c => Name(c.Lab_name) == name);
 			G.Click(cell.transform.Find("UseButton").gameObject);
 			game.Frames(2);
