@@ -167,7 +167,7 @@ namespace GameServerStandIn
 		string PlayerInfo(Player p)
 		{
 			return "<Data><playerInfo level=\"" + p.Level + "\" gold=\"" + p.Gold + "\" cash=\"" + p.Cash + "\" hp=\"" + p.Hp + "\" mp=\"" + p.Mp
-				+ "\" exp=\"" + p.Exp + "\" boxCount=\"0\" atkMin=\"10\" atkMax=\"20\" defMin=\"10\" defMax=\"20\" mpAcc=\"1\" hpAcc=\"1\" mianZhangRtime=\"0\""
+				+ "\" exp=\"" + p.Exp + "\" boxCount=\"0\" atkMin=\"10\" atkMax=\"20\" defMin=\"10\" defMax=\"20\" mpAcc=\"1\" hpAcc=\"1\" mianZhangRtime=\"" + TruceLeft(p) + "\""
 				+ " ExpAddper=\"0\" GoldAddper=\"0\" KillEnemyCount=\"0\" KillBossCount=\"0\" KillEnemyCount_Daily=\"0\" KillBossCount_Daily=\"0\""
 				+ " GameBgType=\"0\" ogreCount=\"0\" ogreConfigCount=\"10\" dropPropCount=\"0\" Mobile=\"\"/>"
 				+ "<show mpPercent=\"0\" hpPercent=\"0\" GnlCount=\"" + p.Cards.Count + "\"/>"

@@ -1,15 +1,17 @@
 // Stand-in for the game's servers: the resource pack (DataBase/AssetsGame.zip) that the
 // game downloads on its first start. It holds AssetsGame.db with the language table strDB,
 // which the game's ConfigDB reads; the other config tables the game creates itself, empty.
-// The texts are plain placeholders for the ids that the login and home screens show.
+// The texts are plain placeholders for the ids that the login and home screens show. Each
+// static method Tables_<name>(connection) of this class adds its own tables and texts.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
 using Microsoft.Data.Sqlite;
 
 namespace GameServerStandIn
 {
-	public static class ResourcePack
+	public static partial class ResourcePack
 	{
 		/// <summary>strDB: id, Chinese text.</summary>
 		public static readonly Dictionary<int, string> Strings = new Dictionary<int, string>
@@ -51,6 +53,8 @@ namespace GameServerStandIn
 					cmd.Parameters.AddWithValue("$cn", s.Value);
 					cmd.ExecuteNonQuery();
 				}
+				foreach (MethodInfo m in typeof(ResourcePack).GetMethods(BindingFlags.Static | BindingFlags.NonPublic))
+					if (m.Name.StartsWith("Tables_")) m.Invoke(null, new object[] { c });
 			}
 			MemoryStream zip = new MemoryStream();
 			using (ZipArchive a = new ZipArchive(zip, ZipArchiveMode.Create, true))

@@ -447,6 +447,13 @@ namespace UnityEngine
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
+			System.Collections.IList list = v as System.Collections.IList;
+			if (list != null && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
+			{
+				System.Collections.IList copy = (System.Collections.IList)Activator.CreateInstance(v.GetType());
+				foreach (object e in list) copy.Add(Remap(e, map));
+				return copy;
+			}
 			return v;
 		}
 	}

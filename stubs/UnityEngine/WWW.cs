@@ -61,7 +61,7 @@ namespace UnityEngine
 			Task.Run(() => Fetch(postData));
 		}
 
-		void Fetch(byte[] postData)
+		async Task Fetch(byte[] postData)
 		{
 			try
 			{
@@ -75,10 +75,10 @@ namespace UnityEngine
 				{
 					ByteArrayContent body = new ByteArrayContent(postData);
 					body.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
-					r = s_Client.PostAsync(m_Url, body).Result;
+					r = await s_Client.PostAsync(m_Url, body);
 				}
-				else r = s_Client.GetAsync(m_Url).Result;
-				m_Bytes = r.Content.ReadAsByteArrayAsync().Result;
+				else r = await s_Client.GetAsync(m_Url);
+				m_Bytes = await r.Content.ReadAsByteArrayAsync();
 				if (!r.IsSuccessStatusCode) m_Error = ((int)r.StatusCode) + " " + r.ReasonPhrase;
 			}
 			catch (Exception e)

@@ -36,6 +36,7 @@ public class DuoBaoView : MonoBehaviour
 	public void F_BasicUIMgr_OpenLayer(int nShatterCount,int nShatterIdStart)
 	{
 		BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().F_OpenLayer(nShatterCount,nShatterIdStart);
+		F_RefHeChengAndMianZhang_MgrInit();
 	}
 	//刷新状态
 	public void F_RefHeChengAndMianZhang_MgrInit()
