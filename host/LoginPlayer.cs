@@ -101,7 +101,7 @@ namespace GameHost
 				{
 					Frames(2);
 					Click(Panels.SelectCharaterUI.transform.Find("Buttons/Select").gameObject);
-					Frames(40);
+					RunUntil(() => !Shown(Panels.SelectCharaterUI), 300);
 				}
 				else if (Shown(Panels.CMMsgUI) && !named)
 				{

@@ -290,6 +290,9 @@ namespace GameHost
 			r.Pic_Card = JobGSprite(go, "Card");
 			r.Lable_Exp = Label(go, "Exp").GetComponent<UILabel>();
 			r.Lable_Gold = Label(go, "Gold").GetComponent<UILabel>();
+			GameObject close = Child(go, "Close");
+			close.AddComponent<BoxCollider>();
+			close.AddComponent<Btn_xx>().m_proType = Btn_xx.EM_ProType.XX;
 			return Resources.AsPrefab(go);
 		}
 

@@ -43,13 +43,18 @@ namespace GameServerStandIn
 
 		readonly List<Player> m_Rivals = new List<Player>();
 		readonly List<Player> m_ArenaLadder = new List<Player>();
+		Player m_GuideRival;
 
 		void Commands_JobG()
 		{
 			Rival("rival_01", "小试牛刀", 1, 60060, 8, 12, 5, 10);
 			Rival("rival_02", "初出茅庐", 2, 60010, 10, 16, 12, 16);
-			Rival("rival_03", "铁壁将军", 6, 60341, 200, 260, 300, 400);
+			Rival("rival_03", "铁壁将军", 40, 60341, 200, 260, 300, 400);
 			foreach (Player r in m_Rivals) ArenaJoin(r);
+			// The new-player guide's first crusade (FirstDB) fights this one; it is in no list.
+			Rival("guide_crusade", "小试牛刀", 1, 60060, 8, 12, 1, 2);
+			m_GuideRival = m_Rivals[m_Rivals.Count - 1];
+			m_Rivals.Remove(m_GuideRival);
 
 			m_Game["CRUSADE_LIST"] = (p, r) => Opponents(Candidates(p, r.Int("type", 1)));
 			m_Game["SEARCH_OPPONENT"] = (p, r) => Opponents(Candidates(p, 1).FindAll(o => o.Nickname.Contains(r["nickname"])));
@@ -85,7 +90,7 @@ namespace GameServerStandIn
 		{
 			lock (m_Lock)
 			{
-				Player o = m_Rivals.Find(r => r.Account == account);
+				Player o = account == m_GuideRival.Account ? m_GuideRival : m_Rivals.Find(r => r.Account == account);
 				if (o == null) m_Players.TryGetValue(account, out o);
 				return o;
 			}

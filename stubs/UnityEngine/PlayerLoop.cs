@@ -21,6 +21,9 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		/// <summary>Coroutines that other threads (timers) started: they begin on the player loop's thread, next frame.</summary>
+		static readonly List<Coroutine> s_FromOtherThreads = new List<Coroutine>();
+		static System.Threading.Thread s_LoopThread;
 
 		class InvokeEntry
 		{
@@ -39,6 +42,8 @@ namespace UnityEngine
 			GameObject.s_All.Clear();
 			s_Behaviours.Clear();
 			s_Coroutines.Clear();
+			lock (s_FromOtherThreads) s_FromOtherThreads.Clear();
+			s_LoopThread = System.Threading.Thread.CurrentThread;
 			s_Invokes.Clear();
 			s_Destroys.Clear();
 			Time.Reset();
@@ -53,6 +58,7 @@ namespace UnityEngine
 		/// <summary>Runs one frame of the game.</summary>
 		public static void RunFrame()
 		{
+			s_LoopThread = System.Threading.Thread.CurrentThread;
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 			{
@@ -85,6 +91,11 @@ namespace UnityEngine
 
 		static void RunTimed()
 		{
+			lock (s_FromOtherThreads)
+			{
+				s_Coroutines.AddRange(s_FromOtherThreads);
+				s_FromOtherThreads.Clear();
+			}
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{
 				if (c.m_Done) { s_Coroutines.Remove(c); continue; }
@@ -116,6 +127,11 @@ namespace UnityEngine
 		{
 			Coroutine c = new Coroutine(owner, routine, name);
 			if (routine == null) { c.m_Done = true; return c; }
+			if (s_LoopThread != null && System.Threading.Thread.CurrentThread != s_LoopThread)
+			{
+				lock (s_FromOtherThreads) s_FromOtherThreads.Add(c);
+				return c;
+			}
 			s_Coroutines.Add(c);
 			Step(c);
 			return c;

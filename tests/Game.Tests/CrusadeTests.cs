@@ -71,6 +71,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASearchListsOnlyTheOpponentsOfThatName()
+		{
+			using (var game = GameHost.Game.LoggedIn())
+			{
+				TitleBtnView view = OpenCrusade(game);
+				game.DB.m_FightingDB.SendNet_ForCrusadeSearch("铁壁");
+				Assert.True(game.RunUntil(() => Text(view.CursadeOpponent00, "NickName") == "铁壁将军", 100));
+				Assert.False(view.ViewContent.transform.Find("Opponent1").gameObject.activeSelf);
+			}
+		}
+
+		[Fact]
 		public void AFightWithoutStaminaShowsTheGamesTipAndChangesNothing()
 		{
 			using (var game = GameHost.Game.LoggedIn())

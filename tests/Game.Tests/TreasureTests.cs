@@ -1,0 +1,133 @@
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The treasure screen (Duobao): shards held, snatching a shard, synthesis, the truce.</summary>
+	[Collection("game")]
+	public class TreasureTests
+	{
+		/// <summary>Logs in a player who already holds these shards and truce items.</summary>
+		static GameHost.Game LoggedInWith(int truces, params int[] shards)
+		{
+			GameHost.Game game = new GameHost.Game();
+			Player p = game.Server.World.AddAccount("hero2026", "secret88");
+			p.PropCounts[GameWorld.TruceProp] = truces;
+			foreach (int s in shards) p.ShardCounts[s] = 1;
+			Assert.True(game.ReachLoginScreens() && game.LogIn("hero2026", "secret88"));
+			game.EnterFirstServer();
+			Assert.True(game.EnterGame());
+			game.Frames(30);
+			return game;
+		}
+
+		/// <summary>Opens the treasure screen (showBtn_type.Duobao) and the first treasure's shards (TREASURE_INFO).</summary>
+		static DuoBaoView OpenTreasure(GameHost.Game game)
+		{
+			game.DB.F_ChangeStats(UnderBarNew_BtnMgr.showBtn_type.Duobao);
+			game.Frames(2);
+			DuoBaoView view = (DuoBaoView)Object.FindObjectOfType(typeof(DuoBaoView));
+			Assert.Equal("乾坤镜", view.ScrollLayer_Mgr.GetComponent<ScrollLayerMgr>().FaBaoName.text);
+			ShowShards(game, view);
+			return view;
+		}
+
+		static void ShowShards(GameHost.Game game, DuoBaoView view)
+		{
+			GameObject first = view.ScrollLayer_Mgr.GetComponent<ScrollLayerMgr>().m_Dictionary[79501];
+			DuobaoShatterBtn[] shards = view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns;
+			shards[3].gameObject.SetActive(true);
+			GameHost.Game.Click(first);
+			Assert.True(game.RunUntil(() => !shards[3].gameObject.activeSelf, 300));
+		}
+
+		static string Counts(DuoBaoView view)
+		{
+			string s = "";
+			foreach (DuobaoShatterBtn b in view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns)
+				if (b.gameObject.activeSelf) s += b.CountLabel.text;
+			return s;
+		}
+
+		[Fact]
+		public void ASnatchedShardCompletesTheTreasureWhichIsSynthesizedAndCollected()
+		{
+			using (GameHost.Game game = LoggedInWith(0, 82001, 82002))
+			{
+				DuoBaoView view = OpenTreasure(game);
+				Assert.Equal("110", Counts(view));
+
+				// The shard's details answer "snatch" (OK): the players holding it are listed.
+				view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[2].SendMessage("F_AlertCallBack", AlertMgr.EM_AlertRetVal.OK);
+				TitleBtnView list = (TitleBtnView)Object.FindObjectOfType(typeof(TitleBtnView));
+				Assert.True(game.RunUntil(() => list.CursadeOpponent00.GetComponent<CursadeOpponent>().NickName.GetComponent<UILabel>().text == "小试牛刀", 100));
+				GameHost.Game.Click(list.CursadeOpponent00);
+				game.Frames(2);
+				Assert.Equal("碎片3", list.ProInfo.ShatterName.GetComponent<UILabel>().text);
+				GameHost.Game.Click(list.ProInfo.transform.Find("Fight").gameObject);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PriReward_Fight_Lable)) != null, 600));
+				((PriReward_Fight_Lable)Object.FindObjectOfType(typeof(PriReward_Fight_Lable))).GetComponentInChildren<Btn_xx>().SendMessage("OnPress", true);
+
+				GameHost.Game.Click(list.transform.Find("Back").gameObject);
+				ShowShards(game, view);
+				Assert.Equal("111", Counts(view));
+				DuoBaoHcAndMZ_Mgr buttons = view.HeChengAndMianZhang_Mgr.GetComponent<DuoBaoHcAndMZ_Mgr>();
+				GameHost.Game.Click(buttons.Button_hecheng);
+				Assert.True(game.RunUntil(() => buttons.Button_shouBao.activeSelf && Counts(view) == "000", 100));
+				GameHost.Game.Click(buttons.Button_shouBao);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(He2Cheng2)) != null, 100));
+				Assert.Equal(new[] { 79501 }, game.Server.World.Find("hero2026").Treasures);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(He2Cheng2)) == null, 600));
+			}
+		}
+
+		[Fact]
+		public void WithoutAShardOrATruceItemTheGamesOwnPromptsShow()
+		{
+			using (GameHost.Game game = LoggedInWith(0, 82001, 82002))
+			{
+				DuoBaoHcAndMZ_Mgr buttons = OpenTreasure(game).HeChengAndMianZhang_Mgr.GetComponent<DuoBaoHcAndMZ_Mgr>();
+				Assert.False(buttons.Button_hecheng.activeSelf);
+				GameHost.Game.Click(buttons.hecheng_Btn_hui);
+				Assert.StartsWith("法宝碎片不足", GameHost.Game.TipText());
+				GameHost.Game.Click(buttons.Button_MianZhan);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(NotEnoughtPowerAlert)) != null, 10));
+				Assert.Empty(game.Server.World.Find("hero2026").Treasures);
+			}
+		}
+
+		[Fact]
+		public void TheTruceItemStartsTheTruceTimer()
+		{
+			using (GameHost.Game game = LoggedInWith(1))
+			{
+				DuoBaoHcAndMZ_Mgr buttons = OpenTreasure(game).HeChengAndMianZhang_Mgr.GetComponent<DuoBaoHcAndMZ_Mgr>();
+				GameHost.Game.Click(buttons.Button_MianZhan);
+				Assert.True(game.RunUntil(() => !buttons.Button_MianZhan.activeSelf, 100));
+				Assert.Matches("^(01:00:00|00:59:5[0-9])$", buttons.CD_Mz_Font.GetComponent<UILabel>().text);
+				Assert.Equal(0, game.Server.World.Find("hero2026").PropCounts[GameWorld.TruceProp]);
+			}
+		}
+
+		[Fact]
+		public void TheWinChanceWordFollowsTheLevelGap()
+		{
+			using (GameHost.Game game = LoggedInWith(0))
+			{
+				game.Server.World.Find("hero2026").Level = 10;
+				DuoBaoView view = OpenTreasure(game);
+				view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[0].SendMessage("F_AlertCallBack", AlertMgr.EM_AlertRetVal.OK);
+				TitleBtnView list = (TitleBtnView)Object.FindObjectOfType(typeof(TitleBtnView));
+				Assert.True(game.RunUntil(() => game.DB.m_FightingDB.F_getCrusadeArr(2) != null, 100));
+				string[] words = new string[3];
+				for (int seat = 0; seat < 3; seat++)
+				{
+					list.SendMessage("F_clickBtn0" + (seat + 1) + "_Opponent");
+					words[seat] = game.DB.m_FightingDB.F_getCrusadeArr(seat).n_lv + list.ProInfo.probabilityLabel.text;
+				}
+				Assert.Equal(new[] { "2较低", "1较低", "40较高" }, words);
+			}
+		}
+	}
+}
