@@ -96,6 +96,10 @@ namespace GameServerStandIn
 			new CardConfig { Id = 60002, Star = 2, Race = 1, MinAtk = 40, MaxAtk = 50, MinDef = 30, MaxDef = 35, GrowAtk = 2, GrowDef = 2, Job = 3, Name = "白衣书生", Desc = "读书的书生" },
 			new CardConfig { Id = 60001, Star = 4, Race = 4, MinAtk = 80, MaxAtk = 100, MinDef = 60, MaxDef = 80, GrowAtk = 5, GrowDef = 5, Skills = new[] { 1002, 0, 0, 0, 0 }, Name = "镇岳天王", Desc = "镇守山岳的天王" },
 			// the monsters of the story levels and the challenge map (EnemyInfoDB, CheckPoint)
+			// the crusade's and the arena's rivals (GameWorld.JobG.cs), and the captain shown for an empty formation
+			new CardConfig { Id = 60010, Star = 2, Race = 3, MinAtk = 10, MaxAtk = 16, MinDef = 12, MaxDef = 16, GrowAtk = 1, GrowDef = 1, Name = "剑客", Desc = "行走江湖的剑客" },
+			new CardConfig { Id = 60341, Star = 4, Race = 3, MinAtk = 200, MaxAtk = 260, MinDef = 300, MaxDef = 400, GrowAtk = 5, GrowDef = 5, Name = "铁卫", Desc = "铁打的护卫" },
+			new CardConfig { Id = 60299, Star = 1, Race = 3, MinAtk = 10, MaxAtk = 20, MinDef = 10, MaxDef = 20, GrowAtk = 1, GrowDef = 1, Name = "无名", Desc = "无名的小卒" },
 			new CardConfig { Id = 61001, Star = 1, Race = 3, MinAtk = 10, MaxAtk = 20, MinDef = 10, MaxDef = 20, Hp = 100, Name = "山魈", Desc = "山中的精怪" },
 			new CardConfig { Id = 61002, Star = 2, Race = 3, MinAtk = 10, MaxAtk = 20, MinDef = 10, MaxDef = 20, Hp = 100, Name = "山魈王", Desc = "山魈的首领" },
 			// the cards of the power-up and rebirth screens and the shop's lucky draws (CardShopConfig.DrawCards); 62031-62051 are one group
@@ -126,6 +130,9 @@ namespace GameServerStandIn
 			new EquipmentConfig { Id = 70005, Star = 1, Type = 11, AddType = 3, AddVal = 10, Name = "玄铁刀", Desc = "沉重的铁刀" },
 			new EquipmentConfig { Id = 70006, Star = 1, Type = 11, AddType = 1, AddVal = 5, Name = "木棍", Desc = "一根木棍" },
 			new EquipmentConfig { Id = 70007, Star = 2, Type = 12, AddType = 4, AddVal = 15, Name = "锁子甲", Desc = "铁环连成的铠甲" },
+			// the treasures made from shards (GameWorld.TreasureShards; the treasure screen shows 79501...)
+			new EquipmentConfig { Id = 79501, Star = 3, Type = 14, MinAtk = 20, MaxAtk = 30, MinDef = 20, MaxDef = 30, Name = "昆仑镜", Desc = "昆仑山的宝镜" },
+			new EquipmentConfig { Id = 79502, Star = 3, Type = 14, MinAtk = 20, MaxAtk = 30, MinDef = 20, MaxDef = 30, Name = "炼妖壶", Desc = "炼化妖魔的宝壶" },
 		}.ToDictionary(e => e.Id);
 
 		public static readonly Dictionary<int, PropConfig> PropConfigs = new[]
@@ -134,6 +141,7 @@ namespace GameServerStandIn
 			new PropConfig { Id = BigManaPill, Type = 1, Val = 1, Name = "大法力丹", Desc = "恢复全部法力" },
 			new PropConfig { Id = StaminaPill, Type = 2, Val = 0.5f, Name = "体力丹", Desc = "恢复一半体力" },
 			new PropConfig { Id = RebirthPill, Type = 6, Name = "转生丹", Desc = "转生用的丹药" },
+			new PropConfig { Id = TruceProp, Type = 3, Val = 1, Name = "免战牌", Desc = "使用免战牌, 一小时内不会被夺宝" },
 		}.ToDictionary(p => p.Id);
 
 		public static readonly Dictionary<int, SkillConfig> SkillConfigs = new[]
@@ -267,7 +275,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>USE_PROPS&amp;cnumber=id&amp;num=n: the items take effect and the count drops; an item the player lacks gives an empty reply;
-		/// mana and stamina pills beyond PillsPerDay a day are refused (limit 1).</summary>
+		/// mana and stamina pills beyond PillsPerDay a day are refused (limit 1); the truce item starts the truce (GameWorld.JobG.cs).</summary>
 		string UseProps(Player p, Request r)
 		{
 			int id = r.Int("cnumber"), n = Math.Max(1, r.Int("num", 1)), have;
@@ -280,9 +288,10 @@ namespace GameServerStandIn
 			else if (cfg.Type == 2) p.Hp = Math.Min(HpMax(p.Level), p.Hp + (int)(cfg.Val * n * HpMax(p.Level)));
 			else if (cfg.Type == 4) p.Gold += (int)(cfg.Val * n);
 			else if (cfg.Type == 12) p.Cash += (int)(cfg.Val * n);
+			string truce = id == TruceProp ? UseTruce(p, n) : "";
 			if (have == n) p.Props.Remove(id);
 			else p.Props[id] = have - n;
-			return "<Data><prop cnumber=\"" + id + "\" num=\"" + (have - n) + "\" limit=\"0\"/></Data>";
+			return "<Data><prop cnumber=\"" + id + "\" num=\"" + (have - n) + "\" limit=\"0\"/>" + truce + "</Data>";
 		}
 
 		static int PillsUsedToday(Player p)
