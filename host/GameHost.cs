@@ -109,6 +109,34 @@ namespace GameHost
 			return go;
 		}
 
+		/// <summary>A label widget under the parent.</summary>
+		public static UILabel Text(GameObject parent, string name, string text = "")
+		{
+			return Label(parent, name, text).GetComponent<UILabel>();
+		}
+
+		/// <summary>A child that holds one widget or component.</summary>
+		public static T Widget<T>(GameObject parent, string name) where T : Component
+		{
+			return Child(parent, name).AddComponent<T>();
+		}
+
+		/// <summary>The root of a prefab being built: inactive, so that its scripts wake only in the copies that the game makes.</summary>
+		public static GameObject PrefabRoot(string name)
+		{
+			GameObject go = new GameObject(name);
+			go.SetActive(false);
+			return go;
+		}
+
+		/// <summary>Makes the tree built under PrefabRoot a prefab, active as the editor saves it.</summary>
+		public static GameObject Prefab(GameObject root)
+		{
+			Resources.AsPrefab(root);
+			root.SetActive(true);
+			return root;
+		}
+
 		/// <summary>The managers that live through every scene, tagged as the scripts look for them.</summary>
 		void BuildManagers()
 		{

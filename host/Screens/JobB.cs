@@ -32,8 +32,6 @@ namespace GameHost
 			return go;
 		}
 
-		static UILabel Text(GameObject parent, string name, string text = "") { return Label(parent, name, text).GetComponent<UILabel>(); }
-
 		/// <summary>An atlas of animation frames "name_01".. (AnimHandle and UISpriteAnimation play them in name order).</summary>
 		static UIAtlas Frames(GameObject parent, string name, int count)
 		{

@@ -28,8 +28,8 @@ namespace GameHost
 			StoryHome = ceoGo.transform.parent.GetComponent<UIShouYeMgr>();
 			GameObject tip = Child(ceoGo, "GuanQia_Tip");
 			GuanQia_TipMgr tipMgr = tip.AddComponent<GuanQia_TipMgr>();
-			tipMgr.Font_Tip = DText(tip, "Font").gameObject;
-			tipMgr.Sprite_Tip = DSprite(tip, "Bg").gameObject;
+			tipMgr.Font_Tip = Text(tip, "Font").gameObject;
+			tipMgr.Sprite_Tip = Widget<UISprite>(tip, "Bg").gameObject;
 			ceo.Script_GuanQia_Tip = tipMgr;
 
 			GameObject map = Child(ceoGo, "GuanQiaChoice");
@@ -84,7 +84,7 @@ namespace GameHost
 			DaoGuan_TXMgr txMgr = tx.AddComponent<DaoGuan_TXMgr>();
 			txMgr.FG_Nu = DFilled(tx, "FG_Nu");
 			txMgr.FG_Lei = DFilled(tx, "FG_Lei");
-			txMgr.Yao_GeShu_Font = DText(tx, "Yao");
+			txMgr.Yao_GeShu_Font = Text(tx, "Yao");
 			re.script_DaoGuan_TXMgr = txMgr;
 			xf.m_RefreshEnemy = re;
 			return xf;
@@ -137,11 +137,11 @@ namespace GameHost
 			GameObject friendGo = Child(root, "FriendPanel");
 			SelectFriendMgr friends = view.FriendPanel = friendGo.AddComponent<SelectFriendMgr>();
 			friends.viewChuangG = view;
-			friends.configBtnLab = DText(MessageButton(friendGo, "Ok", friendGo, "ClickOk"), "Label");
-			friends.friendBtnLab = DText(friendGo, "FriendBtn");
+			friends.configBtnLab = Text(MessageButton(friendGo, "Ok", friendGo, "ClickOk"), "Label");
+			friends.friendBtnLab = Text(friendGo, "FriendBtn");
 			GameObject listGo = Child(friendGo, "FriendList");
 			FriendListGrp list = friends.friendList = listGo.AddComponent<FriendListGrp>();
-			list.FriendNumLab = DText(friendGo, "FriendNum");
+			list.FriendNumLab = Text(friendGo, "FriendNum");
 			list.Pre_FriendInfo = FriendItemPrefab();
 			Resources.Register("allPanel/ChuanguanPanel", Resources.AsPrefab(root));
 		}
@@ -156,13 +156,13 @@ namespace GameHost
 				t.mPlayBtnSprite = Child(top, "PlayBtn").AddComponent<UISlicedSprite>();
 				t.m_HurtNumAttackScore = HurtNumber(top, "HurtScore");
 				t.m_HurtNumAttackPlayer = HurtNumber(top, "HurtPlayer");
-				t.m_Zongshanhai_Label = DText(top, "Zongshanhai");
-				t.m_Gold_Label = DText(top, "Gold");
-				t.m_PlayerHP_Label = DText(top, "PlayerHP");
-				t.m_Continuousattacks_Label = DText(top, "Continuousattacks");
-				t.m_Last_Continuousattacks_Label = DText(top, "LastContinuousattacks");
-				t.m_LevelNameLabel = DText(top, "LevelName");
-				t.m_CardNumLabel = DText(top, "CardNum");
+				t.m_Zongshanhai_Label = Text(top, "Zongshanhai");
+				t.m_Gold_Label = Text(top, "Gold");
+				t.m_PlayerHP_Label = Text(top, "PlayerHP");
+				t.m_Continuousattacks_Label = Text(top, "Continuousattacks");
+				t.m_Last_Continuousattacks_Label = Text(top, "LastContinuousattacks");
+				t.m_LevelNameLabel = Text(top, "LevelName");
+				t.m_CardNumLabel = Text(top, "CardNum");
 				GameObject hp = Child(top, "HP_Bar");
 				t.m_palyer_hp_bar = hp.AddComponent<UISlider>();
 				t.m_palyer_hp_bar.foreground = Child(hp, "Foreground").transform;
@@ -177,10 +177,10 @@ namespace GameHost
 				GameObject shineSlider = Child(top, "HP_Shine");
 				t.shine_palyer_hp_bar = shineSlider.AddComponent<UISlider>();
 				Child(shineSlider, "Bar").AddComponent<UISlicedSprite>();
-				t.m_baihuSprite = DSprite(Child(top, "Baihu"), "Sprite");
-				t.m_xunwuSprite = DSprite(Child(top, "Xunwu"), "Sprite");
-				t.m_baihuNumLabel = DText(top, "BaihuNum");
-				t.m_xunwuNumLabel = DText(top, "XunwuNum");
+				t.m_baihuSprite = Widget<UISprite>(Child(top, "Baihu"), "Sprite");
+				t.m_xunwuSprite = Widget<UISprite>(Child(top, "Xunwu"), "Sprite");
+				t.m_baihuNumLabel = Text(top, "BaihuNum");
+				t.m_xunwuNumLabel = Text(top, "XunwuNum");
 				t.m_ObjProp00 = Child(top, "Prop00");
 				t.m_ObjProp01 = Child(top, "Prop01");
 				t.m_ObjProp02 = Child(top, "Prop02");
@@ -191,7 +191,7 @@ namespace GameHost
 			{
 				GameObject go = Child(parent, name);
 				HurtNum h = go.AddComponent<HurtNum>();
-				h.mHurtNumLabel = DText(go, "Label");
+				h.mHurtNumLabel = Text(go, "Label");
 				return h;
 			}
 
@@ -201,9 +201,9 @@ namespace GameHost
 				GameObject item = Asset("FairyChapterItem");
 				item.AddComponent<BoxCollider>();
 				FairyChapterItem c = item.AddComponent<FairyChapterItem>();
-				c.nameLabel = DText(item, "Name");
-				c.starsLabel = DText(item, "Stars");
-				c.lockSprite = DSprite(item, "Lock");
+				c.nameLabel = Text(item, "Name");
+				c.starsLabel = Text(item, "Stars");
+				c.lockSprite = Widget<UISprite>(item, "Lock");
 				c.lockTip = "章节未开启";
 				c.chapterActivityPrefab = LevelListPrefab();
 				return Resources.AsPrefab(item);
@@ -214,10 +214,10 @@ namespace GameHost
 			{
 				GameObject list = Asset("GuanQiaChoice");
 				GuanQiaChoiceMgr m = list.AddComponent<GuanQiaChoiceMgr>();
-				m.TitleFont = DText(list, "Title");
-				m.titleFrame = DSprite(list, "TitleFrame");
+				m.TitleFont = Text(list, "Title");
+				m.titleFrame = Widget<UISprite>(list, "TitleFrame");
 				m.background = Child(list, "Background").AddComponent<UITexture>();
-				m.returnBtnBg = DSprite(MessageButton(list, "Return", list, "OnReturn"), "Bg");
+				m.returnBtnBg = Widget<UISprite>(MessageButton(list, "Return", list, "OnReturn"), "Bg");
 				m.mats = new List<Material> { new Material((Shader)null), new Material((Shader)null), new Material((Shader)null) };
 				m.typeNames = new List<string> { "Ordinary", "Hero", "Activity" };
 				m.SonPreList = Child(list, "SonPreList");
@@ -225,12 +225,12 @@ namespace GameHost
 				m.Lock_Pic = Child(list, "Lock_Pic");
 				m.GuanQiaChoiceSonPre = LevelItemPrefab();
 				GameObject chest = MessageButton(list, "Chest", list, "OnClickChest");
-				m.totalStarsFont = DText(chest, "TotalStars");
-				m.clickHint = DText(chest, "ClickHint");
-				m.rewardCountBg = DSprite(chest, "RewardCountBg");
-				m.rewardCountLb = DText(chest, "RewardCount");
-				m.chestShine = DSprite(chest, "ChestShine");
-				m.chest = DSprite(chest, "Chest");
+				m.totalStarsFont = Text(chest, "TotalStars");
+				m.clickHint = Text(chest, "ClickHint");
+				m.rewardCountBg = Widget<UISprite>(chest, "RewardCountBg");
+				m.rewardCountLb = Text(chest, "RewardCount");
+				m.chestShine = Widget<UISprite>(chest, "ChestShine");
+				m.chest = Widget<UISprite>(chest, "Chest");
 				m.rewardsBoard = StarsRewardBoard(list);
 				return Resources.AsPrefab(list);
 			}
@@ -246,23 +246,23 @@ namespace GameHost
 				{
 					GameObject group = Child(board, "Reward" + i);
 					GuanQiaStarsRewardSon s = group.AddComponent<GuanQiaStarsRewardSon>();
-					s.titleStarsNum = DText(group, "TitleStars");
-					s.yuanbaoLabel = DText(group, "Yuanbao");
-					s.coinLabel = DText(group, "Coin");
+					s.titleStarsNum = Text(group, "TitleStars");
+					s.yuanbaoLabel = Text(group, "Yuanbao");
+					s.coinLabel = Text(group, "Coin");
 					GameObject button = MessageButton(group, "Receive", group, "ClickCardBtn");
-					s.statusLabel = DText(button, "Status");
-					s.statusBtnBg = DSprite(button, "Bg");
+					s.statusLabel = Text(button, "Status");
+					s.statusBtnBg = Widget<UISprite>(button, "Bg");
 					s.statusText = new[] { "未达成", "领取", "已领取" };
 					s.rwThings = new[] { DFilled(group, "Thing0").gameObject, DFilled(group, "Thing1").gameObject };
 					s.rwLabels = new UILabel[4];
 					for (int k = 0; k < 2; k++)
 					{
 						GameObject count = Child(group, "Count" + k);
-						DSprite(count, "Multiply");
-						s.rwLabels[k] = DText(count, "Label");
+						Widget<UISprite>(count, "Multiply");
+						s.rwLabels[k] = Text(count, "Label");
 					}
-					s.rwLabels[2] = DText(group, "Name0");
-					s.rwLabels[3] = DText(group, "Name1");
+					s.rwLabels[2] = Text(group, "Name0");
+					s.rwLabels[3] = Text(group, "Name1");
 					b.RewardGroupList.Add(s);
 				}
 				board.SetActive(false);
@@ -278,17 +278,17 @@ namespace GameHost
 				UIButtonMessage click = item.AddComponent<UIButtonMessage>();
 				click.target = item;
 				click.functionName = "F_OnClick";
-				s.Lbl_PointsNum = DText(item, "PointsNum");
-				s.Lbl_PointsName = DText(item, "PointsName");
-				s.LbI_Energy = DText(item, "Energy");
-				s.challengeLabel = DText(item, "Challenge");
-				s.ProgessFinished = DSprite(item, "Finished");
+				s.Lbl_PointsNum = Text(item, "PointsNum");
+				s.Lbl_PointsName = Text(item, "PointsName");
+				s.LbI_Energy = Text(item, "Energy");
+				s.challengeLabel = Text(item, "Challenge");
+				s.ProgessFinished = Widget<UISprite>(item, "Finished");
 				s.ProgessNewOp = Child(item, "NewOpen");
-				s.Stars = new[] { DSprite(item, "Star0"), DSprite(item, "Star1"), DSprite(item, "Star2") };
+				s.Stars = new[] { Widget<UISprite>(item, "Star0"), Widget<UISprite>(item, "Star1"), Widget<UISprite>(item, "Star2") };
 				s.RwThing = new[] { DFilled(MessageButton(item, "Left", item, "ClickLeft"), "Icon").gameObject, DFilled(MessageButton(item, "Right", item, "ClickRight"), "Icon").gameObject };
-				s.background = DSprite(item, "Background");
+				s.background = Widget<UISprite>(item, "Background");
 				s.bgNames = new[] { "Ordinary_bg", "Hero_bg", "Activity_bg" };
-				s.Yun = DSprite(item, "Yun");
+				s.Yun = Widget<UISprite>(item, "Yun");
 				return Resources.AsPrefab(item);
 			}
 
@@ -307,20 +307,20 @@ namespace GameHost
 				UIButtonMessage pick = helper.AddComponent<UIButtonMessage>();
 				pick.target = helper;
 				pick.functionName = "F_OnClick";
-				h.nIsFriendSprite = DSprite(helper, "IsFriend");
-				h.nCardSprite = DSprite(MessageButton(helper, "CardIcon", helper, "F_OnClickCardIcon"), "Card");
-				h.nCardFrame = DSprite(helper, "CardFrame");
-				h.nRestSprite = DSprite(helper, "Rest");
+				h.nIsFriendSprite = Widget<UISprite>(helper, "IsFriend");
+				h.nCardSprite = Widget<UISprite>(MessageButton(helper, "CardIcon", helper, "F_OnClickCardIcon"), "Card");
+				h.nCardFrame = Widget<UISprite>(helper, "CardFrame");
+				h.nRestSprite = Widget<UISprite>(helper, "Rest");
 				h.nRestSprite.enabled = false;
-				h.nPlayerLVLabel = DText(helper, "PlayerLV");
+				h.nPlayerLVLabel = Text(helper, "PlayerLV");
 				GameObject cardLv = Child(helper, "CardLV");
-				h.nCardLVLabel = DText(cardLv, "Label");
-				DText(cardLv, "LVLabel_Desp");
-				h.nPlayerNameLabel = DText(helper, "PlayerName");
-				h.nCDHourLabel = DText(helper, "CDHour");
-				h.nCDMinLabel = DText(helper, "CDMin");
-				h.nCDSplit = DText(helper, "CDSplit");
-				h.nRestLabel = DText(helper, "RestLabel");
+				h.nCardLVLabel = Text(cardLv, "Label");
+				Text(cardLv, "LVLabel_Desp");
+				h.nPlayerNameLabel = Text(helper, "PlayerName");
+				h.nCDHourLabel = Text(helper, "CDHour");
+				h.nCDMinLabel = Text(helper, "CDMin");
+				h.nCDSplit = Text(helper, "CDSplit");
+				h.nRestLabel = Text(helper, "RestLabel");
 				h.lockTip = "助战玩家休息中";
 				p.helperPrefab = Resources.AsPrefab(helper);
 				return Resources.AsPrefab(panel);
@@ -334,8 +334,8 @@ namespace GameHost
 				d.m_PropItemListObj = Child(dlg, "PropItemList");
 				d.m_PropItemListObj.AddComponent<UIDraggablePanel>();
 				d.m_ItemParentObj = Child(d.m_PropItemListObj, "Items");
-				d.m_yuanbaoLabel = DText(dlg, "Yuanbao");
-				d.m_yinlianLabel = DText(dlg, "Yinlian");
+				d.m_yuanbaoLabel = Text(dlg, "Yuanbao");
+				d.m_yinlianLabel = Text(dlg, "Yinlian");
 				MessageButton(dlg, "Start", dlg, "StartFight");
 				MessageButton(dlg, "Back", dlg, "OnBackLastPanel");
 
@@ -343,15 +343,15 @@ namespace GameHost
 				item.AddComponent<BoxCollider>();
 				FightPropDataItem f = item.AddComponent<FightPropDataItem>();
 				f.m_PicObj = DFilled(item, "Pic").gameObject;
-				f.m_NameLabel = DText(item, "Name");
-				f.m_PriceLabel = DText(item, "Price");
-				f.m_NumLabel = DText(item, "Num");
+				f.m_NameLabel = Text(item, "Name");
+				f.m_PriceLabel = Text(item, "Price");
+				f.m_NumLabel = Text(item, "Num");
 				f.m_ActiveObj = Child(item, "Active");
 				d.m_ItemPrefab = Resources.AsPrefab(item);
 
 				GameObject notEnough = Asset("GuanQia_NotEnoughTips");
 				notEnough.AddComponent<GuanQia_NotEnoughTipsMgr>();
-				DText(notEnough, "Text");
+				Text(notEnough, "Text");
 				d.GuanQia_NotEnoughTips = Resources.AsPrefab(notEnough);
 				return Resources.AsPrefab(dlg);
 			}
@@ -361,17 +361,17 @@ namespace GameHost
 			{
 				GameObject anim = Asset("GuanQia_StartAnim");
 				GuanQia_StartAnimMgr a = anim.AddComponent<GuanQia_StartAnimMgr>();
-				a.Spr_BG = DSprite(anim, "Bg");
+				a.Spr_BG = Widget<UISprite>(anim, "Bg");
 				UIAtlas frames = Child(anim, "Frames").AddComponent<UIAtlas>();
 				for (int i = 0; i < 44; i++) frames.spriteList.Add(new UIAtlas.Sprite { name = "start_" + i.ToString("00") });
 				a.n_UIAtlasBG = new[] { frames };
-				a.ChapterName = DText(anim, "ChapterName");
+				a.ChapterName = Text(anim, "ChapterName");
 				a.FontNum = new GameObject[5];
-				for (int i = 0; i < 5; i++) { a.FontNum[i] = Child(anim, "FontNum" + i); DSprite(a.FontNum[i], "Font"); }
-				a.OneFont = new[] { DSprite(a.FontNum[0], "One") };
-				a.TwoFont = new[] { DSprite(a.FontNum[1], "Bits"), DSprite(a.FontNum[1], "Ten") };
-				a.ThreeFont = new[] { DSprite(a.FontNum[2], "Bits"), DSprite(a.FontNum[2], "Ten") };
-				a.huodongFont = new[] { DSprite(a.FontNum[4], "Huo"), DSprite(a.FontNum[4], "Dong") };
+				for (int i = 0; i < 5; i++) { a.FontNum[i] = Child(anim, "FontNum" + i); Widget<UISprite>(a.FontNum[i], "Font"); }
+				a.OneFont = new[] { Widget<UISprite>(a.FontNum[0], "One") };
+				a.TwoFont = new[] { Widget<UISprite>(a.FontNum[1], "Bits"), Widget<UISprite>(a.FontNum[1], "Ten") };
+				a.ThreeFont = new[] { Widget<UISprite>(a.FontNum[2], "Bits"), Widget<UISprite>(a.FontNum[2], "Ten") };
+				a.huodongFont = new[] { Widget<UISprite>(a.FontNum[4], "Huo"), Widget<UISprite>(a.FontNum[4], "Dong") };
 				return Resources.AsPrefab(anim);
 			}
 
@@ -386,14 +386,14 @@ namespace GameHost
 				b.enemyCloud = Child(ui, "EnemyCloud").transform;
 				b.captainBtnsLayer = Child(layer, "CaptainBtns").transform;
 				b.skillBtnRefuser = Child(layer, "SkillBtnRefuser").AddComponent<BoxCollider>();
-				b.secondLabel = DText(layer, "Second");
-				b.playCampCount = DText(layer, "PlayCampCount");
-				b.enemyCampCount = DText(layer, "EnemyCampCount");
-				b.itemLabel = DText(layer, "Item", "0");
-				b.coinLabel = DText(layer, "Coin", "0");
+				b.secondLabel = Text(layer, "Second");
+				b.playCampCount = Text(layer, "PlayCampCount");
+				b.enemyCampCount = Text(layer, "EnemyCampCount");
+				b.itemLabel = Text(layer, "Item", "0");
+				b.coinLabel = Text(layer, "Coin", "0");
 				GameObject speed = MessageButton(layer, "Speed", ui, "OnClickSpeedChangeButton");
-				b.speedIcon = DSprite(speed, "Icon");
-				b.speedStatus = DSprite(speed, "Status");
+				b.speedIcon = Widget<UISprite>(speed, "Icon");
+				b.speedStatus = Widget<UISprite>(speed, "Status");
 				b.speedIconStrings = new[] { "X1", "X2", "30级开启加速" };
 				b.mask = Child(layer, "Mask").AddComponent<UISlicedSprite>();
 				b.light = Child(layer, "Light");
@@ -403,9 +403,9 @@ namespace GameHost
 				b.fullKilled_Prefab = WordPrefab("FullKilled");
 				GameObject card = Asset("FriendInfoCard");
 				FriendInfoCard f = card.AddComponent<FriendInfoCard>();
-				f.friendName = DText(card, "Name");
-				f.friendLevel = DText(card, "Level");
-				f.generalSprite = DSprite(card, "General");
+				f.friendName = Text(card, "Name");
+				f.friendLevel = Text(card, "Level");
+				f.generalSprite = Widget<UISprite>(card, "General");
 				b.friendInfo_Prefab = Resources.AsPrefab(card);
 				b.captainBtn_Prefab = CaptainButtonPrefab();
 				return Resources.AsPrefab(ui);
@@ -417,19 +417,19 @@ namespace GameHost
 				GameObject btn = Asset("CaptainSkillButton");
 				CaptainSkillButton c = btn.AddComponent<CaptainSkillButton>();
 				c.mCollider = btn.AddComponent<BoxCollider>();
-				c.icon = DSprite(btn, "Icon");
+				c.icon = Widget<UISprite>(btn, "Icon");
 				c.icon.atlas = Child(btn, "IconAtlas").AddComponent<UIAtlas>();
 				c.icon.atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
 				c.cdSprite = DFilled(btn, "CD");
-				c.starsFrame = DSprite(btn, "StarsFrame");
-				c.statusTab = DSprite(btn, "Status");
-				c.activeSprite = DSprite(btn, "Active");
-				c.skillReleasing = DSprite(btn, "Releasing");
+				c.starsFrame = Widget<UISprite>(btn, "StarsFrame");
+				c.statusTab = Widget<UISprite>(btn, "Status");
+				c.activeSprite = Widget<UISprite>(btn, "Active");
+				c.skillReleasing = Widget<UISprite>(btn, "Releasing");
 				c.guideFiniger = Child(btn, "GuideFinger");
 				GameObject effect = Asset("CaptainSkillEffect");
 				CaptainSkillManager m = effect.AddComponent<CaptainSkillManager>();
-				m.role = DSprite(effect, "Role");
-				m.nameLabel = DText(effect, "Name");
+				m.role = Widget<UISprite>(effect, "Role");
+				m.nameLabel = Text(effect, "Name");
 				c.skillEffectPrefab = Resources.AsPrefab(effect);
 				return Resources.AsPrefab(btn);
 			}
@@ -439,7 +439,7 @@ namespace GameHost
 			{
 				GameObject word = Asset(name);
 				GameObject root = Child(word, "Root");
-				DSprite(root, "Word");
+				Widget<UISprite>(root, "Word");
 				root.AddComponent<TweenSequence>();
 				return Resources.AsPrefab(word);
 			}
@@ -455,12 +455,12 @@ namespace GameHost
 				TweenSequence gethit = view.AddComponent<TweenSequence>();
 				gethit.myName = "Gethit";
 				gethit.mRunOnEnable = false;
-				v.battlerIcon = DSprite(view, "Icon").gameObject;
+				v.battlerIcon = Widget<UISprite>(view, "Icon").gameObject;
 				v.hpSlot = DFilled(view, "HpSlot");
 				v.spSlot = DFilled(view, "SpSlot");
-				v.slotFrame = DSprite(view, "SlotFrame");
-				v.jobSprite = DSprite(view, "Job");
-				v.cloud = DSprite(view, "Cloud");
+				v.slotFrame = Widget<UISprite>(view, "SlotFrame");
+				v.jobSprite = Widget<UISprite>(view, "Job");
+				v.cloud = Widget<UISprite>(view, "Cloud");
 				v.cloudAtlas = new[] { Child(view, "CloudAtlas0").AddComponent<UIAtlas>(), Child(view, "CloudAtlas1").AddComponent<UIAtlas>() };
 				v.countLayer = Child(view, "CountLayer").transform;
 				v.bubbleLayer = Child(view, "BubbleLayer").transform;
@@ -490,7 +490,7 @@ namespace GameHost
 			internal static GameObject CountPrefab(string name)
 			{
 				GameObject count = Asset(name);
-				DText(Child(count, "Root"), "Value");
+				Text(Child(count, "Root"), "Value");
 				return Resources.AsPrefab(count);
 			}
 
@@ -511,7 +511,7 @@ namespace GameHost
 				for (int i = 0; i < 3; i++)
 				{
 					a.Animats[i] = Child(eff, "Step" + i);
-					DSprite(a.Animats[i], "Sprite");
+					Widget<UISprite>(a.Animats[i], "Sprite");
 					a.Animats[i].SetActive(false);
 				}
 				a.Animats[2].AddComponent<TweenSequence>();
@@ -526,19 +526,19 @@ namespace GameHost
 				k.animate = Child(ko, "Animate").AddComponent<AnimationSequence>();
 				k.animate.mPlayOnEnable = false;
 				k.animate.Animats = new[] { Child(k.animate.gameObject, "Blades") };
-				DSprite(k.animate.Animats[0], "Sprite");
+				Widget<UISprite>(k.animate.Animats[0], "Sprite");
 				k.particle = Child(ko, "Particle").AddComponent<AnimationSequence>();
 				k.particle.mPlayOnEnable = false;
 				k.particle.Animats = new GameObject[0];
-				DSprite(k.particle.gameObject, "Sprite");
+				Widget<UISprite>(k.particle.gameObject, "Sprite");
 				k.tweenActions = Child(ko, "TweenActions");
 				GameObject starLayer = Child(Child(k.tweenActions, "Stars"), "Layer");
 				k.stars = new GameObject[3];
 				k.starBgs = new UISprite[3];
 				for (int i = 0; i < 3; i++)
 				{
-					k.starBgs[i] = DSprite(starLayer, "StarBg" + i);
-					k.stars[i] = DSprite(starLayer, "Star" + i).gameObject;
+					k.starBgs[i] = Widget<UISprite>(starLayer, "StarBg" + i);
+					k.stars[i] = Widget<UISprite>(starLayer, "Star" + i).gameObject;
 				}
 				k.blockCollider = ko.AddComponent<BoxCollider>();
 				UIButtonMessage tap = ko.AddComponent<UIButtonMessage>();
@@ -554,11 +554,11 @@ namespace GameHost
 				ResultUIMgr r = result.AddComponent<ResultUIMgr>();
 				r.m_WinPanel = Child(result, "Win");
 				r.m_FailPanel = Child(result, "Fail");
-				r.m_TitleLabel = DText(result, "Title");
-				r.m_LvLabel = DText(result, "Lv");
-				r.m_GoldLabel = DText(r.m_WinPanel, "Gold");
-				r.m_CashLabel = DText(r.m_WinPanel, "Cash");
-				r.m_ExpLabel = DText(result, "Exp");
+				r.m_TitleLabel = Text(result, "Title");
+				r.m_LvLabel = Text(result, "Lv");
+				r.m_GoldLabel = Text(r.m_WinPanel, "Gold");
+				r.m_CashLabel = Text(r.m_WinPanel, "Cash");
+				r.m_ExpLabel = Text(result, "Exp");
 				r.m_ExpBar = DFilled(result, "ExpBar");
 				r.m_CardLayer = Child(r.m_WinPanel, "Cards").transform;
 				MessageButton(result, "Back", result, "OnClickBack");
@@ -571,7 +571,7 @@ namespace GameHost
 			{
 				GameObject card = Asset("ResultCard_Prefab");
 				DFilled(card, "ResultCard");
-				DText(card, "Name");
+				Text(card, "Name");
 				return Resources.AsPrefab(card);
 			}
 
@@ -581,16 +581,16 @@ namespace GameHost
 				GameObject b = Asset("PointBtn");
 				b.AddComponent<BoxCollider>();
 				CheckPointBtnGrp g = b.AddComponent<CheckPointBtnGrp>();
-				g.PtName = DText(b, "Name");
-				g.PtDesc = DText(b, "Desc");
-				g.PtTip = DText(b, "Tip");
+				g.PtName = Text(b, "Name");
+				g.PtDesc = Text(b, "Desc");
+				g.PtTip = Text(b, "Tip");
 				g.PtImg = DFilled(b, "Img");
 				g.Pre_InitTip = TipsPrefab();
 
 				GameObject alert = Asset("RefreshAlert");
 				RefreshAlert r = alert.AddComponent<RefreshAlert>();
-				r.titleLab = DText(alert, "Title");
-				r.infoLab = DText(alert, "Info");
+				r.titleLab = Text(alert, "Title");
+				r.infoLab = Text(alert, "Info");
 				MessageButton(alert, "Close", alert, "OnClick_Close");
 				MessageButton(alert, "Left", alert, "OnClick_Left");
 				MessageButton(alert, "Right", alert, "OnClick_Right");
@@ -602,8 +602,8 @@ namespace GameHost
 			{
 				GameObject tab = Asset("PointTab");
 				PointTabBtnGrp t = tab.AddComponent<PointTabBtnGrp>();
-				t.FontImg = DSprite(tab, "Font");
-				t.PointLab = DText(tab, "Label");
+				t.FontImg = Widget<UISprite>(tab, "Font");
+				t.PointLab = Text(tab, "Label");
 				return Resources.AsPrefab(tab);
 			}
 
@@ -614,17 +614,17 @@ namespace GameHost
 				b.AddComponent<BoxCollider>();
 				PointMonstBtn m = b.AddComponent<PointMonstBtn>();
 				m.XueLiangFont = DFilled(b, "LifeFont");
-				m.XueLiangBack = DSprite(b, "LifeBack");
-				m.MonsertFontImg = DSprite(b, "Font");
-				m.MonsertBackImg = DSprite(b, "Back");
-				m.MonsertName = DText(b, "Name");
-				m.MonsertState = DText(b, "State");
+				m.XueLiangBack = Widget<UISprite>(b, "LifeBack");
+				m.MonsertFontImg = Widget<UISprite>(b, "Font");
+				m.MonsertBackImg = Widget<UISprite>(b, "Back");
+				m.MonsertName = Text(b, "Name");
+				m.MonsertState = Text(b, "State");
 				m.XiaoMeiAtlas = Child(b, "XiaoMeiAtlas").AddComponent<UIAtlas>();
 				GameObject pop = Asset("TipBubblePop");
 				TipBubblePop p = pop.AddComponent<TipBubblePop>();
-				p.PopInfo = DText(pop, "Info");
+				p.PopInfo = Text(pop, "Info");
 				p.BackImg = Child(pop, "Back").AddComponent<UISlicedSprite>();
-				p.PointImg = DSprite(pop, "Point");
+				p.PointImg = Widget<UISprite>(pop, "Point");
 				m.PopTip = Resources.AsPrefab(pop);
 				return Resources.AsPrefab(b);
 			}
@@ -633,7 +633,7 @@ namespace GameHost
 			internal static GameObject FightAlert(GameObject parent, string name, GameObject fightPanel)
 			{
 				GameObject alert = Child(parent, name);
-				DText(alert, "Text");
+				Text(alert, "Text");
 				MessageButton(alert, "SelectFriend", fightPanel, "ClickSelectFriendBtn");
 				MessageButton(alert, "Attack", fightPanel, "AnimAlertClose");
 				return alert;
@@ -644,9 +644,9 @@ namespace GameHost
 				GameObject item = Asset("SelectFriendItem");
 				item.AddComponent<BoxCollider>();
 				SelectFriendItem s = item.AddComponent<SelectFriendItem>();
-				s.nameLab = DText(item, "Name");
-				s.AtkLab = DText(item, "Atk");
-				s.checkImg = DSprite(item, "Check");
+				s.nameLab = Text(item, "Name");
+				s.AtkLab = Text(item, "Atk");
+				s.checkImg = Widget<UISprite>(item, "Check");
 				return Resources.AsPrefab(item);
 			}
 
@@ -654,16 +654,6 @@ namespace GameHost
 			internal static GameObject Asset(string name)
 			{
 				return Resources.AsPrefab(new GameObject(name));
-			}
-
-			internal static UILabel DText(GameObject parent, string name, string text = "")
-			{
-				return Label(parent, name, text).GetComponent<UILabel>();
-			}
-
-			internal static UISprite DSprite(GameObject parent, string name)
-			{
-				return Child(parent, name).AddComponent<UISprite>();
 			}
 
 			internal static UIFilledSprite DFilled(GameObject parent, string name)

@@ -402,20 +402,5 @@ namespace GameHost
 		}
 
 		//--------------------------------------------------------------- prefabs
-		/// <summary>The root of a prefab being built: inactive, so that no script of it wakes before the game instantiates it.</summary>
-		static GameObject PrefabRoot(string name)
-		{
-			GameObject go = new GameObject(name);
-			go.SetActive(false);
-			return go;
-		}
-
-		/// <summary>Makes the tree an asset, active as the editor saved it.</summary>
-		static GameObject Prefab(GameObject root)
-		{
-			Resources.AsPrefab(root);
-			root.SetActive(true);
-			return root;
-		}
 	}
 }

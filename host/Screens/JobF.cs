@@ -47,19 +47,19 @@ namespace GameHost
 			tabs.n_PowerUpSelSprite = JobFParts.Sprite<UISprite>(main.transform.Find("PowerUpTab").gameObject, "Selected").gameObject;
 			tabs.n_ReBirthSelSprite = JobFParts.Sprite<UISprite>(main.transform.Find("ReBirthTab").gameObject, "Selected").gameObject;
 
-			card.n_SelMainCardInfoLable = JobFParts.Text(main, "MainCardLabel");
+			card.n_SelMainCardInfoLable = Text(main, "MainCardLabel");
 			card.n_SelMainCard = JobFParts.MainButton(main, "SelMainCard", m, PURButton.SelMainCardButton).gameObject;
 			card.n_SelCardInfo = JobFParts.MainButton(main, "SelCardInfo", m, PURButton.SelMainCardButton).gameObject;
 			JobFParts.CardInfo(card.n_SelCardInfo);
 
 			GameObject material = JobFParts.MainButton(main, "MaterialButton", m, PURButton.MaterialButton).gameObject;
 			mat.n_SelMaterialIconBGSpriteStatus = JobFParts.Sprite<UIFilledSprite>(material, "IconBG");
-			mat.n_SelMaterialCardInfoLable = JobFParts.Text(main, "MaterialLabel");
+			mat.n_SelMaterialCardInfoLable = Text(main, "MaterialLabel");
 			mat.n_LBButton = JobFParts.Sprite<UISprite>(main, "LBButton");
 			tabs.n_PowerUpButton = JobFParts.MainButton(main, "PowerUpButton", m, PURButton.MakeSureButton).gameObject;
 			tabs.n_ReBirthButton = JobFParts.MainButton(main, "ReBirthButton", m, PURButton.MakeSureButton).gameObject;
-			mat.n_ButtonLablePowerUp = JobFParts.Text(tabs.n_PowerUpButton, "Label", "强化");
-			mat.n_ButtonLableRebirth = JobFParts.Text(tabs.n_ReBirthButton, "Label", "转生");
+			mat.n_ButtonLablePowerUp = Text(tabs.n_PowerUpButton, "Label", "强化");
+			mat.n_ButtonLableRebirth = Text(tabs.n_ReBirthButton, "Label", "转生");
 			JobFParts.MainButton(main, "ResetButton", m, PURButton.ResetButton);
 			m.n_PowerCheckBox = Child(main, "PowerCheckBox").AddComponent<UICheckbox>();
 
@@ -79,7 +79,7 @@ namespace GameHost
 			topButtons.n_CancelButton = cancel.gameObject;
 			JobFParts.Button<PUR_ListPanel_SortButton>(top, "SortButton").n_PUR_Manager = m;
 			m.n_PURListPanelTopBarUIManager.n_LablePanel = Child(top, "LabelPanel");
-			m.n_MatericaLable = JobFParts.Text(m.n_PURListPanelTopBarUIManager.n_LablePanel, "MaterialCount", "0/50");
+			m.n_MatericaLable = Text(m.n_PURListPanelTopBarUIManager.n_LablePanel, "MaterialCount", "0/50");
 
 			listTabs.n_TabButtonPanel = Panel(list, "TabButtonPanel");
 			UISlicedSprite[] tabSprites = new UISlicedSprite[5];
@@ -103,16 +103,16 @@ namespace GameHost
 			cells.n_CellPraentPanel = scroll;
 			cells.n_PowerUpCellCardPrefab = JobFParts.PowerUpCell();
 			cells.n_PowerUpCellMaterialPrefab = JobFParts.MaterialCell();
-			cells.n_MoveButtonCellPrefab = JobFParts.Prefab<PUR_ListPanel_MoreButton>("MoreButtonCell");
-			GameObject more2 = JobFParts.Root("MoreButtonCell2");
+			cells.n_MoveButtonCellPrefab = JobFParts.ComponentPrefab<PUR_ListPanel_MoreButton>("MoreButtonCell");
+			GameObject more2 = PrefabRoot("MoreButtonCell2");
 			more2.AddComponent<BoxCollider>();
 			more2.AddComponent<PUR_ListPanel_MoreButton2>().n_SlicedSprite = JobFParts.Sprite<UISlicedSprite>(more2, "Sprite");
-			cells.n_MoreButtonCellPrefab2 = JobFParts.Done(more2);
-			cells.n_AllSelButtonCellPrefab = JobFParts.Prefab<PUR_ListPanel_AllSelectButton>("AllSelButtonCell");
-			GameObject none = JobFParts.Root("NoItemTipsCell");
+			cells.n_MoreButtonCellPrefab2 = Prefab(more2);
+			cells.n_AllSelButtonCellPrefab = JobFParts.ComponentPrefab<PUR_ListPanel_AllSelectButton>("AllSelButtonCell");
+			GameObject none = PrefabRoot("NoItemTipsCell");
 			none.AddComponent<NoItemTipsButtonManager>().n_TipsPrefab = DB_TipsPrefab();
-			none.AddComponent<NoItemTipsLableManager>().n_LabelText = JobFParts.Text(none, "Label");
-			cells.n_TipsButtonCellPrefab = JobFParts.Done(none);
+			none.AddComponent<NoItemTipsLableManager>().n_LabelText = Text(none, "Label");
+			cells.n_TipsButtonCellPrefab = Prefab(none);
 			cells.n_StarCheckTipsPrefab = JobFParts.StarCheckTips();
 			cells.n_SelLimitCheckTipsPrefab = DB_TipsPrefab();
 
@@ -151,7 +151,7 @@ namespace GameHost
 			cells.ListCell_ItemPrefab = JobFParts.ItemCell();
 			cells.ListCell_LuckyPokePrefab = JobFParts.LuckyPokeCell();
 			cells.ListCell_IndividualPrefab = JobFParts.IndividualCell();
-			cells.ListCell_MortButtonPrefab = JobFParts.Prefab<Shop_ListCell_MoreButton>("MoreButton");
+			cells.ListCell_MortButtonPrefab = JobFParts.ComponentPrefab<Shop_ListCell_MoreButton>("MoreButton");
 			cells.oneLuckyPokePrefab = JobFParts.LuckyPokePanel("OneLuckyPoke", LuckyPoke.Type.one);
 			cells.tenLuckyPokePrefab = JobFParts.LuckyPokePanel("TenLuckyPoke", LuckyPoke.Type.ten);
 			list.SetActive(false);
@@ -162,8 +162,8 @@ namespace GameHost
 			GameObject draw = JobFParts.SaleTab(top, "LuckyPoke", SaleType.NewLuckyPoke, list, out titles.n_LableLuckyPoke).gameObject;
 			m.n_CheckboxItem = JobFParts.SaleTab(top, "Item", SaleType.Item, list, out titles.n_LableItem);
 			JobFParts.SaleTab(top, "Individual", SaleType.IndividualItem_BG, list, out titles.n_LableIndiviDual);
-			cells.m_freeBuyNumObj = JobFParts.Text(draw, "FreeBuyNum").gameObject;
-			cells.m_freeBuyNumObj01 = JobFParts.Text(draw, "FreeBuyNum01").gameObject;
+			cells.m_freeBuyNumObj = Text(draw, "FreeBuyNum").gameObject;
+			cells.m_freeBuyNumObj01 = Text(draw, "FreeBuyNum01").gameObject;
 			JobFParts.Button<Shop_RechargeButton>(m.n_BGPanel, "RechargeButton");
 
 			CashBuyUI_CreateListCellManager recharge = ((GameObject)Resources.Load("AlertPrefab/ListCell_CashBuyUI")).GetComponent<CashBuyUI_CreateListCellManager>();
@@ -188,31 +188,11 @@ namespace GameHost
 		/// <summary>The widgets, cells and alerts of these two panels.</summary>
 		static class JobFParts
 		{
-			/// <summary>A prefab's root: kept asleep while it is put together, as an asset is.</summary>
-			public static GameObject Root(string name)
-			{
-				GameObject go = new GameObject(name);
-				go.SetActive(false);
-				return go;
-			}
-
-			public static GameObject Done(GameObject go)
-			{
-				Resources.AsPrefab(go);
-				go.SetActive(true);
-				return go;
-			}
-
 			public static T Sprite<T>(GameObject parent, string name, bool enabled = true) where T : UISprite
 			{
 				T s = Child(parent, name).AddComponent<T>();
 				s.enabled = enabled;
 				return s;
-			}
-
-			public static UILabel Text(GameObject parent, string name, string text = "")
-			{
-				return Label(parent, name, text).GetComponent<UILabel>();
 			}
 
 			/// <summary>A button: a collider and the script that handles its OnClick.</summary>
@@ -231,12 +211,12 @@ namespace GameHost
 				return b;
 			}
 
-			public static GameObject Prefab<T>(string name) where T : Component
+			public static GameObject ComponentPrefab<T>(string name) where T : Component
 			{
-				GameObject go = Root(name);
+				GameObject go = PrefabRoot(name);
 				go.AddComponent<BoxCollider>();
 				go.AddComponent<T>();
-				return Done(go);
+				return Prefab(go);
 			}
 
 			/// <summary>The big card of the chosen main card.</summary>
@@ -276,7 +256,7 @@ namespace GameHost
 			/// <summary>A card to choose as the main card: tapped, it shows the card's detail; its use button chooses it.</summary>
 			public static GameObject PowerUpCell()
 			{
-				GameObject cell = Root("PowerUpCell");
+				GameObject cell = PrefabRoot("PowerUpCell");
 				cell.AddComponent<BoxCollider>();
 				PUR_ListPanel_PowerUpCellManager c = cell.AddComponent<PUR_ListPanel_PowerUpCellManager>();
 				c.Lab_name = Label(cell, "Name");
@@ -287,13 +267,13 @@ namespace GameHost
 				c.start = Stars(cell);
 				c.img_isUse = Sprite<UIFilledSprite>(cell, "IsUse").gameObject;
 				MessageButton(cell, "UseButton", cell, "OnUseCard");
-				return Done(cell);
+				return Prefab(cell);
 			}
 
 			/// <summary>A card to feed to the main card: tapped, it is marked or unmarked.</summary>
 			public static GameObject MaterialCell()
 			{
-				GameObject cell = Root("MaterialCell");
+				GameObject cell = PrefabRoot("MaterialCell");
 				cell.AddComponent<BoxCollider>();
 				PUR_ListPanel_PowerUpMaterialCellManager c = cell.AddComponent<PUR_ListPanel_PowerUpMaterialCellManager>();
 				c.Lab_name = Label(cell, "Name");
@@ -305,18 +285,18 @@ namespace GameHost
 				c.img_backGround = Sprite<UISprite>(cell, "Background").gameObject;
 				c.img_Check = Sprite<UISprite>(cell, "Check").gameObject;
 				c.img_isUse = Sprite<UIFilledSprite>(cell, "IsUse").gameObject;
-				return Done(cell);
+				return Prefab(cell);
 			}
 
 			/// <summary>The warning before all the materials are chosen, when some are of more than two stars.</summary>
 			public static GameObject StarCheckTips()
 			{
-				GameObject tips = Root("StarCheckTips");
+				GameObject tips = PrefabRoot("StarCheckTips");
 				PUR_ListPanel_StarCheckTipsManager m = tips.AddComponent<PUR_ListPanel_StarCheckTipsManager>();
 				Label(tips, "Text");
 				Button<PUR_ListPanel_StarCheckTipsMakeSureButton>(tips, "MakeSure").n_PURListPanelStarCheckTipsManager = m;
 				Button<PUR_ListPanel_StarCheckTipsCloseButton>(tips, "Close").n_PURListPanelStarCheckTipsManager = m;
-				return Done(tips);
+				return Prefab(tips);
 			}
 
 			/// <summary>A shop tab: a checkbox of the tab group that names its sale type to the list.</summary>
@@ -352,7 +332,7 @@ namespace GameHost
 			/// <summary>Goods of the item list: image and signs, name, text, count held, price and sale price, buy and use buttons.</summary>
 			public static GameObject ItemCell()
 			{
-				GameObject cell = Root("ItemCell");
+				GameObject cell = PrefabRoot("ItemCell");
 				Shop_ListCell_ItemManager m = cell.AddComponent<Shop_ListCell_ItemManager>();
 				Shop_ListCell_ImageManager img = m.n_ImageManager = Child(cell, "Image").AddComponent<Shop_ListCell_ImageManager>();
 				Signs(img.gameObject, out img.n_ImageIcon, out img.n_SignHot, out img.n_SignOff, out img.n_SignOffLine, out img.n_SignRecommend, out img.n_IconCash, out img.n_IconGold);
@@ -372,7 +352,7 @@ namespace GameHost
 				b.n_ButtonUse = use.gameObject;
 				b.n_ButtonSprite = Sprite<UISprite>(use.gameObject, "Sprite");
 				b.n_ButtonLable = Text(use.gameObject, "Label", "使用");
-				return Done(cell);
+				return Prefab(cell);
 			}
 
 			static Shop_ListCell_LuckyPoke_ImageManager LuckyImage(GameObject cell)
@@ -397,7 +377,7 @@ namespace GameHost
 			/// <summary>Goods of the hot list: image and signs, name, price and sale price, a buy button and a free-buy one.</summary>
 			public static GameObject LuckyPokeCell()
 			{
-				GameObject cell = Root("LuckyPokeCell");
+				GameObject cell = PrefabRoot("LuckyPokeCell");
 				Shop_ListCell_LuckyPokeManager m = cell.AddComponent<Shop_ListCell_LuckyPokeManager>();
 				m.n_ImageManager = LuckyImage(cell);
 				m.n_LableManager = LuckyLabels(cell);
@@ -414,13 +394,13 @@ namespace GameHost
 				free.gameObject.SetActive(false);
 				m.m_FreeBuyObj = Child(cell, "FreeBuy");
 				m.m_Time_label = Label(m.m_FreeBuyObj, "Time");
-				return Done(cell);
+				return Prefab(cell);
 			}
 
 			/// <summary>A background: image, name and price; a buy button, or once owned a use button.</summary>
 			public static GameObject IndividualCell()
 			{
-				GameObject cell = Root("IndividualCell");
+				GameObject cell = PrefabRoot("IndividualCell");
 				Shop_ListCell_IndividualManager m = cell.AddComponent<Shop_ListCell_IndividualManager>();
 				m.n_ImageManager = LuckyImage(cell);
 				m.n_LableManager = LuckyLabels(cell);
@@ -434,13 +414,13 @@ namespace GameHost
 				use.n_ButtonType = Shop_ListCell_IndividualButtonManager.ButtonType.UseButton;
 				b.n_ButtonBuy = buy.gameObject;
 				b.n_ButtonUse = use.gameObject;
-				return Done(cell);
+				return Prefab(cell);
 			}
 
 			/// <summary>The lucky draw of one card (free once in a while) or of ten.</summary>
 			public static GameObject LuckyPokePanel(string name, LuckyPoke.Type type)
 			{
-				GameObject go = Root(name);
+				GameObject go = PrefabRoot(name);
 				LuckyPoke p = go.AddComponent<LuckyPoke>();
 				p.type = type;
 				p.priceLabel = Text(go, "Price");
@@ -449,13 +429,13 @@ namespace GameHost
 				p.btnTest = new[] { "购买", "免费" };
 				GameObject button = MessageButton(go, "Button", go, "OnClickButton");
 				p.btnFont = Text(button, "Label", type == LuckyPoke.Type.one ? "购买" : "十连抽");
-				return Done(go);
+				return Prefab(go);
 			}
 
 			/// <summary>A window with buttons that send messages to its root.</summary>
 			static GameObject Window(string name, params string[] buttons)
 			{
-				GameObject w = Root(name);
+				GameObject w = PrefabRoot(name);
 				Sprite<UISprite>(w, "Background");
 				for (int i = 0; i < buttons.Length; i += 2) MessageButton(w, buttons[i], w, buttons[i + 1]);
 				return w;
@@ -469,7 +449,7 @@ namespace GameHost
 				a.Lab_content = Text(w, "Content");
 				a.Btn_forgo = w.transform.Find("Forgo").gameObject;
 				Sprite<UISprite>(a.Btn_forgo, "Sprite");
-				return Done(w);
+				return Prefab(w);
 			}
 
 			public static GameObject SuccessAnimAlert()
@@ -479,7 +459,7 @@ namespace GameHost
 				a.CardImg = Sprite<UIFilledSprite>(w, "Card");
 				a.eff = Sprite<UIFilledSprite>(w, "Effect");
 				a.effImg = new UIAtlas[0];
-				return Done(w);
+				return Prefab(w);
 			}
 
 			public static GameObject LevelUpAlert()
@@ -494,7 +474,7 @@ namespace GameHost
 				a.Lab_newAtk = Text(w, "NewAtk");
 				a.Lab_oldDef = Text(w, "OldDef");
 				a.Lab_newDef = Text(w, "NewDef");
-				return Done(w);
+				return Prefab(w);
 			}
 
 			public static GameObject RebirthAlert()
@@ -505,7 +485,7 @@ namespace GameHost
 				a.Lab_title = Label(w, "Title");
 				a.Lab_oldName = Label(w, "OldName");
 				a.Lab_newName = Label(w, "NewName");
-				return Done(w);
+				return Prefab(w);
 			}
 
 			/// <summary>Asks before a purchase: its buttons sit in a row under the window (Shop_BuyTipsButton finds the window two up).</summary>
@@ -519,7 +499,7 @@ namespace GameHost
 				Button<Shop_BuyTipsButton>(row, "Cancel").n_ButtonType = Shop_BuyTipsButtonManager.ButtonType.CancelButton;
 				Button<Shop_BuyTipsButton>(row, "Close").n_ButtonType = Shop_BuyTipsButtonManager.ButtonType.CloseButton;
 				row.AddComponent<Shop_BuyTipsBtnObjManager>().n_ButtonBuy = row.transform.Find("Sure").gameObject;
-				return Done(w);
+				return Prefab(w);
 			}
 
 			/// <summary>Too little cash or gold: recharge or cancel.</summary>
@@ -534,7 +514,7 @@ namespace GameHost
 				Button<Shop_NotEnoughTipsButton>(row, "Recharge").n_ButtonType = Shop_NotEnoughTipsButtonManager.ButtonType.SureButton;
 				Button<Shop_NotEnoughTipsButton>(row, "Cancel").n_ButtonType = Shop_NotEnoughTipsButtonManager.ButtonType.CancelButton;
 				Button<Shop_NotEnoughTipsButton>(row, "Close").n_ButtonType = Shop_NotEnoughTipsButtonManager.ButtonType.CloseButton;
-				return Done(w);
+				return Prefab(w);
 			}
 
 			public static GameObject BuySuccessTips()
@@ -543,7 +523,7 @@ namespace GameHost
 				w.AddComponent<Shop_BuySuccessTipsManager>();
 				Label(w, "Text", "购买成功");
 				Button<Shop_BuySuccessTipsButton>(w, "OK");
-				return Done(w);
+				return Prefab(w);
 			}
 
 			/// <summary>The recharge window: the store's products, each with a buy button.</summary>
@@ -555,14 +535,14 @@ namespace GameHost
 				m.ListCellParent = Child(w, "Cells");
 				m.m_FirstPromptObj = Child(w, "FirstPrompt");
 				Button<Shop_RechargeCloseButton>(w, "Close").n_CashBuyUI = w;
-				GameObject cell = Root("ListCell_CashBuy");
+				GameObject cell = PrefabRoot("ListCell_CashBuy");
 				ListCell_CashBuyManager c = cell.AddComponent<ListCell_CashBuyManager>();
 				c.n_LableRMB = Text(cell, "RMB");
 				c.n_LabelCash = Text(cell, "Cash");
 				c.n_FirstDoubleCashObj = Child(cell, "FirstDouble");
 				c.n_BuyButtonManager = Button<CashBuyUI_BuyButton>(cell, "Buy");
-				m.n_ListCell_CashBuyPrefab = Done(cell);
-				return Done(w);
+				m.n_ListCell_CashBuyPrefab = Prefab(cell);
+				return Prefab(w);
 			}
 
 			/// <summary>Too little mana or stamina: use a pill, buy one, or recharge.</summary>
@@ -587,7 +567,7 @@ namespace GameHost
 				a.GoldImg = Sprite<UISprite>(w, "Gold");
 				a.CanNotUse = Sprite<UISprite>(w, "CanNotUse");
 				a.Pre_ChongZhi = (GameObject)Resources.Load("AlertPrefab/ListCell_CashBuyUI");
-				return Done(w);
+				return Prefab(w);
 			}
 		}
 	}

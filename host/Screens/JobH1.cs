@@ -32,24 +32,6 @@ namespace GameHost
 		/// <summary>The prefabs of these panels: each is built inactive (nothing wakes) and made an asset.</summary>
 		static class H1
 		{
-			static GameObject Root(string name)
-			{
-				GameObject go = new GameObject(name);
-				go.SetActive(false);
-				return go;
-			}
-
-			static GameObject Prefab(GameObject root)
-			{
-				Resources.AsPrefab(root);
-				root.SetActive(true);
-				return root;
-			}
-
-			static UILabel Text(GameObject parent, string name, string text = "") { return Label(parent, name, text).GetComponent<UILabel>(); }
-
-			static T Widget<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
-
 			/// <summary>A button whose own component handles OnClick.</summary>
 			static T Clicked<T>(GameObject parent, string name) where T : Component
 			{
@@ -79,7 +61,7 @@ namespace GameHost
 			//------------------------------------------------------------ friends
 			public static GameObject FriendPanel(GameObject detail, GameObject invite, GameObject tips)
 			{
-				GameObject root = Root("FriendPanel");
+				GameObject root = PrefabRoot("FriendPanel");
 				root.tag = "FriendPanelManager";
 				root.AddComponent<UIPanel>();
 				FriendManager fm = root.AddComponent<FriendManager>();
@@ -137,7 +119,7 @@ namespace GameHost
 				list.ListCell_ItemPrefab = FriendCell(detail);
 				list.ListCell_ItemInvitePrefab = InviteCell(invite);
 				list.ListCell_MortButtonPrefab = MoreButton<Friend_ListCell_MoreButton>();
-				GameObject tip = Root("ListCell_Tips");
+				GameObject tip = PrefabRoot("ListCell_Tips");
 				tip.AddComponent<Formation_ListCellTipsManager>().n_LableDescription = Text(tip, "Description");
 				list.ListCell_Tips = Prefab(tip);
 
@@ -167,7 +149,7 @@ namespace GameHost
 
 			static GameObject MoreButton<T>() where T : Component
 			{
-				GameObject more = Root("MoreButton");
+				GameObject more = PrefabRoot("MoreButton");
 				more.AddComponent<BoxCollider>();
 				more.AddComponent<T>();
 				return Prefab(more);
@@ -175,7 +157,7 @@ namespace GameHost
 
 			static GameObject FriendCell(GameObject detail)
 			{
-				GameObject cell = Root("FriendCell");
+				GameObject cell = PrefabRoot("FriendCell");
 				Friend_ListCell_Friend_Manager m = cell.AddComponent<Friend_ListCell_Friend_Manager>();
 				m.n_TitleManager = Widget<Friend_ListCell_TitleManager>(cell, "Title");
 				m.n_TitleManager.n_LableName = Text(m.n_TitleManager.gameObject, "Name");
@@ -188,7 +170,7 @@ namespace GameHost
 
 			static GameObject InviteCell(GameObject invite)
 			{
-				GameObject cell = Root("InviteCell");
+				GameObject cell = PrefabRoot("InviteCell");
 				Friend_ListCell_InviteFriend_Manager m = cell.AddComponent<Friend_ListCell_InviteFriend_Manager>();
 				m.n_TitleManager = Widget<Friend_ListCell_InviteFriend_TitleManager>(cell, "Title");
 				m.n_TitleManager.n_LableName = Text(m.n_TitleManager.gameObject, "Name");
@@ -202,7 +184,7 @@ namespace GameHost
 			/// <summary>The friend's window: card, name, attack and defence; formation, message and delete buttons.</summary>
 			public static GameObject FriendDetail(GameObject formation)
 			{
-				GameObject root = Root("Friend_MainUI_Detail");
+				GameObject root = PrefabRoot("Friend_MainUI_Detail");
 				Friend_MainUI_DetailManager d = root.AddComponent<Friend_MainUI_DetailManager>();
 				d.cardId = Child(root, "Card");
 				d.cardId.AddComponent<UIFilledSprite>();
@@ -221,7 +203,7 @@ namespace GameHost
 
 			public static GameObject InviteWindow()
 			{
-				GameObject root = Root("Friend_InviteFriend");
+				GameObject root = PrefabRoot("Friend_InviteFriend");
 				Friend_MainUI_InviteFriendManager m = root.AddComponent<Friend_MainUI_InviteFriendManager>();
 				m.nickName = Text(root, "NickName");
 				m.frinendInv = "想和你做朋友";
@@ -232,7 +214,7 @@ namespace GameHost
 
 			static GameObject SendMessagePanel()
 			{
-				GameObject root = Root("Friend_MainUI_SendMessage_SecondPanel");
+				GameObject root = PrefabRoot("Friend_MainUI_SendMessage_SecondPanel");
 				Friend_MainUI_SendMessage_PanelManager p = root.AddComponent<Friend_MainUI_SendMessage_PanelManager>();
 				Friend_MainUI_SendMessage_LableManager l = root.AddComponent<Friend_MainUI_SendMessage_LableManager>();
 				l.n_LableBoxTitle = Text(root, "BoxTitle");
@@ -248,7 +230,7 @@ namespace GameHost
 
 			static GameObject DeletePanel()
 			{
-				GameObject root = Root("Friend_MainUI_DeleteFriend_SecondPanel");
+				GameObject root = PrefabRoot("Friend_MainUI_DeleteFriend_SecondPanel");
 				Friend_MainUI_DeleteFriend_PanelManager p = root.AddComponent<Friend_MainUI_DeleteFriend_PanelManager>();
 				p.n_ButtonManager = Widget<Friend_MainUI_DeleteFriend_ButtonManager>(root, "Buttons");
 				Clicked<Friend_MainUI_DeleteFriend_Button>(p.n_ButtonManager.gameObject, "OK").n_ButtonType = Friend_MainUI_DeleteFriend_ButtonManager.ButtonType.OK;
@@ -259,7 +241,7 @@ namespace GameHost
 			/// <summary>A player's formation (the second window): the cards' icons, their count, attack and defence.</summary>
 			public static GameObject FormationPanel()
 			{
-				GameObject root = Root("Friend_MainUI_FormationMessage_SecondPanel");
+				GameObject root = PrefabRoot("Friend_MainUI_FormationMessage_SecondPanel");
 				Friend_MainUI_Formation_Manager m = root.AddComponent<Friend_MainUI_Formation_Manager>();
 				Friend_MainUI_FormationIconCreateManager icons = root.AddComponent<Friend_MainUI_FormationIconCreateManager>();
 				Friend_MainUI_Formation_TopBarManager top = root.AddComponent<Friend_MainUI_Formation_TopBarManager>();
@@ -272,7 +254,7 @@ namespace GameHost
 				Friend_MainUI_FormationUIButton close = Clicked<Friend_MainUI_FormationUIButton>(root, "Close");
 				m.closeBtn = close.gameObject.AddComponent<UIButtonMessage>();
 
-				GameObject icon = Root("FormationIcon");
+				GameObject icon = PrefabRoot("FormationIcon");
 				Friend_MainUI_FormationIconManager im = icon.AddComponent<Friend_MainUI_FormationIconManager>();
 				im.n_LableName = Text(icon, "Name");
 				im.n_LableATK = Text(icon, "ATK");
@@ -288,7 +270,7 @@ namespace GameHost
 			/// <summary>A formation card's details (the third window): the card and its equipment.</summary>
 			static GameObject CardPanel()
 			{
-				GameObject root = Root("New_Friend_MainUI_FormationDetail_ThirdPanel");
+				GameObject root = PrefabRoot("New_Friend_MainUI_FormationDetail_ThirdPanel");
 				Friend_MainUI_Formation_ThirdPanelManager t = root.AddComponent<Friend_MainUI_Formation_ThirdPanelManager>();
 				CardDetail_InfoPanelManager info = root.AddComponent<CardDetail_InfoPanelManager>();
 				info.n_CardNameLable = Text(root, "Name");
@@ -331,7 +313,7 @@ namespace GameHost
 				m.ListCellParent = Child(list, "Cells");
 				m.ListCell_ItemSystemPrefab = SystemCell();
 
-				GameObject reply = Root("ReplyCell");
+				GameObject reply = PrefabRoot("ReplyCell");
 				Friend_MessageListCell_ItemManager_Reply rm = reply.AddComponent<Friend_MessageListCell_ItemManager_Reply>();
 				rm.n_Button = Clicked<Friend_MessageListCell_ItemButton_Reply>(reply, "Reply");
 				rm.n_Button.n_SendMessagePrefab = SendMessagePanel();
@@ -341,17 +323,17 @@ namespace GameHost
 				rm.n_LableManager.n_LableDescription = Text(rm.n_LableManager.gameObject, "Description");
 				m.ListCell_ItemReplyPrefab = Prefab(reply);
 
-				GameObject revenge = Root("RevengeCell");
+				GameObject revenge = PrefabRoot("RevengeCell");
 				Friend_MessageListCell_ItemManager_Revenge vm = revenge.AddComponent<Friend_MessageListCell_ItemManager_Revenge>();
 				vm.n_Button = Clicked<Friend_MessageListCell_ItemButton_Revenge>(revenge, "Revenge");
-				vm.n_Button.n_RevengeDetailPrefab = Prefab(Root("RevengeDetail"));
+				vm.n_Button.n_RevengeDetailPrefab = Prefab(PrefabRoot("RevengeDetail"));
 				vm.n_LableManager = Widget<Friend_MessageListCell_ItemLableManager_Revenge>(revenge, "Labels");
 				vm.n_LableManager.n_LableTitle = Text(vm.n_LableManager.gameObject, "Title");
 				vm.n_LableManager.n_LableTime = Text(vm.n_LableManager.gameObject, "Time");
 				vm.n_LableManager.n_LableDescription = Text(vm.n_LableManager.gameObject, "Description");
 				m.ListCell_ItemRevengePrefab = Prefab(revenge);
 
-				GameObject request = Root("FriendRequestCell");
+				GameObject request = PrefabRoot("FriendRequestCell");
 				Friend_MessageListCell_ItemManager_System sm = request.AddComponent<Friend_MessageListCell_ItemManager_System>();
 				sm.n_Button = Clicked<Friend_MessageListCell_ItemButton_System>(request, "Accept");
 				sm.n_Button.n_TipsPrefab = tips;
@@ -368,7 +350,7 @@ namespace GameHost
 			/// <summary>A system message: its text, and the drop-down board with its reward, opened and claimed by its button.</summary>
 			static GameObject SystemCell()
 			{
-				GameObject cell = Root("SystemCell");
+				GameObject cell = PrefabRoot("SystemCell");
 				cell.AddComponent<UIDragPanelContents>();
 				Friend_MessageListCell_Item_SystemX_UIManager ui = cell.AddComponent<Friend_MessageListCell_Item_SystemX_UIManager>();
 				Friend_ListItem item = cell.AddComponent<Friend_ListItem>();
@@ -423,7 +405,7 @@ namespace GameHost
 
 			public static GameObject MessagePanel(GameObject tips)
 			{
-				GameObject root = Root("MessagePanel");
+				GameObject root = PrefabRoot("MessagePanel");
 				root.AddComponent<UIPanel>();
 				MessageManager m = root.AddComponent<MessageManager>();
 				m.n_SpriteAll = MessageButton(root, "All", root, "OnClickMsgAllType").AddComponent<UIFilledSprite>();
@@ -437,7 +419,7 @@ namespace GameHost
 			//------------------------------------------------------------ rankings
 			public static GameObject RankingPanel(GameObject formation)
 			{
-				GameObject root = Root("PaihanbangPanel");
+				GameObject root = PrefabRoot("PaihanbangPanel");
 				root.tag = "PaihanbangManager";
 				root.AddComponent<UIPanel>();
 				root.AddComponent<Friend_MainUI_TipsPanelManager>();
@@ -476,7 +458,7 @@ namespace GameHost
 			/// <summary>The line above the score and silver lists; its button opens the reward list (its target is set by TopReception).</summary>
 			static GameObject RewardDesp(string name)
 			{
-				GameObject desp = Root(name);
+				GameObject desp = PrefabRoot(name);
 				Label(desp, "Text");
 				MessageButton(desp, "RewardBtn", null, "F_OnClickRewardShowBtn");
 				return Prefab(desp);
@@ -484,7 +466,7 @@ namespace GameHost
 
 			static GameObject RankItem(GameObject formation)
 			{
-				GameObject root = Root("TopItem");
+				GameObject root = PrefabRoot("TopItem");
 				root.AddComponent<BoxCollider>();
 				UIButtonMessage click = root.AddComponent<UIButtonMessage>();
 				click.functionName = "F_getTheDetails";
@@ -501,7 +483,7 @@ namespace GameHost
 				t.titleTexts = new[] { "积分", "银币" };
 				t.frinendInv = "想和你做朋友";
 
-				GameObject detail = Root("Top_MainUI_Detail");
+				GameObject detail = PrefabRoot("Top_MainUI_Detail");
 				Top_MainUI_DetailManager d = detail.AddComponent<Top_MainUI_DetailManager>();
 				d.cardId = Child(detail, "Card");
 				d.cardId.AddComponent<UIFilledSprite>();
@@ -520,7 +502,7 @@ namespace GameHost
 			/// <summary>A reward line: cash, silver, exp and places; 1 to 3 card slots.</summary>
 			static GameObject RewardCard()
 			{
-				GameObject root = Root("TopRewardCard");
+				GameObject root = PrefabRoot("TopRewardCard");
 				TopRewardCard c = root.AddComponent<TopRewardCard>();
 				c.moneyLabel = Text(root, "Money");
 				c.goldLabel = Text(root, "Gold");
@@ -540,7 +522,7 @@ namespace GameHost
 			/// <summary>A task row: title, claim button by state, and the contents it opens (target, progress, rewards).</summary>
 			public static GameObject TaskItem()
 			{
-				GameObject root = Root("TaskItem");
+				GameObject root = PrefabRoot("TaskItem");
 				root.AddComponent<UIDragPanelContents>();
 				TaskItem t = root.AddComponent<TaskItem>();
 				t.contain = Child(root, "contain");
@@ -602,7 +584,7 @@ namespace GameHost
 
 			public static GameObject TaskPanel(GameObject item)
 			{
-				GameObject root = Root("TaskPanel");
+				GameObject root = PrefabRoot("TaskPanel");
 				root.AddComponent<UIPanel>();
 				GameObject list = TaskList(root);
 				TaskScene_MainMgr m = list.AddComponent<TaskScene_MainMgr>();
@@ -626,7 +608,7 @@ namespace GameHost
 
 			public static GameObject ActivityPanel(GameObject item)
 			{
-				GameObject root = Root("ActivityCenterPanel");
+				GameObject root = PrefabRoot("ActivityCenterPanel");
 				root.AddComponent<UIPanel>();
 				GameObject list = TaskList(root);
 				ActivityCenter_MainMgr m = list.AddComponent<ActivityCenter_MainMgr>();
@@ -634,14 +616,14 @@ namespace GameHost
 				m.prefab_TaskItem = item;
 				m.nNotTaskTipObj = Label(list, "NoTaskTip", "暂无活动");
 
-				GameObject code = Root("ActivityNumPanel");
+				GameObject code = PrefabRoot("ActivityNumPanel");
 				code.AddComponent<BoxCollider>();
 				Activation_Btn a = code.AddComponent<Activation_Btn>();
 				a.mUIInput = Input(code, "Code").GetComponent<UIInput>();
 				a.mUILabel = Text(code, "Result");
 				m.prefab_ActivityNumPanel = Prefab(code);
 
-				GameObject award = Root("ExchangeAwardDialog");
+				GameObject award = PrefabRoot("ExchangeAwardDialog");
 				ExchangeAwardDialogSp e = award.AddComponent<ExchangeAwardDialogSp>();
 				e.n_ReturnLabel = Text(award, "Return");
 				e.n_GoodsIcon = new GameObject[3];
@@ -672,7 +654,7 @@ namespace GameHost
 			/// <summary>The task award alert (AlertMgr's Task_Reward): exp, gold, cash and items; OK claims.</summary>
 			public static GameObject TaskRewardAlert()
 			{
-				GameObject root = Root("Pro_TaskRw");
+				GameObject root = PrefabRoot("Pro_TaskRw");
 				Pro_TaskRw p = root.AddComponent<Pro_TaskRw>();
 				p.Lab_exp = Text(root, "Exp");
 				p.Lab_gold = Text(root, "Gold");

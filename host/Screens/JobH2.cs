@@ -13,19 +13,6 @@ namespace GameHost
 		/// <summary>Small builders of this file's widgets.</summary>
 		static class JobH2Kit
 		{
-			public static T Widget<T>(GameObject parent, string name) where T : Component
-			{
-				return Child(parent, name).AddComponent<T>();
-			}
-
-			public static UILabel Text(GameObject parent, string name) { return Label(parent, name).GetComponent<UILabel>(); }
-
-			/// <summary>A button whose click sends a message to a target (UIButtonMessage, as the prefab sets it).</summary>
-			public static GameObject Send(GameObject parent, string name, GameObject target, string function)
-			{
-				return MessageButton(parent, name, target, function);
-			}
-
 			/// <summary>A button that handles its own click (the component that has OnClick).</summary>
 			public static GameObject Tap<T>(GameObject parent, string name, out T handler) where T : Component
 			{
@@ -35,26 +22,10 @@ namespace GameHost
 				return b;
 			}
 
-			/// <summary>The root of a prefab being built: inactive, so that its scripts wake only in the copies that the game makes.</summary>
-			public static GameObject Asset(string name)
-			{
-				GameObject go = new GameObject(name);
-				go.SetActive(false);
-				return go;
-			}
-
-			/// <summary>Makes the tree built under Asset a prefab, active as the editor saves it.</summary>
-			public static GameObject Prefab(GameObject root)
-			{
-				Resources.AsPrefab(root);
-				root.SetActive(true);
-				return root;
-			}
-
 			/// <summary>An atlas asset whose sprites have the names and the size given.</summary>
 			public static UIAtlas Atlas(string name, float width, float height, params string[] sprites)
 			{
-				GameObject go = Asset(name);
+				GameObject go = PrefabRoot(name);
 				UIAtlas atlas = go.AddComponent<UIAtlas>();
 				foreach (string s in sprites) atlas.spriteList.Add(new UIAtlas.Sprite { name = s, outer = new Rect(0f, 0f, width, height) });
 				Prefab(go);
@@ -66,7 +37,7 @@ namespace GameHost
 		/// <summary>The gallery panel that the bottom bar instantiates (UnderBarNew_BtnMgr, showBtn_type.Tujian).</summary>
 		void Resource_JobH2Gallery()
 		{
-			GameObject root = JobH2Kit.Asset("TujianPanel");
+			GameObject root = PrefabRoot("TujianPanel");
 			root.AddComponent<UIPanel>();
 			TuJianView view = root.AddComponent<TuJianView>();
 			// The page size (Tujian_count) comes from Adaptation, which the game's scene root holds; the host's home scene has none.
@@ -74,13 +45,13 @@ namespace GameHost
 
 			GameObject chose = Child(root, "ChosePanel");
 			TuJianchoseMgr choseMgr = chose.AddComponent<TuJianchoseMgr>();
-			choseMgr.title = JobH2Kit.Text(chose, "Title");
-			choseMgr.humNum = JobH2Kit.Text(chose, "HumNum");
-			choseMgr.equNum = JobH2Kit.Text(chose, "EquNum");
-			choseMgr.skillNum = JobH2Kit.Text(chose, "SkillNum");
-			choseMgr.GameShotImg = JobH2Kit.Widget<UIFilledSprite>(chose, "GameShot");
+			choseMgr.title = Text(chose, "Title");
+			choseMgr.humNum = Text(chose, "HumNum");
+			choseMgr.equNum = Text(chose, "EquNum");
+			choseMgr.skillNum = Text(chose, "SkillNum");
+			choseMgr.GameShotImg = Widget<UIFilledSprite>(chose, "GameShot");
 			choseMgr.ViewMgr = view;
-			foreach (string kind in new[] { "Human", "Equ", "Skill", "Close" }) JobH2Kit.Send(chose, kind, chose, "OnClick" + kind);
+			foreach (string kind in new[] { "Human", "Equ", "Skill", "Close" }) MessageButton(chose, kind, chose, "OnClick" + kind);
 
 			GameObject list = Child(root, "ViewPanel");
 			TuJianListMgr listMgr = list.AddComponent<TuJianListMgr>();
@@ -91,27 +62,27 @@ namespace GameHost
 			infos.AddComponent<UIDraggablePanel>();
 			TuJianListPanelMgr pages = infos.AddComponent<TuJianListPanelMgr>();
 			pages.Pre_Info = InfoItemPrefab();
-			GameObject more = JobH2Kit.Asset("MoreBtn");
+			GameObject more = PrefabRoot("MoreBtn");
 			more.AddComponent<BoxCollider>();
 			more.AddComponent<UIButtonMessage>().functionName = "AddMoreInfo";
-			pages.Pre_MoreBtn = JobH2Kit.Prefab(more);
-			pages.Pre_LastBtn = JobH2Kit.Send(list, "LastBtn", infos, "LastPage_OnClick");
+			pages.Pre_MoreBtn = Prefab(more);
+			pages.Pre_LastBtn = MessageButton(list, "LastBtn", infos, "LastPage_OnClick");
 			pages.Pre_LastBtn.AddComponent<UIFilledSprite>();
-			pages.Pre_NextBtn = JobH2Kit.Send(list, "NextBtn", infos, "NextPage_OnClick");
+			pages.Pre_NextBtn = MessageButton(list, "NextBtn", infos, "NextPage_OnClick");
 			pages.Pre_NextBtn.AddComponent<UIFilledSprite>();
 			pages.Pre_PageLabel = Label(list, "PageLabel");
 			listMgr.TabManager = tabs;
 			listMgr.ListManager = pages;
 
 			GameObject switcher = Child(root, "SwitchPanel");
-			JobH2Kit.Send(switcher, "Back", root, "OnClickChooseBtn");
+			MessageButton(switcher, "Back", root, "OnClickChooseBtn");
 
 			view.chosePanel = choseMgr;
 			view.viewPanel = listMgr;
 			view.switchPanel = switcher;
 			list.SetActive(false);
 			switcher.SetActive(false);
-			Resources.Register("allPanel/TujianPanel", JobH2Kit.Prefab(root));
+			Resources.Register("allPanel/TujianPanel", Prefab(root));
 		}
 
 		/// <summary>A tab of the gallery's list: its sprite gives the tab its size.</summary>
@@ -125,34 +96,34 @@ namespace GameHost
 				sprites[2 * i + 1] = sprites[2 * i] + "2";
 			}
 			UIAtlas atlas = JobH2Kit.Atlas("TujianAtlas", 140f, 60f, sprites);
-			GameObject tab = JobH2Kit.Asset("TabBtn");
+			GameObject tab = PrefabRoot("TabBtn");
 			tab.AddComponent<UIPanel>();
 			tab.AddComponent<BoxCollider>();
-			UISprite back = JobH2Kit.Widget<UISprite>(tab, "Back");
+			UISprite back = Widget<UISprite>(tab, "Back");
 			back.atlas = atlas;
 			tab.AddComponent<TuJianTabBtn>().BtnBackImg = back;
-			return JobH2Kit.Prefab(tab);
+			return Prefab(tab);
 		}
 
 		/// <summary>One card of the gallery's page: head, name, and the mask over what is not collected.</summary>
 		static GameObject InfoItemPrefab()
 		{
-			GameObject item = JobH2Kit.Asset("TuJianInfo");
+			GameObject item = PrefabRoot("TuJianInfo");
 			item.AddComponent<UIPanel>();
 			item.AddComponent<BoxCollider>();
 			TuJianInfoMgr info = item.AddComponent<TuJianInfoMgr>();
-			info.infoHead = JobH2Kit.Widget<UIFilledSprite>(item, "Head");
-			info.infoName = JobH2Kit.Text(item, "Name");
-			info.infoMask = new[] { JobH2Kit.Widget<UIFilledSprite>(item, "Mask"), JobH2Kit.Widget<UIFilledSprite>(item, "MaskLock") };
+			info.infoHead = Widget<UIFilledSprite>(item, "Head");
+			info.infoName = Text(item, "Name");
+			info.infoMask = new[] { Widget<UIFilledSprite>(item, "Mask"), Widget<UIFilledSprite>(item, "MaskLock") };
 
-			GameObject skill = JobH2Kit.Asset("TuJianSkillInfo");
+			GameObject skill = PrefabRoot("TuJianSkillInfo");
 			TuJianSkillInfo skillInfo = skill.AddComponent<TuJianSkillInfo>();
-			skillInfo.skillName = JobH2Kit.Text(skill, "Name");
-			skillInfo.skillDesc = JobH2Kit.Text(skill, "Desc");
-			skillInfo.skillPic = JobH2Kit.Widget<UIFilledSprite>(skill, "Pic");
-			JobH2Kit.Send(skill, "Close", skill, "OnClick_Close");
-			info.Pre_SkillInfo = JobH2Kit.Prefab(skill);
-			return JobH2Kit.Prefab(item);
+			skillInfo.skillName = Text(skill, "Name");
+			skillInfo.skillDesc = Text(skill, "Desc");
+			skillInfo.skillPic = Widget<UIFilledSprite>(skill, "Pic");
+			MessageButton(skill, "Close", skill, "OnClick_Close");
+			info.Pre_SkillInfo = Prefab(skill);
+			return Prefab(item);
 		}
 			//--------------------------------------------------------------- guide
 		/// <summary>Named children that the guide's managers switch on one at a time (finger, tips box, cover animations).</summary>
@@ -170,21 +141,21 @@ namespace GameHost
 
 		static BeginnerGuide_FingerAniamtionManager JobH2Finger(GameObject parent, int count)
 		{
-			BeginnerGuide_FingerAniamtionManager m = JobH2Kit.Widget<BeginnerGuide_FingerAniamtionManager>(parent, "Finger");
+			BeginnerGuide_FingerAniamtionManager m = Widget<BeginnerGuide_FingerAniamtionManager>(parent, "Finger");
 			m.n_FingerAnimation = JobH2Frames(m.gameObject, "Animation", count);
 			return m;
 		}
 
 		static BeginnerGuide_TipsCoverManager JobH2TipsCover(GameObject parent, int count)
 		{
-			BeginnerGuide_TipsCoverManager m = JobH2Kit.Widget<BeginnerGuide_TipsCoverManager>(parent, "TipsCover");
+			BeginnerGuide_TipsCoverManager m = Widget<BeginnerGuide_TipsCoverManager>(parent, "TipsCover");
 			m.n_TipsCoverAnimation = JobH2Frames(m.gameObject, "TipsCoverAnimation", count);
 			return m;
 		}
 
 		static BeginnerGuide_TipsBoxAnimationManager JobH2TipsBox(GameObject parent)
 		{
-			BeginnerGuide_TipsBoxAnimationManager m = JobH2Kit.Widget<BeginnerGuide_TipsBoxAnimationManager>(parent, "TipsBox");
+			BeginnerGuide_TipsBoxAnimationManager m = Widget<BeginnerGuide_TipsBoxAnimationManager>(parent, "TipsBox");
 			m.n_TipsBoxAnimation = JobH2Frames(m.gameObject, "TipsBoxAnimation", 3);
 			return m;
 		}
@@ -192,9 +163,9 @@ namespace GameHost
 		/// <summary>The finger-gestures object that the tips instantiate when the scene has none.</summary>
 		static GameObject JobH2Gestures()
 		{
-			GameObject g = JobH2Kit.Asset("Mouse Gestures");
+			GameObject g = PrefabRoot("Mouse Gestures");
 			g.AddComponent<FingerGestures>();
-			return JobH2Kit.Prefab(g);
+			return Prefab(g);
 		}
 
 		/// <summary>The dialogue tip (BeginnerGuideTips3): two speakers' heads, the text, and the cover that a tap takes to the next step.</summary>
@@ -202,29 +173,29 @@ namespace GameHost
 		{
 			GameObject tips = Child(parent, "Tips3");
 			BeginnerGuideTips3Manager m = tips.AddComponent<BeginnerGuideTips3Manager>();
-			m.n_CoverPanelManager = JobH2Kit.Widget<BeginnerGuideTips3_CoverPanelManager>(tips, "CoverPanel");
+			m.n_CoverPanelManager = Widget<BeginnerGuideTips3_CoverPanelManager>(tips, "CoverPanel");
 			BeginnerGuideTips3_CoverPanelButton cover;
 			m.n_CoverPanelManager.n_CoverObject = JobH2Kit.Tap(m.n_CoverPanelManager.gameObject, "Cover", out cover);
 			cover.n_Manager = m.n_CoverPanelManager;
-			BeginnerGuideTips3_IconPanelManager icons = JobH2Kit.Widget<BeginnerGuideTips3_IconPanelManager>(tips, "IconPanel");
+			BeginnerGuideTips3_IconPanelManager icons = Widget<BeginnerGuideTips3_IconPanelManager>(tips, "IconPanel");
 			icons.n_LeftPlayer = Child(icons.gameObject, "LeftPlayer");
 			icons.n_RightPlayer = Child(icons.gameObject, "RightPlayer");
-			icons.n_IconLeft = JobH2Kit.Widget<UIFilledSprite>(icons.n_LeftPlayer, "Icon");
-			icons.n_IconRight = JobH2Kit.Widget<UIFilledSprite>(icons.n_RightPlayer, "Icon");
-			icons.n_RightPlayerLable = JobH2Kit.Text(icons.n_RightPlayer, "Name");
+			icons.n_IconLeft = Widget<UIFilledSprite>(icons.n_LeftPlayer, "Icon");
+			icons.n_IconRight = Widget<UIFilledSprite>(icons.n_RightPlayer, "Icon");
+			icons.n_RightPlayerLable = Text(icons.n_RightPlayer, "Name");
 			m.n_IconPanelManager = icons;
-			m.n_LabelPanelManager = JobH2Kit.Widget<BeginnerGuideTips3_LablePanelManager>(tips, "LablePanel");
-			m.n_LabelPanelManager.n_Lable = JobH2Kit.Text(m.n_LabelPanelManager.gameObject, "Label");
+			m.n_LabelPanelManager = Widget<BeginnerGuideTips3_LablePanelManager>(tips, "LablePanel");
+			m.n_LabelPanelManager.n_Lable = Text(m.n_LabelPanelManager.gameObject, "Label");
 			BeginnerGuideTips3_AlphaManager alpha = tips.AddComponent<BeginnerGuideTips3_AlphaManager>();
 			alpha.n_FingerGesturesPrefab = gestures;
 			alpha.n_FingerGesturesPrefabParent = parent;
-			alpha.n_BGObject = JobH2Kit.Widget<UIFilledSprite>(tips, "BG");
+			alpha.n_BGObject = Widget<UIFilledSprite>(tips, "BG");
 			alpha.n_IconLeftObject = icons.n_IconLeft;
 			alpha.n_IconRightObject = icons.n_IconRight;
 			alpha.n_LableObject = m.n_LabelPanelManager.n_Lable;
-			alpha.n_LeftNameBG = JobH2Kit.Widget<UIFilledSprite>(icons.n_LeftPlayer, "NameBG");
-			alpha.n_RightNameBG = JobH2Kit.Widget<UIFilledSprite>(icons.n_RightPlayer, "NameBG");
-			alpha.n_LeftNameLable = JobH2Kit.Text(icons.n_LeftPlayer, "Name");
+			alpha.n_LeftNameBG = Widget<UIFilledSprite>(icons.n_LeftPlayer, "NameBG");
+			alpha.n_RightNameBG = Widget<UIFilledSprite>(icons.n_RightPlayer, "NameBG");
+			alpha.n_LeftNameLable = Text(icons.n_LeftPlayer, "Name");
 			alpha.n_RightNameLable = icons.n_RightPlayerLable;
 			m.n_AlphaManager = alpha;
 			return m;
@@ -233,19 +204,19 @@ namespace GameHost
 		/// <summary>An alert that the guide shows over its scene (fight lost / won): a panel with its text.</summary>
 		static GameObject JobH2Alert(string name)
 		{
-			GameObject a = JobH2Kit.Asset(name);
+			GameObject a = PrefabRoot(name);
 			a.AddComponent<UIPanel>();
 			Label(a, "Text");
-			return JobH2Kit.Prefab(a);
+			return Prefab(a);
 		}
 
 		/// <summary>The fight alert of the first fight: FightingAllViewCtrl reads the fight's parameters. The fight's play (MoveAndDisappearCtrl and its PK cards) is the fights' prefab and is not built here.</summary>
 		static GameObject JobH2FightAlert()
 		{
-			GameObject fight = JobH2Kit.Asset("Pro_Fighting");
+			GameObject fight = PrefabRoot("Pro_Fighting");
 			fight.AddComponent<UIPanel>();
 			fight.AddComponent<FightingAllViewCtrl>();
-			return JobH2Kit.Prefab(fight);
+			return Prefab(fight);
 		}
 
 		/// <summary>The first fight (LoginDB.GameGuideType.PowerUpFight): the boss, the dialogue tips, the power-up and list panels that later steps open.</summary>
@@ -275,14 +246,14 @@ namespace GameHost
 			PowerUpPanelManager p = powerUp.AddComponent<PowerUpPanelManager>();
 			PowerUpPanelInitDataManager init = powerUp.AddComponent<PowerUpPanelInitDataManager>();
 			init.n_CardInfo = Child(powerUp, "IntoCard");
-			init.n_IntoCardLable = JobH2Kit.Text(init.n_CardInfo, "Label");
+			init.n_IntoCardLable = Text(init.n_CardInfo, "Label");
 			p.n_Tips3Manager = JobH2Tips3(powerUp, gestures);
 			p.n_TipsCoverManager = JobH2TipsCover(powerUp, 5);
 			p.n_FingerAnimationManager = JobH2Finger(powerUp, 5);
 			p.n_TipsBoxAnimationManager = JobH2TipsBox(powerUp);
-			p.n_MainUIPanelManager = JobH2Kit.Widget<PowerUpPanel_MainUIPanel>(powerUp, "MainUIPanel");
+			p.n_MainUIPanelManager = Widget<PowerUpPanel_MainUIPanel>(powerUp, "MainUIPanel");
 			p.n_MainUIPanelManager.n_BackPanelManager = Child(p.n_MainUIPanelManager.gameObject, "BackPanel");
-			PowerUpPanel_MainUIPanel_InfoPanelManager info = JobH2Kit.Widget<PowerUpPanel_MainUIPanel_InfoPanelManager>(p.n_MainUIPanelManager.gameObject, "InfoPanel");
+			PowerUpPanel_MainUIPanel_InfoPanelManager info = Widget<PowerUpPanel_MainUIPanel_InfoPanelManager>(p.n_MainUIPanelManager.gameObject, "InfoPanel");
 			info.n_BtnSelectMainCard = Child(info.gameObject, "SelectMainCard");
 			info.n_CardInfo = Child(info.gameObject, "CardInfo");
 			info.n_SelectBack = Child(info.gameObject, "SelectBack");
@@ -303,10 +274,10 @@ namespace GameHost
 			list.n_ListViewPanel = Child(listUI, "ListView");
 			list.n_TabBackGroudnPanel = Child(listUI, "TabBackGround");
 			list.n_TabButtonPanel = Child(listUI, "TabButton");
-			list.n_GamePanelManager = JobH2Kit.Widget<FirstPowerUpFight_ListPanel_GamePanelManager>(listUI, "GamePanel");
+			list.n_GamePanelManager = Widget<FirstPowerUpFight_ListPanel_GamePanelManager>(listUI, "GamePanel");
 			list.n_GamePanelManager.n_BGPanel = Child(list.n_GamePanelManager.gameObject, "BG");
 			list.n_GamePanelManager.n_ButtonPanel = Child(list.n_GamePanelManager.gameObject, "Buttons");
-			list.n_SelCardSign = JobH2Kit.Widget<UIFilledSprite>(listUI, "SelCardSign");
+			list.n_SelCardSign = Widget<UIFilledSprite>(listUI, "SelCardSign");
 			m.n_FirstPowerUpFight_ListPanelManager = list;
 			// The card list that step eight opens (a PropsView in the game) is the bag's screen: a bare panel here.
 			m.n_ListPanel = Child(anchor, "ListPanel");
@@ -318,14 +289,14 @@ namespace GameHost
 
 			GameObject trueData = Child(anchor, "00TrueData_FirstPowerUpFight");
 			TrueData_FirstPowerUpFightMgr t = trueData.AddComponent<TrueData_FirstPowerUpFightMgr>();
-			t.enemy = JobH2Kit.Widget<UIFilledSprite>(trueData, "Enemy").gameObject;
+			t.enemy = Widget<UIFilledSprite>(trueData, "Enemy").gameObject;
 			t.n_FightAnimation = fight;
-			t.Card_Img = JobH2Kit.Widget<UIFilledSprite>(trueData, "CardImg").gameObject;
+			t.Card_Img = Widget<UIFilledSprite>(trueData, "CardImg").gameObject;
 			t.Card_Name = Label(trueData, "CardName");
 			t.Label_Atk = Label(trueData, "Atk");
 			t.Label_Def = Label(trueData, "Def");
-			t.Lab_UpdateInfo = JobH2Kit.Text(trueData, "UpdateInfo");
-			t.Lab_PlayerCash = JobH2Kit.Text(trueData, "PlayerCash");
+			t.Lab_UpdateInfo = Text(trueData, "UpdateInfo");
+			t.Lab_PlayerCash = Text(trueData, "PlayerCash");
 			t.Lab_PlayerCash.text = "0";
 
 			powerUp.SetActive(false);
@@ -347,11 +318,11 @@ namespace GameHost
 			bar.GreedLight = new GameObject[5];
 			for (int i = 0; i < 5; i++)
 			{
-				bar.bg[i] = JobH2Kit.Widget<UISprite>(managerObj, "bg" + i).gameObject;
-				bar.GreedLight[i] = JobH2Kit.Widget<UISprite>(managerObj, "light" + i).gameObject;
+				bar.bg[i] = Widget<UISprite>(managerObj, "bg" + i).gameObject;
+				bar.GreedLight[i] = Widget<UISprite>(managerObj, "light" + i).gameObject;
 			}
 			bar.m_CommonPanel = new MonoBehaviour[6];
-			for (int i = 0; i < 6; i++) bar.m_CommonPanel[i] = JobH2Kit.Widget<UIPanel>(anchor, "CommonPanel" + i);
+			for (int i = 0; i < 6; i++) bar.m_CommonPanel[i] = Widget<UIPanel>(anchor, "CommonPanel" + i);
 
 			GameObject ui = Child(anchor, "FormationUIPanel");
 			BeginnerGuide_FormationUIPanelManager f = ui.AddComponent<BeginnerGuide_FormationUIPanelManager>();
@@ -362,14 +333,14 @@ namespace GameHost
 			f.n_FingerAnimationManager = JobH2Finger(ui, 8);
 			f.n_TipsBoxAnimationManager = JobH2TipsBox(ui);
 			f.n_TipsCoverManager = JobH2TipsCover(ui, 8);
-			f.n_TipsManager = JobH2Kit.Widget<BeginnerGuide_TipsManager>(ui, "Tips");
+			f.n_TipsManager = Widget<BeginnerGuide_TipsManager>(ui, "Tips");
 			f.n_TipsManager.n_Input = Input(f.n_TipsManager.gameObject, "Input").GetComponent<UIInput>();
 
 			GameObject tips2 = Child(ui, "Tips2");
 			f.n_TipsManager2 = tips2.AddComponent<BeginnerGuide_TipsManager2>();
-			f.n_TipsManager2.n_Lable = JobH2Kit.Text(tips2, "Label");
+			f.n_TipsManager2.n_Lable = Text(tips2, "Label");
 			TipsManager2_AlphaChangeManager alpha = tips2.AddComponent<TipsManager2_AlphaChangeManager>();
-			alpha.n_BGSprite = JobH2Kit.Widget<UISprite>(tips2, "BG");
+			alpha.n_BGSprite = Widget<UISprite>(tips2, "BG");
 			alpha.n_LableSprite = f.n_TipsManager2.n_Lable;
 			BeginnerGuide_TipsSkipButton skip;
 			alpha.n_ButtonSprite = JobH2Kit.Tap(tips2, "Skip", out skip).AddComponent<UISprite>();
@@ -378,8 +349,8 @@ namespace GameHost
 			fade.n_FingerGesturesParent = anchor;
 			fade.n_TipsManagerAlphaChangeManager = alpha;
 
-			f.n_FormationTipsManager = JobH2Kit.Widget<BeginnerGuide_FormationTipsManager>(ui, "FormationTips");
-			f.n_ButtonBarButton = JobH2Kit.Widget<BeginnerGuide_BottomBarButton>(ui, "BottomBarButton");
+			f.n_FormationTipsManager = Widget<BeginnerGuide_FormationTipsManager>(ui, "FormationTips");
+			f.n_ButtonBarButton = Widget<BeginnerGuide_BottomBarButton>(ui, "BottomBarButton");
 
 			FirstFormation_MainUIManager main = f.n_FormationMainUIPanel.AddComponent<FirstFormation_MainUIManager>();
 			main.n_MainUI_Old = Child(f.n_FormationMainUIPanel, "Old");
@@ -394,11 +365,11 @@ namespace GameHost
 
 			GameObject trueData = Child(anchor, "00TrueData_FirstFormation");
 			TrueData_FirstFormation_Mgr t = trueData.AddComponent<TrueData_FirstFormation_Mgr>();
-			t.Pic = new[] { JobH2Kit.Widget<UIFilledSprite>(main.n_MainUI_Old, "Pic").gameObject };
+			t.Pic = new[] { Widget<UIFilledSprite>(main.n_MainUI_Old, "Pic").gameObject };
 			t.lab_Name = new[] { Label(main.n_MainUI_Old, "Name") };
 			t.Label_ATK = new[] { Label(main.n_MainUI_Old, "ATK") };
 			t.Label_DEF = new[] { Label(main.n_MainUI_Old, "DEF") };
-			t.Pic2 = new[] { JobH2Kit.Widget<UIFilledSprite>(main.n_MainUI_OpenChangeSlotAfter, "Pic").gameObject };
+			t.Pic2 = new[] { Widget<UIFilledSprite>(main.n_MainUI_OpenChangeSlotAfter, "Pic").gameObject };
 			t.lab_Name2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "Name") };
 			t.Label_ATK2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "ATK") };
 			t.Label_DEF2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "DEF") };
@@ -422,27 +393,27 @@ namespace GameHost
 
 		static TrueData_ListUI_ListScrollPanel JobH2ListCell(GameObject parent, string name, bool human)
 		{
-			TrueData_ListUI_ListScrollPanel cell = JobH2Kit.Widget<TrueData_ListUI_ListScrollPanel>(parent, name);
+			TrueData_ListUI_ListScrollPanel cell = Widget<TrueData_ListUI_ListScrollPanel>(parent, name);
 			cell.Is_HasHumanCard = human;
-			cell.Pic = JobH2Kit.Widget<UIFilledSprite>(cell.gameObject, "Pic").gameObject;
+			cell.Pic = Widget<UIFilledSprite>(cell.gameObject, "Pic").gameObject;
 			cell.Name = Label(cell.gameObject, "Name");
 			cell.LevelValue = Label(cell.gameObject, "Level");
 			cell.StartNum = new GameObject[5];
-			for (int i = 0; i < 5; i++) cell.StartNum[i] = JobH2Kit.Widget<UISprite>(cell.gameObject, "Star" + i).gameObject;
+			for (int i = 0; i < 5; i++) cell.StartNum[i] = Widget<UISprite>(cell.gameObject, "Star" + i).gameObject;
 			return cell;
 		}
 
 		static TrueData_AlertUI_CardInfoPanel JobH2CardInfo(GameObject parent)
 		{
-			TrueData_AlertUI_CardInfoPanel c = JobH2Kit.Widget<TrueData_AlertUI_CardInfoPanel>(parent, "CardInfo");
-			c.Card_Img = JobH2Kit.Widget<UIFilledSprite>(c.gameObject, "Img").gameObject;
+			TrueData_AlertUI_CardInfoPanel c = Widget<TrueData_AlertUI_CardInfoPanel>(parent, "CardInfo");
+			c.Card_Img = Widget<UIFilledSprite>(c.gameObject, "Img").gameObject;
 			c.Label_Lv = Label(c.gameObject, "Lv");
 			c.Card_Name = Label(c.gameObject, "Name");
-			c.Card_Type = JobH2Kit.Widget<UISprite>(c.gameObject, "Type").gameObject;
+			c.Card_Type = Widget<UISprite>(c.gameObject, "Type").gameObject;
 			c.Label_Atk = Label(c.gameObject, "Atk");
 			c.Label_Def = Label(c.gameObject, "Def");
 			c.Lable_Skill_Description = Label(c.gameObject, "Skill");
-			c.Background_2 = new[] { JobH2Kit.Widget<UISprite>(c.gameObject, "Background2").gameObject };
+			c.Background_2 = new[] { Widget<UISprite>(c.gameObject, "Background2").gameObject };
 			return c;
 		}
 	}
