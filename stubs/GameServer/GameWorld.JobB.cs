@@ -45,20 +45,6 @@ namespace GameServerStandIn
 			for (int f = 1; f <= GameWorld.FeatureLevels.Length; f++)
 				Strings[5000 + f] = "等级" + GameWorld.FeatureLevels[f - 1] + "开启";
 		}
-
-		static void Exec(SqliteConnection c, string sql)
-		{
-			SqliteCommand cmd = c.CreateCommand();
-			cmd.CommandText = sql;
-			cmd.ExecuteNonQuery();
-		}
-
-		static long Count(SqliteConnection c, string table)
-		{
-			SqliteCommand cmd = c.CreateCommand();
-			cmd.CommandText = "SELECT COUNT(*) FROM " + table;
-			return (long)cmd.ExecuteScalar();
-		}
 	}
 
 	public sealed partial class GameWorld

@@ -378,11 +378,11 @@ namespace GameServerStandIn
 		/// <summary>The task table, beside the texts (the cards are the world's catalogue, Tables_Cards).</summary>
 		static void Tables_JobH1(SqliteConnection c)
 		{
-			ExecTasks(c, "CREATE TABLE IF NOT EXISTS TaskConfigDB (id int, UIBgType int, titleStrId int, contentStrId int, tagStrId int, preType int, preId text, preLv int, preTime int,"
+			Exec(c, "CREATE TABLE IF NOT EXISTS TaskConfigDB (id int, UIBgType int, titleStrId int, contentStrId int, tagStrId int, preType int, preId text, preLv int, preTime int,"
 				+ " comId1 int, comCount1 int, comId2 int, comCount2 int, comId3 int, comCount3 int, DesVal int, RwGold int, RwExp int, RwCash int,"
 				+ " RwId1 int, RwCount1 int, RwId2 int, RwCount2 int, RwId3 int, RwCount3 int)");
 			foreach (TaskDef t in GameWorld.TaskTable)
-				ExecTasks(c, "INSERT INTO TaskConfigDB VALUES (" + t.Id + "," + t.UIBgType + "," + t.Title + "," + t.Content + "," + t.Tag + ",0,'',0,0,"
+				Exec(c, "INSERT INTO TaskConfigDB VALUES (" + t.Id + "," + t.UIBgType + "," + t.Title + "," + t.Content + "," + t.Tag + ",0,'',0,0,"
 					+ t.CollectId + "," + t.CollectCount + ",0,0,0,0,0," + t.Gold + "," + t.Exp + "," + t.Cash + ",0,0,0,0,0,0)");
 			foreach (KeyValuePair<int, string> s in JobH1Strings)
 			{
@@ -394,11 +394,5 @@ namespace GameServerStandIn
 			}
 		}
 
-		static void ExecTasks(SqliteConnection c, string sql)
-		{
-			SqliteCommand cmd = c.CreateCommand();
-			cmd.CommandText = sql;
-			cmd.ExecuteNonQuery();
-		}
 	}
 }
