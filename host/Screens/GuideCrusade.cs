@@ -1,0 +1,119 @@
+// The new-player guide's first crusade (LoginDB.GameGuideType.Cursade): the scene "FirstCrusade"
+// that the home scene's crusade button sends a player to who has not taken it. It holds the
+// crusade screen as the guide draws it (the crusade/treasure choice, the opponents list and an
+// opponent's details, built as JobG.cs builds the home scene's Taofa panel), the guide's tips,
+// finger and cover (JobH2.cs's widgets), its step buttons and skip, and TrueData_FirstCrusade_Mgr.
+// The fight of step four is BattleDB's guide fight (BattleManager in the alert
+// "AllPrefab/Battle/BattlePanel"), its result the alert "BattleView/BattleUI/PVPBattleResult".
+using UnityEngine;
+using Step = BeginnerGuideDataType.BeginnerGuideStep;
+
+namespace GameHost
+{
+	public sealed partial class Game
+	{
+		/// <summary>The guide's fight view and its result alert, loaded by FirstCursade_UIPanelManager.</summary>
+		void Resource_GuideCrusadeBattle()
+		{
+			Resources.Register("AllPrefab/Battle/BattlePanel", ArenaBattleViewPrefab());
+			Resources.Register("BattleView/BattleUI/PVPBattleResult", ResultAlert("PVPBattleResult"));
+		}
+
+		/// <summary>A step button of the first crusade (the component that handles its click).</summary>
+		static FirstCursade_UIButton_Crusade GuideCrusadeStep(GameObject button, Step step, TrueData_FirstCrusade_Mgr trueData)
+		{
+			if (button.GetComponent<BoxCollider>() == null) button.AddComponent<BoxCollider>();
+			FirstCursade_UIButton_Crusade b = button.AddComponent<FirstCursade_UIButton_Crusade>();
+			b.n_ButtonType = step;
+			b.n_TrueData_FirstCrusade_Mgr = trueData;
+			return b;
+		}
+
+		/// <summary>The text tip (BeginnerGuide_TipsManager2 with its fading and the guide's skip button).</summary>
+		static BeginnerGuide_TipsManager2 GuideCrusadeTips2(GameObject parent, GameObject anchor, GameObject gestures)
+		{
+			GameObject tips2 = Child(parent, "Tips2");
+			BeginnerGuide_TipsManager2 tips = tips2.AddComponent<BeginnerGuide_TipsManager2>();
+			tips.n_Lable = Text(tips2, "Label");
+			TipsManager2_AlphaChangeManager alpha = tips2.AddComponent<TipsManager2_AlphaChangeManager>();
+			alpha.n_BGSprite = Widget<UISprite>(tips2, "BG");
+			alpha.n_LableSprite = tips.n_Lable;
+			FirstCrusade_SkipButtonManager skip;
+			alpha.n_ButtonSprite = JobH2Kit.Tap(tips2, "Skip", out skip).AddComponent<UISprite>();
+			TipsManager2 fade = tips2.AddComponent<TipsManager2>();
+			fade.n_FingerGesturesPrefab = gestures;
+			fade.n_FingerGesturesParent = anchor;
+			fade.n_TipsManagerAlphaChangeManager = alpha;
+			return tips;
+		}
+
+		/// <summary>The first crusade: the crusade button (step one), the list that opens (two), the first opponent (three), its Fight (four); the fight's result (five) takes the player home (six).</summary>
+		void Build_FirstCrusade()
+		{
+			GameObject anchor = UIRoot().transform.Find("Camera/Anchor").gameObject;
+			GameObject gestures = JobH2Gestures();
+
+			GameObject managerObj = Child(anchor, "FirstCursadeUIManager");
+			managerObj.tag = "DataManager";
+			FirstCursade_UIPanelManager m = managerObj.AddComponent<FirstCursade_UIPanelManager>();
+
+			GameObject trueData = Child(anchor, "00TrueData_FirstCrusade");
+			TrueData_FirstCrusade_Mgr t = trueData.AddComponent<TrueData_FirstCrusade_Mgr>();
+			t.RW_getExp = Text(trueData, "GetExp");
+			t.RW_getGold = Text(trueData, "GetGold");
+			t.battlerName = "小试牛刀";
+			t.defAtlas = JobH2Kit.Atlas("FirstCrusadeIcon", 100f, 100f, "Icon");
+
+			// The crusade screen: the crusade/treasure choice (CrusadeAnimManager), then the opponents list.
+			GameObject root = Panel(anchor, "TaofaPanel");
+			GameObject choose = Child(root, "Choose");
+			GameObject crusade = Child(root, "Crusade");
+			CrusadeAnimManager anim = choose.AddComponent<CrusadeAnimManager>();
+			anim.BtnTaoFa = Child(choose, "BtnTaoFa");
+			anim.BtnTaoFa.AddComponent<UISprite>();
+			anim.BtnTaoFa.AddComponent<BoxCollider>();
+			anim.BtnTaoFa.AddComponent<ChangeSize_cAnim>().CrusadeAnimManager = choose;
+			UIPanelSwitcherButton toCrusade = anim.BtnTaoFa.AddComponent<UIPanelSwitcherButton>();
+			toCrusade.hidePanels = new[] { choose };
+			toCrusade.showPanels = new[] { crusade };
+			anim.BtnDuoBao = Child(choose, "BtnDuoBao");
+			anim.BtnDuoBao.AddComponent<ChangeSize_cAnim>().CrusadeAnimManager = choose;
+			Child(anim.BtnDuoBao, "Label").AddComponent<UISlicedSprite>();
+			anim.SprHui = Child(choose, "SprHui");
+			anim.SprHui.AddComponent<UIFilledSprite>();
+			ChangeTransparent_cAnim hui = anim.SprHui.AddComponent<ChangeTransparent_cAnim>();
+			hui.CrusadeAnimManager = choose;
+			hui.Label_L_Obj = m.n_LableL = Label(choose, "LabelTaoFa");
+			hui.Label_R_Obj = m.n_LableR = Label(choose, "LabelDuoBao");
+			anim.SprBgCloud = Child(choose, "SprBgCloud");
+			anim.SprBgCloud.AddComponent<ChangeSclXorY_cAnim>().CrusadeAnimManager = choose;
+			anim.SprBgInk = Child(choose, "SprBgInk");
+			ChangeSclXorY_cAnim ink = anim.SprBgInk.AddComponent<ChangeSclXorY_cAnim>();
+			ink.CrusadeAnimManager = choose;
+			ink.b_ChangeIfScl_X = true;
+
+			// The list: step two starts itself once the list shows; the first seat is step three, the details' Fight step four.
+			GameObject fight = FightPrefab();
+			TitleBtnView list = OpponentList(crusade, root, fight);
+			GuideCrusadeStep(Child(crusade, "GuideStepTwo"), Step.Two, t);
+			GuideCrusadeStep(list.CursadeOpponent00, Step.Three, t);
+			list.CursadeOpponent00.GetComponent<CursadeOpponent>().cardId.GetComponent<UISprite>().atlas = JobH2Kit.Atlas("CardIcon", 100f, 100f, "Icon");
+			// The guide's Fight starts the guide's own fight (step four), not the crusade's (TitleBtnView.F_clickFight_Pro).
+			GameObject fightButton = list.ProInfo.transform.Find("Fight").gameObject;
+			Object.DestroyImmediate(fightButton.GetComponent<UIButtonMessage>());
+			GuideCrusadeStep(fightButton, Step.Four, t);
+			crusade.SetActive(false);
+
+			GameObject panel = Child(anchor, "FirstCursadePanel");
+			FirstCursade_PanelManager p = panel.AddComponent<FirstCursade_PanelManager>();
+			p.n_FingerAnimationManager = JobH2Finger(panel, 4);
+			p.n_TipsCoverManager = JobH2TipsCover(panel, 4);
+			p.n_TipsManager = Widget<BeginnerGuide_TipsManager>(panel, "Tips");
+			p.n_TipsManager2 = GuideCrusadeTips2(panel, anchor, gestures);
+			p.n_CrusadeAnimManager = anim;
+			p.n_FirstCursade_DetailUIManager = list.ProInfo.gameObject.AddComponent<FirstCursade_DetailUIManager>();
+			m.n_FirstCursadePanel = panel;
+			m.n_FightAnimation = fight;
+		}
+	}
+}
