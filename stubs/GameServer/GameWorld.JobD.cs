@@ -115,7 +115,7 @@ namespace GameServerStandIn
 			// the challenge map
 			m_Game["BIGHURDLES_LIST"] = (p, r) => ChallengeSceneList(p);
 			m_Game["SMALLHURDLES_LIST"] = (p, r) => ChallengePointList(p, r.Int("id"));
-			m_Game["UPDATE_HURDLES"] = (p, r) => ChallengeFight(p, r.Int("id"), r["frd"]);
+			m_Game["UPDATE_HURDLES"] = (p, r) => r.Int("id") == GuideLevelPoint ? GuideLevelFight(p) : ChallengeFight(p, r.Int("id"), r["frd"]);
 			m_Game["RESET_BIGHURDLES"] = (p, r) => ChallengeReset(p, r.Int("id"));
 		}
 
