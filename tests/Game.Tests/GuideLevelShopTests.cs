@@ -204,6 +204,7 @@ namespace Game.Tests
 				Assert.True(Tap(game, speaker));
 				Assert.True(Reach(game, "XianFu_XT"));
 				Assert.True(game.RunUntil(() => GameHost.Game.Shown(game.ShopPanel.gameObject), 100));
+				Assert.False(game.DB.m_LoginDB.F_GetGotoBeginnerGuideResult(Guide.ShopQKD));
 				Assert.Equal(cards + 1, Me(game).Cards.Count);
 			}
 		}
