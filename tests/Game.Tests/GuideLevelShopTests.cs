@@ -67,7 +67,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheFirstChallengeTapPlaysTheChallengeGuideAndTheNextTapOpensTheMap()
+		public void TheFirstChallengeTapPlaysTheChallengeGuideWhichLeavesOnTheMap()
 		{
 			using (GameHost.Game game = NotTaken(Guide.PassLevel))
 			{
