@@ -201,25 +201,62 @@ namespace GameHost
 			return m;
 		}
 
-		/// <summary>An alert that the guide shows over its scene (fight lost / won): a panel with its text.</summary>
-		static GameObject JobH2Alert(string name)
+		/// <summary>An alert that the guide shows over its scene (fight lost / won): a panel with its text and the button the finger points at.</summary>
+		static GameObject JobH2Alert<T>(string name, string button, out T handler) where T : Component
 		{
 			GameObject a = PrefabRoot(name);
 			a.AddComponent<UIPanel>();
 			Label(a, "Text");
+			JobH2Kit.Tap(a, button, out handler);
 			return Prefab(a);
 		}
 
-		/// <summary>The fight alert of the first fight: FightingAllViewCtrl reads the fight's parameters. The fight's play (MoveAndDisappearCtrl and its PK cards) is the fights' prefab and is not built here.</summary>
-		static GameObject JobH2FightAlert()
+		/// <summary>A step button of the first fight (FirstPowerUpFight_MainUIPanel_Button): it takes the manager and the true-data manager to its step.</summary>
+		static GameObject JobH2StepButton(GameObject parent, string name, Step step)
 		{
-			GameObject fight = PrefabRoot("Pro_Fighting");
-			fight.AddComponent<UIPanel>();
-			fight.AddComponent<FightingAllViewCtrl>();
-			return Prefab(fight);
+			FirstPowerUpFight_MainUIPanel_Button b;
+			GameObject go = JobH2Kit.Tap(parent, name, out b);
+			b.n_ButtonType = step;
+			return go;
 		}
 
-		/// <summary>The first fight (LoginDB.GameGuideType.PowerUpFight): the boss, the dialogue tips, the power-up and list panels that later steps open.</summary>
+		/// <summary>The card list that steps eight and ten open (PropsView, as the bag's list): tabs, the list, its buttons and cell prefabs.</summary>
+		static PropsView JobH2PropsView(GameObject parent)
+		{
+			GameObject root = Child(parent, "ListPanel");
+			PropsView v = root.AddComponent<PropsView>();
+			GameObject[] tabs = new GameObject[6];
+			string[] names = { "SJ", "WQ", "FJ", "ZQ", "BW", "DJ" };
+			for (int i = 0; i < 6; i++)
+			{
+				tabs[i] = MessageButton(root, "Tab_Btn_" + names[i], root, "OnTabBtnClick_" + names[i]);
+				Widget<UISlicedSprite>(tabs[i], "Sprite");
+			}
+			v.Tab_Btn_SJ = tabs[0]; v.Tab_Btn_WQ = tabs[1]; v.Tab_Btn_FJ = tabs[2]; v.Tab_Btn_ZQ = tabs[3]; v.Tab_Btn_BW = tabs[4]; v.Tab_Btn_DJ = tabs[5];
+			v.ListPanel = Panel(root, "List");
+			v.ListPanel.AddComponent<UIDraggablePanel>().verticalScrollBar = Widget<UIScrollBar>(root, "ScrollBar");
+			v.Btn_paiXu = MessageButton(root, "Sort", root, "OnSeachBtnClick");
+			v.Btn_selOk = Child(root, "SelOk");
+			v.Btn_selCancel = Child(root, "SelCancel");
+			v.Lab_RongLiang = Label(root, "RongLiang");
+			v.Lab_RLStr = Label(root, "RLStr");
+			GameObject cell = PrefabRoot("UseCardItem");
+			cell.AddComponent<BoxCollider>();
+			ListUseCardMgr c = cell.AddComponent<ListUseCardMgr>();
+			c.img_head = Widget<UIFilledSprite>(cell, "Head").gameObject;
+			c.Lab_name = Text(cell, "Name");
+			c.Lab_lv = Text(cell, "Level");
+			c.start = Child(cell, "Stars");
+			for (int i = 1; i <= 5; i++) Widget<UISprite>(c.start, "Star" + i);
+			v.Pre_UseCardItem = Prefab(cell);
+			return v;
+		}
+
+		/// <summary>
+		/// The first fight (LoginDB.GameGuideType.PowerUpFight): the boss and its dialogue tips (steps 1-6, 16-20), the fight
+		/// played as the fights' alert, the power-up panel (steps 7, 9, 12-15) and the guide's card list over the bag's list
+		/// (steps 8, 10-11), with the buttons each step's finger points at.
+		/// </summary>
 		void Build_FirstPowerUpFight()
 		{
 			GameObject anchor = UIRoot().transform.Find("Camera/Anchor").gameObject;
@@ -235,9 +272,8 @@ namespace GameHost
 			boss.n_TipsCoverManager = JobH2TipsCover(bossUI, 5);
 			boss.n_FingerAnimationManager = JobH2Finger(bossUI, 7);
 			boss.n_BossPanel = Child(bossUI, "BossPanel");
-			FirstPowerUpFight_MainUIPanel_Button hit;
-			JobH2Kit.Tap(boss.n_BossPanel, "Boss", out hit).AddComponent<UIFilledSprite>();
-			hit.n_ButtonType = Step.Five;
+			JobH2StepButton(boss.n_BossPanel, "Boss", Step.Five).AddComponent<UIFilledSprite>();
+			JobH2StepButton(bossUI, "FightAgain", Step.Seventeen);
 			FirstPowerUpFight_TipsButtonManager skip;
 			JobH2Kit.Tap(bossUI, "Skip", out skip);
 			m.n_FirstPowerUpFight_BossFightUIPanelManager = boss;
@@ -252,12 +288,22 @@ namespace GameHost
 			p.n_FingerAnimationManager = JobH2Finger(powerUp, 5);
 			p.n_TipsBoxAnimationManager = JobH2TipsBox(powerUp);
 			p.n_MainUIPanelManager = Widget<PowerUpPanel_MainUIPanel>(powerUp, "MainUIPanel");
-			p.n_MainUIPanelManager.n_BackPanelManager = Child(p.n_MainUIPanelManager.gameObject, "BackPanel");
+			GameObject back = p.n_MainUIPanelManager.n_BackPanelManager = Child(p.n_MainUIPanelManager.gameObject, "BackPanel");
 			PowerUpPanel_MainUIPanel_InfoPanelManager info = Widget<PowerUpPanel_MainUIPanel_InfoPanelManager>(p.n_MainUIPanelManager.gameObject, "InfoPanel");
-			info.n_BtnSelectMainCard = Child(info.gameObject, "SelectMainCard");
+			info.n_BtnSelectMainCard = JobH2StepButton(info.gameObject, "SelectMainCard", Step.Eight);
 			info.n_CardInfo = Child(info.gameObject, "CardInfo");
 			info.n_SelectBack = Child(info.gameObject, "SelectBack");
 			p.n_MainUIPanelManager.n_InfoPanelManager = info;
+			// The material slot asks the panel to change to the list (F_ChangeUI: step ten); then power up (13), the result's next (15), close (Btn_xx: 16).
+			BeginnerGuide_CoverButton material;
+			JobH2Kit.Tap(back, "SelectMaterial", out material);
+			material.RecvTarget = powerUp;
+			material.FunctionName = "F_ChangeUI";
+			JobH2StepButton(back, "PowerUp", Step.Thirteen);
+			JobH2StepButton(back, "Next", Step.Fifteen);
+			Btn_xx close;
+			JobH2Kit.Tap(powerUp, "Close", out close);
+			close.m_proType = Btn_xx.EM_ProType.XX;
 			p.n_FirstPowerUpFightUIManager = m;
 			p.n_Lable1 = Label(powerUp, "Lable1");
 			p.n_Lable2 = Label(powerUp, "Lable2");
@@ -265,27 +311,39 @@ namespace GameHost
 			m.n_PowerUpPanelManager = p;
 			m.n_SelMainCard = Child(powerUp, "SelMainCard");
 
+			// The guide's list over the bag's list: its parts show from step eight; its buttons pick the card (9), a material (11) and OK (12).
 			GameObject listUI = Child(anchor, "ListPanelUI");
 			FirstPowerUpFight_ListPanelManager list = listUI.AddComponent<FirstPowerUpFight_ListPanelManager>();
 			list.n_FingerAnimationManager = JobH2Finger(listUI, 3);
 			list.n_TipsBoxAnimationManager = JobH2TipsBox(listUI);
 			list.n_TipsCoverManager = JobH2TipsCover(listUI, 3);
 			list.n_BackGroundPanel = Child(listUI, "BackGround");
-			list.n_ListViewPanel = Child(listUI, "ListView");
+			// The material cells that PropsView's reply fills (it finds "ListViewPanel" by name).
+			list.n_ListViewPanel = Child(listUI, "ListViewPanel");
+			PUR_ListPanel_CreateListCellManager cells = list.n_ListViewPanel.AddComponent<PUR_ListPanel_CreateListCellManager>();
+			cells.n_CellPraentPanel = Panel(list.n_ListViewPanel, "Cells");
+			cells.n_PowerUpCellMaterialPrefab = JobFParts.MaterialCell();
 			list.n_TabBackGroudnPanel = Child(listUI, "TabBackGround");
 			list.n_TabButtonPanel = Child(listUI, "TabButton");
 			list.n_GamePanelManager = Widget<FirstPowerUpFight_ListPanel_GamePanelManager>(listUI, "GamePanel");
 			list.n_GamePanelManager.n_BGPanel = Child(list.n_GamePanelManager.gameObject, "BG");
-			list.n_GamePanelManager.n_ButtonPanel = Child(list.n_GamePanelManager.gameObject, "Buttons");
+			GameObject buttons = list.n_GamePanelManager.n_ButtonPanel = Child(list.n_GamePanelManager.gameObject, "Buttons");
+			JobH2StepButton(buttons, "Card", Step.Nine);
+			JobH2StepButton(buttons, "Material", Step.Eleven);
+			JobH2StepButton(buttons, "OK", Step.Twelve);
 			list.n_SelCardSign = Widget<UIFilledSprite>(listUI, "SelCardSign");
 			m.n_FirstPowerUpFight_ListPanelManager = list;
-			// The card list that step eight opens (a PropsView in the game) is the bag's screen: a bare panel here.
-			m.n_ListPanel = Child(anchor, "ListPanel");
+			// The bag's list (PropsView) is awake from the start: step eight fills it, and step ten asks it again (initView).
+			m.n_ListPanel = JobH2PropsView(anchor).gameObject;
 
-			GameObject fight = JobH2FightAlert();
+			GameObject fight = FightPrefab();
 			m.n_FightAnimation = fight;
-			m.n_FightFailTips = JobH2Alert("FightFailTips");
-			m.n_FightSuccessTips = JobH2Alert("FightSuccessTips");
+			PowerUpPanel_UIButton toPowerUp;
+			m.n_FightFailTips = JobH2Alert("FightFailTips", "PowerUp", out toPowerUp);
+			toPowerUp.nButtonType = PowerUpPanel_UIButton.ButtonType.PowerUpButton;
+			FirstPowerUpFight_MainUIPanel_Button reward;
+			m.n_FightSuccessTips = JobH2Alert("FightSuccessTips", "Reward", out reward);
+			reward.n_ButtonType = Step.Nineteen;
 
 			GameObject trueData = Child(anchor, "00TrueData_FirstPowerUpFight");
 			TrueData_FirstPowerUpFightMgr t = trueData.AddComponent<TrueData_FirstPowerUpFightMgr>();
@@ -300,8 +358,8 @@ namespace GameHost
 			t.Lab_PlayerCash.text = "0";
 
 			powerUp.SetActive(false);
-			listUI.SetActive(false);
-			m.n_ListPanel.SetActive(false);
+			foreach (GameObject part in new[] { list.n_BackGroundPanel, list.n_ListViewPanel, list.n_TabBackGroudnPanel, list.n_TabButtonPanel, list.n_GamePanelManager.n_BGPanel, buttons })
+				part.SetActive(false);
 		}
 
 		/// <summary>The first formation (LoginDB.GameGuideType.Formation): the formation screen as the guide draws it, its tips, step buttons and skip.</summary>

@@ -307,6 +307,7 @@ namespace GameServerStandIn
 		string StoryLevelReward(Player p, int id, int type)
 		{
 			StoryLevel l = StoryLevelOf(id);
+			if (l == null && id == GuideRewardLevel) return GuideLevelReward(p);
 			if (l == null || !p.Story.Stars.ContainsKey(id) || p.Story.LevelRewards.Contains(id * 10 + type)) return "<Data/>";
 			p.Story.LevelRewards.Add(id * 10 + type);
 			int had;

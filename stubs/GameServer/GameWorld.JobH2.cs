@@ -31,6 +31,8 @@ namespace GameServerStandIn
 		public readonly bool[] GuideTaken = new bool[10];
 		/// <summary>The home guide's step (ServerNewerStatusHandle: 0 new .. 5 done).</summary>
 		public int GuideRecordedStep;
+		/// <summary>The first fight's reward (level 5, GET_XFHURDLESREWARDS) has been given.</summary>
+		public bool GuideRewardTaken;
 	}
 
 	public sealed partial class GameWorld
@@ -39,6 +41,8 @@ namespace GameServerStandIn
 		public bool GuideForNewPlayers;
 
 		const int GuideNone = 0, GuidePowerUpFight = 3, GuideFormation = 5, GuideStepsDone = 5;
+		/// <summary>The first fight's level (FirstPowerUpFightUIManager: GetObstacleReward(5, ...)), the card it gives, and the card a new player is given to feed to its captain in that fight's power-up.</summary>
+		public const int GuideRewardLevel = 5, GuideRewardCard = 60002, GuideMaterialCard = 60060;
 		/// <summary>The guide scenes the login sends a new player through, in order.</summary>
 		static readonly int[] s_GuideScenes = { GuidePowerUpFight, GuideFormation };
 		static readonly string[] s_GuideStatusNames = { "", "", "Cursade", "PowerUpFight", "PassLevel", "Formation", "SkillGuide", "EffectGuide", "ShopQKDStep", "DuoBaoFinishStatus" };
@@ -107,6 +111,7 @@ namespace GameServerStandIn
 			p.GuideStep = fresh ? 1 : 0;
 			for (int i = 2; i < p.GuideTaken.Length; i++) p.GuideTaken[i] = !fresh;
 			p.GuideRecordedStep = fresh ? 0 : GuideStepsDone;
+			if (fresh) AddCard(p, GuideMaterialCard);
 			return p;
 		}
 
@@ -137,6 +142,15 @@ namespace GameServerStandIn
 			return Result(true);
 		}
 
+		/// <summary>The first fight's level reward: a card, once.</summary>
+		string GuideLevelReward(Player p)
+		{
+			if (p.GuideRewardTaken) return "<Data/>";
+			p.GuideRewardTaken = true;
+			AddCard(p, GuideRewardCard);
+			return "<Data><Item CardId=\"" + GuideRewardCard + "\"/></Data>";
+		}
+
 		string RecordGuideStep(Player p, Request r)
 		{
 			int step = r.Int("step", -1);
@@ -163,6 +177,10 @@ namespace GameServerStandIn
 			Text(c, 58, "图鉴");
 			// The new-player guide's lines (FirstPowerUpFight 427-439, FirstFormation 418-425, 415 the error tip); {0} is the player's name.
 			for (int id = 415; id <= 439; id++) Text(c, id, "引导" + id + (id == 416 || id == 425 || id == 431 ? "：{0}" : ""));
+			// The first fight's level (FirstPowerUpFightUIManager reads its config at step eighteen and asks its reward): in no chapter of the map (bigID 0).
+			SqliteCommand level = c.CreateCommand();
+			level.CommandText = "INSERT INTO childObstacleDB VALUES (" + GameWorld.GuideRewardLevel + ", '第一战', 1, '-1', '-1', 0, 1000, '1', '900002', 0, '80001,100,80001,0', 900002, 0, '', '80002,100,80002,0', 0, 0, 0, 0, 0, 0, 0, 1)";
+			level.ExecuteNonQuery();
 		}
 	}
 }

@@ -36,16 +36,24 @@ namespace Game.Tests
 			game.Frames(5);
 		}
 
-		/// <summary>A tap reaches a button only where NGUI's ray finds it: active, with a collider.</summary>
+		/// <summary>A tap reaches a button only where NGUI's ray finds it: active, with a collider. NGUI sends it OnPress (down, up), then OnClick.</summary>
 		static bool Tap(GameHost.Game game, GameObject button)
 		{
+			game.Frames(1);
 			if (!button.activeInHierarchy || button.GetComponent<BoxCollider>() == null) return false;
+			button.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			button.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			GameHost.Game.Click(button);
 			game.Frames(2);
 			return true;
 		}
 
 		static Player Me(GameHost.Game game) { return game.Server.World.Find(Account); }
+
+		static GameObject Find(GameObject root, string path) { return root.transform.Find(path).gameObject; }
+
+		/// <summary>The alert that AlertMgr shows now (under its camera), by name.</summary>
+		static GameObject Alert(string name) { return GameObject.Find(name + "(Clone)") ?? GameObject.Find(name); }
 
 		[Fact]
 		public void ANewPlayerIsGuidedThroughTheFirstFightAndTheFirstFormation()
@@ -72,8 +80,61 @@ namespace Game.Tests
 				Assert.True(Tap(game, hit));
 				Assert.Equal(Step.Five, fight.F_GetBeginnerGuideStep());
 				Assert.NotNull(Object.FindObjectOfType<FightingAllViewCtrl>());
-				Assert.True(game.RunUntil(() => Me(game).GuideScene == (int)LoginDB.GameGuideType.Formation, 300));
+				Assert.Equal((int)LoginDB.GameGuideType.Formation, Me(game).GuideScene);
 				Assert.True(Me(game).GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight]);
+
+				// The fight plays to its end (MoveAndDisappearCtrl): lost, the power-up button.
+				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Six, 1500));
+				Assert.Equal("引导430", line.text);
+				Assert.True(Tap(game, Find(Alert("FightFailTips"), "PowerUp")));
+				Assert.Equal(Step.Seven, fight.F_GetBeginnerGuideStep());
+				PowerUpPanelManager power = fight.n_PowerUpPanelManager;
+				Assert.StartsWith("引导431：", power.n_Tips3Manager.n_LabelPanelManager.n_Lable.text);
+				Assert.False(boss.gameObject.activeSelf);
+
+				// The main card from the list, then the materials, then power up.
+				Assert.True(Tap(game, power.n_MainUIPanelManager.n_InfoPanelManager.n_BtnSelectMainCard));
+				Assert.Equal(Step.Eight, fight.F_GetBeginnerGuideStep());
+				GameObject buttons = fight.n_FirstPowerUpFight_ListPanelManager.n_GamePanelManager.n_ButtonPanel;
+				Assert.NotNull(GameObject.Find("CardItem0"));
+				Assert.True(Tap(game, Find(buttons, "Card")));
+				Assert.Equal(Step.Nine, fight.F_GetBeginnerGuideStep());
+				Assert.False(fight.n_ListPanel.activeSelf);
+				Assert.True(Tap(game, Find(power.n_MainUIPanelManager.n_BackPanelManager, "SelectMaterial")));
+				Assert.Equal(Step.Ten, fight.F_GetBeginnerGuideStep());
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType<PUR_ListPanel_PowerUpMaterialCellManager>() != null, 200));
+				Assert.True(Tap(game, Find(buttons, "Material")));
+				Assert.Equal(Step.Eleven, fight.F_GetBeginnerGuideStep());
+				Assert.True(Tap(game, Find(buttons, "OK")));
+				Assert.Equal(Step.Twelve, fight.F_GetBeginnerGuideStep());
+				Card captain = Me(game).Cards.Find(c => c.Slot == 1);
+				int level = captain.Level;
+				Assert.True(Tap(game, Find(power.n_MainUIPanelManager.n_BackPanelManager, "PowerUp")));
+				Assert.Equal(Step.Thirteen, fight.F_GetBeginnerGuideStep());
+				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Fourteen, 200));
+				Assert.Null(Me(game).Cards.Find(c => c.Id == GameWorld.GuideMaterialCard));
+				Assert.True(Tap(game, Find(Alert("Alert_Qiang2Hua4HumanLvUp"), "OK")));
+				Assert.True(Tap(game, Find(power.n_MainUIPanelManager.n_BackPanelManager, "Next")));
+				Assert.Equal(Step.Fifteen, fight.F_GetBeginnerGuideStep());
+				Assert.Equal("引导437", power.n_Tips3Manager.n_LabelPanelManager.n_Lable.text);
+				Assert.True(Tap(game, Find(power.gameObject, "Close")));
+				Assert.Equal(Step.Sixteen, fight.F_GetBeginnerGuideStep());
+				Assert.False(power.gameObject.activeSelf);
+				Assert.Equal("引导439", line.text);
+
+				// The second fight: won; the reward of level five, then the card it gives; its close leaves for the home scene.
+				Assert.True(Tap(game, Find(boss.gameObject, "FightAgain")));
+				Assert.Equal(Step.Seventeen, fight.F_GetBeginnerGuideStep());
+				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Eighteen, 1500));
+				Assert.True(boss.n_FingerAnimationManager.n_FingerAnimation[5].activeSelf);
+				Assert.Equal("引导438", power.n_Tips3Manager.n_LabelPanelManager.n_Lable.text);
+				Assert.True(Tap(game, Find(Alert("FightSuccessTips"), "Reward")));
+				Assert.Equal(Step.Nineteen, fight.F_GetBeginnerGuideStep());
+				Assert.True(game.RunUntil(() => Alert("Anim_UseBagSucess") != null, 200));
+				Assert.NotNull(Me(game).Cards.Find(c => c.Id == GameWorld.GuideRewardCard));
+				Assert.True(Tap(game, Find(Alert("Anim_UseBagSucess"), "Close")));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 100));
+				Assert.True(game.DB.m_StoryObstacleDB.IsBossGuide);
 
 				LogOutAndIn(game);
 				Assert.Equal("FirstFormation", Application.loadedLevelName);
