@@ -432,13 +432,16 @@ namespace GameHost
 			t.Label_ATK2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "ATK") };
 			t.Label_DEF2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "DEF") };
 			t.BeginnerGuide_Tips2 = tips2;
-			t.n_TrueData_ListUI_ListScrollPanel = new[] { JobH2ListCell(lists.n_ListUI_Card, "Card", true) };
-			t.n_TrueData_ListUI_ListScrollPanel_WuQi = new[] { JobH2ListCell(lists.n_ListUI_Weapon, "Weapon", false) };
+			// The list's cells show the bag's first cards (Formation_Index 1..): the third is the card that step five puts on the new slot.
+			t.n_TrueData_ListUI_ListScrollPanel = new[] { JobH2ListCell(lists.n_ListUI_Card, "Card", 1, true), JobH2ListCell(lists.n_ListUI_Card, "Card", 2, true), JobH2ListCell(lists.n_ListUI_Card, "Card", 3, true) };
+			t.n_TrueData_ListUI_ListScrollPanel_WuQi = new[] { JobH2ListCell(lists.n_ListUI_Weapon, "Weapon", 1, false) };
 			t.n_TrueData_AlertUI_CardInfoPanel = JobH2CardInfo(f.n_FormationDetailUIPanel);
 
-			// Each step's button: the player presses what the finger points at; both managers take the step.
-			GameObject[] stepParents = { main.n_MainUI_Old, main.n_MainUI_Old, main.n_MainUI_OpenNewSlotAfter, lists.n_ListUI_Card,
-				main.n_MainUI_OpenChangeSlotAfter, f.n_FormationDetailUIPanel, lists.n_ListUI_Weapon, main.n_MainUI_OpenChangeSlotAfter, main.n_MainUI_OpenChangeSlotAfter };
+			// Each step's button, in the part that the step before shows: the player presses what the finger points at; both managers take the step.
+			// Steps two to four sit on the old main UI (open the slot; the new card's alert: next, its OK), five on the new slot, six in the card list,
+			// seven (equipment) and ten (done) on the changed slot, eight in the detail, nine in the weapon list.
+			GameObject[] stepParents = { main.n_MainUI_Old, main.n_MainUI_Old, main.n_MainUI_Old, main.n_MainUI_OpenNewSlotAfter, lists.n_ListUI_Card,
+				main.n_MainUI_OpenChangeSlotAfter, f.n_FormationDetailUIPanel, lists.n_ListUI_Weapon, main.n_MainUI_OpenChangeSlotAfter };
 			for (int i = 0; i < stepParents.Length; i++)
 			{
 				FirstFormation_StepButton b;
@@ -449,9 +452,10 @@ namespace GameHost
 			}
 		}
 
-		static TrueData_ListUI_ListScrollPanel JobH2ListCell(GameObject parent, string name, bool human)
+		static TrueData_ListUI_ListScrollPanel JobH2ListCell(GameObject parent, string name, int index, bool human)
 		{
-			TrueData_ListUI_ListScrollPanel cell = Widget<TrueData_ListUI_ListScrollPanel>(parent, name);
+			TrueData_ListUI_ListScrollPanel cell = Widget<TrueData_ListUI_ListScrollPanel>(parent, name + index);
+			cell.Formation_Index = index;
 			cell.Is_HasHumanCard = human;
 			cell.Pic = Widget<UIFilledSprite>(cell.gameObject, "Pic").gameObject;
 			cell.Name = Label(cell.gameObject, "Name");

@@ -41,8 +41,12 @@ namespace GameServerStandIn
 		public bool GuideForNewPlayers;
 
 		const int GuideNone = 0, GuidePowerUpFight = 3, GuideFormation = 5, GuideStepsDone = 5;
-		/// <summary>The first fight's level (FirstPowerUpFightUIManager: GetObstacleReward(5, ...)), the card it gives, and the card a new player is given to feed to its captain in that fight's power-up.</summary>
-		public const int GuideRewardLevel = 5, GuideRewardCard = 60002, GuideMaterialCard = 60060;
+		/// <summary>
+		/// The first fight's level (FirstPowerUpFightUIManager: GetObstacleReward(5, ...)) and the card it gives; what a new
+		/// player is given for the guide: a card to feed to its captain in the first fight's power-up, a weapon that the
+		/// first formation puts on the second slot.
+		/// </summary>
+		public const int GuideRewardLevel = 5, GuideRewardCard = 60002, GuideMaterialCard = 60060, GuideWeapon = 70005;
 		/// <summary>The guide scenes the login sends a new player through, in order.</summary>
 		static readonly int[] s_GuideScenes = { GuidePowerUpFight, GuideFormation };
 		static readonly string[] s_GuideStatusNames = { "", "", "Cursade", "PowerUpFight", "PassLevel", "Formation", "SkillGuide", "EffectGuide", "ShopQKDStep", "DuoBaoFinishStatus" };
@@ -111,7 +115,11 @@ namespace GameServerStandIn
 			p.GuideStep = fresh ? 1 : 0;
 			for (int i = 2; i < p.GuideTaken.Length; i++) p.GuideTaken[i] = !fresh;
 			p.GuideRecordedStep = fresh ? 0 : GuideStepsDone;
-			if (fresh) AddCard(p, GuideMaterialCard);
+			if (fresh)
+			{
+				AddCard(p, GuideMaterialCard);
+				NewEquipment(p, GuideWeapon);
+			}
 			return p;
 		}
 

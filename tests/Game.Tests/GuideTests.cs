@@ -139,12 +139,45 @@ namespace Game.Tests
 				LogOutAndIn(game);
 				Assert.Equal("FirstFormation", Application.loadedLevelName);
 				FirstFormationUIManager formation = Object.FindObjectOfType<FirstFormationUIManager>();
+				BeginnerGuide_FormationUIPanelManager ui = formation.n_BeginnerGuideFormationUIPanelManager;
+				FirstFormation_MainUIManager main = ui.n_FirstFormation_MainUIManager;
 				Assert.Equal((int)Step.One, formation.F_Get_N_BeginnerGuideStep());
-				Assert.Equal("引导418", formation.n_BeginnerGuideFormationUIPanelManager.n_TipsManager2.n_Lable.text);
+				Assert.Equal("引导418", ui.n_TipsManager2.n_Lable.text);
 				Assert.True(game.RunUntil(() => Me(game).GuideScene == 0, 300));
+				Assert.False(Tap(game, Find(main.n_MainUI_OpenNewSlotAfter, "Step5")));
 
-				Assert.True(Tap(game, formation.n_BeginnerGuideFormationUIPanelManager.n_TipsManager2.transform.Find("Skip").gameObject));
-				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 100));
+				// Open the second slot: a new card (NEW_CARD) in its alert, then its OK.
+				int cards = Me(game).Cards.Count;
+				Assert.True(Tap(game, Find(main.n_MainUI_Old, "Step2")));
+				Assert.True(game.RunUntil(() => Alert("Anim_UseBagSucess") != null, 200));
+				Assert.Equal(cards + 1, Me(game).Cards.Count);
+				Assert.True(Tap(game, Find(main.n_MainUI_Old, "Step3")));
+				Assert.True(Tap(game, Find(main.n_MainUI_Old, "Step4")));
+				Assert.Null(Alert("Anim_UseBagSucess"));
+				Assert.Equal("引导420", ui.n_TipsManager2.n_Lable.text);
+				TrueData_FirstFormation_Mgr data = Object.FindObjectOfType<TrueData_FirstFormation_Mgr>();
+				UILabel third = data.n_TrueData_ListUI_ListScrollPanel[2].Name.GetComponent<UILabel>();
+				Assert.True(game.RunUntil(() => third.text != "", 100));
+
+				// The slot, a card from the list onto it (UPDATE_FORMATION_CARD), the equipment, a weapon onto it (UPDATE_FORMATION_ITEM).
+				Assert.True(Tap(game, Find(main.n_MainUI_OpenNewSlotAfter, "Step5")));
+				Assert.True(game.RunUntil(() => Me(game).Cards.Exists(c => c.Slot == 2), 100));
+				Assert.True(Tap(game, Find(ui.n_FirstFormation_ListUIManager.n_ListUI_Card, "Step6")));
+				Assert.Equal(third.text, data.n_TrueData_AlertUI_CardInfoPanel.Card_Name.GetComponent<UILabel>().text);
+				UILabel weapon = data.n_TrueData_ListUI_ListScrollPanel_WuQi[0].Name.GetComponent<UILabel>();
+				Assert.True(game.RunUntil(() => weapon.text != "", 100));
+				Assert.True(Tap(game, Find(main.n_MainUI_OpenChangeSlotAfter, "Step7")));
+				Assert.True(Tap(game, Find(ui.n_FormationDetailUIPanel, "Step8")));
+				Assert.Equal("引导424", ui.n_TipsManager2.n_Lable.text);
+				Assert.True(Tap(game, Find(ui.n_FirstFormation_ListUIManager.n_ListUI_Weapon, "Step9")));
+				Assert.Equal((int)Step.Nine, formation.F_Get_N_BeginnerGuideStep());
+				Assert.True(game.RunUntil(() => Me(game).Equipments.Exists(e => e.Slot == 2 && e.Id == GameWorld.GuideWeapon), 100));
+
+				// Done: the formation screen of the home scene.
+				Assert.True(Tap(game, Find(main.n_MainUI_OpenChangeSlotAfter, "Step10")));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 200));
+				Assert.Equal(UnderBarNew_BtnMgr.showBtn_type.Zhengrong, GameHost.Game.Tagged<ControlManager>("ControlManager").mGshowBtn_type);
+				Assert.True(game.DB.m_LoginDB.F_GetLoginValue().m_FormationFinishStatus);
 				LogOutAndIn(game);
 				Assert.Equal("XianFu_XT", Application.loadedLevelName);
 			}
