@@ -1,7 +1,8 @@
 // The start of the game: the card gallery (allPanel/TujianPanel, opened from the home scene)
 // (its card detail alert, AlertPrefab/CardInfo_DetailDesc, is the one of JobE.cs), and the scenes
 // of the new-player guide that the login sends a new player to (FirstPowerUpFight, the first
-// fight; FirstFormation, the first formation). Art is blank: sprites and labels are empty
+// fight, its play being the fights' alert of JobG.cs, its power-up the guide's own panels over the
+// bag's list; FirstFormation, the first formation). Art is blank: sprites and labels are empty
 // widgets; the few atlases the scripts measure hold named sprites with a size.
 using UnityEngine;
 using Step = BeginnerGuideDataType.BeginnerGuideStep;

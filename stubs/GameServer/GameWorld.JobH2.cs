@@ -10,7 +10,10 @@
 // first fight (PowerUpFight, "第一战" in GamePanelManager.F_GotoGame), then the first
 // formation; any other account has taken the guide. GAME_GUIDE&SecenID=X marks guide X taken
 // and, when X is the scene the login sends the player to, moves that on to the next guide
-// not taken (or to none); SecenID=0 ends the guide.
+// not taken (or to none); SecenID=0 ends the guide. The guide's scenes use what a new guided
+// player is given: a card that the first fight's power-up feeds to the captain, a weapon that the
+// first formation puts on; the first fight's level (5, in no chapter of the map) gives its card
+// once (GET_XFHURDLESREWARDS, the story's command, hands level 5 to GuideLevelReward).
 using System.Collections.Generic;
 using System.Text;
 using Microsoft.Data.Sqlite;

@@ -113,6 +113,7 @@ namespace Game.Tests
 				Assert.Equal(Step.Thirteen, fight.F_GetBeginnerGuideStep());
 				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Fourteen, 200));
 				Assert.Null(Me(game).Cards.Find(c => c.Id == GameWorld.GuideMaterialCard));
+				Assert.True(captain.Level > level);
 				Assert.True(Tap(game, Find(Alert("Alert_Qiang2Hua4HumanLvUp"), "OK")));
 				Assert.True(Tap(game, Find(power.n_MainUIPanelManager.n_BackPanelManager, "Next")));
 				Assert.Equal(Step.Fifteen, fight.F_GetBeginnerGuideStep());
@@ -122,10 +123,11 @@ namespace Game.Tests
 				Assert.False(power.gameObject.activeSelf);
 				Assert.Equal("引导439", line.text);
 
-				// The second fight: won; the reward of level five, then the card it gives; its close leaves for the home scene.
+				// The second fight, its playback skipped (ButtonManager.JumpAnim): won; the reward of level five, then the card it gives; its close leaves for the home scene.
 				Assert.True(Tap(game, Find(boss.gameObject, "FightAgain")));
 				Assert.Equal(Step.Seventeen, fight.F_GetBeginnerGuideStep());
-				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Eighteen, 1500));
+				Assert.True(Tap(game, Find(Alert("Anim_Fighting"), "Buttons/JumpAnim")));
+				Assert.Equal(Step.Eighteen, fight.F_GetBeginnerGuideStep());
 				Assert.True(boss.n_FingerAnimationManager.n_FingerAnimation[5].activeSelf);
 				Assert.Equal("引导438", power.n_Tips3Manager.n_LabelPanelManager.n_Lable.text);
 				Assert.True(Tap(game, Find(Alert("FightSuccessTips"), "Reward")));
@@ -183,14 +185,19 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>
+		/// The fight's skip ends it for this session only: the server still sends the player to its first step. The server
+		/// records the fight when the boss is tapped (step five): leaving after that, the login goes on to the formation,
+		/// whose start records it in turn, so its skip ends the guide.
+		/// </summary>
 		[Fact]
-		public void SkipEndsTheFightForTheSessionOnlyTheServerSendsThePlayerBackToItsFirstStep()
+		public void SkipAndLeavingMidwayGoBackToTheStepTheServerRecorded()
 		{
 			using (GameHost.Game game = NewPlayer())
 			{
 				FirstPowerUpFightUIManager fight = Object.FindObjectOfType<FirstPowerUpFightUIManager>();
 				Assert.True(Tap(game, fight.n_FirstPowerUpFight_BossFightUIPanelManager.n_Tips3Manager.n_CoverPanelManager.n_CoverObject));
-				Assert.True(Tap(game, fight.n_FirstPowerUpFight_BossFightUIPanelManager.transform.Find("Skip").gameObject));
+				Assert.True(Tap(game, Find(fight.n_FirstPowerUpFight_BossFightUIPanelManager.gameObject, "Skip")));
 				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 100));
 				LoginDB.LoginType local = game.DB.m_LoginDB.F_GetLoginValue();
 				Assert.Equal(LoginDB.GameGuideType.Null, local.m_BeginnerGuideSceneID);
@@ -199,7 +206,20 @@ namespace Game.Tests
 
 				LogOutAndIn(game);
 				Assert.Equal("FirstPowerUpFight", Application.loadedLevelName);
-				Assert.Equal(Step.One, Object.FindObjectOfType<FirstPowerUpFightUIManager>().F_GetBeginnerGuideStep());
+				fight = Object.FindObjectOfType<FirstPowerUpFightUIManager>();
+				Assert.Equal(Step.One, fight.F_GetBeginnerGuideStep());
+				GameObject cover = fight.n_FirstPowerUpFight_BossFightUIPanelManager.n_Tips3Manager.n_CoverPanelManager.n_CoverObject;
+				for (int i = 0; i < 3; i++) Assert.True(Tap(game, cover));
+				Assert.True(Tap(game, Find(fight.n_FirstPowerUpFight_BossFightUIPanelManager.n_BossPanel, "Boss")));
+				Assert.True(game.RunUntil(() => Me(game).GuideScene == (int)LoginDB.GameGuideType.Formation, 100));
+
+				LogOutAndIn(game);
+				Assert.Equal("FirstFormation", Application.loadedLevelName);
+				Assert.True(game.RunUntil(() => Me(game).GuideScene == 0, 100));
+				Assert.True(Tap(game, Find(Object.FindObjectOfType<FirstFormationUIManager>().n_BeginnerGuideFormationUIPanelManager.n_TipsManager2.gameObject, "Skip")));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 100));
+				LogOutAndIn(game);
+				Assert.Equal("XianFu_XT", Application.loadedLevelName);
 			}
 		}
 
