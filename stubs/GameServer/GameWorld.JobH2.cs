@@ -189,9 +189,7 @@ namespace GameServerStandIn
 			// The new-player guide's lines (FirstPowerUpFight 427-439, FirstFormation 418-425, 415 the error tip); {0} is the player's name.
 			for (int id = 415; id <= 439; id++) Text(c, id, "引导" + id + (id == 416 || id == 425 || id == 431 ? "：{0}" : ""));
 			// The first fight's level (FirstPowerUpFightUIManager reads its config at step eighteen and asks its reward): in no chapter of the map (bigID 0).
-			SqliteCommand level = c.CreateCommand();
-			level.CommandText = "INSERT INTO childObstacleDB VALUES (" + GameWorld.GuideRewardLevel + ", '第一战', 1, '-1', '-1', 0, 1000, '1', '900002', 0, '80001,100,80001,0', 900002, 0, '', '80002,100,80002,0', 0, 0, 0, 0, 0, 0, 0, 1)";
-			level.ExecuteNonQuery();
+			Exec(c, "INSERT INTO childObstacleDB VALUES (" + GameWorld.GuideRewardLevel + ", '第一战', 1, '-1', '-1', 0, 1000, '1', '900002', 0, '80001,100,80001,0', 900002, 0, '', '80002,100,80002,0', 0, 0, 0, 0, 0, 0, 0, 1)");
 		}
 	}
 }
