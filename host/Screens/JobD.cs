@@ -20,7 +20,7 @@ namespace GameHost
 
 		/// <summary>
 		/// The chapter map of the GuanQiaCEO (JobB's HomePanel_ShouYe builds the manager and its home page and calls this):
-		/// FairyMapActivity, whose chapters open GuanQiaChoiceMgr. With it the story's tip and the beginner guide.
+		/// FairyMapActivity, whose chapters open GuanQiaChoiceMgr. With it the story's tip.
 		/// </summary>
 		GameObject GuanQiaCEO_GuanQiaChoice(GameObject ceoGo)
 		{
@@ -40,14 +40,7 @@ namespace GameHost
 			FairyMenu menu = map.AddComponent<FairyMenu>();
 			menu.tabArray = new Tab[0];
 			menu.lockTips = new[] { "", "" };
-
-			// the beginner guide: it asks the server how far the player is (ServerNewerStatusHandle) and leaves when done
-			GameObject guide = Child(ceoGo.transform.parent.parent.gameObject, "BeginnerGuide");
-			BeginnerGuideMain guideMain = guide.AddComponent<BeginnerGuideMain>();
-			guideMain.panels = new GameObject[0];
-			guideMain.guidePerfabs = new GameObject[6];
-			guideMain.isDone = new bool[6];
-			guide.AddComponent<ServerNewerStatusHandle>();
+			// the beginner guide that watches this map is built with the scene's other parts (GuideHome.cs)
 			return map;
 		}
 

@@ -163,6 +163,8 @@ namespace GameServerStandIn
 			Text(c, 58, "图鉴");
 			// The new-player guide's lines (FirstPowerUpFight 427-439, FirstFormation 418-425, 415 the error tip); {0} is the player's name.
 			for (int id = 415; id <= 439; id++) Text(c, id, "引导" + id + (id == 416 || id == 425 || id == 431 ? "：{0}" : ""));
+			// The home guide's lines: the chapter map's talk (252), the power-up talks (491, 492), the host's talks before the first fights (493-496).
+			foreach (int id in new[] { 252, 491, 492, 493, 494, 495, 496 }) Text(c, id, "引导" + id);
 		}
 	}
 }
