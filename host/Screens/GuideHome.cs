@@ -10,7 +10,7 @@
 //                   (storyGuideMgr);
 //   guidePerfabs[2] the talk before the first fight (BeginnerGuideTalk);
 //   guidePerfabs[3] the prefab of the props guide (BeginnerGuideGroup(Prop)), put on the fight panel;
-//   guidePerfabs[4] the talk box with its "LablePanel", copied onto the chapter map;
+//   guidePerfabs[4] the talk box with its "LablePanel", copied onto the chapter map (the power-up's first line);
 //   guidePerfabs[5] the prefab of the power-up guide (BeginnerGuideGroup(Strengthen)), put on the power-up panel.
 // The fight panel also holds GuideBossSkillWarn, the warning when the boss of chapter 1's fifth level comes.
 using UnityEngine;
@@ -47,9 +47,9 @@ namespace GameHost
 
 			main.guidePerfabs[2] = FightTalk(guide);
 			main.guidePerfabs[3] = PropGuidePrefab();
-			GameObject talk = main.guidePerfabs[4] = Child(guide, "TalkBox");
+			GameObject talk = PrefabRoot("TalkBox");
 			Text(Child(talk, "LablePanel"), "Label");
-			talk.SetActive(false);
+			main.guidePerfabs[4] = Prefab(talk);
 			main.guidePerfabs[5] = StrengthenGuidePrefab();
 
 			main.fingerPre = FingerPrefab("FingerAnimation");

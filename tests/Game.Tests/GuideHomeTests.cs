@@ -1,22 +1,23 @@
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
+using Host = GameHost.Game;
 
 namespace Game.Tests
 {
-	/// <summary>The home scene's guide: the server keeps its step (RECORD_GAME_GUIDE_STEP) and a new login reads it back (GET_GAME_GUIDE_STEP).</summary>
+	/// <summary>The home scene's guide: the server keeps its step (RECORD_GAME_GUIDE_STEP), a new login reads it back (GET_GAME_GUIDE_STEP).</summary>
 	[Collection("game")]
 	public class GuideHomeTests
 	{
 		const string Account = "newbie02", Password = "secret88";
-		readonly ITestOutputHelper m_Out;
-		public GuideHomeTests(ITestOutputHelper o) { m_Out = o; }
 
-		/// <summary>A new account that has taken the scene guides (the login sends it home), its home guide's step still 0.</summary>
-		static GameHost.Game NewPlayerAtHome(int level = 1)
+		/// <summary>
+		/// A new account whose scene guides the world counts as taken (so the login sends it home, not to the first
+		/// fight), its home guide's step still 0, at the home scene.
+		/// </summary>
+		static Host NewPlayerAtHome(int level = 1)
 		{
-			GameHost.Game game = new GameHost.Game();
+			Host game = new Host();
 			Assert.True(game.ReachLoginScreens());
 			Assert.True(game.SignUp(Account, Password));
 			Player me = Me(game);
@@ -24,27 +25,130 @@ namespace Game.Tests
 			for (int i = 2; i < me.GuideTaken.Length; i++) me.GuideTaken[i] = true;
 			me.Level = level;
 			game.EnterFirstServer();
-			Assert.True(game.EnterGame());
-			Assert.Equal("XianFu_XT", Application.loadedLevelName);
-			lock (game.Server.Requests) game.Frames(5);
+			EnterHome(game);
 			return game;
 		}
 
-		static Player Me(GameHost.Game game) { return game.Server.World.Find(Account); }
+		/// <summary>
+		/// After the server: the home scene, its first frames before any reply comes (a network's delay). The home
+		/// page's layers all show for those frames (UIShouYeMgr.ResetPanel, then GuanQiaCEOMgr hides the others):
+		/// a reply read then would find the guide on the chapter map and the fight panel too.
+		/// </summary>
+		static void EnterHome(Host game)
+		{
+			Assert.True(game.EnterGame());
+			Assert.Equal("XianFu_XT", Application.loadedLevelName);
+			lock (game.Server.Requests) game.Frames(5);
+			Assert.True(game.RunUntil(() => game.HomeGuide.IsGetServerNewerStatus, 300));
+			game.Frames(5);
+		}
+
+		static void LogOutAndIn(Host game)
+		{
+			foreach (BattleManager b in Object.FindObjectsOfType(typeof(BattleManager))) b.StopBattle();
+			game.DB.F_ReSetGameNeedInfo();
+			game.DB.F_ChangeScence("login", UnderBarNew_BtnMgr.showBtn_type.ShouYe);
+			Assert.True(game.ReachLoginScreens());
+			Assert.True(game.LogIn(Account, Password));
+			game.EnterFirstServer();
+			EnterHome(game);
+		}
+
+		static bool Tap(Host game, GameObject button)
+		{
+			if (!button.activeInHierarchy || button.GetComponent<BoxCollider>() == null) return false;
+			Host.Click(button);
+			game.Frames(2);
+			return true;
+		}
+
+		static bool TapFinger(Host game, BeginnerGuideFairyMap map, int i) { return Tap(game, map.fingerPanels[i].transform.Find("Finger").gameObject); }
+
+		static Player Me(Host game) { return game.Server.World.Find(Account); }
+
+		static bool Shown(GameObject go) { return go != null && go.activeInHierarchy; }
 
 		[Fact]
-		public void Explore()
+		public void TheHomeGuideLeadsToTheFirstFightEachStepOnTheServerAndEndsWithTheFirstHelper()
 		{
-			using (GameHost.Game game = NewPlayerAtHome())
+			using (Host game = NewPlayerAtHome())
 			{
-				for (int i = 0; i < 8; i++)
-				{
-					game.Frames(1);
-					GameObject g0 = game.HomeGuide.guidePerfabs[0];
-					m_Out.WriteLine(i + " newer=" + PlayerPrefs.GetInt("newer") + " isBeginner=" + game.HomeGuide.isBeginner + " got=" + game.HomeGuide.IsGetServerNewerStatus
-						+ " g0=" + (g0 == null ? "null" : g0.activeInHierarchy.ToString()) + " guide=" + (game.HomeGuide == null ? "null" : game.HomeGuide.gameObject.activeSelf.ToString())
-						+ " panels=" + string.Join(",", System.Array.ConvertAll(game.HomeGuide.panels, p => p.activeSelf.ToString())));
-				}
+				BeginnerGuideMain guide = game.HomeGuide;
+				Assert.Equal(1, PlayerPrefs.GetInt("newer"));
+				Assert.True(Shown(guide.guidePerfabs[0]));
+				BeginnerGuideFairyMap map = guide.guidePerfabs[0].GetComponent<BeginnerGuideFairyMap>();
+				Assert.Equal("引导252", map.talkContent.text);
+
+				Assert.True(TapFinger(game, map, 0));	// chapter 1: its level list, step 3
+				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 3, 100));
+				Assert.NotNull(FairyChapterItem.chapterActivityInstance);
+				Assert.True(TapFinger(game, map, 1));	// its first level: the helpers
+				Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null, 100));
+				Assert.True(TapFinger(game, map, 2));	// the fight without a helper, step 4: the home guide is done
+				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 4 && !guide.gameObject.activeSelf, 100));
+				Assert.True(game.StoryCEO.XianFuPanel.activeSelf);
+
+				game.Server.World.AddPlayer("helper01", "张青云", 5);
+				LogOutAndIn(game);
+				guide = game.HomeGuide;
+				Assert.True(guide.gameObject.activeSelf);
+				Assert.Equal(4, PlayerPrefs.GetInt("newer"));
+				Assert.True(guide.guidePerfabs[0] == null);	// the map guide shows only at the first step
+				Host.Click(game.StoryCEO.UIShouYe.transform.Find("Button_Choice").gameObject);
+				GameObject finger2 = guide.storyGuideMgr.transform.Find("FingerPanel2").gameObject;
+				Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1) && finger2.activeSelf, 300));	// step 3 set the power-up's turn
+				Assert.Equal("引导491", game.StoryCEO.GuanQiaChoice.transform.Find("TalkBox(Clone)").GetComponentInChildren<UILabel>().text);
+				Host.Click(game.StoryMap.chapterItemDict[1].gameObject);
+				GuanQiaChoiceMgr list = FairyChapterItem.chapterActivityInstance.GetComponent<GuanQiaChoiceMgr>();
+				Assert.True(game.RunUntil(() => list.GetSonList().Count > 0, 100));
+				Assert.True(list.GetSonList()[2].activeSelf);	// the levels as the guide's step 4 has them: the first won
+				Assert.Empty(Me(game).Story.Stars);
+
+				Host.Click(list.GetSonList()[1]);
+				Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().helperObjList.Count == 1, 300));
+				Assert.True(Tap(game, FriendHelpPanel.getInstance().helperObjList[0]));	// a helper: step 5, the guide ends
+				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 5 && !guide.gameObject.activeSelf, 100));
+				Assert.Empty(Me(game).Story.HelpersUsed);	// the guide's helper is not asked of the server
+
+				LogOutAndIn(game);
+				Assert.False(game.HomeGuide.gameObject.activeSelf);
+				Assert.Equal(0, PlayerPrefs.GetInt("newer"));
+			}
+		}
+
+		[Fact]
+		public void APlayerBackAtStepThreeIsSentToThePowerUpWhoseGuideUnlocksIt()
+		{
+			using (Host game = NewPlayerAtHome(level: 2))
+			{
+				Me(game).GuideRecordedStep = 3;
+				LogOutAndIn(game);
+				BeginnerGuideMain guide = game.HomeGuide;
+				Assert.Equal(new[] { 4, 1 }, new[] { PlayerPrefs.GetInt("newer"), PlayerPrefs.GetInt("strengthen") });
+				Assert.True(guide.guidePerfabs[0] == null);
+
+				Host.Click(game.UnderBar.transform.Find("F_Click_Qianghuan").gameObject);
+				game.Frames(5);
+				BeginnerGuideGroupStrengthen power = game.PowerUpPanel.GetComponentInChildren<BeginnerGuideGroupStrengthen>();
+				Assert.NotNull(power);
+				Assert.Equal("引导492", power.npcText.text);
+				Assert.True(game.RunUntil(() => Me(game).Unlocked.Contains(1), 100));	// CONFIRM_UNLOCK featureId=1
+				Assert.Equal(0, PlayerPrefs.GetInt("newer"));
+				Assert.False(guide.isBeginner);
+				Assert.Equal(3, Me(game).GuideRecordedStep);	// the power-up guide records no step
+			}
+		}
+
+		[Fact]
+		public void APlayerAtLevelThirtySeesNoGuideWhateverItsStep()
+		{
+			using (Host game = NewPlayerAtHome(level: 30))
+			{
+				Assert.Equal(1, PlayerPrefs.GetInt("newer"));
+				Assert.False(game.HomeGuide.isBeginner);
+				Assert.False(game.HomeGuide.gameObject.activeSelf);
+				Assert.True(game.HomeGuide.guidePerfabs[0] == null);
+				Assert.Equal(0, Me(game).GuideRecordedStep);
 			}
 		}
 	}
