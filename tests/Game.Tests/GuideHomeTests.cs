@@ -15,7 +15,7 @@ namespace Game.Tests
 		/// A new account whose scene guides the world counts as taken (so the login sends it home, not to the first
 		/// fight), its home guide's step still 0, at the home scene.
 		/// </summary>
-		static Host NewPlayerAtHome(int level = 1)
+		static Host NewPlayerAtHome(int level = 1, bool powerUpFightTaken = true)
 		{
 			Host game = new Host();
 			Assert.True(game.ReachLoginScreens());
@@ -23,6 +23,7 @@ namespace Game.Tests
 			Player me = Me(game);
 			me.GuideKnown = true;
 			for (int i = 2; i < me.GuideTaken.Length; i++) me.GuideTaken[i] = true;
+			me.GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight] = powerUpFightTaken;
 			me.Level = level;
 			game.EnterFirstServer();
 			EnterHome(game);
@@ -136,6 +137,18 @@ namespace Game.Tests
 				Assert.Equal(0, PlayerPrefs.GetInt("newer"));
 				Assert.False(guide.isBeginner);
 				Assert.Equal(3, Me(game).GuideRecordedStep);	// the power-up guide records no step
+			}
+		}
+
+		[Fact]
+		public void ThePowerUpOfTheMenuBringsItsGuideToAPlayerWhoHasNotTakenTheFirstPowerUpFight()
+		{
+			using (Host game = NewPlayerAtHome(level: 2, powerUpFightTaken: false))
+			{
+				Assert.True(Tap(game, game.HomeScroll.ScrollItemMenu.transform.Find("Slot7/Click_QIangHua").gameObject));
+				Assert.Single(game.PowerUpPanel.GetComponentsInChildren<BeginnerGuideGroupStrengthen>());
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight] && Me(game).Unlocked.Contains(1), 100));
+				Assert.Equal(1, PlayerPrefs.GetInt("newer"));	// the home guide goes on
 			}
 		}
 
