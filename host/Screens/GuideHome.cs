@@ -13,6 +13,8 @@
 //   guidePerfabs[4] the talk box with its "LablePanel", copied onto the chapter map (the power-up's first line);
 //   guidePerfabs[5] the prefab of the power-up guide (BeginnerGuideGroup(Strengthen)), put on the power-up panel.
 // The fight panel also holds GuideBossSkillWarn, the warning when the boss of chapter 1's fifth level comes.
+// The guide sits beside the panels, not inside the ShouYe panel, which UIShouYeMgr.ResetPanel shows
+// with all it holds (SetActiveRecursively).
 using UnityEngine;
 
 namespace GameHost
