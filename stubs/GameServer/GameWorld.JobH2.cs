@@ -190,6 +190,8 @@ namespace GameServerStandIn
 			for (int id = 415; id <= 439; id++) Text(c, id, "引导" + id + (id == 416 || id == 425 || id == 431 ? "：{0}" : ""));
 			// The first fight's level (FirstPowerUpFightUIManager reads its config at step eighteen and asks its reward): in no chapter of the map (bigID 0).
 			Exec(c, "INSERT INTO childObstacleDB VALUES (" + GameWorld.GuideRewardLevel + ", '第一战', 1, '-1', '-1', 0, 1000, '1', '900002', 0, '80001,100,80001,0', 900002, 0, '', '80002,100,80002,0', 0, 0, 0, 0, 0, 0, 0, 1)");
+			// The home guide's lines: the chapter map's talk (252), the power-up talks (491, 492), the host's talks before the first fights (493-496).
+			foreach (int id in new[] { 252, 491, 492, 493, 494, 495, 496 }) Text(c, id, "引导" + id);
 		}
 	}
 }
