@@ -29,24 +29,6 @@ namespace GameHost
 			return b;
 		}
 
-		/// <summary>The text tip (BeginnerGuide_TipsManager2 with its fading and the guide's skip button).</summary>
-		static BeginnerGuide_TipsManager2 GuideCrusadeTips2(GameObject parent, GameObject anchor, GameObject gestures)
-		{
-			GameObject tips2 = Child(parent, "Tips2");
-			BeginnerGuide_TipsManager2 tips = tips2.AddComponent<BeginnerGuide_TipsManager2>();
-			tips.n_Lable = Text(tips2, "Label");
-			TipsManager2_AlphaChangeManager alpha = tips2.AddComponent<TipsManager2_AlphaChangeManager>();
-			alpha.n_BGSprite = Widget<UISprite>(tips2, "BG");
-			alpha.n_LableSprite = tips.n_Lable;
-			FirstCrusade_SkipButtonManager skip;
-			alpha.n_ButtonSprite = JobH2Kit.Tap(tips2, "Skip", out skip).AddComponent<UISprite>();
-			TipsManager2 fade = tips2.AddComponent<TipsManager2>();
-			fade.n_FingerGesturesPrefab = gestures;
-			fade.n_FingerGesturesParent = anchor;
-			fade.n_TipsManagerAlphaChangeManager = alpha;
-			return tips;
-		}
-
 		/// <summary>The first crusade: the crusade button (step one), the list that opens (two), the first opponent (three), its Fight (four); the fight's result (five) takes the player home (six).</summary>
 		void Build_FirstCrusade()
 		{
@@ -68,29 +50,10 @@ namespace GameHost
 			GameObject root = Panel(anchor, "TaofaPanel");
 			GameObject choose = Child(root, "Choose");
 			GameObject crusade = Child(root, "Crusade");
-			CrusadeAnimManager anim = choose.AddComponent<CrusadeAnimManager>();
-			anim.BtnTaoFa = Child(choose, "BtnTaoFa");
-			anim.BtnTaoFa.AddComponent<UISprite>();
-			anim.BtnTaoFa.AddComponent<BoxCollider>();
-			anim.BtnTaoFa.AddComponent<ChangeSize_cAnim>().CrusadeAnimManager = choose;
-			UIPanelSwitcherButton toCrusade = anim.BtnTaoFa.AddComponent<UIPanelSwitcherButton>();
-			toCrusade.hidePanels = new[] { choose };
-			toCrusade.showPanels = new[] { crusade };
-			anim.BtnDuoBao = Child(choose, "BtnDuoBao");
-			anim.BtnDuoBao.AddComponent<ChangeSize_cAnim>().CrusadeAnimManager = choose;
-			Child(anim.BtnDuoBao, "Label").AddComponent<UISlicedSprite>();
-			anim.SprHui = Child(choose, "SprHui");
-			anim.SprHui.AddComponent<UIFilledSprite>();
-			ChangeTransparent_cAnim hui = anim.SprHui.AddComponent<ChangeTransparent_cAnim>();
-			hui.CrusadeAnimManager = choose;
-			hui.Label_L_Obj = m.n_LableL = Label(choose, "LabelTaoFa");
-			hui.Label_R_Obj = m.n_LableR = Label(choose, "LabelDuoBao");
-			anim.SprBgCloud = Child(choose, "SprBgCloud");
-			anim.SprBgCloud.AddComponent<ChangeSclXorY_cAnim>().CrusadeAnimManager = choose;
-			anim.SprBgInk = Child(choose, "SprBgInk");
-			ChangeSclXorY_cAnim ink = anim.SprBgInk.AddComponent<ChangeSclXorY_cAnim>();
-			ink.CrusadeAnimManager = choose;
-			ink.b_ChangeIfScl_X = true;
+			CrusadeAnimManager anim = CrusadeChoice(choose, crusade);
+			ChangeTransparent_cAnim hui = anim.SprHui.GetComponent<ChangeTransparent_cAnim>();
+			m.n_LableL = hui.Label_L_Obj;
+			m.n_LableR = hui.Label_R_Obj;
 
 			// The list: step two starts itself once the list shows; the first seat is step three, the details' Fight step four.
 			GameObject fight = FightPrefab();
@@ -109,7 +72,10 @@ namespace GameHost
 			p.n_FingerAnimationManager = JobH2Finger(panel, 4);
 			p.n_TipsCoverManager = JobH2TipsCover(panel, 4);
 			p.n_TipsManager = Widget<BeginnerGuide_TipsManager>(panel, "Tips");
-			p.n_TipsManager2 = GuideCrusadeTips2(panel, anchor, gestures);
+			GameObject skip;
+			p.n_TipsManager2 = GuideTips2(panel, gestures, anchor, out skip);
+			skip.AddComponent<BoxCollider>();
+			skip.AddComponent<FirstCrusade_SkipButtonManager>();
 			p.n_CrusadeAnimManager = anim;
 			p.n_FirstCursade_DetailUIManager = list.ProInfo.gameObject.AddComponent<FirstCursade_DetailUIManager>();
 			m.n_FirstCursadePanel = panel;

@@ -11,7 +11,7 @@ namespace GameHost
 	public sealed partial class Game
 	{
 		//--------------------------------------------------------------- the first challenge level
-		/// <summary>The tip of the challenge guide (BeginnerGuide_TipsManager2 with its fade) and the button on it.</summary>
+		/// <summary>The text tip of a guide (BeginnerGuide_TipsManager2 with its fade) and the button on it.</summary>
 		static BeginnerGuide_TipsManager2 GuideTips2(GameObject parent, GameObject gestures, GameObject anchor, out GameObject button)
 		{
 			GameObject tips2 = Child(parent, "Tips2");

@@ -14,25 +14,17 @@ namespace GameHost
 {
 	public sealed partial class Game
 	{
-		/// <summary>The home scene's Taofa panel: the crusade/treasure choice, then the crusade list.</summary>
-		MonoBehaviour HomePanel_Taofa(GameObject parent)
+		/// <summary>The crusade/treasure choice (CrusadeAnimManager and its animations), whose crusade button shows the crusade panel.</summary>
+		static CrusadeAnimManager CrusadeChoice(GameObject choose, GameObject crusade)
 		{
-			GameObject root = Panel(parent, "TaofaPanel");
-			TaoFaPanelManager panels = root.AddComponent<TaoFaPanelManager>();
-			root.AddComponent<CursadeCtrlManager>();
-
-			GameObject choose = Child(root, "Choose");
-			GameObject crusade = Child(root, "Crusade");
 			CrusadeAnimManager anim = choose.AddComponent<CrusadeAnimManager>();
 			anim.BtnTaoFa = Child(choose, "BtnTaoFa");
 			anim.BtnTaoFa.AddComponent<UISprite>();
+			anim.BtnTaoFa.AddComponent<BoxCollider>();
 			anim.BtnTaoFa.AddComponent<ChangeSize_cAnim>().CrusadeAnimManager = choose;
 			UIPanelSwitcherButton toCrusade = anim.BtnTaoFa.AddComponent<UIPanelSwitcherButton>();
 			toCrusade.hidePanels = new[] { choose };
 			toCrusade.showPanels = new[] { crusade };
-			UIButtonMessage refresh = anim.BtnTaoFa.AddComponent<UIButtonMessage>();
-			refresh.target = crusade;
-			refresh.functionName = "F_clickTheRefresh";
 			anim.BtnDuoBao = Child(choose, "BtnDuoBao");
 			anim.BtnDuoBao.AddComponent<ChangeSize_cAnim>().CrusadeAnimManager = choose;
 			Child(anim.BtnDuoBao, "Label").AddComponent<UISlicedSprite>();
@@ -48,6 +40,22 @@ namespace GameHost
 			ChangeSclXorY_cAnim ink = anim.SprBgInk.AddComponent<ChangeSclXorY_cAnim>();
 			ink.CrusadeAnimManager = choose;
 			ink.b_ChangeIfScl_X = true;
+			return anim;
+		}
+
+		/// <summary>The home scene's Taofa panel: the crusade/treasure choice, then the crusade list.</summary>
+		MonoBehaviour HomePanel_Taofa(GameObject parent)
+		{
+			GameObject root = Panel(parent, "TaofaPanel");
+			TaoFaPanelManager panels = root.AddComponent<TaoFaPanelManager>();
+			root.AddComponent<CursadeCtrlManager>();
+
+			GameObject choose = Child(root, "Choose");
+			GameObject crusade = Child(root, "Crusade");
+			CrusadeAnimManager anim = CrusadeChoice(choose, crusade);
+			UIButtonMessage refresh = anim.BtnTaoFa.AddComponent<UIButtonMessage>();
+			refresh.target = crusade;
+			refresh.functionName = "F_clickTheRefresh";
 
 			Label(crusade, "Atk").AddComponent<CrusadeAtkAndDef_Lab>().m_ItemTybe = CrusadeAtkAndDef_Lab.ItemTybe.Atk;
 			Label(crusade, "Def").AddComponent<CrusadeAtkAndDef_Lab>().m_ItemTybe = CrusadeAtkAndDef_Lab.ItemTybe.Def;

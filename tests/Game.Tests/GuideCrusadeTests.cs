@@ -38,13 +38,7 @@ namespace Game.Tests
 			game.Frames(2);
 		}
 
-		static bool Tap(GameHost.Game game, GameObject button)
-		{
-			if (!button.activeInHierarchy || button.GetComponent<BoxCollider>() == null) return false;
-			GameHost.Game.Click(button);
-			game.Frames(2);
-			return true;
-		}
+		static bool Tap(GameHost.Game game, GameObject button) { return GuidePlayer.Tap(game, button); }
 
 		static FirstCursade_PanelManager Guide() { return Object.FindObjectOfType<FirstCursade_PanelManager>(); }
 

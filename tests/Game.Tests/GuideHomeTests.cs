@@ -26,18 +26,18 @@ namespace Game.Tests
 			me.GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight] = powerUpFightTaken;
 			me.Level = level;
 			game.EnterFirstServer();
-			EnterHome(game);
+			Assert.True(game.EnterGame());
+			AtHome(game);
 			return game;
 		}
 
 		/// <summary>
-		/// After the server: the home scene, its first frames before any reply comes (a network's delay). The home
+		/// After the login: the home scene, its first frames before any reply comes (a network's delay). The home
 		/// page's layers all show for those frames (UIShouYeMgr.ResetPanel, then GuanQiaCEOMgr hides the others):
 		/// a reply read then would find the guide on the chapter map and the fight panel too.
 		/// </summary>
-		static void EnterHome(Host game)
+		static void AtHome(Host game)
 		{
-			Assert.True(game.EnterGame());
 			Assert.Equal("XianFu_XT", Application.loadedLevelName);
 			lock (game.Server.Requests) game.Frames(5);
 			Assert.True(game.RunUntil(() => game.HomeGuide.IsGetServerNewerStatus, 300));
@@ -47,21 +47,11 @@ namespace Game.Tests
 		static void LogOutAndIn(Host game)
 		{
 			foreach (BattleManager b in Object.FindObjectsOfType(typeof(BattleManager))) b.StopBattle();
-			game.DB.F_ReSetGameNeedInfo();
-			game.DB.F_ChangeScence("login", UnderBarNew_BtnMgr.showBtn_type.ShouYe);
-			Assert.True(game.ReachLoginScreens());
-			Assert.True(game.LogIn(Account, Password));
-			game.EnterFirstServer();
-			EnterHome(game);
+			GuidePlayer.LogOutAndIn(game, Account, Password);
+			AtHome(game);
 		}
 
-		static bool Tap(Host game, GameObject button)
-		{
-			if (!button.activeInHierarchy || button.GetComponent<BoxCollider>() == null) return false;
-			Host.Click(button);
-			game.Frames(2);
-			return true;
-		}
+		static bool Tap(Host game, GameObject button) { return GuidePlayer.Tap(game, button); }
 
 		static bool TapFinger(Host game, BeginnerGuideFairyMap map, int i) { return Tap(game, map.fingerPanels[i].transform.Find("Finger").gameObject); }
 

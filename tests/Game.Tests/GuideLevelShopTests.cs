@@ -23,29 +23,15 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>Logs out as the settings' account button does (back to the login scene) and logs in again.</summary>
 		static void LogOutAndIn(GameHost.Game game)
 		{
-			game.DB.F_ReSetGameNeedInfo();
-			game.DB.F_ChangeScence("login", UnderBarNew_BtnMgr.showBtn_type.ShouYe);
-			Assert.True(game.ReachLoginScreens());
-			Assert.True(game.LogIn(Account, Password));
-			game.EnterFirstServer();
-			Assert.True(game.EnterGame());
+			GuidePlayer.LogOutAndIn(game, Account, Password);
 			game.Frames(30);
 		}
 
 		static Player Me(GameHost.Game game) { return game.Server.World.Find(Account); }
 
-		/// <summary>A tap reaches a button only where NGUI's ray finds it: active, with an enabled collider.</summary>
-		static bool Tap(GameHost.Game game, GameObject button)
-		{
-			BoxCollider c = button.GetComponent<BoxCollider>();
-			if (!button.activeInHierarchy || c == null || !c.enabled) return false;
-			GameHost.Game.Click(button);
-			game.Frames(2);
-			return true;
-		}
+		static bool Tap(GameHost.Game game, GameObject button) { return GuidePlayer.Tap(game, button); }
 
 		static bool Reach(GameHost.Game game, string scene) { return game.RunUntil(() => Application.loadedLevelName == scene, 300); }
 

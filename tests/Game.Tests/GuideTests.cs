@@ -24,29 +24,13 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>Logs out as the settings' account button does (back to the login scene) and logs in again.</summary>
 		static void LogOutAndIn(GameHost.Game game)
 		{
-			game.DB.F_ReSetGameNeedInfo();
-			game.DB.F_ChangeScence("login", UnderBarNew_BtnMgr.showBtn_type.ShouYe);
-			Assert.True(game.ReachLoginScreens());
-			Assert.True(game.LogIn(Account, Password));
-			game.EnterFirstServer();
-			Assert.True(game.EnterGame());
+			GuidePlayer.LogOutAndIn(game, Account, Password);
 			game.Frames(5);
 		}
 
-		/// <summary>A tap reaches a button only where NGUI's ray finds it: active, with a collider. NGUI sends it OnPress (down, up), then OnClick.</summary>
-		static bool Tap(GameHost.Game game, GameObject button)
-		{
-			game.Frames(1);
-			if (!button.activeInHierarchy || button.GetComponent<BoxCollider>() == null) return false;
-			button.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-			button.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-			GameHost.Game.Click(button);
-			game.Frames(2);
-			return true;
-		}
+		static bool Tap(GameHost.Game game, GameObject button) { return GuidePlayer.Tap(game, button); }
 
 		static Player Me(GameHost.Game game) { return game.Server.World.Find(Account); }
 

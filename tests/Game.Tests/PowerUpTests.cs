@@ -44,6 +44,8 @@ namespace Game.Tests
 			PUR_ListPanel_PowerUpCellManager cell = Cells<PUR_ListPanel_PowerUpCellManager>(game).First(c => Name(c.Lab_name) == name);
 			G.Click(cell.transform.Find("UseButton").gameObject);
 			game.Frames(2);
+			Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0, 300));	// the choice's replies read, as a player waits for them
+			game.Frames(2);
 		}
 
 		/// <summary>The material button; the material cells listed, by name.</summary>
