@@ -55,6 +55,19 @@ namespace Game.Tests
 
 		static bool TapFinger(Host game, BeginnerGuideFairyMap map, int i) { return Tap(game, map.fingerPanels[i].transform.Find("Finger").gameObject); }
 
+		/// <summary>Frames with real pauses, for what the game times in real seconds (DelayDo).</summary>
+		static bool Within(Host game, System.Func<bool> done, double seconds = 4)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (!done())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds) return false;
+				game.Frames(1);
+				System.Threading.Thread.Sleep(5);
+			}
+			return true;
+		}
+
 		static Player Me(Host game) { return game.Server.World.Find(Account); }
 
 		static bool Shown(GameObject go) { return go != null && go.activeInHierarchy; }
@@ -113,6 +126,8 @@ namespace Game.Tests
 			using (Host game = NewPlayerAtHome(level: 2))
 			{
 				Me(game).GuideRecordedStep = 3;
+				game.Server.World.AddCard(Me(game), GameWorld.GuideMaterialCard);
+				game.Server.World.AddCard(Me(game), GameWorld.GuideMaterialCard);
 				LogOutAndIn(game);
 				BeginnerGuideMain guide = game.HomeGuide;
 				Assert.Equal(new[] { 4, 1 }, new[] { PlayerPrefs.GetInt("newer"), PlayerPrefs.GetInt("strengthen") });
@@ -127,6 +142,27 @@ namespace Game.Tests
 				Assert.Equal(0, PlayerPrefs.GetInt("newer"));
 				Assert.False(guide.isBeginner);
 				Assert.Equal(3, Me(game).GuideRecordedStep);	// the power-up guide records no step
+
+				// Its taps, each where the one before leaves its finger: the captain, the list's first card, the materials, two
+				// of them, the list's OK, power up; then its talk, the last finger, which closes the level-up alert.
+				Card captain = Me(game).Cards.Find(c => c.Slot == 1);
+				for (int i = 0; i < 7; i++)
+				{
+					Assert.True(Tap(game, power.fingerPanels[i].transform.Find("Finger").gameObject));
+					Assert.True(game.RunUntil(() => i == 6 || Shown(power.fingerPanels[i + 1]), 30));
+					game.Frames(10);	// the list's or the power-up's reply
+				}
+				Assert.True(game.RunUntil(() => captain.Level == 3 && Me(game).Cards.Count == 1, 100));	// both materials fed
+				Assert.True(Within(game, () => Shown(power.talkBox)));	// two seconds after power up
+				GameObject alert = GameObject.Find("Alert_Qiang2Hua4HumanLvUp");
+				Assert.True(alert != null);
+				Assert.True(Tap(game, power.talkBox.transform.Find("Ok").gameObject));
+				Assert.True(Tap(game, power.fingerPanels[7].transform.Find("Finger").gameObject));
+				Assert.True(Shown(power.fingerPanels[8]));
+				Assert.True(alert == null);
+				Host.Click(game.UnderBar.transform.Find("F_Click_XianFuBtn").gameObject);	// leaving the power-up ends its guide
+				game.Frames(3);
+				Assert.True(power == null);
 			}
 		}
 

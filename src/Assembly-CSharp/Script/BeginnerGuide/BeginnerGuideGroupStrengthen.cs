@@ -146,7 +146,7 @@ public class BeginnerGuideGroupStrengthen : MonoBehaviour {
 		index++;
 		if(alert)
 		{
-			alert.SendMessage("OnClick_Close", SendMessageOptions.DontRequireReceiver);
+			alert.SendMessage("OnClick_close", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
