@@ -61,6 +61,12 @@ namespace GameHost
 			HomeScroll.ScrollItemMenu.AddComponent<UIDraggablePanelRester>();
 			guide.AddComponent<ServerNewerStatusHandle>();
 
+			GameObject items = ((GameObject)Resources.Load("GuanqiaOhter/PropSelectDlg_Prefab")).GetComponent<PropSelectDlg>().m_ItemParentObj;
+			items.AddComponent<UIPanel>();
+			items.AddComponent<UIDraggablePanel>();	// the props list's clipped, draggable panel, as the props guide holds it still
+			Top_UI_Mgr top = StoryCEO.XianFuPanel.GetComponentsInChildren<Top_UI_Mgr>(true)[0];
+			Child(top.m_palyer_hp_bar.gameObject, "GuideShine").AddComponent<UISprite>().enabled = false;	// what the first fight's HP tip lights
+
 			GameObject warn = Child(StoryCEO.XianFuPanel, "GuideBossSkillWarn");
 			GameObject box = Child(warn, "TipBox");
 			Widget<UISprite>(box, "Bg");

@@ -432,6 +432,7 @@ namespace UnityEngine
 				{
 					if (f.Name == "m_GameObject" || f.Name == "m_Awoken" || f.Name == "m_Started" || f.Name.StartsWith("<m_Run")) continue;	// a copy's scripts are new: they wake and start
 					object v = f.GetValue(src);
+					if (v is IDictionary) continue;	// never serialized: a copy keeps what its own initializer made
 					f.SetValue(dst, Remap(v, map));
 				}
 			}

@@ -120,6 +120,74 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>
+		/// The fight panel's guides, which the guide shows by its client step ("newer"): 2 the talk before the fight, 3 the
+		/// props guide. No tap in the client records the server steps 1 and 2 that give them at login (the map guide records
+		/// 3 and 4, which read back as "newer" 4): a player the server has at those steps. The talk starts the fight; the
+		/// monster finger, the HP and boss tips and the win's step (RefreshEnemy_ByGuanQia.PlayLevelSuccess: "newer" 3,
+		/// step 5) belong to the monster waves, and a level now plays BattleManager's battle: none comes. The props guide is
+		/// recorded on the device only ("propguider"): back at step 2, the player does not see it again.
+		/// </summary>
+		[Fact]
+		public void TheFirstFightsTalkStartsTheFightAndThePropsGuideShowsOnce()
+		{
+			using (Host game = NewPlayerAtHome())
+			{
+				Me(game).GuideRecordedStep = 1;
+				LogOutAndIn(game);
+				BeginnerGuideMain guide = game.HomeGuide;
+				Assert.Equal(2, PlayerPrefs.GetInt("newer"));
+				GameObject talk = guide.guidePerfabs[2];
+				StartFirstLevel(game);
+				Assert.True(game.RunUntil(() => Shown(talk), 100));
+				Assert.Null(Object.FindObjectOfType(typeof(PropSelectDlg)));	// hidden under the talk
+				Assert.Equal("引导493", talk.GetComponent<BeginnerGuideTalk>().content.text);
+				Assert.True(Tap(game, talk.transform.Find("Next").gameObject));
+				Assert.Equal("引导494", talk.GetComponent<BeginnerGuideTalk>().content.text);
+				Assert.True(Tap(game, talk.transform.Find("Next").gameObject));
+				Assert.False(Shown(talk));
+				Assert.True(game.RunUntil(() => Me(game).Story.Stars.ContainsKey(1), 5000));	// the fight started and won
+				Assert.Null(GameObject.Find("FingerAnimation(Clone)"));	// no monster to point at
+				Assert.Equal(2, PlayerPrefs.GetInt("newer"));
+				Assert.Equal(1, Me(game).GuideRecordedStep);
+
+				Me(game).GuideRecordedStep = 2;
+				LogOutAndIn(game);
+				guide = game.HomeGuide;
+				Assert.Equal(3, PlayerPrefs.GetInt("newer"));
+				StartFirstLevel(game);
+				BeginnerGuideGroupProp prop = null;
+				Assert.True(game.RunUntil(() => (prop = guide.panels[2].GetComponentInChildren<BeginnerGuideGroupProp>()) != null, 100));
+				Assert.Equal("引导495", prop.npcText.text);
+				Assert.True(Tap(game, prop.coverPanels[0].transform.Find("Prop").gameObject));	// the skill prop
+				Assert.Equal("引导496", prop.npcText.text);
+				Assert.True(Tap(game, prop.coverPanels[1].transform.Find("Begin").gameObject));	// the fight starts
+				Assert.False(prop.npcText.transform.parent.parent.gameObject.activeSelf);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ResultUIMgr)) != null, 5000));
+				Assert.False(prop.skillFinger.activeSelf);	// it waits for the level's dialogue, which level 1 has not
+
+				LogOutAndIn(game);	// the server still at step 2: only the device remembers the props guide
+				Assert.Equal(3, PlayerPrefs.GetInt("newer"));
+				StartFirstLevel(game);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PropSelectDlg)) != null, 100));
+				game.Frames(5);
+				Assert.Null(game.HomeGuide.panels[2].GetComponentInChildren<BeginnerGuideGroupProp>());
+			}
+		}
+
+		/// <summary>From the story's home: the map (Button_Choice), chapter 1, its first level, then its fight without a helper.</summary>
+		static void StartFirstLevel(Host game)
+		{
+			Host.Click(game.StoryCEO.UIShouYe.transform.Find("Button_Choice").gameObject);
+			Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1), 300));
+			Host.Click(game.StoryMap.chapterItemDict[1].gameObject);
+			GuanQiaChoiceMgr list = FairyChapterItem.chapterActivityInstance.GetComponent<GuanQiaChoiceMgr>();
+			Assert.True(game.RunUntil(() => list.GetSonList().ContainsKey(1), 100));
+			Host.Click(list.GetSonList()[1]);
+			Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().gameObject.activeInHierarchy, 300));
+			Assert.True(Tap(game, FriendHelpPanel.getInstance().transform.Find("StartFight").gameObject));
+		}
+
 		[Fact]
 		public void APlayerBackAtStepThreeIsSentToThePowerUpWhoseGuideUnlocksIt()
 		{
