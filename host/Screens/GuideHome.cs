@@ -53,7 +53,6 @@ namespace GameHost
 			Text(Child(talk, "LablePanel"), "Label");
 			main.guidePerfabs[4] = Prefab(talk);
 			main.guidePerfabs[5] = StrengthenGuidePrefab();
-			PowerUpPanel.transform.Find("ListPanelManager/TopBar").name = "ButtonPanel";	// the list's bar, as the power-up guide finds it
 
 			main.fingerPre = FingerPrefab("FingerAnimation");
 			main.fingerHSPrefab = FingerPrefab("FingerHS");

@@ -70,7 +70,7 @@ namespace GameHost
 			m.n_PUR_ListPanel_SortButtonManager = list.AddComponent<PUR_ListPanel_SortButtonManager>();
 			m.n_PUR_ListPanel_SortButtonManager.n_PUR_Manager = m;
 
-			GameObject top = Child(list, "TopBar");
+			GameObject top = Child(list, "ButtonPanel");	// the name the power-up guide finds it by (BeginnerGuideGroupStrengthen)
 			PUR_ListPanel_TopBarUIButtonManager topButtons = m.n_PUR_ListPanel_TopBarUIButtonManager = top.AddComponent<PUR_ListPanel_TopBarUIButtonManager>();
 			PUR_ListPanel_TopBarUI_MakeSureButton sure = JobFParts.Button<PUR_ListPanel_TopBarUI_MakeSureButton>(top, "MakeSureButton");
 			PUR_ListPanel_TopBarUI_CancelButton cancel = JobFParts.Button<PUR_ListPanel_TopBarUI_CancelButton>(top, "CancelButton");

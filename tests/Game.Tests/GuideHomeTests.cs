@@ -218,7 +218,8 @@ namespace Game.Tests
 				{
 					Assert.True(Tap(game, power.fingerPanels[i].transform.Find("Finger").gameObject));
 					Assert.True(game.RunUntil(() => i == 6 || Shown(power.fingerPanels[i + 1]), 30));
-					game.Frames(10);	// the list's or the power-up's reply
+					Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0, 300));	// the list's or the power-up's reply
+					game.Frames(2);
 				}
 				Assert.True(game.RunUntil(() => captain.Level == 3 && Me(game).Cards.Count == 1, 100));	// both materials fed
 				Assert.True(Within(game, () => Shown(power.talkBox)));	// two seconds after power up
