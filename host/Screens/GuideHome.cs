@@ -57,6 +57,7 @@ namespace GameHost
 			main.fingerPre = FingerPrefab("FingerAnimation");
 			main.fingerHSPrefab = FingerPrefab("FingerHS");
 			main.tipPre = TipPrefab("GuideTip");
+			main.BeginnerGuideTreasure = TreasureGuidePrefab();
 			HomeScroll.ScrollItemMenu.AddComponent<UIDraggablePanelRester>();
 			guide.AddComponent<ServerNewerStatusHandle>();
 

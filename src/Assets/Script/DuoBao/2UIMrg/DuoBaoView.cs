@@ -13,6 +13,7 @@ public class DuoBaoView : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+		ViewInit();
 	}
 	
 	// Update is called once per frame
