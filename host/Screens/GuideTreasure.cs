@@ -18,10 +18,9 @@ namespace GameHost
 {
 	public sealed partial class Game
 	{
-		/// <summary>The treasure guide's prefab; the treasure panel it goes on gets its tag and the guide's helper.</summary>
+		/// <summary>The treasure guide's prefab (the treasure panel it goes on: TreasureGuidePanel).</summary>
 		static GameObject TreasureGuidePrefab()
 		{
-			TreasureGuidePanel();
 			GameObject root = PrefabRoot("BeginnerGuideTreasure");
 			BeginnerGuideGroupTreasure g = root.AddComponent<BeginnerGuideGroupTreasure>();
 			g.talkBox = Child(root, "TalkBox");
@@ -43,10 +42,8 @@ namespace GameHost
 		}
 
 		/// <summary>The treasure panel as the guide finds it: tagged "DuoBaoPanel", with BeginnerGuideTreasureHelper.</summary>
-		static void TreasureGuidePanel()
+		static void TreasureGuidePanel(GameObject panel)
 		{
-			GameObject panel = (GameObject)Resources.Load("allPanel/DuobaoPanel");
-			if (panel == null || panel.GetComponent<BeginnerGuideTreasureHelper>() != null) return;
 			panel.tag = "DuoBaoPanel";
 			BeginnerGuideTreasureHelper helper = panel.AddComponent<BeginnerGuideTreasureHelper>();
 			DuoBaoAllView all = panel.GetComponent<DuoBaoAllView>();

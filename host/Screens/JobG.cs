@@ -378,6 +378,7 @@ namespace GameHost
 			back.hidePanels = new[] { all.panel_ChooseOpp };
 			back.showPanels = new[] { all.panel_Main };
 			all.panel_ChooseOpp.SetActive(false);
+			TreasureGuidePanel(root);
 			Resources.Register("allPanel/DuobaoPanel", Resources.AsPrefab(root));
 			Resources.Register("AlertPrefab/Shou1Qu3Sucess", SynthesisPrefab());
 		}
