@@ -16,12 +16,7 @@ namespace Game.Tests
 		static GameHost.Game NewToTheCrusade()
 		{
 			GameHost.Game game = new GameHost.Game();
-			Assert.True(game.ReachLoginScreens());
-			Assert.True(game.SignUp(Account, Password));
-			Player me = Me(game);
-			me.GuideKnown = true;
-			for (int i = 2; i < me.GuideTaken.Length; i++) me.GuideTaken[i] = i != Cursade;
-			me.GuideRecordedStep = 5;
+			GuidePlayer.SignUpNewTo(game, Account, Password, LoginDB.GameGuideType.Cursade, 5);
 			game.EnterFirstServer();
 			Assert.True(game.EnterGame());
 			game.Frames(30);

@@ -18,13 +18,7 @@ namespace Game.Tests
 		static Host NewPlayerAtHome(int level = 1, bool powerUpFightTaken = true)
 		{
 			Host game = new Host();
-			Assert.True(game.ReachLoginScreens());
-			Assert.True(game.SignUp(Account, Password));
-			Player me = Me(game);
-			me.GuideKnown = true;
-			for (int i = 2; i < me.GuideTaken.Length; i++) me.GuideTaken[i] = true;
-			me.GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight] = powerUpFightTaken;
-			me.Level = level;
+			GuidePlayer.SignUpNewTo(game, Account, Password, powerUpFightTaken ? LoginDB.GameGuideType.Null : LoginDB.GameGuideType.PowerUpFight, 0).Level = level;
 			game.EnterFirstServer();
 			Assert.True(game.EnterGame());
 			AtHome(game);

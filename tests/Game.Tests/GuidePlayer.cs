@@ -1,3 +1,4 @@
+using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,18 @@ namespace Game.Tests
 			GameHost.Game.Click(button);
 			game.Frames(2);
 			return true;
+		}
+
+		/// <summary>Signs up a new account that the world counts as having taken every guide scene but the one given, its home guide at the step given.</summary>
+		public static Player SignUpNewTo(GameHost.Game game, string account, string password, LoginDB.GameGuideType guide, int homeStep)
+		{
+			Assert.True(game.ReachLoginScreens());
+			Assert.True(game.SignUp(account, password));
+			Player me = game.Server.World.Find(account);
+			me.GuideKnown = true;
+			for (int i = 2; i < me.GuideTaken.Length; i++) me.GuideTaken[i] = i != (int)guide;
+			me.GuideRecordedStep = homeStep;
+			return me;
 		}
 
 		/// <summary>Logs out as the settings' account button does (back to the login scene) and logs in again, up to the scene the login sends the player to.</summary>

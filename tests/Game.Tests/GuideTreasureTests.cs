@@ -15,12 +15,7 @@ namespace Game.Tests
 		static GameHost.Game NewToTheTreasure(int level)
 		{
 			GameHost.Game game = new GameHost.Game();
-			Assert.True(game.ReachLoginScreens());
-			Assert.True(game.SignUp(Account, Password));
-			Player me = Me(game);
-			me.GuideKnown = true;
-			for (int i = 2; i < me.GuideTaken.Length; i++) me.GuideTaken[i] = i != Duobao;
-			me.GuideRecordedStep = 5;
+			Player me = GuidePlayer.SignUpNewTo(game, Account, Password, LoginDB.GameGuideType.Duobao, 5);
 			// The treasure opens at level 10 (feature 7): the features before it are confirmed, the treasure is still to be.
 			me.Level = level;
 			for (int f = 1; f < 7; f++) me.Unlocked.Add(f);
