@@ -89,8 +89,8 @@ namespace Game.Tests
 				AlertHumanLvUp alert = (AlertHumanLvUp)Object.FindObjectOfType(typeof(AlertHumanLvUp));
 				Assert.Equal("1", alert.Lab_oldLv.text);
 				Assert.Equal(main.Level.ToString(), alert.Lab_newLv.text);
-				// levels 1 and 2 take 20 and 40 exp: what is left at the new level makes up the exp gained
-				int gained = (main.Level > 2 ? 60 : main.Level > 1 ? 20 : 0) + main.Exp;
+				// level n takes 20n exp: the levels passed and what is left at the new level make up the exp gained
+				int gained = 10 * main.Level * (main.Level - 1) + main.Exp;
 				Assert.InRange(gained, 90, 120);
 				Assert.Equal(new[] { 60127, Main3Star }, p.Cards.Select(c => c.Id).OrderBy(i => i).ToArray());
 				Assert.Equal(400, p.Gold);
