@@ -17,10 +17,7 @@ namespace Game.Tests
 		{
 			GameHost.Game game = new GameHost.Game();
 			GuidePlayer.SignUpNewTo(game, Account, Password, LoginDB.GameGuideType.Cursade, 5);
-			game.EnterFirstServer();
-			Assert.True(game.EnterGame());
-			game.Frames(30);
-			Assert.Equal("XianFu_XT", Application.loadedLevelName);
+			GuidePlayer.EnterHome(game);
 			return game;
 		}
 

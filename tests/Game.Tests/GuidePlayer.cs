@@ -32,6 +32,15 @@ namespace Game.Tests
 			return me;
 		}
 
+		/// <summary>Enters the first server with the account signed up, to the home scene.</summary>
+		public static void EnterHome(GameHost.Game game)
+		{
+			game.EnterFirstServer();
+			Assert.True(game.EnterGame());
+			game.Frames(30);
+			Assert.Equal("XianFu_XT", Application.loadedLevelName);
+		}
+
 		/// <summary>Logs out as the settings' account button does (back to the login scene) and logs in again, up to the scene the login sends the player to.</summary>
 		public static void LogOutAndIn(GameHost.Game game, string account, string password)
 		{

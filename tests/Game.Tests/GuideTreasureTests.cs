@@ -19,10 +19,7 @@ namespace Game.Tests
 			// The treasure opens at level 10 (feature 7): the features before it are confirmed, the treasure is still to be.
 			me.Level = level;
 			for (int f = 1; f < 7; f++) me.Unlocked.Add(f);
-			game.EnterFirstServer();
-			Assert.True(game.EnterGame());
-			game.Frames(30);
-			Assert.Equal("XianFu_XT", Application.loadedLevelName);
+			GuidePlayer.EnterHome(game);
 			return game;
 		}
 
