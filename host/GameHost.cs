@@ -129,6 +129,12 @@ namespace GameHost
 			return go;
 		}
 
+		/// <summary>A prefab being built: an asset from the start, so that nothing in it wakes before it is instantiated.</summary>
+		public static GameObject Asset(string name)
+		{
+			return Resources.AsPrefab(new GameObject(name));
+		}
+
 		/// <summary>Makes the tree built under PrefabRoot a prefab, active as the editor saves it.</summary>
 		public static GameObject Prefab(GameObject root)
 		{

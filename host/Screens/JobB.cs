@@ -374,7 +374,7 @@ namespace GameHost
 			x.m_choiceBoxType = type;
 			x.n_BuyButtonSprite = b.AddComponent<UISprite>();
 			x.n_TipsPrefab = DB_TipsPrefab();
-			x.Pro_ChongZhi = Resources.AsPrefab(new GameObject("ChongZhi"));
+			x.Pro_ChongZhi = Asset("ChongZhi");
 		}
 
 		//--------------------------------------------------------------- prefabs loaded by name

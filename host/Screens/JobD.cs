@@ -56,7 +56,7 @@ namespace GameHost
 			GameObject panel = Child(parent, "XianFuPanel");
 			XianFuPanelManager_ByGuanQia xf = StoryFight = panel.AddComponent<XianFuPanelManager_ByGuanQia>();
 			GameObject bg = Child(panel, "XianFu_GameBg");
-			bg.AddComponent<XianFu_GameBg>().Game_Bg = DFilled(bg, "Bg").gameObject;
+			bg.AddComponent<XianFu_GameBg>().Game_Bg = Widget<UIFilledSprite>(bg, "Bg").gameObject;
 
 			GameObject top = Child(panel, "Top_UI");
 			Top_UI_Mgr topMgr = TopUI(top);
@@ -75,8 +75,8 @@ namespace GameHost
 			GameObject tx = Child(panel, "DaoGuan_TX");
 			tx.SetActive(false);
 			DaoGuan_TXMgr txMgr = tx.AddComponent<DaoGuan_TXMgr>();
-			txMgr.FG_Nu = DFilled(tx, "FG_Nu");
-			txMgr.FG_Lei = DFilled(tx, "FG_Lei");
+			txMgr.FG_Nu = Widget<UIFilledSprite>(tx, "FG_Nu");
+			txMgr.FG_Lei = Widget<UIFilledSprite>(tx, "FG_Lei");
 			txMgr.Yao_GeShu_Font = Text(tx, "Yao");
 			re.script_DaoGuan_TXMgr = txMgr;
 			xf.m_RefreshEnemy = re;
@@ -102,7 +102,7 @@ namespace GameHost
 		/// <summary>The challenge map (ChuangGuan): scenes, the waves of points of a scene, the fight with friends.</summary>
 		void Resource_JobDChallenge()
 		{
-			GameObject root = JobDParts.Asset("ChuanguanPanel");
+			GameObject root = Asset("ChuanguanPanel");
 			root.AddComponent<UIPanel>();
 			ChuangGuanView view = root.AddComponent<ChuangGuanView>();
 
@@ -121,7 +121,7 @@ namespace GameHost
 			GameObject fightGo = Child(root, "FightPanel");
 			FightBossMgr fight = view.FightPanel = fightGo.AddComponent<FightBossMgr>();
 			fight.ViewChuangG = view;
-			fight.Game_back = DFilled(fightGo, "Game_back");
+			fight.Game_back = Widget<UIFilledSprite>(fightGo, "Game_back");
 			GameObject templates = Child(root, "Templates");
 			templates.SetActive(false);
 			fight.Pre_attackAlert = FightAlert(templates, "attackAlert", fightGo);
@@ -166,7 +166,7 @@ namespace GameHost
 				GameObject shineBar = Child(hp, "HP_ShineBar");
 				shineBar.AddComponent<UISlicedSprite>();
 				shineBar.AddComponent<TweenAlpha>().enabled = false;
-				t.cover_m_palyer_hp_bar = DFilled(top, "HP_Cover");
+				t.cover_m_palyer_hp_bar = Widget<UIFilledSprite>(top, "HP_Cover");
 				GameObject shineSlider = Child(top, "HP_Shine");
 				t.shine_palyer_hp_bar = shineSlider.AddComponent<UISlider>();
 				Child(shineSlider, "Bar").AddComponent<UISlicedSprite>();
@@ -246,7 +246,7 @@ namespace GameHost
 					s.statusLabel = Text(button, "Status");
 					s.statusBtnBg = Widget<UISprite>(button, "Bg");
 					s.statusText = new[] { "未达成", "领取", "已领取" };
-					s.rwThings = new[] { DFilled(group, "Thing0").gameObject, DFilled(group, "Thing1").gameObject };
+					s.rwThings = new[] { Widget<UIFilledSprite>(group, "Thing0").gameObject, Widget<UIFilledSprite>(group, "Thing1").gameObject };
 					s.rwLabels = new UILabel[4];
 					for (int k = 0; k < 2; k++)
 					{
@@ -278,7 +278,7 @@ namespace GameHost
 				s.ProgessFinished = Widget<UISprite>(item, "Finished");
 				s.ProgessNewOp = Child(item, "NewOpen");
 				s.Stars = new[] { Widget<UISprite>(item, "Star0"), Widget<UISprite>(item, "Star1"), Widget<UISprite>(item, "Star2") };
-				s.RwThing = new[] { DFilled(MessageButton(item, "Left", item, "ClickLeft"), "Icon").gameObject, DFilled(MessageButton(item, "Right", item, "ClickRight"), "Icon").gameObject };
+				s.RwThing = new[] { Widget<UIFilledSprite>(MessageButton(item, "Left", item, "ClickLeft"), "Icon").gameObject, Widget<UIFilledSprite>(MessageButton(item, "Right", item, "ClickRight"), "Icon").gameObject };
 				s.background = Widget<UISprite>(item, "Background");
 				s.bgNames = new[] { "Ordinary_bg", "Hero_bg", "Activity_bg" };
 				s.Yun = Widget<UISprite>(item, "Yun");
@@ -335,7 +335,7 @@ namespace GameHost
 				GameObject item = Asset("FightPropDataItem");
 				item.AddComponent<BoxCollider>();
 				FightPropDataItem f = item.AddComponent<FightPropDataItem>();
-				f.m_PicObj = DFilled(item, "Pic").gameObject;
+				f.m_PicObj = Widget<UIFilledSprite>(item, "Pic").gameObject;
 				f.m_NameLabel = Text(item, "Name");
 				f.m_PriceLabel = Text(item, "Price");
 				f.m_NumLabel = Text(item, "Num");
@@ -413,7 +413,7 @@ namespace GameHost
 				c.icon = Widget<UISprite>(btn, "Icon");
 				c.icon.atlas = Child(btn, "IconAtlas").AddComponent<UIAtlas>();
 				c.icon.atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
-				c.cdSprite = DFilled(btn, "CD");
+				c.cdSprite = Widget<UIFilledSprite>(btn, "CD");
 				c.starsFrame = Widget<UISprite>(btn, "StarsFrame");
 				c.statusTab = Widget<UISprite>(btn, "Status");
 				c.activeSprite = Widget<UISprite>(btn, "Active");
@@ -449,8 +449,8 @@ namespace GameHost
 				gethit.myName = "Gethit";
 				gethit.mRunOnEnable = false;
 				v.battlerIcon = Widget<UISprite>(view, "Icon").gameObject;
-				v.hpSlot = DFilled(view, "HpSlot");
-				v.spSlot = DFilled(view, "SpSlot");
+				v.hpSlot = Widget<UIFilledSprite>(view, "HpSlot");
+				v.spSlot = Widget<UIFilledSprite>(view, "SpSlot");
 				v.slotFrame = Widget<UISprite>(view, "SlotFrame");
 				v.jobSprite = Widget<UISprite>(view, "Job");
 				v.cloud = Widget<UISprite>(view, "Cloud");
@@ -552,7 +552,7 @@ namespace GameHost
 				r.m_GoldLabel = Text(r.m_WinPanel, "Gold");
 				r.m_CashLabel = Text(r.m_WinPanel, "Cash");
 				r.m_ExpLabel = Text(result, "Exp");
-				r.m_ExpBar = DFilled(result, "ExpBar");
+				r.m_ExpBar = Widget<UIFilledSprite>(result, "ExpBar");
 				r.m_CardLayer = Child(r.m_WinPanel, "Cards").transform;
 				MessageButton(result, "Back", result, "OnClickBack");
 				MessageButton(result, "QiangHua", result, "OnClickQiangHua");
@@ -563,7 +563,7 @@ namespace GameHost
 			internal static GameObject ResultCardPrefab()
 			{
 				GameObject card = Asset("ResultCard_Prefab");
-				DFilled(card, "ResultCard");
+				Widget<UIFilledSprite>(card, "ResultCard");
 				Text(card, "Name");
 				return Resources.AsPrefab(card);
 			}
@@ -577,7 +577,7 @@ namespace GameHost
 				g.PtName = Text(b, "Name");
 				g.PtDesc = Text(b, "Desc");
 				g.PtTip = Text(b, "Tip");
-				g.PtImg = DFilled(b, "Img");
+				g.PtImg = Widget<UIFilledSprite>(b, "Img");
 				g.Pre_InitTip = TipsPrefab();
 
 				GameObject alert = Asset("RefreshAlert");
@@ -606,7 +606,7 @@ namespace GameHost
 				GameObject b = Asset("MonstBtn");
 				b.AddComponent<BoxCollider>();
 				PointMonstBtn m = b.AddComponent<PointMonstBtn>();
-				m.XueLiangFont = DFilled(b, "LifeFont");
+				m.XueLiangFont = Widget<UIFilledSprite>(b, "LifeFont");
 				m.XueLiangBack = Widget<UISprite>(b, "LifeBack");
 				m.MonsertFontImg = Widget<UISprite>(b, "Font");
 				m.MonsertBackImg = Widget<UISprite>(b, "Back");
@@ -641,17 +641,6 @@ namespace GameHost
 				s.AtkLab = Text(item, "Atk");
 				s.checkImg = Widget<UISprite>(item, "Check");
 				return Resources.AsPrefab(item);
-			}
-
-			/// <summary>A prefab being built: an asset from the start, so that nothing in it wakes before it is instantiated.</summary>
-			internal static GameObject Asset(string name)
-			{
-				return Resources.AsPrefab(new GameObject(name));
-			}
-
-			internal static UIFilledSprite DFilled(GameObject parent, string name)
-			{
-				return Child(parent, name).AddComponent<UIFilledSprite>();
 			}
 		}
 	}

@@ -112,8 +112,6 @@ namespace GameHost
 		}
 
 		/// <summary>A prefab's root, an asset from the start: nothing built under it wakes (Awake) before it is instantiated.</summary>
-		static GameObject JobGPrefab(string name) { return Resources.AsPrefab(new GameObject(name)); }
-
 		static GameObject JobGSprite(GameObject parent, string name)
 		{
 			GameObject go = Child(parent, name);
@@ -124,7 +122,7 @@ namespace GameHost
 		/// <summary>An atlas of blank frames name00, name01... (the animations play its sprites in name order).</summary>
 		static UIAtlas JobGAtlas(string name, int frames)
 		{
-			GameObject go = JobGPrefab(name);
+			GameObject go = Asset(name);
 			UIAtlas atlas = go.AddComponent<UIAtlas>();
 			for (int i = 0; i < frames; i++) atlas.spriteList.Add(new UIAtlas.Sprite { name = name + i.ToString("00") });
 			Resources.AsPrefab(go);
@@ -145,7 +143,7 @@ namespace GameHost
 		/// </summary>
 		static GameObject FightPrefab()
 		{
-			GameObject root = JobGPrefab("Anim_Fighting");
+			GameObject root = Asset("Anim_Fighting");
 			FightingAllViewCtrl view = root.AddComponent<FightingAllViewCtrl>();
 			MoveAndDisappearCtrl ctrl = root.AddComponent<MoveAndDisappearCtrl>();
 			AnimManager anim = root.AddComponent<AnimManager>();
@@ -282,7 +280,7 @@ namespace GameHost
 		/// <summary>The fight's result without a card: the exp and silver won, and OK.</summary>
 		static GameObject ResultAlert(string name)
 		{
-			GameObject go = JobGPrefab(name);
+			GameObject go = Asset(name);
 			Pro_CG_UnhavePic r = go.AddComponent<Pro_CG_UnhavePic>();
 			r.Lable_Exp = Label(go, "Exp").GetComponent<UILabel>();
 			r.Lable_Gold = Label(go, "Gold").GetComponent<UILabel>();
@@ -293,7 +291,7 @@ namespace GameHost
 		/// <summary>The fight's result with a card (a shard or a card won).</summary>
 		static GameObject RewardCardAlert()
 		{
-			GameObject go = JobGPrefab("Pro_Fighting_HavePic");
+			GameObject go = Asset("Pro_Fighting_HavePic");
 			PriReward_Fight_Lable r = go.AddComponent<PriReward_Fight_Lable>();
 			r.Pic_Card = JobGSprite(go, "Card");
 			r.Lable_Exp = Label(go, "Exp").GetComponent<UILabel>();
@@ -308,7 +306,7 @@ namespace GameHost
 		/// <summary>The treasure panel (UnderBarNew_BtnMgr loads it for showBtn_type.Duobao) and its synthesis animation.</summary>
 		void Resource_JobGDuobao()
 		{
-			GameObject root = JobGPrefab("DuobaoPanel");
+			GameObject root = Asset("DuobaoPanel");
 			root.AddComponent<UIPanel>();
 			DuoBaoAllView all = root.AddComponent<DuoBaoAllView>();
 			DuoBaoView view = root.AddComponent<DuoBaoView>();
@@ -322,7 +320,7 @@ namespace GameHost
 			scroll.FaBaoName = Label(view.ScrollLayer_Mgr, "FaBaoName").GetComponent<UILabel>();
 			scroll.n_FatherPanel = scroll.n_ScrollPanel = Panel(view.ScrollLayer_Mgr, "ScrollPanel");
 			scroll.n_ScrollPanelScript = scroll.n_ScrollPanel.GetComponent<UIPanel>();
-			GameObject item = JobGPrefab("FaBaoItem");
+			GameObject item = Asset("FaBaoItem");
 			item.AddComponent<BoxCollider>();
 			DuobaoScrollBtn itemBtn = item.AddComponent<DuobaoScrollBtn>();
 			itemBtn.Pic = Child(item, "Pic");
@@ -398,7 +396,7 @@ namespace GameHost
 		/// <summary>The popup that offers the truce item to use or buy (NotEnoughtPowerAlert).</summary>
 		static GameObject NotEnoughPowerPrefab()
 		{
-			GameObject root = JobGPrefab("NotEnoughtPows");
+			GameObject root = Asset("NotEnoughtPows");
 			GameObject box = Child(root, "Box");
 			NotEnoughtPowerAlert a = box.AddComponent<NotEnoughtPowerAlert>();
 			a.BtnClose = MessageButton(box, "Close", box, "OnClickClose");
@@ -417,14 +415,14 @@ namespace GameHost
 			a.CashImg = JobGSprite(box, "CashImg").GetComponent<UISprite>();
 			a.GoldImg = JobGSprite(box, "GoldImg").GetComponent<UISprite>();
 			a.CanNotUse = JobGSprite(box, "CanNotUse").GetComponent<UISprite>();
-			a.Pre_ChongZhi = Resources.AsPrefab(JobGPrefab("ChongZhi"));
+			a.Pre_ChongZhi = Resources.AsPrefab(Asset("ChongZhi"));
 			return Resources.AsPrefab(root);
 		}
 
 		/// <summary>The synthesis animation (He2Cheng2): the shards fly into the stove and the treasure comes out.</summary>
 		static GameObject SynthesisPrefab()
 		{
-			GameObject go = JobGPrefab("Shou1Qu3Sucess");
+			GameObject go = Asset("Shou1Qu3Sucess");
 			He2Cheng2 h = go.AddComponent<He2Cheng2>();
 			UIAtlas frames = JobGAtlas("HeChengFrames", 20);
 			h.bg = JobGSprite(go, "Bg").GetComponent<UIFilledSprite>();
@@ -454,13 +452,13 @@ namespace GameHost
 		/// </summary>
 		void Resource_JobGArena()
 		{
-			GameObject root = JobGPrefab("ArenaPanel");
+			GameObject root = Asset("ArenaPanel");
 			root.AddComponent<UIPanel>();
 			ArenaViewHandle handle = root.AddComponent<ArenaViewHandle>();
 			ArenaMainMenu menu = root.AddComponent<ArenaMainMenu>();
 			menu.handle = handle;
 			menu.detailPanel = Child(root, "DetailPanel").transform;
-			GameObject detail = JobGPrefab("DetailBoard");
+			GameObject detail = Asset("DetailBoard");
 			MessageButton(detail, "Close", detail, "OnClickClose");
 			menu.detailBoardPrefab = Resources.AsPrefab(detail);
 			MessageButton(root, "Detail", root, "OnClickDetail");
@@ -498,7 +496,7 @@ namespace GameHost
 
 		static GameObject ArenaItemPrefab()
 		{
-			GameObject go = JobGPrefab("ArenaItem");
+			GameObject go = Asset("ArenaItem");
 			ArenaItem a = go.AddComponent<ArenaItem>();
 			a.background = JobGSprite(go, "Background").GetComponent<UISprite>();
 			a.forground = JobGSprite(go, "Forground").GetComponent<UISprite>();
@@ -519,7 +517,7 @@ namespace GameHost
 			a.scorecolors = new[] { Color.white, Color.green, Color.yellow };
 			a.battleViewPrefab = ArenaBattleViewPrefab();
 			a.alertBoxPrefab = ArenaAlertBoxPrefab();
-			a.rechargePrefab = Resources.AsPrefab(JobGPrefab("Recharge"));
+			a.rechargePrefab = Resources.AsPrefab(Asset("Recharge"));
 			a.resultCardPrefab = ArenaResultPrefab();
 			a.requremorechance = "挑战次数已用完, 花费20元宝再挑战一次?";
 			a.pleaserecharge = "元宝不足, 请充值";
@@ -544,7 +542,7 @@ namespace GameHost
 		/// <summary>The arena fight's view (BattleManager); its UI (BattleUI) is the fights' resource "BattleView/BattleUIPanel".</summary>
 		static GameObject ArenaBattleViewPrefab()
 		{
-			GameObject go = JobGPrefab("BattleView");
+			GameObject go = Asset("BattleView");
 			BattleManager m = go.AddComponent<BattleManager>();
 			m.IsPvp = true;
 			m.BattleMonstListParent = Child(go, "Monsters");
@@ -554,7 +552,7 @@ namespace GameHost
 		/// <summary>The box that asks to pay for one more challenge (UIAlertBox; the buttons' parent's parent is the box).</summary>
 		static GameObject ArenaAlertBoxPrefab()
 		{
-			GameObject box = JobGPrefab("ArenaAlertBox");
+			GameObject box = Asset("ArenaAlertBox");
 			UIAlertBox a = box.AddComponent<UIAlertBox>();
 			GameObject buttons = Child(box, "Buttons");
 			a.messageLabel = Label(box, "Text").GetComponent<UILabel>();
@@ -567,7 +565,7 @@ namespace GameHost
 
 		static GameObject ArenaResultPrefab()
 		{
-			GameObject go = JobGPrefab("ArenaBattleResult");
+			GameObject go = Asset("ArenaBattleResult");
 			ArenaBattleResultAlert r = go.AddComponent<ArenaBattleResultAlert>();
 			r.resultSlotsRoot = Child(go, "Slots");
 			r.resultTextSprites = new System.Collections.Generic.List<UISprite>();
@@ -577,7 +575,7 @@ namespace GameHost
 				s.AddComponent<TweenScale>().enabled = false;
 				r.resultTextSprites.Add(s.GetComponent<UISprite>());
 			}
-			GameObject coins = JobGPrefab("Coins");
+			GameObject coins = Asset("Coins");
 			JobGSprite(coins, "Coin");
 			r.resultCoinsPrefab = Resources.AsPrefab(coins);
 			r.resultCoinsParent = Child(go, "CoinsLayer").transform;
@@ -596,7 +594,7 @@ namespace GameHost
 		/// <summary>The season and daily reward cards (ArenaRewardUIManager) and the list of all season rewards.</summary>
 		static GameObject ArenaRewardCardPrefab()
 		{
-			GameObject go = JobGPrefab("ArenaReward");
+			GameObject go = Asset("ArenaReward");
 			ArenaRewardUIManager m = go.AddComponent<ArenaRewardUIManager>();
 			m.seasonCoins = Label(go, "SeasonCoins").GetComponent<UILabel>();
 			m.seasonCash = Label(go, "SeasonCash").GetComponent<UILabel>();
@@ -612,11 +610,11 @@ namespace GameHost
 			m.rewardPanels[3].SetActive(false);
 			MessageButton(go, "AllSeasonRewards", go, "OnClickShowAllSeasonRewards");
 
-			GameObject all = JobGPrefab("AllSeasonRewards");
+			GameObject all = Asset("AllSeasonRewards");
 			AreanSeasonRewardsCreater c = all.AddComponent<AreanSeasonRewardsCreater>();
 			c.rewardItemParent = Child(all, "Items").transform;
 			MessageButton(all, "Close", all, "OnClickClose");
-			GameObject item = JobGPrefab("SeasonRewardItem");
+			GameObject item = Asset("SeasonRewardItem");
 			ArenaSeasonRewardsItem i = item.AddComponent<ArenaSeasonRewardsItem>();
 			i.seasonCoins = Label(item, "Coins").GetComponent<UILabel>();
 			i.seasonCash = Label(item, "Cash").GetComponent<UILabel>();
