@@ -121,6 +121,14 @@ namespace GameHost
 			return Child(parent, name).AddComponent<T>();
 		}
 
+		/// <summary>A button: a collider and the script that handles its OnClick.</summary>
+		public static T Button<T>(GameObject parent, string name) where T : Component
+		{
+			GameObject b = Child(parent, name);
+			b.AddComponent<BoxCollider>();
+			return b.AddComponent<T>();
+		}
+
 		/// <summary>The root of a prefab being built: inactive, so that its scripts wake only in the copies that the game makes.</summary>
 		public static GameObject PrefabRoot(string name)
 		{

@@ -57,8 +57,7 @@ namespace GameHost
 			// Steps one and two (the home screen's challenge button), as the main panel's buttons.
 			for (int i = 0; i < 2; i++)
 			{
-				FirstChallengeLevelGuide_MainUI_Button b;
-				JobH2Kit.Tap(main.n_TipsCoverManager.n_TipsCoverAnimation[i], "Step" + (i + 2), out b);
+				FirstChallengeLevelGuide_MainUI_Button b = Button<FirstChallengeLevelGuide_MainUI_Button>(main.n_TipsCoverManager.n_TipsCoverAnimation[i], "Step" + (i + 2));
 				b.n_ButtonType = Step.Two + i;
 			}
 			m.n_MainUIPanel = mainUI;
@@ -109,8 +108,7 @@ namespace GameHost
 			Step[] next = { Step.Four, Step.Five, Step.Six, Step.Eight, Step.Nine, Step.Ten, Step.Twelve };
 			for (int i = 0; i < next.Length; i++)
 			{
-				FirstChallengeLevelGuide_StepButton b;
-				JobH2Kit.Tap(level.n_TipsCoverManager.n_TipsCoverAnimation[i], "Step" + (int)next[i], out b);
+				FirstChallengeLevelGuide_StepButton b = Button<FirstChallengeLevelGuide_StepButton>(level.n_TipsCoverManager.n_TipsCoverAnimation[i], "Step" + (int)next[i]);
 				b.n_Step = next[i];
 				b.n_FirstChallengeLevelGuide_UIPanelManager = m;
 				b.n_TrueData_FirstChallengeLevelGuideMgr = t;

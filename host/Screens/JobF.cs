@@ -41,8 +41,8 @@ namespace GameHost
 
 			PUR_MainPanel_TabButtonManager tabs = m.n_PUR_MainPanel_TabButtonManager = main.AddComponent<PUR_MainPanel_TabButtonManager>();
 			tabs.n_PUR_Manager = m;
-			JobFParts.Button<PUR_MainPanel_TabButton>(main, "PowerUpTab").n_ButtonType = PURTab.PowerUp;
-			JobFParts.Button<PUR_MainPanel_TabButton>(main, "ReBirthTab").n_ButtonType = PURTab.ReBirth;
+			Button<PUR_MainPanel_TabButton>(main, "PowerUpTab").n_ButtonType = PURTab.PowerUp;
+			Button<PUR_MainPanel_TabButton>(main, "ReBirthTab").n_ButtonType = PURTab.ReBirth;
 			foreach (PUR_MainPanel_TabButton t in main.GetComponentsInChildren<PUR_MainPanel_TabButton>(true)) t.n_Manager = m;
 			tabs.n_PowerUpSelSprite = JobFParts.Sprite<UISprite>(main.transform.Find("PowerUpTab").gameObject, "Selected").gameObject;
 			tabs.n_ReBirthSelSprite = JobFParts.Sprite<UISprite>(main.transform.Find("ReBirthTab").gameObject, "Selected").gameObject;
@@ -72,12 +72,12 @@ namespace GameHost
 
 			GameObject top = Child(list, "ButtonPanel");	// the name the power-up guide finds it by (BeginnerGuideGroupStrengthen)
 			PUR_ListPanel_TopBarUIButtonManager topButtons = m.n_PUR_ListPanel_TopBarUIButtonManager = top.AddComponent<PUR_ListPanel_TopBarUIButtonManager>();
-			PUR_ListPanel_TopBarUI_MakeSureButton sure = JobFParts.Button<PUR_ListPanel_TopBarUI_MakeSureButton>(top, "MakeSureButton");
-			PUR_ListPanel_TopBarUI_CancelButton cancel = JobFParts.Button<PUR_ListPanel_TopBarUI_CancelButton>(top, "CancelButton");
+			PUR_ListPanel_TopBarUI_MakeSureButton sure = Button<PUR_ListPanel_TopBarUI_MakeSureButton>(top, "MakeSureButton");
+			PUR_ListPanel_TopBarUI_CancelButton cancel = Button<PUR_ListPanel_TopBarUI_CancelButton>(top, "CancelButton");
 			sure.n_PUR_Manager = cancel.n_PUR_Manager = m;
 			topButtons.n_MakeSureButton = sure.gameObject;
 			topButtons.n_CancelButton = cancel.gameObject;
-			JobFParts.Button<PUR_ListPanel_SortButton>(top, "SortButton").n_PUR_Manager = m;
+			Button<PUR_ListPanel_SortButton>(top, "SortButton").n_PUR_Manager = m;
 			m.n_PURListPanelTopBarUIManager.n_LablePanel = Child(top, "LabelPanel");
 			m.n_MatericaLable = Text(m.n_PURListPanelTopBarUIManager.n_LablePanel, "MaterialCount", "0/50");
 
@@ -86,7 +86,7 @@ namespace GameHost
 			string[] tabNames = { "Card", "Weapon", "Armor", "Mounts", "Treatrue" };
 			for (int i = 0; i < 5; i++)
 			{
-				PUR_ListPanel_TabButton b = JobFParts.Button<PUR_ListPanel_TabButton>(listTabs.n_TabButtonPanel, tabNames[i]);
+				PUR_ListPanel_TabButton b = Button<PUR_ListPanel_TabButton>(listTabs.n_TabButtonPanel, tabNames[i]);
 				b.n_PUR_Manager = m;
 				b.n_ButtonType = BagTab.PowerUpCard + i;
 				tabSprites[i] = JobFParts.Sprite<UISlicedSprite>(b.gameObject, "Sprite");
@@ -164,7 +164,7 @@ namespace GameHost
 			JobFParts.SaleTab(top, "Individual", SaleType.IndividualItem_BG, list, out titles.n_LableIndiviDual);
 			cells.m_freeBuyNumObj = Text(draw, "FreeBuyNum").gameObject;
 			cells.m_freeBuyNumObj01 = Text(draw, "FreeBuyNum01").gameObject;
-			JobFParts.Button<Shop_RechargeButton>(m.n_BGPanel, "RechargeButton");
+			Button<Shop_RechargeButton>(m.n_BGPanel, "RechargeButton");
 
 			CashBuyUI_CreateListCellManager recharge = ((GameObject)Resources.Load("AlertPrefab/ListCell_CashBuyUI")).GetComponent<CashBuyUI_CreateListCellManager>();
 			recharge.n_InitTipsManager = Tagged<DBManager>("DBManager").n_InitTipsManager;
@@ -193,14 +193,6 @@ namespace GameHost
 				T s = Child(parent, name).AddComponent<T>();
 				s.enabled = enabled;
 				return s;
-			}
-
-			/// <summary>A button: a collider and the script that handles its OnClick.</summary>
-			public static T Button<T>(GameObject parent, string name) where T : Component
-			{
-				GameObject b = Child(parent, name);
-				b.AddComponent<BoxCollider>();
-				return b.AddComponent<T>();
 			}
 
 			public static PUR_MainPanel_Button MainButton(GameObject parent, string name, PUR_Manager m, PURButton type)

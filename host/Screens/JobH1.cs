@@ -32,14 +32,6 @@ namespace GameHost
 		/// <summary>The prefabs of these panels: each is built inactive (nothing wakes) and made an asset.</summary>
 		static class H1
 		{
-			/// <summary>A button whose own component handles OnClick.</summary>
-			static T Clicked<T>(GameObject parent, string name) where T : Component
-			{
-				GameObject b = Child(parent, name);
-				b.AddComponent<BoxCollider>();
-				return b.AddComponent<T>();
-			}
-
 			static UIDraggablePanel Scroll(GameObject go)
 			{
 				go.AddComponent<UIPanel>();
@@ -78,7 +70,7 @@ namespace GameHost
 				bg.n_TopBarManager.n_CheckBox = Child(top, "CheckBox");
 				Tab(bg.n_TopBarManager.n_CheckBox, "FriendTab", FriendUI.FriendUI, main, true);
 				Tab(bg.n_TopBarManager.n_CheckBox, "MessageTab", FriendUI.MessageUI, main, false);
-				Friend_BG_TopBar_Button add = Clicked<Friend_BG_TopBar_Button>(bg.n_TopBarManager.n_CheckBox, "AddFriend");
+				Friend_BG_TopBar_Button add = Button<Friend_BG_TopBar_Button>(bg.n_TopBarManager.n_CheckBox, "AddFriend");
 				add.n_UIType = FriendUI.AddFriendUI;
 				add.RecvTarget = main;
 				add.FunctionName = "F_FriendChangeUI";
@@ -92,9 +84,9 @@ namespace GameHost
 
 				bg.n_TopBarAddFriendManager = Widget<Friend_BG_TopBar_AddFriendManager>(mm.n_BGPanel, "AddFriendBar");
 				GameObject bar = bg.n_TopBarAddFriendManager.gameObject;
-				bg.n_TopBarAddFriendManager.n_Button = Clicked<Friend_BG_TopBar_AddFriend_BackButton>(bar, "Back").gameObject;
+				bg.n_TopBarAddFriendManager.n_Button = Button<Friend_BG_TopBar_AddFriend_BackButton>(bar, "Back").gameObject;
 				bg.n_TopBarAddFriendManager.n_SearchBar = Child(bar, "SearchBar");
-				Friend_BG_TopBar_AddFriend_SearchButton search = Clicked<Friend_BG_TopBar_AddFriend_SearchButton>(bg.n_TopBarAddFriendManager.n_SearchBar, "Search");
+				Friend_BG_TopBar_AddFriend_SearchButton search = Button<Friend_BG_TopBar_AddFriend_SearchButton>(bg.n_TopBarAddFriendManager.n_SearchBar, "Search");
 				search.n_InputSearch = Input(bg.n_TopBarAddFriendManager.n_SearchBar, "Input");
 				search.n_PanelManager = mm;
 
@@ -131,7 +123,7 @@ namespace GameHost
 			/// <summary>A tab of the friend panel's top bar: a checkbox in the bar's group that changes the panel when checked.</summary>
 			static void Tab(GameObject group, string name, FriendUI type, GameObject main, bool starts)
 			{
-				UICheckbox c = Clicked<UICheckbox>(group, name);
+				UICheckbox c = Button<UICheckbox>(group, name);
 				c.radioButtonRoot = group.transform;
 				c.startsChecked = starts;
 				Friend_BG_TopBar_CheckBox t = c.gameObject.AddComponent<Friend_BG_TopBar_CheckBox>();
@@ -142,7 +134,7 @@ namespace GameHost
 
 			static UIFilledSprite MessageTypeButton(GameObject bar, string name, MsgType type)
 			{
-				Friend_BG_TopBar_MessageButton b = Clicked<Friend_BG_TopBar_MessageButton>(bar, name);
+				Friend_BG_TopBar_MessageButton b = Button<Friend_BG_TopBar_MessageButton>(bar, name);
 				b.n_ButtonType = type;
 				return b.gameObject.AddComponent<UIFilledSprite>();
 			}
@@ -164,7 +156,7 @@ namespace GameHost
 				m.n_TitleManager.n_LableLevel = Text(m.n_TitleManager.gameObject, "Level");
 				m.n_ButtonManager = Widget<Friend_ListCell_ButtonManager>(cell, "Buttons");
 				m.n_ButtonManager.n_Friend_MainUI_DetailPrefab = detail;
-				Clicked<Friend_ListCell_Button>(m.n_ButtonManager.gameObject, "Detail");
+				Button<Friend_ListCell_Button>(m.n_ButtonManager.gameObject, "Detail");
 				return Prefab(cell);
 			}
 
@@ -177,7 +169,7 @@ namespace GameHost
 				m.n_TitleManager.n_LableLevel = Text(m.n_TitleManager.gameObject, "Level");
 				m.n_ButtonManager = Widget<Friend_ListCell_InviteFriend_ButtonManager>(cell, "Buttons");
 				m.n_ButtonManager.n_Friend_InviteFriend_Prefab = invite;
-				Clicked<Friend_ListCell_InviteFriend_Button>(m.n_ButtonManager.gameObject, "Invite");
+				Button<Friend_ListCell_InviteFriend_Button>(m.n_ButtonManager.gameObject, "Invite");
 				return Prefab(cell);
 			}
 
@@ -223,8 +215,8 @@ namespace GameHost
 				GameObject buttons = Child(root, "Buttons");
 				p.n_ButtonManager = buttons.AddComponent<Friend_MainUI_SendMessage_ButtonManager>();
 				p.n_ButtonManager.n_InputMessage = Input(root, "Message").GetComponent<UIInput>();
-				Clicked<Friend_MainUI_SendMessage_Button>(buttons, "OK").n_ButtonType = Friend_MainUI_SendMessage_ButtonManager.ButtonType.OK;
-				Clicked<Friend_MainUI_SendMessage_Button>(buttons, "Cancel").n_ButtonType = Friend_MainUI_SendMessage_ButtonManager.ButtonType.Cancel;
+				Button<Friend_MainUI_SendMessage_Button>(buttons, "OK").n_ButtonType = Friend_MainUI_SendMessage_ButtonManager.ButtonType.OK;
+				Button<Friend_MainUI_SendMessage_Button>(buttons, "Cancel").n_ButtonType = Friend_MainUI_SendMessage_ButtonManager.ButtonType.Cancel;
 				return Prefab(root);
 			}
 
@@ -233,8 +225,8 @@ namespace GameHost
 				GameObject root = PrefabRoot("Friend_MainUI_DeleteFriend_SecondPanel");
 				Friend_MainUI_DeleteFriend_PanelManager p = root.AddComponent<Friend_MainUI_DeleteFriend_PanelManager>();
 				p.n_ButtonManager = Widget<Friend_MainUI_DeleteFriend_ButtonManager>(root, "Buttons");
-				Clicked<Friend_MainUI_DeleteFriend_Button>(p.n_ButtonManager.gameObject, "OK").n_ButtonType = Friend_MainUI_DeleteFriend_ButtonManager.ButtonType.OK;
-				Clicked<Friend_MainUI_DeleteFriend_Button>(p.n_ButtonManager.gameObject, "Cancel").n_ButtonType = Friend_MainUI_DeleteFriend_ButtonManager.ButtonType.Cancel;
+				Button<Friend_MainUI_DeleteFriend_Button>(p.n_ButtonManager.gameObject, "OK").n_ButtonType = Friend_MainUI_DeleteFriend_ButtonManager.ButtonType.OK;
+				Button<Friend_MainUI_DeleteFriend_Button>(p.n_ButtonManager.gameObject, "Cancel").n_ButtonType = Friend_MainUI_DeleteFriend_ButtonManager.ButtonType.Cancel;
 				return Prefab(root);
 			}
 
@@ -251,7 +243,7 @@ namespace GameHost
 				icons.n_ScrollPanel = Child(root, "ScrollPanel");
 				Scroll(icons.n_ScrollPanel);
 				icons.n_IconParent = Child(icons.n_ScrollPanel, "Icons");
-				Friend_MainUI_FormationUIButton close = Clicked<Friend_MainUI_FormationUIButton>(root, "Close");
+				Friend_MainUI_FormationUIButton close = Button<Friend_MainUI_FormationUIButton>(root, "Close");
 				m.closeBtn = close.gameObject.AddComponent<UIButtonMessage>();
 
 				GameObject icon = PrefabRoot("FormationIcon");
@@ -259,7 +251,7 @@ namespace GameHost
 				im.n_LableName = Text(icon, "Name");
 				im.n_LableATK = Text(icon, "ATK");
 				im.n_LableDEF = Text(icon, "DEF");
-				im.n_ButtonManager = Clicked<Friend_MainUI_FormationIconButton>(icon, "Icon");
+				im.n_ButtonManager = Button<Friend_MainUI_FormationIconButton>(icon, "Icon");
 				im.n_ButtonIcon = im.n_ButtonManager.gameObject;
 				im.n_ButtonIcon.AddComponent<UIFilledSprite>();
 				im.n_ButtonManager.n_ThirdPanelPrefab_Formation = CardPanel();
@@ -298,7 +290,7 @@ namespace GameHost
 				t.n_CardDetail_EquDetailPanel.n_ArmorImg = Widget<UISlicedSprite>(equ, "Armor").gameObject;
 				t.n_CardDetail_EquDetailPanel.n_MountsImg = Widget<UISlicedSprite>(equ, "Mounts").gameObject;
 				t.n_CardDetail_EquDetailPanel.n_TreasureImg = Widget<UISlicedSprite>(equ, "Treasure").gameObject;
-				Clicked<Friend_MainUI_Formation_UIButton>(root, "Close");
+				Button<Friend_MainUI_Formation_UIButton>(root, "Close");
 				return Prefab(root);
 			}
 
@@ -315,7 +307,7 @@ namespace GameHost
 
 				GameObject reply = PrefabRoot("ReplyCell");
 				Friend_MessageListCell_ItemManager_Reply rm = reply.AddComponent<Friend_MessageListCell_ItemManager_Reply>();
-				rm.n_Button = Clicked<Friend_MessageListCell_ItemButton_Reply>(reply, "Reply");
+				rm.n_Button = Button<Friend_MessageListCell_ItemButton_Reply>(reply, "Reply");
 				rm.n_Button.n_SendMessagePrefab = SendMessagePanel();
 				rm.n_LableManager = Widget<Friend_MessageListCell_ItemLableManager_Reply>(reply, "Labels");
 				rm.n_LableManager.n_LableTitle = Text(rm.n_LableManager.gameObject, "Title");
@@ -325,7 +317,7 @@ namespace GameHost
 
 				GameObject revenge = PrefabRoot("RevengeCell");
 				Friend_MessageListCell_ItemManager_Revenge vm = revenge.AddComponent<Friend_MessageListCell_ItemManager_Revenge>();
-				vm.n_Button = Clicked<Friend_MessageListCell_ItemButton_Revenge>(revenge, "Revenge");
+				vm.n_Button = Button<Friend_MessageListCell_ItemButton_Revenge>(revenge, "Revenge");
 				vm.n_Button.n_RevengeDetailPrefab = Prefab(PrefabRoot("RevengeDetail"));
 				vm.n_LableManager = Widget<Friend_MessageListCell_ItemLableManager_Revenge>(revenge, "Labels");
 				vm.n_LableManager.n_LableTitle = Text(vm.n_LableManager.gameObject, "Title");
@@ -335,7 +327,7 @@ namespace GameHost
 
 				GameObject request = PrefabRoot("FriendRequestCell");
 				Friend_MessageListCell_ItemManager_System sm = request.AddComponent<Friend_MessageListCell_ItemManager_System>();
-				sm.n_Button = Clicked<Friend_MessageListCell_ItemButton_System>(request, "Accept");
+				sm.n_Button = Button<Friend_MessageListCell_ItemButton_System>(request, "Accept");
 				sm.n_Button.n_TipsPrefab = tips;
 				sm.n_LableManager = Widget<Friend_MessageListCell_ItemLableManager_System>(request, "Labels");
 				sm.n_LableManager.n_LableText = Text(sm.n_LableManager.gameObject, "Text");
@@ -362,7 +354,7 @@ namespace GameHost
 				ui.n_MenuShowManager = menu.AddComponent<MenuShow>();
 				ui.n_MenuShowManager.n_CellMenu = menu;
 				ui.n_MenuShowManager.n_MenuPanel = menu.AddComponent<UIPanel>();
-				ui.n_MenuShowManager.n_ButtonCollider = Clicked<Friend_MessageListCell_Item_DropDownMenu_HideMenuButton>(menu, "Hide").GetComponent<BoxCollider>();
+				ui.n_MenuShowManager.n_ButtonCollider = Button<Friend_MessageListCell_Item_DropDownMenu_HideMenuButton>(menu, "Hide").GetComponent<BoxCollider>();
 				ui.n_HideMenuButton = ui.n_MenuShowManager.n_ButtonCollider.GetComponent<Friend_MessageListCell_Item_DropDownMenu_HideMenuButton>();
 				ui.n_HideMenuButton.n_Button = ui.n_Button;
 
@@ -393,7 +385,7 @@ namespace GameHost
 
 			static BtnHitItem HitItem(GameObject parent, string name)
 			{
-				BtnHitItem h = Clicked<BtnHitItem>(parent, name);
+				BtnHitItem h = Button<BtnHitItem>(parent, name);
 				h.Icon = Child(h.gameObject, "Icon");
 				h.Icon.AddComponent<UIFilledSprite>();
 				h.Bg = Child(h.gameObject, "Bg");

@@ -14,15 +14,6 @@ namespace GameHost
 		/// <summary>Small builders of this file's widgets.</summary>
 		static class JobH2Kit
 		{
-			/// <summary>A button that handles its own click (the component that has OnClick).</summary>
-			public static GameObject Tap<T>(GameObject parent, string name, out T handler) where T : Component
-			{
-				GameObject b = Child(parent, name);
-				b.AddComponent<BoxCollider>();
-				handler = b.AddComponent<T>();
-				return b;
-			}
-
 			/// <summary>An atlas asset whose sprites have the names and the size given.</summary>
 			public static UIAtlas Atlas(string name, float width, float height, params string[] sprites)
 			{
@@ -175,8 +166,8 @@ namespace GameHost
 			GameObject tips = Child(parent, "Tips3");
 			BeginnerGuideTips3Manager m = tips.AddComponent<BeginnerGuideTips3Manager>();
 			m.n_CoverPanelManager = Widget<BeginnerGuideTips3_CoverPanelManager>(tips, "CoverPanel");
-			BeginnerGuideTips3_CoverPanelButton cover;
-			m.n_CoverPanelManager.n_CoverObject = JobH2Kit.Tap(m.n_CoverPanelManager.gameObject, "Cover", out cover);
+			BeginnerGuideTips3_CoverPanelButton cover = Button<BeginnerGuideTips3_CoverPanelButton>(m.n_CoverPanelManager.gameObject, "Cover");
+			m.n_CoverPanelManager.n_CoverObject = cover.gameObject;
 			cover.n_Manager = m.n_CoverPanelManager;
 			BeginnerGuideTips3_IconPanelManager icons = Widget<BeginnerGuideTips3_IconPanelManager>(tips, "IconPanel");
 			icons.n_LeftPlayer = Child(icons.gameObject, "LeftPlayer");
@@ -208,17 +199,16 @@ namespace GameHost
 			GameObject a = PrefabRoot(name);
 			a.AddComponent<UIPanel>();
 			Label(a, "Text");
-			JobH2Kit.Tap(a, button, out handler);
+			handler = Button<T>(a, button);
 			return Prefab(a);
 		}
 
 		/// <summary>A step button of the first fight (FirstPowerUpFight_MainUIPanel_Button): it takes the manager and the true-data manager to its step.</summary>
 		static GameObject JobH2StepButton(GameObject parent, string name, Step step)
 		{
-			FirstPowerUpFight_MainUIPanel_Button b;
-			GameObject go = JobH2Kit.Tap(parent, name, out b);
+			FirstPowerUpFight_MainUIPanel_Button b = Button<FirstPowerUpFight_MainUIPanel_Button>(parent, name);
 			b.n_ButtonType = step;
-			return go;
+			return b.gameObject;
 		}
 
 		/// <summary>The card list that steps eight and ten open (PropsView, as the bag's list): tabs, the list, its buttons and cell prefabs.</summary>
@@ -275,8 +265,7 @@ namespace GameHost
 			boss.n_BossPanel = Child(bossUI, "BossPanel");
 			JobH2StepButton(boss.n_BossPanel, "Boss", Step.Five).AddComponent<UIFilledSprite>();
 			JobH2StepButton(bossUI, "FightAgain", Step.Seventeen);
-			FirstPowerUpFight_TipsButtonManager skip;
-			JobH2Kit.Tap(bossUI, "Skip", out skip);
+			Button<FirstPowerUpFight_TipsButtonManager>(bossUI, "Skip");
 			m.n_FirstPowerUpFight_BossFightUIPanelManager = boss;
 
 			GameObject powerUp = Child(anchor, "PowerUpPanel");
@@ -296,15 +285,12 @@ namespace GameHost
 			info.n_SelectBack = Child(info.gameObject, "SelectBack");
 			p.n_MainUIPanelManager.n_InfoPanelManager = info;
 			// The material slot asks the panel to change to the list (F_ChangeUI: step ten); then power up (13), the result's next (15), close (Btn_xx: 16).
-			BeginnerGuide_CoverButton material;
-			JobH2Kit.Tap(back, "SelectMaterial", out material);
+			BeginnerGuide_CoverButton material = Button<BeginnerGuide_CoverButton>(back, "SelectMaterial");
 			material.RecvTarget = powerUp;
 			material.FunctionName = "F_ChangeUI";
 			JobH2StepButton(back, "PowerUp", Step.Thirteen);
 			JobH2StepButton(back, "Next", Step.Fifteen);
-			Btn_xx close;
-			JobH2Kit.Tap(powerUp, "Close", out close);
-			close.m_proType = Btn_xx.EM_ProType.XX;
+			Button<Btn_xx>(powerUp, "Close").m_proType = Btn_xx.EM_ProType.XX;
 			p.n_FirstPowerUpFightUIManager = m;
 			p.n_Lable1 = Label(powerUp, "Lable1");
 			p.n_Lable2 = Label(powerUp, "Lable2");
@@ -401,8 +387,7 @@ namespace GameHost
 			TipsManager2_AlphaChangeManager alpha = tips2.AddComponent<TipsManager2_AlphaChangeManager>();
 			alpha.n_BGSprite = Widget<UISprite>(tips2, "BG");
 			alpha.n_LableSprite = f.n_TipsManager2.n_Lable;
-			BeginnerGuide_TipsSkipButton skip;
-			alpha.n_ButtonSprite = JobH2Kit.Tap(tips2, "Skip", out skip).AddComponent<UISprite>();
+			alpha.n_ButtonSprite = Button<BeginnerGuide_TipsSkipButton>(tips2, "Skip").gameObject.AddComponent<UISprite>();
 			TipsManager2 fade = tips2.AddComponent<TipsManager2>();
 			fade.n_FingerGesturesPrefab = gestures;
 			fade.n_FingerGesturesParent = anchor;
@@ -445,8 +430,7 @@ namespace GameHost
 				main.n_MainUI_OpenChangeSlotAfter, f.n_FormationDetailUIPanel, lists.n_ListUI_Weapon, main.n_MainUI_OpenChangeSlotAfter };
 			for (int i = 0; i < stepParents.Length; i++)
 			{
-				FirstFormation_StepButton b;
-				JobH2Kit.Tap(stepParents[i], "Step" + (i + 2), out b);
+				FirstFormation_StepButton b = Button<FirstFormation_StepButton>(stepParents[i], "Step" + (i + 2));
 				b.n_Step = Step.Two + i;
 				b.n_FirstFormationUIManager = m;
 				b.n_TrueData_FirstFormation_Mgr = t;
