@@ -25,10 +25,7 @@ namespace GameServerStandIn
 		{
 			if (p.GuideLevelFought) return "<Data><Error value=\"1\"/></Data>";
 			p.GuideLevelFought = true;
-			p.Exp += GuideLevelExp;
-			p.Gold += GuideLevelGold;
-			return "<Data><fightingInfo><result type=\"1\"/></fightingInfo><whetherVictory><result type=\"1\" bid=\"0\" cNumber=\"0\" getExp=\""
-				+ GuideLevelExp + "\" getGold=\"" + GuideLevelGold + "\" loseGold=\"0\"/></whetherVictory></Data>";
+			return GuideFightWon(p, 0, GuideLevelExp, GuideLevelGold);
 		}
 	}
 

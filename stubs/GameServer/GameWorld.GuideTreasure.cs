@@ -25,11 +25,7 @@ namespace GameServerStandIn
 		{
 			if (p.GuideTreasureSnatched) return "<Data/>";
 			p.GuideTreasureSnatched = true;
-			p.ShardCounts[GuideTreasureShard] = Count(p.ShardCounts, GuideTreasureShard) + 1;
-			p.Exp += GuideTreasureExp;
-			p.Gold += GuideTreasureGold;
-			return "<Data><fightingInfo><result type=\"1\"/></fightingInfo><whetherVictory><result type=\"1\" bid=\"0\" cNumber=\"" + GuideTreasureShard
-				+ "\" getExp=\"" + GuideTreasureExp + "\" getGold=\"" + GuideTreasureGold + "\"/></whetherVictory></Data>";
+			return GuideFightWon(p, GuideTreasureShard, GuideTreasureExp, GuideTreasureGold);
 		}
 	}
 }

@@ -153,6 +153,16 @@ namespace GameServerStandIn
 			return Result(true);
 		}
 
+		/// <summary>A guide's own fight, won: the player gets the shard (0: none), exp and gold the guide shows; the reply as the fights' parser reads it.</summary>
+		string GuideFightWon(Player p, int shard, int exp, int gold)
+		{
+			if (shard > 0) p.ShardCounts[shard] = Count(p.ShardCounts, shard) + 1;
+			p.Exp += exp;
+			p.Gold += gold;
+			return "<Data><fightingInfo><result type=\"1\"/></fightingInfo><whetherVictory><result type=\"1\" bid=\"0\" cNumber=\"" + shard
+				+ "\" getExp=\"" + exp + "\" getGold=\"" + gold + "\" loseGold=\"0\"/></whetherVictory></Data>";
+		}
+
 		/// <summary>The first fight's level reward: a card, once.</summary>
 		string GuideLevelReward(Player p)
 		{
