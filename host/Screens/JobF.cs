@@ -238,7 +238,8 @@ namespace GameHost
 				c.Start5 = Sprite<UIFilledSprite>(go, "Star5").gameObject;
 			}
 
-			static GameObject Stars(GameObject parent)
+			/// <summary>A card cell's five stars (the cell's script removes those above the card's star count).</summary>
+			public static GameObject Stars(GameObject parent)
 			{
 				GameObject stars = Child(parent, "Stars");
 				for (int i = 1; i <= 5; i++) Sprite<UISprite>(stars, "Star" + i);

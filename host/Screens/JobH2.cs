@@ -237,8 +237,7 @@ namespace GameHost
 			c.img_head = Widget<UIFilledSprite>(cell, "Head").gameObject;
 			c.Lab_name = Text(cell, "Name");
 			c.Lab_lv = Text(cell, "Level");
-			c.start = Child(cell, "Stars");
-			for (int i = 1; i <= 5; i++) Widget<UISprite>(c.start, "Star" + i);
+			c.start = JobFParts.Stars(cell);
 			v.Pre_UseCardItem = Prefab(cell);
 			return v;
 		}
