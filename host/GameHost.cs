@@ -38,13 +38,23 @@ namespace GameHost
 			return go != null ? go.GetComponent<T>() : null;
 		}
 
-		/// <summary>Runs frames until the condition holds; false if it did not within the time given.</summary>
-		public bool RunUntil(Func<bool> done, int maxFrames = 3000)
+		/// <summary>Seconds that a wait gives the game before it gives up: enough for a busy machine.</summary>
+		public const float WaitLimit = 60f;
+
+		/// <summary>Runs frames until the condition holds; false if it did not within the seconds given (wall clock).</summary>
+		public bool RunUntil(Func<bool> done, float seconds = WaitLimit)
 		{
-			return PlayerLoop.RunUntil(done, maxFrames);
+			return PlayerLoop.RunUntil(done, seconds);
 		}
 
 		public void Frames(int count) { PlayerLoop.RunFrames(count); }
+
+		/// <summary>Runs frames until no request to the server has been open for a second of game time: the last reply is handled.</summary>
+		public bool Settle()
+		{
+			int quiet = 0;
+			return RunUntil(() => (quiet = WWW.Pending == 0 ? quiet + 1 : 0) >= 30);
+		}
 
 		/// <summary>A player's tap on a button: the OnClick message that NGUI sends.</summary>
 		public static void Click(GameObject button)

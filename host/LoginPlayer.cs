@@ -11,10 +11,19 @@ namespace GameHost
 		public static Game LoggedIn(string account = "hero2026", string password = "secret88")
 		{
 			Game game = new Game();
-			if (!game.ReachLoginScreens() || !game.SignUp(account, password)) throw new System.InvalidOperationException("login failed");
-			game.EnterFirstServer();
-			if (!game.EnterGame()) throw new System.InvalidOperationException("the home scene did not load");
-			game.Frames(30);
+			string failed = null;
+			if (!game.ReachLoginScreens() || !game.SignUp(account, password)) failed = "login failed";
+			else
+			{
+				game.EnterFirstServer();
+				if (!game.EnterGame()) failed = "the home scene did not load";
+			}
+			if (failed != null)
+			{
+				game.Dispose();
+				throw new System.InvalidOperationException(failed);
+			}
+			game.Settle();
 			return game;
 		}
 
@@ -42,7 +51,7 @@ namespace GameHost
 		{
 			if (Shown(Panels.FirstGameUI)) Click(Panels.FirstGameUI.transform.Find("ChangeAccount").gameObject);
 			else if (Shown(Panels.NormalGameUI)) Click(Panels.NormalGameUI.transform.Find("Inputer").gameObject);
-			RunUntil(() => Shown(Panels.LoginUI), 10);
+			RunUntil(() => Shown(Panels.LoginUI));
 			Frames(2);
 		}
 
@@ -51,14 +60,14 @@ namespace GameHost
 		{
 			OpenLoginPanel();
 			Click(Panels.LoginUI.transform.Find("Register").gameObject);
-			RunUntil(() => Shown(Panels.RegisterUI), 10);
+			RunUntil(() => Shown(Panels.RegisterUI));
 			Frames(2);
 			BoxPanelManager box = Panels.RegisterUI.GetComponentInChildren<BoxPanelManager>();
 			Type(box.n_InputEmail, account);
 			Type(box.n_InputPassWord1, password);
 			Type(box.n_InputPassWord2, password);
 			Click(RegisterButton);
-			return RunUntil(() => Shown(Panels.SelectServiceUI), 300);
+			return RunUntil(() => Shown(Panels.SelectServiceUI));
 		}
 
 		/// <summary>Logs in on the login panel; true when the server list shows.</summary>
@@ -69,7 +78,7 @@ namespace GameHost
 			Type(box.n_InputAccount, account);
 			Type(box.n_InputPassWord, password);
 			Click(LoginButton);
-			RunUntil(() => Shown(Panels.SelectServiceUI) || TipText() != null, 300);
+			RunUntil(() => Shown(Panels.SelectServiceUI) || TipText() != null);
 			return Shown(Panels.SelectServiceUI);
 		}
 
@@ -101,17 +110,17 @@ namespace GameHost
 				{
 					Frames(2);
 					Click(Panels.SelectCharaterUI.transform.Find("Buttons/Select").gameObject);
-					RunUntil(() => !Shown(Panels.SelectCharaterUI), 3000);	// the reply, before another tap
+					RunUntil(() => !Shown(Panels.SelectCharaterUI));	// the reply, before another tap
 				}
 				else if (Shown(Panels.CMMsgUI) && !named)
 				{
 					Frames(2);
 					Click(Panels.CMMsgUI.transform.Find("RandomName").gameObject);
-					named = RunUntil(() => Panels.CMMsgUI.GetComponent<CMMsgUIManager>().F_GetInputStatus()[0], 300);
+					named = RunUntil(() => Panels.CMMsgUI.GetComponent<CMMsgUIManager>().F_GetInputStatus()[0]);
 					Click(Panels.CMMsgUI.transform.Find("Confirm").gameObject);
 				}
 				return Application.loadedLevelName != "login";
-			}, 5000);
+			});
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace GameHost
 				if (!game.SignUp(account, password)) return Fail("the account was not accepted");
 				game.EnterFirstServer();
 				if (!game.EnterGame()) return Fail("the game did not leave the login scene");
-				game.Frames(30);
+				game.Settle();
 				PlayerDB player = game.DB.m_PlayerDB;
 				Console.WriteLine("[host] scene: " + Application.loadedLevelName);
 				Console.WriteLine("[host] player: " + game.DB.m_LoginDB.F_GetLoginValue().m_strName + ", level " + player.F_getPlayerLv()

@@ -50,8 +50,8 @@ namespace GameServerStandIn
 	public sealed partial class GameWorld
 	{
 		public const int MaxLevel = 30;
-		/// <summary>MP (HP) points regained per second (PLAYER_INFO's mpAcc, hpAcc).</summary>
-		public const float MpRate = 0.5f, HpRate = 0.5f;
+		/// <summary>MP (HP) points regained per second (PLAYER_INFO's mpAcc, hpAcc); a test that is not about regeneration may hold it still.</summary>
+		public float MpRate = 0.5f, HpRate = 0.5f;
 		/// <summary>Ogres to kill before the XianFu boss comes (PLAYER_INFO's ogreConfigCount).</summary>
 		public const int OgresForBoss = 10;
 		/// <summary>The level at which each feature (1 power-up, 2 bag, 3 shop, 4 formation, 5 crusade, 6 ranking, 7 treasure, 8 activity, 9 hero levels) can be unlocked.</summary>

@@ -81,10 +81,12 @@ namespace UnityEngine
 			Application.LoadPendingLevel();
 		}
 
-		/// <summary>Runs frames until the condition holds; false if it did not within the frames given.</summary>
-		public static bool RunUntil(Func<bool> done, int maxFrames)
+		/// <summary>Runs frames until the condition holds; false if it did not within the seconds given (wall clock).
+		/// A frame that waits on the network sleeps a little, as a paced player loop does.</summary>
+		public static bool RunUntil(Func<bool> done, float seconds)
 		{
-			for (int i = 0; i < maxFrames; i++)
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (watch.Elapsed.TotalSeconds < seconds)
 			{
 				if (done()) return true;
 				RunFrame();

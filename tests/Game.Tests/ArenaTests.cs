@@ -34,21 +34,21 @@ namespace Game.Tests
 			using (var game = GameHost.Game.LoggedIn())
 			{
 				ArenaViewHandle arena = OpenArena(game, ArenaViewHandle.ViewType.ArenaBattler);
-				Assert.True(game.RunUntil(() => Row(arena, 4) != null && arena.statusBoard.challengeCount.text == "5/5", 300));
+				Assert.True(game.RunUntil(() => Row(arena, 4) != null && arena.statusBoard.challengeCount.text == "5/5"));
 				Assert.Equal("4", arena.statusBoard.currentRank.text);
 				Assert.Equal("0", arena.statusBoard.currentScore.text);
 				Assert.False(Row(arena, 4).challengebutton.gameObject.activeSelf);
 				Assert.Equal("初出茅庐", Row(arena, 2).nickname.text);
 
 				GameHost.Game.Click(Row(arena, 3).challengebutton.gameObject);
-				Assert.True(game.RunUntil(() => game.DB.m_BattleDB.myEnemyData.Count == 1, 200));
+				Assert.True(game.RunUntil(() => game.DB.m_BattleDB.myEnemyData.Count == 1));
 				// The battle (BattleManager, BattleUI) ends as BattleUI ends it: the result, then the callback.
 				game.DB.m_BattleDB.battleResult = (int)BattleDB.EM_BattleResult.WIN;
 				game.DB.m_BattleDB.onResultCallBack();
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ArenaBattleResultAlert)) != null, 200));
-				Assert.True(game.RunUntil(() => arena.statusBoard.currentRank.text == "3", 300));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ArenaBattleResultAlert)) != null));
+				Assert.True(game.RunUntil(() => arena.statusBoard.currentRank.text == "3"));
 				Assert.Equal("10", arena.statusBoard.currentScore.text);
-				Assert.True(game.RunUntil(() => arena.statusBoard.challengeCount.text == "4/5", 300));
+				Assert.True(game.RunUntil(() => arena.statusBoard.challengeCount.text == "4/5"));
 				Assert.Equal("铁壁将军", Row(arena, 4).nickname.text);
 				Assert.Equal(1050, game.DB.m_PlayerDB.F_getPlayerGold());
 				// The regain timer counts the next challenge down in real seconds.
@@ -60,7 +60,7 @@ namespace Game.Tests
 		static UIAlertBox ChallengeWithoutChallenges(GameHost.Game game, ArenaViewHandle arena, int rank)
 		{
 			GameHost.Game.Click(Row(arena, rank).challengebutton.gameObject);
-			Assert.True(game.RunUntil(() => arena.GetComponentInChildren<UIAlertBox>() != null, 200));
+			Assert.True(game.RunUntil(() => arena.GetComponentInChildren<UIAlertBox>() != null));
 			UIAlertBox box = arena.GetComponentInChildren<UIAlertBox>();
 			Assert.Equal(Row(arena, rank).requremorechance, box.messageLabel.text);
 			return box;
@@ -73,7 +73,7 @@ namespace Game.Tests
 			{
 				Player me = game.Server.World.Find("hero2026");
 				ArenaViewHandle arena = OpenArena(game, ArenaViewHandle.ViewType.ArenaBattler);
-				Assert.True(game.RunUntil(() => Row(arena, 3) != null, 300));
+				Assert.True(game.RunUntil(() => Row(arena, 3) != null));
 				me.ArenaChallenges = 0;
 				me.ArenaRegainAt = System.DateTime.Now.AddHours(1);
 
@@ -85,9 +85,9 @@ namespace Game.Tests
 
 				me.Cash = GameWorld.ArenaRecoverCash;
 				game.DB.m_PlayerDB.F_SendPlayerInfoRequest();
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == me.Cash, 200));
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == me.Cash));
 				GameHost.Game.Click(ChallengeWithoutChallenges(game, arena, 3).confirmBtn.gameObject);
-				Assert.True(game.RunUntil(() => game.DB.m_BattleDB.myEnemyData.Count == 1, 200));
+				Assert.True(game.RunUntil(() => game.DB.m_BattleDB.myEnemyData.Count == 1));
 				Assert.Equal(1, me.ArenaChallenges);
 				Assert.Equal(0, me.Cash);
 				Assert.Equal(0, game.DB.m_PlayerDB.F_getPlayerCash());
@@ -100,9 +100,9 @@ namespace Game.Tests
 			using (var game = GameHost.Game.LoggedIn())
 			{
 				ArenaViewHandle arena = OpenArena(game, ArenaViewHandle.ViewType.ArenaRank);
-				Assert.True(game.RunUntil(() => arena.statusBoard.currentRank.text == "4", 300));
+				Assert.True(game.RunUntil(() => arena.statusBoard.currentRank.text == "4"));
 				GameHost.Game.Click(arena.transform.Find("Tabs/ArenaReward").gameObject);
-				Assert.True(game.RunUntil(() => arena.GetComponentInChildren<ArenaRewardUIManager>() != null, 100));
+				Assert.True(game.RunUntil(() => arena.GetComponentInChildren<ArenaRewardUIManager>() != null));
 				ArenaRewardUIManager card = arena.GetComponentInChildren<ArenaRewardUIManager>();
 				game.Frames(2);
 				Assert.Equal("400", card.seasonCoins.text);

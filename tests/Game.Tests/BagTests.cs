@@ -122,7 +122,7 @@ namespace Game.Tests
 				p.Mp = 30;
 				GameHost.Game.Click(pill.gameObject);
 				Assert.True(game.RunUntil(() => { lock (game.Server.Requests) return game.Server.Requests.Count(r => r.EndsWith(" USE_PROPS")) == 3; }));
-				game.RunUntil(() => false, 30);
+				game.Settle();
 				Assert.Equal("0", pill.Lab_num.text);
 				Assert.Equal(30, p.Mp);
 				Assert.Equal(100, game.DB.m_PlayerDB.F_getPlayerMp());

@@ -130,7 +130,7 @@ namespace Game.Tests
 			Player me = game.Server.World.Find("hero2026");
 			for (int i = 0; i < count; i++) game.Server.World.MakeFriends(me, game.Server.World.AddPlayer("friend0" + i, "好友" + i, 3));
 			game.DB.m_FriendDB.F_SendRequestAsync(FriendDB.RequestType.FriendList);
-			Assert.True(game.RunUntil(() => game.DB.m_FriendDB.F_GetFriendSystemNetData(FriendDB.ParseXMLType.FriendListType).Count == count, 300));
+			Assert.True(game.RunUntil(() => game.DB.m_FriendDB.F_GetFriendSystemNetData(FriendDB.ParseXMLType.FriendListType).Count == count));
 			return me;
 		}
 
@@ -140,7 +140,7 @@ namespace Game.Tests
 			game.DB.F_ChangeStats(UnderBarNew_BtnMgr.showBtn_type.Chuanguan);
 			ChuangGuanView view = null;
 			Assert.True(game.RunUntil(() => (view = Object.FindObjectOfType(typeof(ChuangGuanView)) as ChuangGuanView) != null && Scene(view, 2) != null
-				&& game.DB.m_checkDB.F_GetScenceCoolTime(1) != -1, 300));
+				&& game.DB.m_checkDB.F_GetScenceCoolTime(1) != -1));
 			return view;
 		}
 

@@ -16,7 +16,7 @@ namespace Game.Tests
 			TaoFaPanelManager panel = (TaoFaPanelManager)game.UnderBar.m_CommonPanel[(int)UnderBarNew_BtnMgr.showBtn_type.Taofa];
 			GameHost.Game.Click(panel.GetComponentInChildren<CrusadeAnimManager>().BtnTaoFa);
 			TitleBtnView view = panel.GetComponentInChildren<TitleBtnView>();
-			Assert.True(game.RunUntil(() => Text(view.CursadeOpponent00, "NickName") != "", 300));
+			Assert.True(game.RunUntil(() => Text(view.CursadeOpponent00, "NickName") != ""));
 			return view;
 		}
 
@@ -35,6 +35,7 @@ namespace Game.Tests
 		{
 			using (var game = GameHost.Game.LoggedIn())
 			{
+				game.Server.World.HpRate = 0;	// the HP that the fight spends, held from the clock's regeneration
 				TitleBtnView view = OpenCrusade(game);
 				Assert.Equal("小试牛刀", Text(view.CursadeOpponent00, "NickName"));
 				Assert.Equal("8 - 12", Text(view.CursadeOpponent00, "Atk"));
@@ -42,11 +43,11 @@ namespace Game.Tests
 
 				Fight(game, view, 0);
 				Assert.Equal("25", Text(view.ProInfo.gameObject, "WinGetGold"));
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(Pro_CG_UnhavePic)) != null, 600));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(Pro_CG_UnhavePic)) != null));
 				Pro_CG_UnhavePic result = (Pro_CG_UnhavePic)Object.FindObjectOfType(typeof(Pro_CG_UnhavePic));
 				Assert.Equal("+9", result.Lable_Exp.text);
 				Assert.Equal("+25", result.Lable_Gold.text);
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 1025, 100));
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 1025));
 				Assert.Equal(99, game.Server.World.Find("hero2026").Hp);
 			}
 		}
@@ -58,15 +59,15 @@ namespace Game.Tests
 			{
 				TitleBtnView view = OpenCrusade(game);
 				Fight(game, view, 2);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(FightingAllViewCtrl)) != null, 100));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(FightingAllViewCtrl)) != null));
 				FightingAllViewCtrl fight = (FightingAllViewCtrl)Object.FindObjectOfType(typeof(FightingAllViewCtrl));
 				Assert.False(fight.F_getIsWin());
 				UISprite stamp = fight.ctrl.Stamp02.GetComponent<UISprite>();
-				Assert.True(game.RunUntil(() => stamp.atlas.name == "StampLose", 10));
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(Pro_CG_UnhavePic)) != null, 600));
+				Assert.True(game.RunUntil(() => stamp.atlas.name == "StampLose"));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(Pro_CG_UnhavePic)) != null));
 				Assert.Equal("+1", ((Pro_CG_UnhavePic)Object.FindObjectOfType(typeof(Pro_CG_UnhavePic))).Lable_Exp.text);
 				Assert.Equal(-5, game.DB.m_FightingDB.F_getResult_loseGold());
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 995, 100));
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 995));
 			}
 		}
 
@@ -77,7 +78,7 @@ namespace Game.Tests
 			{
 				TitleBtnView view = OpenCrusade(game);
 				game.DB.m_FightingDB.SendNet_ForCrusadeSearch("铁壁");
-				Assert.True(game.RunUntil(() => Text(view.CursadeOpponent00, "NickName") == "铁壁将军", 100));
+				Assert.True(game.RunUntil(() => Text(view.CursadeOpponent00, "NickName") == "铁壁将军"));
 				Assert.False(view.ViewContent.transform.Find("Opponent1").gameObject.activeSelf);
 			}
 		}
@@ -91,8 +92,8 @@ namespace Game.Tests
 				me.Hp = 0;
 				TitleBtnView view = OpenCrusade(game);
 				Fight(game, view, 0);
-				Assert.True(game.RunUntil(() => GameHost.Game.TipText() != null, 100));
-				game.Frames(30);
+				Assert.True(game.RunUntil(() => GameHost.Game.TipText() != null));
+				game.Settle();
 				Assert.Null(Object.FindObjectOfType(typeof(MoveAndDisappearCtrl)));
 				Assert.Equal(1000, me.Gold);
 				Assert.Equal(0, me.Exp);

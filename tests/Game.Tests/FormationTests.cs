@@ -133,7 +133,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => ListCells(game, "镇岳天王").Length == 2));
 				int sent = Updates(game);
 				GameHost.Game.Click(ListCells(game, "镇岳天王").Last().n_BtnChange.gameObject);
-				game.RunUntil(() => false, 30);
+				game.Settle();
 				Assert.Equal(sent, Updates(game));
 				Assert.Equal(0, second.Slot);
 				Assert.Equal(2, p.Cards.First(c => c.Id == 60002).Slot);

@@ -14,12 +14,7 @@ namespace Game.Tests
 
 		public static T One<T>() where T : Object { return All<T>().Single(); }
 
-		/// <summary>Runs frames until no request has been in flight for a second of game time.</summary>
-		public static void Settle(Game_ game)
-		{
-			int quiet = 0;
-			Assert.True(game.RunUntil(() => (quiet = WWW.Pending == 0 ? quiet + 1 : 0) >= 30, 3000));
-		}
+		public static void Settle(Game_ game) { Assert.True(game.Settle()); }
 
 		public static void Click(Game_ game, GameObject button)
 		{

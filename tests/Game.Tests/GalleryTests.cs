@@ -18,7 +18,7 @@ namespace Game.Tests
 			{
 				view = Object.FindObjectOfType<TuJianView>();
 				return view != null && view.chosePanel.humNum.text != "0/0" && game.DB.m_GalleryDB.F_IsCardHaved(60127);
-			}, 300));
+			}));
 			return view;
 		}
 

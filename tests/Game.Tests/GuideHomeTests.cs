@@ -34,8 +34,8 @@ namespace Game.Tests
 		{
 			Assert.Equal("XianFu_XT", Application.loadedLevelName);
 			lock (game.Server.Requests) game.Frames(5);
-			Assert.True(game.RunUntil(() => game.HomeGuide.IsGetServerNewerStatus, 300));
-			game.Frames(5);
+			Assert.True(game.RunUntil(() => game.HomeGuide.IsGetServerNewerStatus));
+			game.Settle();
 		}
 
 		static void LogOutAndIn(Host game)
@@ -78,12 +78,12 @@ namespace Game.Tests
 				Assert.Equal("引导252", map.talkContent.text);
 
 				Assert.True(TapFinger(game, map, 0));	// chapter 1: its level list, step 3
-				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 3, 100));
+				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 3));
 				Assert.NotNull(FairyChapterItem.chapterActivityInstance);
 				Assert.True(TapFinger(game, map, 1));	// its first level: the helpers
-				Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null, 100));
+				Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null));
 				Assert.True(TapFinger(game, map, 2));	// the fight without a helper, step 4: the home guide is done
-				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 4 && !guide.gameObject.activeSelf, 100));
+				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 4 && !guide.gameObject.activeSelf));
 				Assert.True(game.StoryCEO.XianFuPanel.activeSelf);
 
 				game.Server.World.AddPlayer("helper01", "张青云", 5);
@@ -94,18 +94,18 @@ namespace Game.Tests
 				Assert.True(guide.guidePerfabs[0] == null);	// the map guide shows only at the first step
 				Host.Click(game.StoryCEO.UIShouYe.transform.Find("Button_Choice").gameObject);
 				GameObject finger2 = guide.storyGuideMgr.transform.Find("FingerPanel2").gameObject;
-				Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1) && finger2.activeSelf, 300));	// step 3 set the power-up's turn
+				Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1) && finger2.activeSelf));	// step 3 set the power-up's turn
 				Assert.Equal("引导491", game.StoryCEO.GuanQiaChoice.transform.Find("TalkBox(Clone)").GetComponentInChildren<UILabel>().text);
 				Host.Click(game.StoryMap.chapterItemDict[1].gameObject);
 				GuanQiaChoiceMgr list = FairyChapterItem.chapterActivityInstance.GetComponent<GuanQiaChoiceMgr>();
-				Assert.True(game.RunUntil(() => list.GetSonList().Count > 0, 100));
+				Assert.True(game.RunUntil(() => list.GetSonList().Count > 0));
 				Assert.True(list.GetSonList()[2].activeSelf);	// the levels as the guide's step 4 has them: the first won
 				Assert.Empty(Me(game).Story.Stars);
 
 				Host.Click(list.GetSonList()[1]);
-				Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().helperObjList.Count == 1, 300));
+				Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().helperObjList.Count == 1));
 				Assert.True(Tap(game, FriendHelpPanel.getInstance().helperObjList[0]));	// a helper: step 5, the guide ends
-				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 5 && !guide.gameObject.activeSelf, 100));
+				Assert.True(game.RunUntil(() => Me(game).GuideRecordedStep == 5 && !guide.gameObject.activeSelf));
 				Assert.Empty(Me(game).Story.HelpersUsed);	// the guide's helper is not asked of the server
 
 				LogOutAndIn(game);
@@ -133,14 +133,14 @@ namespace Game.Tests
 				Assert.Equal(2, PlayerPrefs.GetInt("newer"));
 				GameObject talk = guide.guidePerfabs[2];
 				StartFirstLevel(game);
-				Assert.True(game.RunUntil(() => Shown(talk), 100));
+				Assert.True(game.RunUntil(() => Shown(talk)));
 				Assert.Null(Object.FindObjectOfType(typeof(PropSelectDlg)));	// hidden under the talk
 				Assert.Equal("引导493", talk.GetComponent<BeginnerGuideTalk>().content.text);
 				Assert.True(Tap(game, talk.transform.Find("Next").gameObject));
 				Assert.Equal("引导494", talk.GetComponent<BeginnerGuideTalk>().content.text);
 				Assert.True(Tap(game, talk.transform.Find("Next").gameObject));
 				Assert.False(Shown(talk));
-				Assert.True(game.RunUntil(() => Me(game).Story.Stars.ContainsKey(1), 5000));	// the fight started and won
+				Assert.True(game.RunUntil(() => Me(game).Story.Stars.ContainsKey(1)));	// the fight started and won
 				Assert.Null(GameObject.Find("FingerAnimation(Clone)"));	// no monster to point at
 				Assert.Equal(2, PlayerPrefs.GetInt("newer"));
 				Assert.Equal(1, Me(game).GuideRecordedStep);
@@ -151,20 +151,20 @@ namespace Game.Tests
 				Assert.Equal(3, PlayerPrefs.GetInt("newer"));
 				StartFirstLevel(game);
 				BeginnerGuideGroupProp prop = null;
-				Assert.True(game.RunUntil(() => (prop = guide.panels[2].GetComponentInChildren<BeginnerGuideGroupProp>()) != null, 100));
+				Assert.True(game.RunUntil(() => (prop = guide.panels[2].GetComponentInChildren<BeginnerGuideGroupProp>()) != null));
 				Assert.Equal("引导495", prop.npcText.text);
 				Assert.True(Tap(game, prop.coverPanels[0].transform.Find("Prop").gameObject));	// the skill prop
 				Assert.Equal("引导496", prop.npcText.text);
 				Assert.True(Tap(game, prop.coverPanels[1].transform.Find("Begin").gameObject));	// the fight starts
 				Assert.False(prop.npcText.transform.parent.parent.gameObject.activeSelf);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ResultUIMgr)) != null, 5000));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ResultUIMgr)) != null));
 				Assert.False(prop.skillFinger.activeSelf);	// it waits for the level's dialogue, which level 1 has not
 
 				LogOutAndIn(game);	// the server still at step 2: only the device remembers the props guide
 				Assert.Equal(3, PlayerPrefs.GetInt("newer"));
 				StartFirstLevel(game);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PropSelectDlg)) != null, 100));
-				game.Frames(5);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PropSelectDlg)) != null));
+				game.Settle();
 				Assert.Null(game.HomeGuide.panels[2].GetComponentInChildren<BeginnerGuideGroupProp>());
 			}
 		}
@@ -173,12 +173,12 @@ namespace Game.Tests
 		static void StartFirstLevel(Host game)
 		{
 			Host.Click(game.StoryCEO.UIShouYe.transform.Find("Button_Choice").gameObject);
-			Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1), 300));
+			Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1)));
 			Host.Click(game.StoryMap.chapterItemDict[1].gameObject);
 			GuanQiaChoiceMgr list = FairyChapterItem.chapterActivityInstance.GetComponent<GuanQiaChoiceMgr>();
-			Assert.True(game.RunUntil(() => list.GetSonList().ContainsKey(1), 100));
+			Assert.True(game.RunUntil(() => list.GetSonList().ContainsKey(1)));
 			Host.Click(list.GetSonList()[1]);
-			Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().gameObject.activeInHierarchy, 300));
+			Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().gameObject.activeInHierarchy));
 			Assert.True(Tap(game, FriendHelpPanel.getInstance().transform.Find("StartFight").gameObject));
 		}
 
@@ -196,11 +196,11 @@ namespace Game.Tests
 				Assert.True(guide.guidePerfabs[0] == null);
 
 				Host.Click(game.UnderBar.transform.Find("F_Click_Qianghuan").gameObject);
-				game.Frames(5);
+				game.Settle();
 				BeginnerGuideGroupStrengthen power = game.PowerUpPanel.GetComponentInChildren<BeginnerGuideGroupStrengthen>();
 				Assert.NotNull(power);
 				Assert.Equal("引导492", power.npcText.text);
-				Assert.True(game.RunUntil(() => Me(game).Unlocked.Contains(1), 100));	// CONFIRM_UNLOCK featureId=1
+				Assert.True(game.RunUntil(() => Me(game).Unlocked.Contains(1)));	// CONFIRM_UNLOCK featureId=1
 				Assert.Equal(0, PlayerPrefs.GetInt("newer"));
 				Assert.False(guide.isBeginner);
 				Assert.Equal(3, Me(game).GuideRecordedStep);	// the power-up guide records no step
@@ -211,11 +211,11 @@ namespace Game.Tests
 				for (int i = 0; i < 7; i++)
 				{
 					Assert.True(Tap(game, power.fingerPanels[i].transform.Find("Finger").gameObject));
-					Assert.True(game.RunUntil(() => i == 6 || Shown(power.fingerPanels[i + 1]), 30));
-					Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0, 300));	// the list's or the power-up's reply
+					Assert.True(game.RunUntil(() => i == 6 || Shown(power.fingerPanels[i + 1])));
+					Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0));	// the list's or the power-up's reply
 					game.Frames(2);
 				}
-				Assert.True(game.RunUntil(() => captain.Level == 3 && Me(game).Cards.Count == 1, 100));	// both materials fed
+				Assert.True(game.RunUntil(() => captain.Level == 3 && Me(game).Cards.Count == 1));	// both materials fed
 				Assert.True(Within(game, () => Shown(power.talkBox)));	// two seconds after power up
 				GameObject alert = GameObject.Find("Alert_Qiang2Hua4HumanLvUp");
 				Assert.True(alert != null);
@@ -236,7 +236,7 @@ namespace Game.Tests
 			{
 				Assert.True(Tap(game, game.HomeScroll.ScrollItemMenu.transform.Find("Slot7/Click_QIangHua").gameObject));
 				Assert.Single(game.PowerUpPanel.GetComponentsInChildren<BeginnerGuideGroupStrengthen>());
-				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight] && Me(game).Unlocked.Contains(1), 100));
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight] && Me(game).Unlocked.Contains(1)));
 				Assert.Equal(1, PlayerPrefs.GetInt("newer"));	// the home guide goes on
 			}
 		}

@@ -26,14 +26,14 @@ namespace Game.Tests
 		static void LogOutAndIn(GameHost.Game game)
 		{
 			GuidePlayer.LogOutAndIn(game, Account, Password);
-			game.Frames(30);
+			game.Settle();
 		}
 
 		static Player Me(GameHost.Game game) { return game.Server.World.Find(Account); }
 
 		static bool Tap(GameHost.Game game, GameObject button) { return GuidePlayer.Tap(game, button); }
 
-		static bool Reach(GameHost.Game game, string scene) { return game.RunUntil(() => Application.loadedLevelName == scene, 300); }
+		static bool Reach(GameHost.Game game, string scene) { return game.RunUntil(() => Application.loadedLevelName == scene); }
 
 		//--------------------------------------------------------------- the first challenge level
 		static GameObject ChallengeButton(GameHost.Game game) { return game.HomeScroll.ScrollItemMenu.transform.Find("Click_ChuanGuan").gameObject; }
@@ -62,7 +62,7 @@ namespace Game.Tests
 				FirstChallengeLevelGuide_ChallengeLevelUIPanelManager level = guide.n_ChallengeLevelUIPanel.GetComponent<FirstChallengeLevelGuide_ChallengeLevelUIPanelManager>();
 				UILabel line = level.n_TipsManager2.n_Lable;
 				Assert.Equal("引导474", line.text);
-				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)Guide.PassLevel], 100));
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)Guide.PassLevel]));
 
 				Assert.True(Tap(game, guide.m_Cover[0]));
 				Assert.Equal(Step.Three, guide.F_GetGameGuideStep());
@@ -73,9 +73,9 @@ namespace Game.Tests
 				Assert.True(Tap(game, StepButton(level, 1, Step.Five)));
 				Assert.True(level.n_BGPanelManager.n_BGMonsterDetailUI.activeSelf);
 				Assert.True(Tap(game, StepButton(level, 2, Step.Six)));
-				Assert.True(game.RunUntil(() => guide.F_GetGameGuideStep() == Step.Seven, 1200));
+				Assert.True(game.RunUntil(() => guide.F_GetGameGuideStep() == Step.Seven));
 				Assert.Equal("+15", Object.FindObjectOfType<Pro_CG_UnhavePic>().Lable_Exp.text);
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == gold + 35, 100));	// the guide's point, won once
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == gold + 35));	// the guide's point, won once
 
 				Assert.True(Tap(game, StepButton(level, 3, Step.Eight)));
 				Assert.Null(Object.FindObjectOfType<Pro_CG_UnhavePic>());
@@ -84,10 +84,10 @@ namespace Game.Tests
 				Assert.Equal("引导466", line.text);
 				Assert.True(level.n_BGPanelManager.n_BGBossDetailUI.activeSelf);
 				Assert.True(Tap(game, StepButton(level, 5, Step.Ten)));
-				Assert.True(game.RunUntil(() => guide.F_GetGameGuideStep() == Step.Eleven, 1200));
+				Assert.True(game.RunUntil(() => guide.F_GetGameGuideStep() == Step.Eleven));
 				Assert.True(Tap(game, StepButton(level, 6, Step.Twelve)));
 				Assert.True(Reach(game, "XianFu_XT"));
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null, 300));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null));
 				Assert.False(game.DB.m_LoginDB.F_GetGotoBeginnerGuideResult(Guide.PassLevel));
 			}
 		}
@@ -100,13 +100,13 @@ namespace Game.Tests
 				FirstChallengeLevelGuide_UIPanelManager guide = EnterChallengeGuide(game);
 				Assert.True(Tap(game, guide.n_ChallengeLevelUIPanel.transform.Find("Tips2/Skip").gameObject));
 				Assert.True(Reach(game, "XianFu_XT"));
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null, 300));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null));
 				Assert.True(Me(game).GuideTaken[(int)Guide.PassLevel]);
 
 				LogOutAndIn(game);
 				Assert.False(game.DB.m_LoginDB.F_GetGotoBeginnerGuideResult(Guide.PassLevel));
 				Assert.True(Tap(game, ChallengeButton(game)));
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null, 300));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null));
 				Assert.Equal("XianFu_XT", Application.loadedLevelName);
 			}
 		}
@@ -117,7 +117,7 @@ namespace Game.Tests
 			using (GameHost.Game game = NotTaken(Guide.PassLevel))
 			{
 				Assert.True(Tap(game, game.UnderBar.transform.Find("More/Layer/F_Click_Chuangguan").gameObject));
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null, 300));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null));
 				Assert.False(game.DB.m_LoginDB.F_GetGotoBeginnerGuideResult(Guide.PassLevel));
 				Assert.False(Me(game).GuideTaken[(int)Guide.PassLevel]);
 
@@ -133,11 +133,11 @@ namespace Game.Tests
 			Me(game).Props.Clear();
 			game.DB.F_ChangeStats(UnderBarNew_BtnMgr.showBtn_type.Beibao);
 			GameObject bag = null;
-			Assert.True(game.RunUntil(() => (bag = GameObject.FindGameObjectWithTag("BeibaoPanelManager")) != null && bag.GetComponentInChildren<ListItemMgr>() != null, 300));
+			Assert.True(game.RunUntil(() => (bag = GameObject.FindGameObjectWithTag("BeibaoPanelManager")) != null && bag.GetComponentInChildren<ListItemMgr>() != null));
 			game.Frames(2);
 			GameHost.Game.Click(bag.transform.Find("Tab_DJ").gameObject);
 			NoItemTipsButton tip = null;
-			Assert.True(game.RunUntil(() => (tip = bag.GetComponentInChildren<NoItemTipsButton>()) != null, 300));
+			Assert.True(game.RunUntil(() => (tip = bag.GetComponentInChildren<NoItemTipsButton>()) != null));
 			game.Frames(2);
 			return tip.gameObject;
 		}
@@ -163,25 +163,25 @@ namespace Game.Tests
 				int cards = Me(game).Cards.Count;
 				Assert.True(Tap(game, NoItemTip(game)));
 				Assert.True(Reach(game, "FirstShop"));
-				game.Frames(5);
+				game.Settle();
 				TrueData_FirstShopMgr guide = Object.FindObjectOfType<TrueData_FirstShopMgr>();
 				UILabel line = guide.XiaoLongNv_Say;
 				GameObject speaker = line.transform.parent.gameObject;
 				Assert.Equal("引导479", line.text);
 				Assert.True(Tap(game, speaker));
 				Assert.Equal("引导480", line.text);
-				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)Guide.ShopQKD], 100));
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)Guide.ShopQKD]));
 				Assert.True(Tap(game, speaker));
 				Assert.True(guide.n_FingerAniamtionManager[0].activeSelf);
 				Assert.False(Tap(game, speaker));
 
 				Assert.True(Tap(game, game.ShopPanel.n_BGPanel.transform.Find("TopBar/LuckyPoke").gameObject));
 				Assert.True(guide.n_FingerAniamtionManager[1].activeSelf);
-				Assert.True(game.RunUntil(() => OneDraw(game) != null && OneDraw(game).timeLabel.text == "免费抽取一次", 300));
+				Assert.True(game.RunUntil(() => OneDraw(game) != null && OneDraw(game).timeLabel.text == "免费抽取一次"));
 				Assert.True(Tap(game, OneDraw(game).transform.Find("Button").gameObject));
 				Assert.False(guide.XiaoLongNv.activeSelf);
 				UseBag drawn = null;
-				Assert.True(game.RunUntil(() => (drawn = Object.FindObjectOfType<UseBag>()) != null, 300));
+				Assert.True(game.RunUntil(() => (drawn = Object.FindObjectOfType<UseBag>()) != null));
 				Assert.True(Tap(game, drawn.transform.Find("Close").gameObject));
 				Assert.Equal("引导481", line.text);
 				Assert.True(guide.n_FingerAniamtionManager[2].activeSelf);
@@ -189,7 +189,7 @@ namespace Game.Tests
 				Assert.Equal("引导482", line.text);
 				Assert.True(Tap(game, speaker));
 				Assert.True(Reach(game, "XianFu_XT"));
-				Assert.True(game.RunUntil(() => GameHost.Game.Shown(game.ShopPanel.gameObject), 100));
+				Assert.True(game.RunUntil(() => GameHost.Game.Shown(game.ShopPanel.gameObject)));
 				Assert.False(game.DB.m_LoginDB.F_GetGotoBeginnerGuideResult(Guide.ShopQKD));
 				Assert.Equal(cards + 1, Me(game).Cards.Count);
 			}

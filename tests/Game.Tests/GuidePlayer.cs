@@ -37,7 +37,7 @@ namespace Game.Tests
 		{
 			game.EnterFirstServer();
 			Assert.True(game.EnterGame());
-			game.Frames(30);
+			game.Settle();
 			Assert.Equal("XianFu_XT", Application.loadedLevelName);
 		}
 

@@ -20,14 +20,14 @@ namespace Game.Tests
 			Assert.True(game.SignUp(Account, Password));
 			game.EnterFirstServer();
 			Assert.True(game.EnterGame());
-			game.Frames(5);
+			game.Settle();
 			return game;
 		}
 
 		static void LogOutAndIn(GameHost.Game game)
 		{
 			GuidePlayer.LogOutAndIn(game, Account, Password);
-			game.Frames(5);
+			game.Settle();
 		}
 
 		static bool Tap(GameHost.Game game, GameObject button) { return GuidePlayer.Tap(game, button); }
@@ -68,7 +68,7 @@ namespace Game.Tests
 				Assert.True(Me(game).GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight]);
 
 				// The fight plays to its end (MoveAndDisappearCtrl): lost, the power-up button.
-				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Six, 1500));
+				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Six));
 				Assert.Equal("引导430", line.text);
 				Assert.True(Tap(game, Find(Alert("FightFailTips"), "PowerUp")));
 				Assert.Equal(Step.Seven, fight.F_GetBeginnerGuideStep());
@@ -86,7 +86,7 @@ namespace Game.Tests
 				Assert.False(fight.n_ListPanel.activeSelf);
 				Assert.True(Tap(game, Find(power.n_MainUIPanelManager.n_BackPanelManager, "SelectMaterial")));
 				Assert.Equal(Step.Ten, fight.F_GetBeginnerGuideStep());
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType<PUR_ListPanel_PowerUpMaterialCellManager>() != null, 200));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType<PUR_ListPanel_PowerUpMaterialCellManager>() != null));
 				Assert.True(Tap(game, Find(buttons, "Material")));
 				Assert.Equal(Step.Eleven, fight.F_GetBeginnerGuideStep());
 				Assert.True(Tap(game, Find(buttons, "OK")));
@@ -95,7 +95,7 @@ namespace Game.Tests
 				int level = captain.Level;
 				Assert.True(Tap(game, Find(power.n_MainUIPanelManager.n_BackPanelManager, "PowerUp")));
 				Assert.Equal(Step.Thirteen, fight.F_GetBeginnerGuideStep());
-				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Fourteen, 200));
+				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Fourteen));
 				Assert.Null(Me(game).Cards.Find(c => c.Id == GameWorld.GuideMaterialCard));
 				Assert.True(captain.Level > level);
 				Assert.True(Tap(game, Find(Alert("Alert_Qiang2Hua4HumanLvUp"), "OK")));
@@ -116,10 +116,10 @@ namespace Game.Tests
 				Assert.Equal("引导438", power.n_Tips3Manager.n_LabelPanelManager.n_Lable.text);
 				Assert.True(Tap(game, Find(Alert("FightSuccessTips"), "Reward")));
 				Assert.Equal(Step.Nineteen, fight.F_GetBeginnerGuideStep());
-				Assert.True(game.RunUntil(() => Alert("Anim_UseBagSucess") != null, 200));
+				Assert.True(game.RunUntil(() => Alert("Anim_UseBagSucess") != null));
 				Assert.NotNull(Me(game).Cards.Find(c => c.Id == GameWorld.GuideRewardCard));
 				Assert.True(Tap(game, Find(Alert("Anim_UseBagSucess"), "Close")));
-				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 100));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT"));
 				Assert.True(game.DB.m_StoryObstacleDB.IsBossGuide);
 
 				LogOutAndIn(game);
@@ -129,13 +129,13 @@ namespace Game.Tests
 				FirstFormation_MainUIManager main = ui.n_FirstFormation_MainUIManager;
 				Assert.Equal((int)Step.One, formation.F_Get_N_BeginnerGuideStep());
 				Assert.Equal("引导418", ui.n_TipsManager2.n_Lable.text);
-				Assert.True(game.RunUntil(() => Me(game).GuideScene == 0, 300));
+				Assert.True(game.RunUntil(() => Me(game).GuideScene == 0));
 				Assert.False(Tap(game, Find(main.n_MainUI_OpenNewSlotAfter, "Step5")));
 
 				// Open the second slot: a new card (NEW_CARD) in its alert, then its OK.
 				int cards = Me(game).Cards.Count;
 				Assert.True(Tap(game, Find(main.n_MainUI_Old, "Step2")));
-				Assert.True(game.RunUntil(() => Alert("Anim_UseBagSucess") != null, 200));
+				Assert.True(game.RunUntil(() => Alert("Anim_UseBagSucess") != null));
 				Assert.Equal(cards + 1, Me(game).Cards.Count);
 				Assert.True(Tap(game, Find(main.n_MainUI_Old, "Step3")));
 				Assert.True(Tap(game, Find(main.n_MainUI_Old, "Step4")));
@@ -143,25 +143,25 @@ namespace Game.Tests
 				Assert.Equal("引导420", ui.n_TipsManager2.n_Lable.text);
 				TrueData_FirstFormation_Mgr data = Object.FindObjectOfType<TrueData_FirstFormation_Mgr>();
 				UILabel third = data.n_TrueData_ListUI_ListScrollPanel[2].Name.GetComponent<UILabel>();
-				Assert.True(game.RunUntil(() => third.text != "", 100));
+				Assert.True(game.RunUntil(() => third.text != ""));
 
 				// The slot, a card from the list onto it (UPDATE_FORMATION_CARD), the equipment, a weapon onto it (UPDATE_FORMATION_ITEM).
 				Assert.True(Tap(game, Find(main.n_MainUI_OpenNewSlotAfter, "Step5")));
-				Assert.True(game.RunUntil(() => Me(game).Cards.Exists(c => c.Slot == 2), 100));
+				Assert.True(game.RunUntil(() => Me(game).Cards.Exists(c => c.Slot == 2)));
 				Assert.True(Tap(game, Find(ui.n_FirstFormation_ListUIManager.n_ListUI_Card, "Step6")));
 				Assert.Equal(third.text, data.n_TrueData_AlertUI_CardInfoPanel.Card_Name.GetComponent<UILabel>().text);
 				UILabel weapon = data.n_TrueData_ListUI_ListScrollPanel_WuQi[0].Name.GetComponent<UILabel>();
-				Assert.True(game.RunUntil(() => weapon.text != "", 100));
+				Assert.True(game.RunUntil(() => weapon.text != ""));
 				Assert.True(Tap(game, Find(main.n_MainUI_OpenChangeSlotAfter, "Step7")));
 				Assert.True(Tap(game, Find(ui.n_FormationDetailUIPanel, "Step8")));
 				Assert.Equal("引导424", ui.n_TipsManager2.n_Lable.text);
 				Assert.True(Tap(game, Find(ui.n_FirstFormation_ListUIManager.n_ListUI_Weapon, "Step9")));
 				Assert.Equal((int)Step.Nine, formation.F_Get_N_BeginnerGuideStep());
-				Assert.True(game.RunUntil(() => Me(game).Equipments.Exists(e => e.Slot == 2 && e.Id == GameWorld.GuideWeapon), 100));
+				Assert.True(game.RunUntil(() => Me(game).Equipments.Exists(e => e.Slot == 2 && e.Id == GameWorld.GuideWeapon)));
 
 				// Done: the formation screen of the home scene.
 				Assert.True(Tap(game, Find(main.n_MainUI_OpenChangeSlotAfter, "Step10")));
-				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 200));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT"));
 				Assert.Equal(UnderBarNew_BtnMgr.showBtn_type.Zhengrong, GameHost.Game.Tagged<ControlManager>("ControlManager").mGshowBtn_type);
 				Assert.True(game.DB.m_LoginDB.F_GetLoginValue().m_FormationFinishStatus);
 				LogOutAndIn(game);
@@ -182,7 +182,7 @@ namespace Game.Tests
 				FirstPowerUpFightUIManager fight = Object.FindObjectOfType<FirstPowerUpFightUIManager>();
 				Assert.True(Tap(game, fight.n_FirstPowerUpFight_BossFightUIPanelManager.n_Tips3Manager.n_CoverPanelManager.n_CoverObject));
 				Assert.True(Tap(game, Find(fight.n_FirstPowerUpFight_BossFightUIPanelManager.gameObject, "Skip")));
-				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 100));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT"));
 				LoginDB.LoginType local = game.DB.m_LoginDB.F_GetLoginValue();
 				Assert.Equal(LoginDB.GameGuideType.Null, local.m_BeginnerGuideSceneID);
 				Assert.True(local.m_PowerUpFightFinishStatus);
@@ -195,13 +195,13 @@ namespace Game.Tests
 				GameObject cover = fight.n_FirstPowerUpFight_BossFightUIPanelManager.n_Tips3Manager.n_CoverPanelManager.n_CoverObject;
 				for (int i = 0; i < 3; i++) Assert.True(Tap(game, cover));
 				Assert.True(Tap(game, Find(fight.n_FirstPowerUpFight_BossFightUIPanelManager.n_BossPanel, "Boss")));
-				Assert.True(game.RunUntil(() => Me(game).GuideScene == (int)LoginDB.GameGuideType.Formation, 100));
+				Assert.True(game.RunUntil(() => Me(game).GuideScene == (int)LoginDB.GameGuideType.Formation));
 
 				LogOutAndIn(game);
 				Assert.Equal("FirstFormation", Application.loadedLevelName);
-				Assert.True(game.RunUntil(() => Me(game).GuideScene == 0, 100));
+				Assert.True(game.RunUntil(() => Me(game).GuideScene == 0));
 				Assert.True(Tap(game, Find(Object.FindObjectOfType<FirstFormationUIManager>().n_BeginnerGuideFormationUIPanelManager.n_TipsManager2.gameObject, "Skip")));
-				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 100));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT"));
 				LogOutAndIn(game);
 				Assert.Equal("XianFu_XT", Application.loadedLevelName);
 			}

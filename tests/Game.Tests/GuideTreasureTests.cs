@@ -46,8 +46,8 @@ namespace Game.Tests
 			{
 				int gold = Me(game).Gold;
 				TapTreasure(game);
-				Assert.True(game.RunUntil(() => Guide() != null, 100));
-				Assert.True(game.RunUntil(() => Me(game).GuideTaken[Duobao] && Me(game).Unlocked.Contains(7), 100));	// GAME_GUIDE SecenID=9, CONFIRM_UNLOCK featureId=7
+				Assert.True(game.RunUntil(() => Guide() != null));
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[Duobao] && Me(game).Unlocked.Contains(7)));	// GAME_GUIDE SecenID=9, CONFIRM_UNLOCK featureId=7
 				Assert.Equal("引导493", Guide().npcText.text);
 				GameObject talk = Guide().talkBtnCollider.gameObject;
 				Assert.True(Tap(game, talk));
@@ -63,14 +63,14 @@ namespace Game.Tests
 				Assert.True(panel.panel_ChooseOpp.activeSelf);
 				Assert.Equal("引导495", Guide().npcText.text);
 				TitleBtnView list = TitleBtnView.getInstance();
-				Assert.True(game.RunUntil(() => list.CursadeOpponent00.GetComponent<CursadeOpponent>().NickName.GetComponent<UILabel>().text == "小试牛刀 ", 100));
+				Assert.True(game.RunUntil(() => list.CursadeOpponent00.GetComponent<CursadeOpponent>().NickName.GetComponent<UILabel>().text == "小试牛刀 "));
 
 				// The first opponent's details, then the guide's snatch (NEW_PLAYER_GUIDE_TREASURE): the shard is won.
 				Assert.True(Tap(game, talk));
 				Assert.True(list.ProInfo.gameObject.activeSelf);
 				Assert.True(Tap(game, Finger(3)));
 				Assert.Equal("引导496", Guide().npcText.text);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType<PriReward_Fight_Lable>() != null, 600));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType<PriReward_Fight_Lable>() != null));
 				Assert.Equal(1, Me(game).ShardCounts[GameWorld.GuideTreasureShard]);
 				Assert.Equal(gold + GameWorld.GuideTreasureGold, Me(game).Gold);
 				Assert.True(Tap(game, talk));
@@ -78,10 +78,10 @@ namespace Game.Tests
 				Assert.Equal(FightingDB.Em_LoginFightScenePath.DuoBao, game.DB.m_FightingDB.n_loginfightScenePath);
 
 				GuidePlayer.LogOutAndIn(game, Account, Password);
-				game.Frames(30);
+				game.Settle();
 				TapTreasure(game);
-				Assert.True(game.RunUntil(TreasureShown, 100));
-				game.Frames(30);
+				Assert.True(game.RunUntil(TreasureShown));
+				game.Settle();
 				Assert.Null(Guide());
 			}
 		}
@@ -92,8 +92,8 @@ namespace Game.Tests
 			using (GameHost.Game game = NewToTheTreasure(30))
 			{
 				TapTreasure(game);
-				Assert.True(game.RunUntil(TreasureShown, 100));
-				game.Frames(30);
+				Assert.True(game.RunUntil(TreasureShown));
+				game.Settle();
 				Assert.Null(Guide());
 				Assert.False(Me(game).GuideTaken[Duobao]);
 				Assert.DoesNotContain(7, Me(game).Unlocked);

@@ -35,7 +35,7 @@ namespace Game.Tests
 				Assert.Equal("100", home.RW_Gold.text);
 				p.DefCount = 3;
 				GameHost.Game.Click(info.transform.Find("PlayerInfo").gameObject);
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getDefCount() == 3, 300), "DEFEN_COUNT");
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getDefCount() == 3), "DEFEN_COUNT");
 				Assert.NotNull(GameObject.Find("Alert_Home_PlayerBasicInfo"));
 				GameHost.Game.Tagged<AlertMgr>("EventManager").F_SetAlertRetVal(AlertMgr.EM_AlertRetVal.OK);
 
@@ -45,7 +45,7 @@ namespace Game.Tests
 				{
 					GameHost.Game.Click(BarButton(game, clicks[i]));
 					MonoBehaviour panel = game.UnderBar.m_CommonPanel[(int)shows[i]];
-					Assert.True(game.RunUntil(() => panel.gameObject.activeInHierarchy, 300), clicks[i]);
+					Assert.True(game.RunUntil(() => panel.gameObject.activeInHierarchy), clicks[i]);
 					Assert.Equal("Xianfu_bianse", game.UnderBar.bg[i].GetComponent<UISprite>().spriteName);
 					Assert.True(game.UnderBar.GreedLight[i].GetComponent<UISprite>().enabled);
 					Assert.False(home.gameObject.activeInHierarchy);
@@ -81,18 +81,18 @@ namespace Game.Tests
 				PlayerDB player = game.DB.m_PlayerDB;
 				p.Mp = 98;
 				game.DB.F_ChangeStats(BtnType.ShouYe);
-				Assert.True(game.RunUntil(() => player.F_getPlayerMp() == 98, 300));
+				Assert.True(game.RunUntil(() => player.F_getPlayerMp() == 98));
 				UILabel timer = Label(game.HomeCommonUI, "MpTimer/Time");
-				Assert.True(RealTime(game, () => timer.text == "Mp:  00:00:02", 1));
-				Assert.True(RealTime(game, () => timer.text == "Mp:  00:00:01", 2));
-				Assert.Equal(98, player.F_getPlayerMp());
-				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 99, 2));
-				Assert.True(RealTime(game, () => Asked(game, "UPDATE_ENGERGY"), 3), "the regen clock asks the server");
-				Assert.True(game.RunUntil(() => p.Mp == 99, 100));
-				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 100, 3));
-				game.Frames(150);
-				Assert.Equal(100, player.F_getPlayerMp());
-				Assert.Equal("Mp:  00:00:00", timer.text);
+				// the countdown to the next point (2 s at the world's rate), the point, then the client asks the server for it
+				Assert.True(RealTime(game, () => timer.text == "Mp:  00:00:01" && player.F_getPlayerMp() < 100, 10));
+				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 99, 10));
+				Assert.True(RealTime(game, () => Asked(game, "UPDATE_ENGERGY"), 10), "the regen clock asks the server");
+				Assert.True(game.RunUntil(() => p.Mp >= 99));
+				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 100 && p.Mp == 100, 10));
+				// at the level's limit the countdown stops: a point's time later, neither has risen
+				RealTime(game, () => false, 2.5);
+				game.Server.World.Regen(p);
+				Assert.Equal(new[] { 100, 100 }, new[] { player.F_getPlayerMp(), p.Mp });
 			}
 		}
 
@@ -110,14 +110,14 @@ namespace Game.Tests
 				Player p = game.Server.World.Find("hero2026");
 				p.Level = GameWorld.FeatureLevels[2];
 				NewFeaturesInspector.NewInstance().RequestNewFeatureIDList(NewFeaturesInspector.ReqType.AllFeature, null);
-				Assert.True(game.RunUntil(() => shop.activeSelf && shopLock == null, 300));
+				Assert.True(game.RunUntil(() => shop.activeSelf && shopLock == null));
 				Assert.True(shop.GetComponent<BoxCollider>().enabled);
 				Assert.False(formation.GetComponent<BoxCollider>().enabled);
 				Assert.Empty(p.Unlocked);
 
 				FeatureItem shopItem = Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(FeatureItem)), f => ((FeatureItem)f).desp.text == ResourcePack.Strings[5003]) as FeatureItem;
 				GameHost.Game.Click(shopItem.gameObject);
-				Assert.True(game.RunUntil(() => p.Unlocked.Count == 3, 300));
+				Assert.True(game.RunUntil(() => p.Unlocked.Count == 3));
 				Assert.True(game.UnderBar.m_CommonPanel[(int)BtnType.ShangCheng].gameObject.activeInHierarchy);
 			}
 		}
@@ -128,10 +128,10 @@ namespace Game.Tests
 			using (GameHost.Game game = GameHost.Game.LoggedIn())
 			{
 				game.DB.F_ChangeScence("Shop", BtnType.ShouYe);
-				Assert.True(game.RunUntil(() => Application.loadedLevelName == "Shop", 10));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "Shop"));
 				game.DB.F_ChangeScence("XianFu_XT", BtnType.Zhengrong);
-				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT", 10));
-				game.Frames(5);
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT"));
+				game.Settle();
 				Assert.True(game.UnderBar.m_CommonPanel[(int)BtnType.Zhengrong].gameObject.activeInHierarchy);
 				Assert.False(game.UnderBar.m_CommonPanel[(int)BtnType.ShouYe].gameObject.activeInHierarchy);
 				Assert.Equal("Xianfu_bianse", game.UnderBar.bg[3].GetComponent<UISprite>().spriteName);

@@ -12,7 +12,7 @@ namespace Game.Tests
 		static LoginADUI_Manager OpenAnnouncements(GameHost.Game game)
 		{
 			GameHost.Game.Click(game.LoginADButton);
-			game.Frames(5);
+			game.Settle();
 			return (LoginADUI_Manager)Object.FindObjectOfType(typeof(LoginADUI_Manager));
 		}
 
@@ -39,7 +39,7 @@ namespace Game.Tests
 
 				ads = OpenAnnouncements(game);
 				GameHost.Game.Click(ads.n_ADListParent.transform.GetChild(1).gameObject);
-				game.Frames(5);
+				game.Settle();
 				Assert.Equal(UnderBarNew_BtnMgr.showBtn_type.XianFu, GameHost.Game.Tagged<ControlManager>("ControlManager").mGshowBtn_type);
 				Assert.True(game.UnderBar.m_CommonPanel[1].gameObject.activeSelf);
 				Assert.Null(Object.FindObjectOfType(typeof(LoginADUI_Manager)));
@@ -58,7 +58,7 @@ namespace Game.Tests
 				Assert.True(game.SignUp("hero2026", "secret88"));
 				game.EnterFirstServer();
 				Assert.True(game.EnterGame());
-				game.Frames(30);
+				game.Settle();
 
 				LoginADUI_Manager ads = OpenAnnouncements(game);
 				Assert.Null(ads.n_ADListParent.transform.GetChild(0).GetComponent<LoginADUI_ADButtonManager>());

@@ -16,7 +16,7 @@ namespace Game.Tests
 			Assert.True(game.LogIn("hero2026", "secret88"));
 			game.EnterFirstServer();
 			Assert.True(game.EnterGame());
-			game.Frames(30);
+			game.Settle();
 			return game;
 		}
 
@@ -47,7 +47,7 @@ namespace Game.Tests
 				Assert.Equal(2000, game.Server.World.Find("hero2026").Gold);
 
 				// The wheel closes and the announcements follow.
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(LoginADUI_Manager)) != null, 60));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(LoginADUI_Manager)) != null));
 				Assert.Null(Object.FindObjectOfType(typeof(LoginRewardPanelManager)));
 			}
 		}
@@ -67,8 +67,8 @@ namespace Game.Tests
 				Assert.Equal("0", wheel.n_TimesManager.n_LableReward.text);
 
 				GameHost.Game.Click(wheel.n_LoginPriceButton.gameObject);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(LoginADUI_Manager)) != null, 60));
-				game.Frames(10);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(LoginADUI_Manager)) != null));
+				game.Settle();
 				Assert.DoesNotContain("/game GET_REWARD", game.SentCommands());
 				Assert.Equal(1000, game.DB.m_PlayerDB.F_getPlayerGold());
 				Assert.Empty(game.Server.World.Find("hero2026").RewardsWon);

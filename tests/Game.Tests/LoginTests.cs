@@ -21,7 +21,7 @@ namespace Game.Tests
 				game.EnterFirstServer();
 				Assert.True(game.EnterGame());
 				Assert.Equal("XianFu_XT", Application.loadedLevelName);
-				game.Frames(30);
+				game.Settle();
 				Assert.Equal(1, game.DB.m_PlayerDB.F_getPlayerLv());
 				Assert.Equal(1000, game.DB.m_PlayerDB.F_getPlayerGold());
 				Assert.True(game.Server.World.Find("hero2026").HasRole);

@@ -26,7 +26,7 @@ namespace Game.Tests
 		static void ShowPanel(G game)
 		{
 			G.Click(game.UnderBar.transform.Find("F_Click_Qianghuan").gameObject);
-			game.Frames(5);
+			game.Settle();
 		}
 
 		static T[] Cells<T>(G game) where T : Component { return game.PowerUpPanel.GetComponentsInChildren<T>(); }
@@ -39,12 +39,12 @@ namespace Game.Tests
 			PUR_MainPanel_SelMainCardInfoManager card = game.PowerUpPanel.n_PUR_MainPanel_SelMainCardInfoManager;
 			G.Click(G.Shown(card.n_SelMainCard) ? card.n_SelMainCard : card.n_SelCardInfo);
 			game.Frames(1);
-			Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0 && Cells<PUR_ListPanel_PowerUpCellManager>(game).Length > 0, 300));
+			Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0 && Cells<PUR_ListPanel_PowerUpCellManager>(game).Length > 0));
 			game.Frames(2);
 			PUR_ListPanel_PowerUpCellManager cell = Cells<PUR_ListPanel_PowerUpCellManager>(game).First(c => Name(c.Lab_name) == name);
 			G.Click(cell.transform.Find("UseButton").gameObject);
 			game.Frames(2);
-			Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0, 300));	// the choice's replies read, as a player waits for them
+			Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0));	// the choice's replies read, as a player waits for them
 			game.Frames(2);
 		}
 
@@ -53,7 +53,7 @@ namespace Game.Tests
 		{
 			G.Click(game.PowerUpPanel.n_PUR_MainPanel_TabButtonManager.transform.Find("MaterialButton").gameObject);
 			game.Frames(1);
-			game.RunUntil(() => Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Length > 0, 300);
+			game.RunUntil(() => Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Length > 0);
 			game.Frames(2);
 			return Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Select(c => Name(c.Lab_name)).ToArray();
 		}
@@ -85,7 +85,7 @@ namespace Game.Tests
 				Assert.Contains("消耗银两: 600", MaterialText(game));
 
 				G.Click(game.PowerUpPanel.n_PUR_MainPanel_TabButtonManager.n_PowerUpButton);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(AlertHumanLvUp)) != null, 600));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(AlertHumanLvUp)) != null));
 				AlertHumanLvUp alert = (AlertHumanLvUp)Object.FindObjectOfType(typeof(AlertHumanLvUp));
 				Assert.Equal("1", alert.Lab_oldLv.text);
 				Assert.Equal(main.Level.ToString(), alert.Lab_newLv.text);
@@ -106,7 +106,7 @@ namespace Game.Tests
 			{
 				p.Gold = 300;
 				ShowPanel(game);
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 300, 300));
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 300));
 				PUR_MainPanel_TabButtonManager tabs = game.PowerUpPanel.n_PUR_MainPanel_TabButtonManager;
 				G.Click(tabs.n_PowerUpButton);
 				Assert.Equal("请放入需要强化卡片。", Tip(game));
@@ -138,7 +138,7 @@ namespace Game.Tests
 				AlertSelectItem sort = (AlertSelectItem)Object.FindObjectOfType(typeof(AlertSelectItem));
 				G.Click(sort.RadioBtn_Desc);
 				G.Click(sort.transform.Find("OK").gameObject);
-				Assert.True(game.RunUntil(() => Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Select(c => Name(c.Lab_name)).SequenceEqual(new[] { "青云剑仙", "小妖" }), 300));
+				Assert.True(game.RunUntil(() => Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Select(c => Name(c.Lab_name)).SequenceEqual(new[] { "青云剑仙", "小妖" })));
 
 				G.Click(game.PowerUpPanel.GetComponentInChildren<PUR_ListPanel_AllSelectButton>().gameObject);
 				PUR_ListPanel_StarCheckTipsManager ask = (PUR_ListPanel_StarCheckTipsManager)Object.FindObjectOfType(typeof(PUR_ListPanel_StarCheckTipsManager));
@@ -165,12 +165,12 @@ namespace Game.Tests
 
 				G.Click(game.PowerUpPanel.n_PUR_MainPanel_TabButtonManager.transform.Find("ReBirthTab").gameObject);
 				ChooseMain(game, "青云剑仙");
-				Assert.True(game.RunUntil(() => MaterialText(game).Contains("需要转生丹1个, 拥有1个"), 300));
+				Assert.True(game.RunUntil(() => MaterialText(game).Contains("需要转生丹1个, 拥有1个")));
 				Assert.Contains("青云剑仙可转生为青云剑圣", MaterialText(game));
 				G.Click(game.PowerUpPanel.n_PUR_MainPanel_TabButtonManager.n_ReBirthButton);
 				game.Frames(2);
 				G.Click(((AlertGeneral)Object.FindObjectOfType(typeof(AlertGeneral))).Btn_forgo);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(AlertHumanReLife)) != null, 600));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(AlertHumanReLife)) != null));
 				AlertHumanReLife alert = (AlertHumanReLife)Object.FindObjectOfType(typeof(AlertHumanReLife));
 				Assert.Equal("青云剑仙", alert.Lab_oldName.GetComponent<UILabel>().text);
 				Assert.Equal("青云剑圣", alert.Lab_newName.GetComponent<UILabel>().text);
@@ -198,7 +198,7 @@ namespace Game.Tests
 
 				main.Level = 30;
 				ChooseMain(game, "青云剑仙");
-				Assert.True(game.RunUntil(() => MaterialText(game).Contains("拥有0个"), 300));
+				Assert.True(game.RunUntil(() => MaterialText(game).Contains("拥有0个")));
 				G.Click(game.PowerUpPanel.n_PUR_MainPanel_TabButtonManager.n_ReBirthButton);
 				// too few pills and no material card: the game asks for material cards (its pill tip is never reached)
 				Assert.Equal("请放入祭品卡片。", Tip(game));

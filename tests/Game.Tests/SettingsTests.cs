@@ -11,7 +11,7 @@ namespace Game.Tests
 		static GameObject OpenSettings(GameHost.Game game)
 		{
 			game.DB.F_ChangeStats(UnderBarNew_BtnMgr.showBtn_type.Setting);
-			game.Frames(5);
+			game.Settle();
 			return GameObject.FindGameObjectWithTag("SettingPanelManager");
 		}
 

@@ -17,27 +17,19 @@ namespace Game.Tests
 			G game = G.LoggedIn();
 			p = game.Server.World.Find("hero2026");
 			p.Cash = cash;
+			game.Server.World.MpRate = 0;	// the MP that pills give, held from the clock's regeneration
 			p.Mp = mp;
 			p.Props.Clear();	// none of a new player's pills (the game asks for its items anew): what is bought is all the player has
 			game.DB.m_PropsDB.F_ReSetData();
 			game.DB.m_PropsDB.F_GetGameDataFromServer();
 			G.Click(game.UnderBar.transform.Find("F_Click_ShangCheng").gameObject);
-			Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == cash, 300));
+			Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == cash));
 			Settle(game);
 			return game;
 		}
 
 		/// <summary>Plays on until the game has sent nothing for a while: the list, made anew at each reply about the bag, is then the last one.</summary>
-		static void Settle(G game)
-		{
-			int seen = -1;
-			for (int quiet = 0; quiet < 20; quiet = game.Server.Requests.Count == seen ? quiet + 1 : 0)
-			{
-				seen = game.Server.Requests.Count;
-				game.Frames(1);
-				System.Threading.Thread.Sleep(5);
-			}
-		}
+		static void Settle(G game) { Assert.True(game.Settle()); }
 
 		static T[] Shown<T>(G game) where T : Component { return game.ShopPanel.GetComponentsInChildren<T>(); }
 
@@ -46,7 +38,7 @@ namespace Game.Tests
 		{
 			G.Click(game.ShopPanel.n_BGPanel.transform.Find("TopBar/" + tab).gameObject);
 			game.Frames(1);
-			Assert.True(game.RunUntil(() => Shown<T>(game).Length > 0, 300));
+			Assert.True(game.RunUntil(() => Shown<T>(game).Length > 0));
 			Settle(game);
 			return Shown<T>(game);
 		}
@@ -56,7 +48,7 @@ namespace Game.Tests
 
 		static T Alert<T>(G game) where T : Object
 		{
-			game.RunUntil(() => Object.FindObjectOfType(typeof(T)) != null, 300);
+			game.RunUntil(() => Object.FindObjectOfType(typeof(T)) != null);
 			return (T)Object.FindObjectOfType(typeof(T));
 		}
 
@@ -105,13 +97,13 @@ namespace Game.Tests
 			using (G game = Open(300, out p))
 			{
 				Tab<LuckyPoke>(game, "LuckyPoke");
-				Assert.True(game.RunUntil(() => OneDraw(game) != null && OneDraw(game).timeLabel.text == "免费抽取一次", 300));
+				Assert.True(game.RunUntil(() => OneDraw(game) != null && OneDraw(game).timeLabel.text == "免费抽取一次"));
 				int cards = p.Cards.Count;
 				G.Click(OneDraw(game).transform.Find("Button").gameObject);
 				UseBag drawn = Alert<UseBag>(game);
 				Assert.NotEqual("", drawn.Lab_cardName.text);
 				G.Click(drawn.transform.Find("Close").gameObject);
-				Assert.True(game.RunUntil(() => OneDraw(game) != null && OneDraw(game).timeLabel.text == "免费时间：48小时后", 300));
+				Assert.True(game.RunUntil(() => OneDraw(game) != null && OneDraw(game).timeLabel.text == "免费时间：48小时后"));
 				Assert.Equal(300, game.DB.m_PlayerDB.F_getPlayerCash());
 
 				BuyAndConfirm(game, OneDraw(game).transform.Find("Button").gameObject);
@@ -132,11 +124,11 @@ namespace Game.Tests
 				Assert.True(cells[0].n_ImageManager.n_SignItem.enabled);
 				Assert.False(cells[1].n_ImageManager.n_SignItem.enabled);
 				BuyAndConfirm(game, cells[1].n_ButtonManager.n_ButtonBuy);
-				Assert.True(game.RunUntil(() => G.Shown(cells[1].n_ButtonManager.n_ButtonUse), 300));
+				Assert.True(game.RunUntil(() => G.Shown(cells[1].n_ButtonManager.n_ButtonUse)));
 				Assert.Equal(0, game.DB.m_PlayerDB.F_getPlayerCash());
 
 				G.Click(cells[1].n_ButtonManager.n_ButtonUse);
-				Assert.True(game.RunUntil(() => cells[1].n_ImageManager.n_SignItem.enabled, 300));
+				Assert.True(game.RunUntil(() => cells[1].n_ImageManager.n_SignItem.enabled));
 				Assert.False(cells[0].n_ImageManager.n_SignItem.enabled);
 				Assert.Equal(2, game.DB.m_PlayerDB.F_getGameBgType());
 				Assert.Equal(2, p.GameBg);
@@ -161,19 +153,19 @@ namespace Game.Tests
 				Assert.Equal(30, p.Cash);
 
 				G.Click(game.ShopPanel.n_BGPanel.transform.Find("RechargeButton").gameObject);
-				Assert.True(game.RunUntil(() => Object.FindObjectsOfType(typeof(ListCell_CashBuyManager)).Length == 2, 300));
+				Assert.True(game.RunUntil(() => Object.FindObjectsOfType(typeof(ListCell_CashBuyManager)).Length == 2));
 				ListCell_CashBuyManager product = (ListCell_CashBuyManager)Object.FindObjectsOfType(typeof(ListCell_CashBuyManager))[0];
 				G.Click(product.n_BuyButtonManager.gameObject);
 				Assert.Contains("AppStore payment cash_60", PlatformSDK.Calls);
 
 				// a channel build asks the server for an order and hands it to the channel's payment, which is never paid
 				game.DB.m_ShopDB.F_SendBuyCash91Request();
-				Assert.True(game.RunUntil(() => game.DB.m_ShopDB.F_GetShopDB91BuyCashOrderResult(), 300));
+				Assert.True(game.RunUntil(() => game.DB.m_ShopDB.F_GetShopDB91BuyCashOrderResult()));
 				Assert.True(game.DB.m_ShopDB.F_Get91OrderResult());
 				game.DB.m_DeviceFun.payForCoin(game.DB.m_ShopDB.F_Get91OrderID(), 0, string.Empty);
 				Assert.Equal(new[] { game.DB.m_ShopDB.F_Get91OrderID() }, p.Orders.ToArray());
 				Assert.Contains("91 payment " + p.Orders[0], PlatformSDK.Calls);
-				game.Frames(30);
+				game.Settle();
 				Assert.DoesNotContain(game.Server.Requests, r => r.EndsWith(" BUY_INGOT"));
 				Assert.Equal(30, p.Cash);
 				Assert.Equal(30, game.DB.m_PlayerDB.F_getPlayerCash());
@@ -189,21 +181,21 @@ namespace Game.Tests
 				Assert.Equal(0, game.DB.m_PlayerDB.F_getPlayerMp());
 				G.Tagged<AlertMgr>("EventManager").F_ShowAlert(AlertMgr.EM_AlertStyle.Homg_Pro_NotEnoughtPower);
 				NotEnoughtPowerAlert refill = Alert<NotEnoughtPowerAlert>(game);
-				Assert.True(game.RunUntil(() => refill.useCountLabel.text == "3", 300));
+				Assert.True(game.RunUntil(() => refill.useCountLabel.text == "3"));
 				Assert.False(G.Shown(refill.BtnUse));
 				G.Click(refill.BtnBuy);
-				Assert.True(game.RunUntil(() => G.Shown(refill.BtnUse), 300));
+				Assert.True(game.RunUntil(() => G.Shown(refill.BtnUse)));
 				Assert.Equal(80, game.DB.m_PlayerDB.F_getPlayerCash());
 				G.Click(refill.BtnUse);
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerMp() == 50, 300));
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerMp() == 50));
 				Assert.Equal(new[] { 50, 0, 1 }, new[] { p.Mp, p.Props.GetValueOrDefault(80001), p.PillsUsedToday });
 
 				p.PillsUsedToday = 3;
 				G.Tagged<AlertMgr>("EventManager").F_ShowAlert(AlertMgr.EM_AlertStyle.Homg_Pro_NotEnoughtPower);
 				refill = Alert<NotEnoughtPowerAlert>(game);
-				Assert.True(game.RunUntil(() => refill.useCountLabel.text == "0", 300));
+				Assert.True(game.RunUntil(() => refill.useCountLabel.text == "0"));
 				G.Click(refill.BtnBuy);
-				Assert.True(game.RunUntil(() => G.Shown(refill.BtnUse), 300));
+				Assert.True(game.RunUntil(() => G.Shown(refill.BtnUse)));
 				G.Click(refill.BtnUse);
 				game.Frames(1);
 				Assert.Equal("大仙，今天你已经使用太多丹药，请明天再试。", G.TipText());

@@ -19,6 +19,7 @@ namespace Game.Tests
 			using (Host game = LoggedIn())
 			{
 				Player me = game.Server.World.Find("hero2026");
+				game.Server.World.MpRate = 0;	// the MP that the level spends, held from the clock's regeneration
 				game.Server.World.AddPlayer("helper01", "张青云", 5);
 				GuanQiaChoiceMgr list = OpenChapter(game);
 				GuanQiaChoiceSonMgr first = Level(list, 1), second = Level(list, 2);
@@ -30,24 +31,24 @@ namespace Game.Tests
 				try
 				{
 					Host.Click(first.gameObject);
-					Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().helperObjList.Count == 1, 300));
+					Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().helperObjList.Count == 1));
 					HelpPlayerInfo helper = FriendHelpPanel.getInstance().helperObjList[0].GetComponent<HelpPlayerInfo>();
 					Assert.Equal("张青云", helper.nPlayerNameLabel.text);
 					Host.Click(helper.gameObject);
 					PropSelectDlg props = null;
-					Assert.True(game.RunUntil(() => (props = Object.FindObjectOfType(typeof(PropSelectDlg)) as PropSelectDlg) != null, 300));
-					game.Frames(5);
+					Assert.True(game.RunUntil(() => (props = Object.FindObjectOfType(typeof(PropSelectDlg)) as PropSelectDlg) != null));
+					game.Settle();
 					FightPropDataItem ice = props.GetComponentsInChildren<FightPropDataItem>().First(p => p.GetPropID() == 89024);
 					Host.Click(ice.gameObject);	// none owned: bought for 100 gold and picked
-					Assert.True(game.RunUntil(() => props.m_yinlianLabel.text == "900", 300));
+					Assert.True(game.RunUntil(() => props.m_yinlianLabel.text == "900"));
 					Assert.True(ice.GetActiveButton());
 					Host.Click(props.transform.Find("Start").gameObject);
 
 					KOBossEffectMgr ko = null;
-					Assert.True(game.RunUntil(() => (ko = Object.FindObjectOfType(typeof(KOBossEffectMgr)) as KOBossEffectMgr) != null, 4000));
+					Assert.True(game.RunUntil(() => (ko = Object.FindObjectOfType(typeof(KOBossEffectMgr)) as KOBossEffectMgr) != null));
 					Assert.Equal(3, ko.stars.Count(s => s.activeSelf));	// every unit of the player alive
 					ResultUIMgr result = null;
-					Assert.True(game.RunUntil(() => (result = Object.FindObjectOfType(typeof(ResultUIMgr)) as ResultUIMgr) != null && game.DB.m_PlayerDB.F_getPlayerExp() == 20, 1000));
+					Assert.True(game.RunUntil(() => (result = Object.FindObjectOfType(typeof(ResultUIMgr)) as ResultUIMgr) != null && game.DB.m_PlayerDB.F_getPlayerExp() == 20));
 					Assert.True(result.m_WinPanel.activeSelf);
 					Assert.Equal(new[] { "+130", "+20" }, new[] { result.m_GoldLabel.text, result.m_ExpLabel.text });	// silver 100 and 3 coins dropped
 					Assert.Equal(GameSoundManager.EM_FightEff.ice, game.DB.m_PlayerDB.F_getEffectType());
@@ -78,7 +79,7 @@ namespace Game.Tests
 				GuanQiaChoiceSonMgr second = Level(OpenChapter(game), 2);
 				Assert.True(second.gameObject.activeSelf);
 				Host.Click(second.gameObject);
-				game.Frames(5);
+				game.Settle();
 				GameObject alert = GameObject.Find("Alert_Homg_Pro_NotEnoughtPower");
 				Assert.NotNull(alert);
 				Assert.StartsWith(game.DB.m_LoginDB.F_GetLoginValue().m_strName + ", 你的精力不足", alert.GetComponent<NotEnoughtPowerAlert>().info.text);
@@ -101,10 +102,10 @@ namespace Game.Tests
 
 				Host.Click(list.transform.Find("Chest").gameObject);
 				GuanQiaStarsRewardSon[] chests = list.rewardsBoard.GetComponent<GuanQiaStarsRewardMgr>().RewardGroupList.ToArray();
-				Assert.True(game.RunUntil(() => chests[0].statusLabel.text == "领取", 300));
+				Assert.True(game.RunUntil(() => chests[0].statusLabel.text == "领取"));
 				Assert.Equal("未达成", chests[1].statusLabel.text);
 				Host.Click(chests[0].transform.Find("Receive").gameObject);
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 1100, 300));
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 1100));
 				Assert.Equal("已领取", chests[0].statusLabel.text);
 				Assert.Equal(1100, me.Gold);
 
@@ -145,7 +146,7 @@ namespace Game.Tests
 		static GuanQiaChoiceMgr OpenChapter(Host game)
 		{
 			if (!game.StoryMap.gameObject.activeInHierarchy) Host.Click(game.StoryCEO.UIShouYe.transform.Find("Button_Choice").gameObject);
-			Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1), 300));
+			Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1)));
 			Host.Click(game.StoryMap.chapterItemDict[1].gameObject);
 			GuanQiaChoiceMgr list = FairyChapterItem.chapterActivityInstance.GetComponent<GuanQiaChoiceMgr>();
 			Assert.True(Within(game, () => list.totalStarsFont.text.Length > 0));	// levels and chests answered (the chests 0.1 s after)

@@ -59,7 +59,7 @@ namespace Game.Tests
 					Game_.Type(code.mUIInput.gameObject, codes[i]);
 					H1Steps.Click(game, code.gameObject);
 					answers[i] = code.mUILabel.text;
-					Assert.True(game.RunUntil(() => code.mUILabel.text == "", 300));
+					Assert.True(game.RunUntil(() => code.mUILabel.text == ""));
 				}
 				Assert.Equal(new[] { "请输入15位激活码!", "激活码不存在，请重新输入!", "", "您已领取过该类型礼包，请重新输入!", "激活码已过期，请重新输入!" }, answers);
 				Assert.Equal("经验： 10   金钱： 500    元宝：20", H1Steps.One<ExchangeAwardDialogSp>().n_ReturnLabel.text);

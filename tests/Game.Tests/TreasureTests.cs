@@ -18,7 +18,7 @@ namespace Game.Tests
 			Assert.True(game.ReachLoginScreens() && game.LogIn("hero2026", "secret88"));
 			game.EnterFirstServer();
 			Assert.True(game.EnterGame());
-			game.Frames(30);
+			game.Settle();
 			return game;
 		}
 
@@ -39,7 +39,7 @@ namespace Game.Tests
 			DuobaoShatterBtn[] shards = view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns;
 			shards[3].gameObject.SetActive(true);
 			GameHost.Game.Click(first);
-			Assert.True(game.RunUntil(() => !shards[3].gameObject.activeSelf, 300));
+			Assert.True(game.RunUntil(() => !shards[3].gameObject.activeSelf));
 		}
 
 		static string Counts(DuoBaoView view)
@@ -61,12 +61,12 @@ namespace Game.Tests
 				// The shard's details answer "snatch" (OK): the players holding it are listed.
 				view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[2].SendMessage("F_AlertCallBack", AlertMgr.EM_AlertRetVal.OK);
 				TitleBtnView list = (TitleBtnView)Object.FindObjectOfType(typeof(TitleBtnView));
-				Assert.True(game.RunUntil(() => list.CursadeOpponent00.GetComponent<CursadeOpponent>().NickName.GetComponent<UILabel>().text == "小试牛刀", 100));
+				Assert.True(game.RunUntil(() => list.CursadeOpponent00.GetComponent<CursadeOpponent>().NickName.GetComponent<UILabel>().text == "小试牛刀"));
 				GameHost.Game.Click(list.CursadeOpponent00);
 				game.Frames(2);
 				Assert.Equal("碎片3", list.ProInfo.ShatterName.GetComponent<UILabel>().text);
 				GameHost.Game.Click(list.ProInfo.transform.Find("Fight").gameObject);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PriReward_Fight_Lable)) != null, 600));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PriReward_Fight_Lable)) != null));
 				((PriReward_Fight_Lable)Object.FindObjectOfType(typeof(PriReward_Fight_Lable))).GetComponentInChildren<Btn_xx>().SendMessage("OnPress", true);
 
 				GameHost.Game.Click(list.transform.Find("Back").gameObject);
@@ -74,11 +74,11 @@ namespace Game.Tests
 				Assert.Equal("111", Counts(view));
 				DuoBaoHcAndMZ_Mgr buttons = view.HeChengAndMianZhang_Mgr.GetComponent<DuoBaoHcAndMZ_Mgr>();
 				GameHost.Game.Click(buttons.Button_hecheng);
-				Assert.True(game.RunUntil(() => buttons.Button_shouBao.activeSelf && Counts(view) == "000", 100));
+				Assert.True(game.RunUntil(() => buttons.Button_shouBao.activeSelf && Counts(view) == "000"));
 				GameHost.Game.Click(buttons.Button_shouBao);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(He2Cheng2)) != null, 100));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(He2Cheng2)) != null));
 				Assert.Equal(new[] { 79501 }, game.Server.World.Find("hero2026").Treasures);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(He2Cheng2)) == null, 600));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(He2Cheng2)) == null));
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace Game.Tests
 				GameHost.Game.Click(buttons.hecheng_Btn_hui);
 				Assert.StartsWith("法宝碎片不足", GameHost.Game.TipText());
 				GameHost.Game.Click(buttons.Button_MianZhan);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(NotEnoughtPowerAlert)) != null, 10));
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(NotEnoughtPowerAlert)) != null));
 				Assert.Empty(game.Server.World.Find("hero2026").Treasures);
 			}
 		}
@@ -104,7 +104,7 @@ namespace Game.Tests
 			{
 				DuoBaoHcAndMZ_Mgr buttons = OpenTreasure(game).HeChengAndMianZhang_Mgr.GetComponent<DuoBaoHcAndMZ_Mgr>();
 				GameHost.Game.Click(buttons.Button_MianZhan);
-				Assert.True(game.RunUntil(() => !buttons.Button_MianZhan.activeSelf, 100));
+				Assert.True(game.RunUntil(() => !buttons.Button_MianZhan.activeSelf));
 				Assert.Matches("^(01:00:00|00:59:5[0-9])$", buttons.CD_Mz_Font.GetComponent<UILabel>().text);
 				Assert.False(game.Server.World.Find("hero2026").Props.ContainsKey(GameWorld.TruceProp));
 			}
@@ -119,7 +119,7 @@ namespace Game.Tests
 				DuoBaoView view = OpenTreasure(game);
 				view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[0].SendMessage("F_AlertCallBack", AlertMgr.EM_AlertRetVal.OK);
 				TitleBtnView list = (TitleBtnView)Object.FindObjectOfType(typeof(TitleBtnView));
-				Assert.True(game.RunUntil(() => game.DB.m_FightingDB.F_getCrusadeArr(2) != null, 100));
+				Assert.True(game.RunUntil(() => game.DB.m_FightingDB.F_getCrusadeArr(2) != null));
 				string[] words = new string[3];
 				for (int seat = 0; seat < 3; seat++)
 				{

@@ -18,7 +18,7 @@ namespace Game.Tests
 		{
 			GameHost.Game.Click(game.UnderBar.transform.Find("F_Click_XianFuBtn").gameObject);
 			RefreshEnemy xianFu = (RefreshEnemy)game.UnderBar.m_CommonPanel[(int)BtnType.XianFu];
-			Assert.True(game.RunUntil(() => xianFu.gameObject.activeInHierarchy, 100));
+			Assert.True(game.RunUntil(() => xianFu.gameObject.activeInHierarchy));
 			return xianFu;
 		}
 
@@ -48,18 +48,18 @@ namespace Game.Tests
 				Player p = game.Server.World.Find("hero2026");
 				p.OgreKills = GameWorld.OgresForBoss;
 				RefreshEnemy xianFu = OpenXianFu(game);
-				Assert.True(game.RunUntil(() => Boss(xianFu) != null, 300), "CHECK_BOSS brings the boss");
+				Assert.True(game.RunUntil(() => Boss(xianFu) != null), "CHECK_BOSS brings the boss");
 				int cards = p.Cards.Count;
 				for (int blow = 0; blow < 5 + p.Level && !Alerts.F_IsHasAlert(); blow++) SwipeAcrossBoss(game);
-				Assert.True(game.RunUntil(() => Alerts.F_IsHasAlert(), 300), "the boss is beaten: KO");
+				Assert.True(game.RunUntil(() => Alerts.F_IsHasAlert()), "the boss is beaten: KO");
 				Assert.Equal(1, p.BossKills);
 				Assert.Null(p.Boss);
 
 				Alerts.F_SetAlertRetVal(AlertMgr.EM_AlertRetVal.OK);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(Btn_xx)) != null, 300), "the boss's box");
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(Btn_xx)) != null), "the boss's box");
 				game.Frames(2);
 				GameObject.Find("Free").SendMessage("OnPress", true);
-				Assert.True(game.RunUntil(() => GameObject.Find("Alert_Home_Pro_ComfirmBox") != null, 300));
+				Assert.True(game.RunUntil(() => GameObject.Find("Alert_Home_Pro_ComfirmBox") != null));
 				Assert.Equal(cards + 1, p.Cards.Count);
 				Assert.Equal(p.Cards[cards].Id, game.DB.m_XianFuDB.F_getOpenBossBox_CardId());
 				Assert.Equal(0, p.BossBoxPrice);
@@ -76,18 +76,18 @@ namespace Game.Tests
 				OpenXianFu(game);
 				Transform button = game.UnderBar.transform.Find("BoxButton");
 				UILabel count = button.Find("Count").GetComponent<UILabel>();
-				Assert.True(game.RunUntil(() => count.text == "1", 300), "the box count comes with PLAYER_INFO");
+				Assert.True(game.RunUntil(() => count.text == "1"), "the box count comes with PLAYER_INFO");
 				int cards = p.Cards.Count;
 				GameHost.Game.Click(button.gameObject);
-				Assert.True(game.RunUntil(() => GameObject.Find("Alert_Home_Pro_ComfirmBox") != null, 300), "the box's card shows");
+				Assert.True(game.RunUntil(() => GameObject.Find("Alert_Home_Pro_ComfirmBox") != null), "the box's card shows");
 				Assert.Equal(0, p.Boxes);
 				Assert.Equal(cards + 1, p.Cards.Count);
 				Assert.Equal(p.Cards[cards].Id, game.DB.m_PlayerDB.F_getOpenPlayerBox_CardId());
-				Assert.True(game.RunUntil(() => count.text == "0" && button.Find("GrayBox").gameObject.activeSelf, 300));
+				Assert.True(game.RunUntil(() => count.text == "0" && button.Find("GrayBox").gameObject.activeSelf));
 
 				Alerts.F_SetAlertRetVal(AlertMgr.EM_AlertRetVal.OK);
 				GameHost.Game.Click(button.gameObject);
-				game.Frames(60);
+				game.Settle();
 				Assert.False(Alerts.F_IsHasAlert());
 				Assert.Equal(cards + 1, p.Cards.Count);
 			}
@@ -101,8 +101,9 @@ namespace Game.Tests
 				Player p = game.Server.World.Find("hero2026");
 				p.OgreKills = GameWorld.OgresForBoss;
 				p.Mp = 0;
+				game.Server.World.MpRate = 0;	// no MP to swipe with, held from the clock's regeneration
 				RefreshEnemy xianFu = OpenXianFu(game);
-				Assert.True(game.RunUntil(() => Boss(xianFu) != null && game.DB.m_PlayerDB.F_getPlayerMp() == 0, 300));
+				Assert.True(game.RunUntil(() => Boss(xianFu) != null && game.DB.m_PlayerDB.F_getPlayerMp() == 0));
 				for (int blow = 0; blow < 6; blow++) SwipeAcrossBoss(game);
 				Assert.Equal(0, game.DB.m_PlayerDB.F_getPlayerMp());
 				Assert.Equal(1f, Boss(xianFu).Hpfg.fillAmount);
