@@ -8,17 +8,15 @@ namespace Game.Tests
 	[Collection("game")]
 	public class ArenaTests
 	{
-		/// <summary>
-		/// The arena panel, loaded as the game's UnderBar_ScrollMgr does for showBtn_type.Paihanbang
-		/// (the host's bottom bar, UnderBarNew_BtnMgr, loads the rankings for that type), then a tab.
-		/// </summary>
+		/// <summary>The arena panel, as the home scene's feature menu opens it (its "竞技" button, UnderBar_ScrollMgr.Click_PaiHangBang), then a tab.</summary>
 		static ArenaViewHandle OpenArena(GameHost.Game game, ArenaViewHandle.ViewType tab)
 		{
-			GameObject panel = (GameObject)Object.Instantiate(Resources.Load("allPanel/ArenaPanel"));
-			panel.transform.parent = game.UnderBar.m_CommonPanel[1].transform.parent;
+			GameHost.Game.Click(game.HomeScroll.ScrollItemMenu.transform.Find("Slot8/Click_PaiHangBang").gameObject);
+			Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ArenaViewHandle)) != null));
+			ArenaViewHandle panel = (ArenaViewHandle)Object.FindObjectOfType(typeof(ArenaViewHandle));
 			game.Frames(2);
 			GameHost.Game.Click(panel.transform.Find("Tabs/" + tab).gameObject);
-			return panel.GetComponent<ArenaViewHandle>();
+			return panel;
 		}
 
 		static ArenaItem Row(ArenaViewHandle arena, int rank)

@@ -28,7 +28,8 @@ namespace Game.Tests
 			using (Game_ game = Game_.LoggedIn())
 			{
 				Players(game);
-				H1Steps.Open(game, BtnType.Paihanbang);
+				// The bottom bar's "more" rankings button (UnderBarNew_BtnAdderMgr.F_Click_PaiHangBang).
+				H1Steps.Click(game, game.UnderBar.transform.Find("More/Layer/F_Click_PaiHangBang").gameObject);
 				TopItem[] items = Items();
 				Assert.Equal(new[] { "甲 9000", "乙 7000", "丙 3000", game.DB.m_LoginDB.F_GetLoginValue().m_strName + " 1000" }, items.Select(t => t.NickName.text + " " + t.Content.text));
 				Assert.Equal(new[] { "No1", "No2", "No3" }, items.Take(3).Select(t => t.spr_BitsOnly_GYJ.enabled ? t.spr_BitsOnly_GYJ.spriteName : ""));

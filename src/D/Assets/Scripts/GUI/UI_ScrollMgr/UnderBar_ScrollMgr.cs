@@ -719,7 +719,7 @@ public class UnderBar_ScrollMgr : MonoBehaviour
             this.script_DBManager.m_LoginDB.F_SaveBeginnerGuideFinishStatus(LoginDB.GameGuideType.PassLevel);
             CommonTool.SendNotifyRequest("CONFIRM_UNLOCK", "&featureId=6", null);
         }
-        this.script_DBManager.F_ChangeStats(UnderBarNew_BtnMgr.showBtn_type.Paihanbang, false);
+        this.UpdateView(UnderBarNew_BtnMgr.showBtn_type.Paihanbang);
     }
 
     public void Click_BeiBao()
