@@ -79,6 +79,11 @@ namespace Game.Tests
 				GameHost.Game.Click(ListCell(game, "青锋剑").n_BtnChange.gameObject);
 				Assert.True(game.RunUntil(() => Atk(game) == "80-140"));
 				Assert.Equal(1, p.Equipments[0].Slot);
+				GameHost.Game.Click(Slot(game, 1).n_BtnIcon.gameObject);
+				game.Frames(2);
+				DetailUIManager details = Object.FindObjectOfType<DetailUIManager>();
+				Assert.True(details.n_ItemSpriteArr[0].enabled);	// the slot's details show the weapon
+				GameHost.Game.Click(details.transform.Find("System/Buttons/Close").gameObject);
 
 				// captain: the switch, slot 2's card, the switch again
 				GameObject switcher = Formation(game).n_MainUI.transform.Find("BGPanel/SwitchCaptain").gameObject;
@@ -88,6 +93,11 @@ namespace Game.Tests
 				Assert.False(Slot(game, 1).n_CaptainFrame.enabled);
 				GameHost.Game.Click(switcher);
 				Assert.True(game.RunUntil(() => p.Captains.SequenceEqual(new[] { 2 })));
+
+				// home, then the formation again: its slots show
+				GameHost.Game.Click(game.UnderBar.transform.Find("F_Click_XianFuBtn").gameObject);
+				GameHost.Game.Click(game.UnderBar.transform.Find("F_Click_Zhengrong").gameObject);
+				Assert.True(game.RunUntil(() => Formation(game) != null && Formation(game).n_MainUI.GetComponentsInChildren<IconManager>().Length == 3));
 			}
 		}
 

@@ -83,6 +83,7 @@ public class CellButton : MonoBehaviour
 			{
 				n_UpdateDelegate = new CustomDelegate.AppDelegate(F_ChangeFinish);
 			}
+			n_DBManager.m_FormationDB.F_SendRequestAsync(FormationDB.RequestType.Item);
 			n_FormationUIManager.n_MainUI.GetComponent<MainUIManager>().F_UpdateFormationData(n_UpdateDelegate);
 		}
 	}

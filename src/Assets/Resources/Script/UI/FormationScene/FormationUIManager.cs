@@ -28,6 +28,14 @@ public class FormationUIManager : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// 底栏再次打开阵容时（只打开了面板本身）显示阵容主界面
+	/// </summary>
+	void ResetPanel()
+	{
+		F_ChangeUI(SceneType.SceneTypeFormation);
+	}
+	
+	/// <summary>
 	/// 记下详细界面的数据（卡牌数据，装备数据），关闭时传空
 	/// </summary>
 	public void F_SetDetailUIData(string nCardData, string nItemData)
