@@ -338,7 +338,8 @@ namespace GameServerStandIn
 					int held;
 					p.Props.TryGetValue(g.BaseId, out held);
 					p.Props[g.BaseId] = held + g.Count;
-					xml.Append("<buyResult Result=\"1\" CardGID=\"0\" CardBaseID=\"" + g.BaseId + "\" num=\"" + g.Count + "\"/>");
+					for (int i = 0; i < g.Count; i++)	// a row for each item: the client counts the rows
+						xml.Append("<buyResult Result=\"1\" CardGID=\"0\" CardBaseID=\"" + g.BaseId + "\" num=\"1\"/>");
 				}
 				return xml.Append("</Data>").ToString();
 			}

@@ -170,7 +170,7 @@ namespace GameServerStandIn
 			return "<Data><playerInfo level=\"" + p.Level + "\" gold=\"" + p.Gold + "\" cash=\"" + p.Cash + "\" hp=\"" + p.Hp + "\" mp=\"" + p.Mp
 				+ "\" exp=\"" + p.Exp + "\" boxCount=\"" + p.Boxes + "\" atkMin=\"10\" atkMax=\"20\" defMin=\"10\" defMax=\"20\" mpAcc=\"" + MpRate + "\" hpAcc=\"" + HpRate + "\" mianZhangRtime=\"" + TruceLeft(p) + "\""
 				+ " ExpAddper=\"0\" GoldAddper=\"0\" KillEnemyCount=\"0\" KillBossCount=\"0\" KillEnemyCount_Daily=\"0\" KillBossCount_Daily=\"0\""
-				+ " GameBgType=\"0\" ogreCount=\"0\" ogreConfigCount=\"10\" dropPropCount=\"0\" Mobile=\"" + Attr(p.Mobile) + "\"/>"
+				+ " GameBgType=\"" + p.GameBg + "\" ogreCount=\"0\" ogreConfigCount=\"10\" dropPropCount=\"0\" Mobile=\"" + Attr(p.Mobile) + "\"/>"
 				+ "<show mpPercent=\"0\" hpPercent=\"0\" GnlCount=\"" + p.Cards.Count + "\"/>"
 				+ "<showAtk atkCount=\"0\" atkSucsCount=\"0\" robGold=\"0\" robThing=\"0\"/>"
 				+ "<showDef defCount=\"0\" defSucsCount=\"0\" defGold=\"0\" activeNowStatus=\"1\" unactiveNowStatus=\"1\"/></Data>";

@@ -77,6 +77,9 @@ namespace Game.Tests
 				Assert.Equal("大法力丹", hot.n_LableManager.n_LableTitle.text);
 				Assert.Equal(new[] { "1000", "500" }, new[] { hot.n_LableManager.n_LableGold.text, hot.n_LableManager.n_LableGoldOff.text });
 				Assert.True(hot.n_ImageManager.n_SignOff.enabled && hot.n_ImageManager.n_IconGold.enabled);
+				BuyAndConfirm(game, hot.n_ButtonManager.n_ButtonBuy);	// a pack of 5
+				G.Click(Alert<Shop_BuySuccessTipsManager>(game).transform.Find("OK").gameObject);
+				Assert.Equal(new[] { 5, 5 }, new[] { p.Props[80002], game.DB.m_PropsDB.F_GetHasPropsNum(80002) });
 				LuckyPoke[] draws = Tab<LuckyPoke>(game, "LuckyPoke");
 				Assert.Equal(new[] { "280", "2520" }, draws.Select(d => d.priceLabel.text).ToArray());
 				Assert.Equal(2, Tab<Shop_ListCell_IndividualManager>(game, "Individual").Length);
@@ -141,6 +144,13 @@ namespace Game.Tests
 				Assert.Equal(2, game.DB.m_PlayerDB.F_getGameBgType());
 				Assert.Equal(2, p.GameBg);
 				Assert.Equal(0, p.Cash);
+
+				// the player fetched anew (home and back to the shop) keeps it
+				p.Cash = 7;
+				G.Click(game.UnderBar.transform.Find("F_Click_XianFuBtn").gameObject);
+				G.Click(game.UnderBar.transform.Find("F_Click_ShangCheng").gameObject);
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == 7));
+				Assert.Equal(2, game.DB.m_PlayerDB.F_getGameBgType());
 			}
 		}
 
