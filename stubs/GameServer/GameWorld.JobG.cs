@@ -200,6 +200,7 @@ namespace GameServerStandIn
 			{
 				p.Synthesizing.Remove(t);
 				p.Treasures.Add(t);
+				NewEquipment(p, t);	// the treasure is an equipment (EquipmentConfigs): in the bag, to be worn
 			}
 			state = TreasureState(p, t);
 			DateTime ready;

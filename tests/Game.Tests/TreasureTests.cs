@@ -22,14 +22,14 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>Opens the treasure screen (showBtn_type.Duobao) and the first treasure's shards (TREASURE_INFO).</summary>
+		/// <summary>Opens the treasure screen (showBtn_type.Duobao), which shows the first treasure's three shards (TREASURE_INFO).</summary>
 		static DuoBaoView OpenTreasure(GameHost.Game game)
 		{
 			game.DB.F_ChangeStats(UnderBarNew_BtnMgr.showBtn_type.Duobao);
 			game.Frames(2);
 			DuoBaoView view = (DuoBaoView)Object.FindObjectOfType(typeof(DuoBaoView));
 			Assert.Equal(GameWorld.EquipmentConfigs[79501].Name, view.ScrollLayer_Mgr.GetComponent<ScrollLayerMgr>().FaBaoName.text);
-			ShowShards(game, view);
+			Assert.True(game.RunUntil(() => !view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[3].gameObject.activeSelf));
 			return view;
 		}
 
@@ -67,7 +67,9 @@ namespace Game.Tests
 				Assert.Equal("碎片3", list.ProInfo.ShatterName.GetComponent<UILabel>().text);
 				GameHost.Game.Click(list.ProInfo.transform.Find("Fight").gameObject);
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PriReward_Fight_Lable)) != null, 600));
-				((PriReward_Fight_Lable)Object.FindObjectOfType(typeof(PriReward_Fight_Lable))).GetComponentInChildren<Btn_xx>().SendMessage("OnPress", true);
+				PriReward_Fight_Lable won = (PriReward_Fight_Lable)Object.FindObjectOfType(typeof(PriReward_Fight_Lable));
+				Assert.Equal("+9 +0", won.Lable_Exp.text + " " + won.Lable_Gold.text);
+				won.GetComponentInChildren<Btn_xx>().SendMessage("OnPress", true);
 
 				GameHost.Game.Click(list.transform.Find("Back").gameObject);
 				ShowShards(game, view);
@@ -78,6 +80,7 @@ namespace Game.Tests
 				GameHost.Game.Click(buttons.Button_shouBao);
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(He2Cheng2)) != null, 100));
 				Assert.Equal(new[] { 79501 }, game.Server.World.Find("hero2026").Treasures);
+				Assert.Contains(game.Server.World.Find("hero2026").Equipments, e => e.Id == 79501);
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(He2Cheng2)) == null, 600));
 			}
 		}
@@ -120,6 +123,8 @@ namespace Game.Tests
 				view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[0].SendMessage("F_AlertCallBack", AlertMgr.EM_AlertRetVal.OK);
 				TitleBtnView list = (TitleBtnView)Object.FindObjectOfType(typeof(TitleBtnView));
 				Assert.True(game.RunUntil(() => game.DB.m_FightingDB.F_getCrusadeArr(2) != null, 100));
+				// three opponents: the two empty seats hide
+				Assert.True(game.RunUntil(() => list.ViewContent.GetComponentsInChildren<CursadeOpponent>().Length == 3));
 				string[] words = new string[3];
 				for (int seat = 0; seat < 3; seat++)
 				{

@@ -252,7 +252,7 @@ public class DelegateMgr : EventHandler
         else if (n_gameEvent == EM_GAMEEVENT.AsyncWait_TaoFa)
         {
             IsAsyncWait_TaoFa = true;
-            for (int k = 0; k < n_DuobaoIconActiveCount; k++)
+            for (int k = 0; k < IsAsyncWait_TaoFa2.Length; k++)
             {
                 IsAsyncWait_TaoFa2[k] = true;
 

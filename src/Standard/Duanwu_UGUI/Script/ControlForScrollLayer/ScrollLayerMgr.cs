@@ -104,6 +104,7 @@ public class ScrollLayerMgr : MonoBehaviour
                 m_Dictionary.Add(79501 + i, Go);
             }
 		}
+        n_TopBarItemDic[0].OnClick();//打开时如同点击第一个法宝：向服务端取它的碎片
 
         if (n_FabaoType_Delegate == null)
         {
