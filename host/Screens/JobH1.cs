@@ -1,7 +1,8 @@
 // The home scene's panels for friends and messages, rankings, tasks and the activity centre,
 // as the bottom bar loads them from Resources ("allPanel/FriendPanel", "allPanel/MessagePanel",
 // "allPanel/PaihanbangPanel", "allPanel/TaskPanel", "allPanel/ActivityCenterPanel"), with the
-// windows and list cells they instantiate and the task reward alert ("AlertPrefab/Pro_TaskRw").
+// windows and list cells they instantiate, the task reward alert ("AlertPrefab/Pro_TaskRw") and
+// the level-up window that a reward's exp can bring (AlertMgr's Home_Pro_UpLv, "AlertPrefab/Pro_UpLv").
 // Art is blank: sprites and labels are empty widgets.
 using UnityEngine;
 using FriendUI = Friend_MainUIPanelManager.Friend_MainUIType;
@@ -27,6 +28,7 @@ namespace GameHost
 			Resources.Register("allPanel/TaskPanel", H1.TaskPanel(item));
 			Resources.Register("allPanel/ActivityCenterPanel", H1.ActivityPanel(item));
 			Resources.Register("AlertPrefab/Pro_TaskRw", H1.TaskRewardAlert());
+			Resources.Register("AlertPrefab/Pro_UpLv", H1.LevelUpAlert());
 		}
 
 		/// <summary>The prefabs of these panels: each is built inactive (nothing wakes) and made an asset.</summary>
@@ -660,6 +662,18 @@ namespace GameHost
 				}
 				MessageButton(root, "OK", root, "OnClick_ok");
 				MessageButton(root, "Close", root, "OnClick_close");
+				return Prefab(root);
+			}
+
+			/// <summary>The player's level-up window (Pro_UpLv): the new level, stamina and mana limits; OK closes.</summary>
+			public static GameObject LevelUpAlert()
+			{
+				GameObject root = PrefabRoot("Pro_UpLv");
+				Pro_UpLv p = root.AddComponent<Pro_UpLv>();
+				p.Lab_lv = Text(root, "Lv");
+				p.Lab_hpMax = Text(root, "HpMax");
+				p.Lab_mpMax = Text(root, "MpMax");
+				MessageButton(root, "OK", root, "OnClick_ok");
 				return Prefab(root);
 			}
 		}

@@ -15,8 +15,6 @@ namespace GameServerStandIn
 	{
 		/// <summary>The captain slot of each group of slots; a group without a valid one has its first slot.</summary>
 		public int[] Captains = new int[0];
-		/// <summary>The custom tasks finished (GET_OPENSLOTRESULT, XianFuDB).</summary>
-		public int FinishTaskCount;
 	}
 
 	public sealed partial class GameWorld
@@ -32,7 +30,7 @@ namespace GameServerStandIn
 			m_Game["UPDATE_FORMATION_ITEM"] = (p, r) => UpdateResult(PutEquipment(p, r.Int("slot", r.Int("cbit")), r["id"].Length > 0 ? r["id"] : r["gid"], r.Int("type")));
 			m_Game["NEW_CARD"] = NewSlotCard;
 			m_Game["MODIFY_TEAM_LEADER"] = (p, r) => "<Data><result value=\"" + (SetCaptains(p, r["destSlot"]) ? 1 : 0) + "\"/></Data>";
-			m_Game["GET_OPENSLOTRESULT"] = (p, r) => "<Data><OpenSlot FinishTaskCount=\"" + p.FinishTaskCount + "\"/></Data>";
+			m_Game["GET_OPENSLOTRESULT"] = (p, r) => "<Data><OpenSlot FinishTaskCount=\"" + TasksOf(p).Values.Count(s => s == 1) + "\"/></Data>";
 		}
 
 		static List<Card> OnFormation(Player p)

@@ -26,12 +26,19 @@ namespace Game.Tests
 				Assert.Equal("1/2", Text(rows[2].Collect_NowCountAndNeed1));
 				Assert.Equal(new[] { true, false, false }, rows.Select(t => t.C_OrangeBtn.activeSelf));
 				Assert.Equal(new[] { "未完成", "等待" }, rows.Skip(1).Select(t => t.C_PurpleBtn.transform.Find("Label").GetComponent<UILabel>().text));
-				Assert.False(H1Steps.One<taskAndAct_BtnMgr>().TaskCount.enabled);
+				UILabel finished = H1Steps.One<taskAndAct_BtnMgr>().TaskCount;
+				Assert.Equal("2 True", finished.text + " " + finished.enabled);	// 每日登录 and the activity 开服活动
 
+				me.Exp = 90;	// the award's 20 exp raise the level
 				H1Steps.Click(game, rows[0].C_OrangeBtn);
 				Pro_TaskRw award = H1Steps.One<Pro_TaskRw>();
 				Assert.Equal("300 5 20", award.Lab_gold.text + " " + award.Lab_cash.text + " " + award.Lab_exp.text);
 				H1Steps.Click(game, award, "OK");
+				Pro_UpLv up = H1Steps.One<Pro_UpLv>();
+				Assert.Equal("2", up.Lab_lv.text);
+				H1Steps.Click(game, up, "OK");
+				Assert.Empty(H1Steps.All<Pro_UpLv>());
+				Assert.Equal("1", finished.text);
 				Assert.Equal(1300, game.DB.m_PlayerDB.F_getPlayerGold());
 				Assert.Equal(5, game.DB.m_PlayerDB.F_getPlayerCash());
 				Assert.Equal(4, me.Tasks[901]);
@@ -44,12 +51,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AGiftCodeIsGivenOnceAndAnEmptyUnknownUsedOrExpiredCodeIsRefused()
+		public void TheActivitysAwardAndAGiftCodeAreGivenOnceAndAnEmptyUnknownUsedOrExpiredCodeIsRefused()
 		{
 			using (Game_ game = Game_.LoggedIn())
 			{
 				H1Steps.Open(game, BtnType.Activity);
 				Assert.Equal("开服活动", Text(Rows().Single().ItemNameBig));
+				// its award, claimed before the task panel has been opened
+				H1Steps.Click(game, Rows().Single().C_OrangeBtn);
+				H1Steps.Click(game, H1Steps.One<Pro_TaskRw>(), "OK");
+				Assert.Equal(2000, game.DB.m_PlayerDB.F_getPlayerGold());
 				H1Steps.Click(game, H1Steps.One<ActivationAndAct_BtnMgr>().HuoDongBtn_Bg);
 				Activation_Btn code = H1Steps.One<Activation_Btn>();
 				string[] answers = new string[5];
@@ -63,9 +74,9 @@ namespace Game.Tests
 				}
 				Assert.Equal(new[] { "请输入15位激活码!", "激活码不存在，请重新输入!", "", "您已领取过该类型礼包，请重新输入!", "激活码已过期，请重新输入!" }, answers);
 				Assert.Equal("经验： 10   金钱： 500    元宝：20", H1Steps.One<ExchangeAwardDialogSp>().n_ReturnLabel.text);
-				Assert.Equal(1500, game.DB.m_PlayerDB.F_getPlayerGold());
-				Assert.Equal(20, game.DB.m_PlayerDB.F_getPlayerCash());
-				Assert.Equal(1500, game.Server.World.Find("hero2026").Gold);
+				Assert.Equal(2500, game.DB.m_PlayerDB.F_getPlayerGold());
+				Assert.Equal(70, game.DB.m_PlayerDB.F_getPlayerCash());
+				Assert.Equal(2500, game.Server.World.Find("hero2026").Gold);
 			}
 		}
 	}

@@ -217,8 +217,11 @@ public class TaskDB : DataBase
         XmlNodeList xmlList = xmlDoc.SelectNodes("Data/info");
         if (xmlList.Count > 0)
         {
-            taskAndAct_BtnMgr.getInstance().taskCount--;
-            taskAndAct_BtnMgr.getInstance().SetTaskCount(true);
+            if (taskAndAct_BtnMgr.getInstance() != null) //活动中心领奖时任务面板可能还没打开过
+            {
+                taskAndAct_BtnMgr.getInstance().taskCount--;
+                taskAndAct_BtnMgr.getInstance().SetTaskCount(true);
+            }
             foreach (XmlNode xn in xmlList)
             {
                 nInt = int.Parse(xn.Attributes["gold"].Value);
