@@ -3,7 +3,7 @@
 // and RECORD_GAME_GUIDE_STEP). The gallery shows the world's one
 // catalogue (GameWorld.Cards.cs: generalDB, equDB, SkillDB, TuJian in the resource pack).
 //
-// The gallery of a player holds every card it ever owned: each count request adds the cards
+// The gallery of a player holds every card and equipment it ever owned: each count request adds the ones
 // it owns now. The guide: FIRST_LOGIN_CHECK answers the scene the login sends the player to
 // (GameGuideSecenID, LoginDB.GameGuideType) and which guides it has taken (GuideStatus). A
 // new player whom the world marks as new to the guide (GuideForNewPlayers) starts at the
@@ -22,7 +22,7 @@ namespace GameServerStandIn
 {
 	public sealed partial class Player
 	{
-		/// <summary>Card ids the gallery holds: every card the player has owned.</summary>
+		/// <summary>Card and equipment ids the gallery holds: every one the player has owned.</summary>
 		public readonly HashSet<int> Gallery = new HashSet<int>();
 		/// <summary>Gallery skills (TuJian ids) the player has opened.</summary>
 		public readonly HashSet<int> GallerySkills = new HashSet<int>();
@@ -70,6 +70,7 @@ namespace GameServerStandIn
 		void CollectGallery(Player p)
 		{
 			foreach (Card c in p.Cards) p.Gallery.Add(c.Id);
+			foreach (Equipment e in p.Equipments) p.Gallery.Add(e.Id);
 		}
 
 		static int Count(Player p, IEnumerable<int> ids)

@@ -44,9 +44,12 @@ namespace Game.Tests
 		{
 			using (GameHost.Game game = GameHost.Game.LoggedIn())
 			{
+				Player me = game.Server.World.Find("hero2026");
+				game.Server.World.NewEquipment(me, 70001);	// 青锋剑
+				game.Server.World.NewEquipment(me, 70002);	// 玄铁甲
 				TuJianView view = Open(game);
 				Assert.Equal("1/" + GameWorld.CardConfigs.Count, view.chosePanel.humNum.text);
-				Assert.Equal("0/" + GameWorld.EquipmentConfigs.Count, view.chosePanel.equNum.text);
+				Assert.Equal("2/" + GameWorld.EquipmentConfigs.Count, view.chosePanel.equNum.text);
 				Assert.Equal("0/" + GameWorld.GallerySkillConfigs.Count, view.chosePanel.skillNum.text);
 
 				// the 人 tab: two pages, none of them collected
@@ -77,6 +80,7 @@ namespace Game.Tests
 				Tap(game, view.chosePanel.transform.Find("Equ").gameObject);
 				page = Page(view);
 				Assert.Equal(GameWorld.EquipmentConfigs.Values.Count(e => e.Type == 11), page.Length);
+				Assert.Equal(new[] { "青锋剑" }, page.Where(Collected).Select(c => c.infoName.text));
 				Assert.Equal("NextBtnSpr_Dis", NextSprite(view));
 				Tap(game, page[0].gameObject);
 				detail = Object.FindObjectOfType<CardInfo_DetailDescManager>();
