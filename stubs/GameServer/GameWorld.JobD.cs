@@ -239,6 +239,7 @@ namespace GameServerStandIn
 		string StoryUseProps(Player p, string ids, int level)
 		{
 			StoryLevel l = StoryLevelOf(level);
+			Regen(p);
 			if (l != null && p.Mp >= l.NeedMp)
 			{
 				p.Mp -= l.NeedMp;
@@ -279,6 +280,7 @@ namespace GameServerStandIn
 				p.Story.Stars.TryGetValue(l.Id, out best);
 				p.Story.Stars[l.Id] = Math.Max(best, stars);
 				p.Exp += l.Exp;
+				LevelUp(p);
 				p.Gold += l.Silver + Math.Max(0, r.Int("gold"));
 				string[] cards = r["cardCount"].Split(',');
 				int[] drop = { l.MonsterDrop, l.BossDrop };

@@ -69,6 +69,47 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>Level 2 at level 3 (energy 120, exp 290/300): its start spends the energy and the props chosen, its win (+30 exp) makes level 4.</summary>
+		[Fact]
+		public void AFightSpendsTheLevelsEnergyAndPropsAndItsWinRaisesThePlayersLevel()
+		{
+			using (Host game = LoggedIn())
+			{
+				Player me = game.Server.World.Find("hero2026");
+				me.Level = 3;
+				me.Exp = 290;
+				me.Mp = GameWorld.LimitMp(3);
+				me.Story.Stars[1] = 3;
+				me.Story.Props[89025] = me.Story.Props[89029] = 1;
+				GuidePlayer.LogOutAndIn(game, "hero2026", "secret88");
+				Assert.True(Within(game, () => GameObject.Find("BeginnerGuide") == null && GameObject.Find("DelayDo") == null && !game.StoryMap.gameObject.activeInHierarchy));
+				me.Mp = me.MpSeen = 115;	// the world last wrote 115 a minute ago: 120 again by now, as the client's timer has it
+				me.MpSince = System.DateTime.UtcNow.AddSeconds(-60);
+				try
+				{
+					Host.Click(Level(OpenChapter(game), 2).gameObject);
+					Assert.True(game.RunUntil(() => FriendHelpPanel.getInstance() != null && FriendHelpPanel.getInstance().gameObject.activeInHierarchy));
+					Host.Click(FriendHelpPanel.getInstance().transform.Find("StartFight").gameObject);
+					PropSelectDlg props = null;
+					FightPropDataItem[] items = null;
+					Assert.True(game.RunUntil(() => (props = Object.FindObjectOfType(typeof(PropSelectDlg)) as PropSelectDlg) != null
+						&& (items = props.GetComponentsInChildren<FightPropDataItem>().Where(p => p.GetPropID() == 89025 || p.GetPropID() == 89029).ToArray()).Count(p => p.m_NumLabel.text == "x1") == 2));
+					foreach (FightPropDataItem item in items) Host.Click(item.gameObject);
+					Stopwatch watch = Stopwatch.StartNew();
+					Host.Click(props.transform.Find("Start").gameObject);
+					Assert.True(game.RunUntil(() => me.Story.Props[89025] + me.Story.Props[89029] == 0));
+					Assert.InRange(me.Mp, 0, (int)(watch.Elapsed.TotalSeconds * GameWorld.MpRate));	// the 120 spent, less what came back since
+
+					Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ResultUIMgr)) != null && game.DB.m_PlayerDB.F_getPlayerLv() == 4));
+					Assert.Equal(new[] { 4, 20, 20 }, new[] { me.Level, me.Exp, game.DB.m_PlayerDB.F_getPlayerExp() });
+				}
+				finally
+				{
+					foreach (BattleManager b in Object.FindObjectsOfType(typeof(BattleManager))) b.StopBattle();
+				}
+			}
+		}
+
 		[Fact]
 		public void LevelNeedingMoreEnergyThanThePlayerHasShowsTheAlertAndDoesNotStart()
 		{
