@@ -64,12 +64,20 @@ namespace GameServerStandIn
 	{
 		public static readonly string[] Chapters = { "青云山", "落霞谷" };
 
+		/// <summary>
+		/// Chapter 1 holds levels 1-5 and chapter 2 starts at 6, as the game's code has them: the home guide's steps 3 and 4
+		/// (StoryObstacleDB.GetStoryObstacleInfoForServer) give chapter 1 levels 1-5; the first fight is level 5 (GuideRewardLevel)
+		/// and goes on to level 6 of chapter 2.
+		/// </summary>
 		public static readonly StoryLevel[] StoryLevels =
 		{
 			new StoryLevel { Id = 1, Chapter = 1, Name = "山门", NeedMp = 5, Exp = 20, Silver = 100, MonsterDrop = 80001, BossDrop = 80002 },
 			new StoryLevel { Id = 2, Chapter = 1, Name = "后山", NeedMp = 120, Exp = 30, Silver = 150, MonsterDrop = 80001, BossDrop = 80002 },
-			new StoryLevel { Id = 3, Chapter = 2, Name = "谷口", NeedMp = 10, Exp = 40, Silver = 200, MonsterDrop = 80001, BossDrop = 80002 },
-			new StoryLevel { Id = 4, Chapter = 2, Name = "谷底", NeedMp = 10, Exp = 50, Silver = 250, MonsterDrop = 80001, BossDrop = 80002 },
+			new StoryLevel { Id = 3, Chapter = 1, Name = "林间", NeedMp = 10, Exp = 30, Silver = 150, MonsterDrop = 80001, BossDrop = 80002 },
+			new StoryLevel { Id = 4, Chapter = 1, Name = "石阶", NeedMp = 10, Exp = 30, Silver = 150, MonsterDrop = 80001, BossDrop = 80002 },
+			new StoryLevel { Id = GuideRewardLevel, Chapter = 1, Name = "第一战", NeedMp = 10, Exp = 35, Silver = 180, MonsterDrop = 80001, BossDrop = 80002 },
+			new StoryLevel { Id = 6, Chapter = 2, Name = "谷口", NeedMp = 10, Exp = 40, Silver = 200, MonsterDrop = 80001, BossDrop = 80002 },
+			new StoryLevel { Id = 7, Chapter = 2, Name = "谷底", NeedMp = 10, Exp = 50, Silver = 250, MonsterDrop = 80001, BossDrop = 80002 },
 		};
 
 		/// <summary>The star chests of a chapter (StarRewardDB): stars needed, gold, cash.</summary>
@@ -309,7 +317,7 @@ namespace GameServerStandIn
 		string StoryLevelReward(Player p, int id, int type)
 		{
 			StoryLevel l = StoryLevelOf(id);
-			if (l == null && id == GuideRewardLevel) return GuideLevelReward(p);
+			if (id == GuideRewardLevel && !p.Story.Stars.ContainsKey(id)) return GuideLevelReward(p);
 			if (l == null || !p.Story.Stars.ContainsKey(id) || p.Story.LevelRewards.Contains(id * 10 + type)) return "<Data/>";
 			p.Story.LevelRewards.Add(id * 10 + type);
 			int had;
@@ -433,7 +441,7 @@ namespace GameServerStandIn
 			foreach (KeyValuePair<int, string> t in StoryTexts) Strings[t.Key] = t.Value;
 			for (int chapter = 1; chapter <= GameWorld.Chapters.Length; chapter++)
 			{
-				Exec(c, "INSERT INTO StoryObstacleDB VALUES (" + chapter + ", '第" + "一二三四五六七八九十"[chapter - 1] + "章', '" + GameWorld.Chapters[chapter - 1] + "', '', 2, 'BG_" + chapter + ".png', 0, '1', 1, 1, 0, 0, 0, '', '', '')");
+				Exec(c, "INSERT INTO StoryObstacleDB VALUES (" + chapter + ", '第" + "一二三四五六七八九十"[chapter - 1] + "章', '" + GameWorld.Chapters[chapter - 1] + "', '', " + Array.FindAll(GameWorld.StoryLevels, l => l.Chapter == chapter).Length + ", 'BG_" + chapter + ".png', 0, '1', 1, 1, 0, 0, 0, '', '', '')");
 				Exec(c, "INSERT INTO StarRewardDB VALUES (" + chapter + ", " + chapter + ", " + Chest(0) + ", " + Chest(1) + ", " + Chest(2) + ")");
 			}
 			foreach (StoryLevel l in GameWorld.StoryLevels)

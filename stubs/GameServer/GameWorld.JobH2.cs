@@ -12,8 +12,8 @@
 // and, when X is the scene the login sends the player to, moves that on to the next guide
 // not taken (or to none); SecenID=0 ends the guide. The guide's scenes use what a new guided
 // player is given: a card that the first fight's power-up feeds to the captain, a weapon that the
-// first formation puts on; the first fight's level (5, in no chapter of the map) gives its card
-// once (GET_XFHURDLESREWARDS, the story's command, hands level 5 to GuideLevelReward).
+// first formation puts on; the first fight's level (5, the last of chapter 1) gives its card
+// once (GET_XFHURDLESREWARDS, the story's command, hands level 5 not yet won to GuideLevelReward).
 using System.Collections.Generic;
 using System.Text;
 using Microsoft.Data.Sqlite;
@@ -198,8 +198,6 @@ namespace GameServerStandIn
 			Text(c, 58, "图鉴");
 			// The new-player guide's lines (FirstPowerUpFight 427-439, FirstFormation 418-425, 415 the error tip); {0} is the player's name.
 			for (int id = 415; id <= 439; id++) Text(c, id, "引导" + id + (id == 416 || id == 425 || id == 431 ? "：{0}" : ""));
-			// The first fight's level (FirstPowerUpFightUIManager reads its config at step eighteen and asks its reward): in no chapter of the map (bigID 0).
-			Exec(c, "INSERT INTO childObstacleDB VALUES (" + GameWorld.GuideRewardLevel + ", '第一战', 1, '-1', '-1', 0, 1000, '1', '900002', 0, '80001,100,80001,0', 900002, 0, '', '80002,100,80002,0', 0, 0, 0, 0, 0, 0, 0, 1)");
 			// The home guide's lines: the chapter map's talk (252), the power-up talks (491, 492), the host's talks before the first fights (493-496).
 			foreach (int id in new[] { 252, 491, 492, 493, 494, 495, 496 }) Text(c, id, "引导" + id);
 		}

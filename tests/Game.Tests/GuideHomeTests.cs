@@ -100,6 +100,8 @@ namespace Game.Tests
 				GuanQiaChoiceMgr list = FairyChapterItem.chapterActivityInstance.GetComponent<GuanQiaChoiceMgr>();
 				Assert.True(game.RunUntil(() => list.GetSonList().Count > 0, 100));
 				Assert.True(list.GetSonList()[2].activeSelf);	// the levels as the guide's step 4 has them: the first won
+				Assert.True(Within(game, () => list.totalStarsFont.text == "3/15"));	// its stars of chapter 1's five levels
+				Assert.False(list.GetSonList()[3].activeSelf);
 				Assert.Empty(Me(game).Story.Stars);
 
 				Host.Click(list.GetSonList()[1]);

@@ -60,7 +60,7 @@ namespace Game.Tests
 					list = OpenChapter(game);
 					Assert.Equal(3, Stars(Level(list, 1)));
 					Assert.True(Level(list, 2).gameObject.activeSelf);
-					Assert.Equal("3/6", game.StoryMap.chapterItemDict[1].starsLabel.text);
+					Assert.Equal("3/15", game.StoryMap.chapterItemDict[1].starsLabel.text);
 				}
 				finally
 				{
@@ -136,7 +136,7 @@ namespace Game.Tests
 				Player me = game.Server.World.Find("hero2026");
 				me.Story.Stars[1] = 3;
 				GuanQiaChoiceMgr list = OpenChapter(game);
-				Assert.Equal("3/6", list.totalStarsFont.text);
+				Assert.Equal("3/15", list.totalStarsFont.text);
 				Assert.True(list.chestShine.enabled);
 				Assert.Equal("1", list.rewardCountLb.text);	// 3 stars reach the first chest (2), not the second (4)
 
