@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -98,6 +99,8 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Fourteen, 200));
 				Assert.Null(Me(game).Cards.Find(c => c.Id == GameWorld.GuideMaterialCard));
 				Assert.True(captain.Level > level);
+				AlertHumanLvUp levelUp = Alert("Alert_Qiang2Hua4HumanLvUp").GetComponent<AlertHumanLvUp>();
+				Assert.Equal(new[] { level.ToString(), captain.Level.ToString() }, new[] { levelUp.Lab_oldLv.text, levelUp.Lab_newLv.text });	// the level the power-up reached
 				Assert.True(Tap(game, Find(Alert("Alert_Qiang2Hua4HumanLvUp"), "OK")));
 				Assert.True(Tap(game, Find(power.n_MainUIPanelManager.n_BackPanelManager, "Next")));
 				Assert.Equal(Step.Fifteen, fight.F_GetBeginnerGuideStep());
@@ -144,6 +147,8 @@ namespace Game.Tests
 				TrueData_FirstFormation_Mgr data = Object.FindObjectOfType<TrueData_FirstFormation_Mgr>();
 				UILabel third = data.n_TrueData_ListUI_ListScrollPanel[2].Name.GetComponent<UILabel>();
 				Assert.True(game.RunUntil(() => third.text != "", 100));
+				Assert.Equal(Me(game).Cards.Select(c => GameWorld.CardConfigs[c.Id].Name).OrderBy(n => n),
+					data.n_TrueData_ListUI_ListScrollPanel.Where(r => r != null).Select(r => r.Name.GetComponent<UILabel>().text).OrderBy(n => n));	// the cards owned: not the material the power-up ate
 
 				// The slot, a card from the list onto it (UPDATE_FORMATION_CARD), the equipment, a weapon onto it (UPDATE_FORMATION_ITEM).
 				Assert.True(Tap(game, Find(main.n_MainUI_OpenNewSlotAfter, "Step5")));

@@ -56,7 +56,7 @@ public class AlertHumanLvUp : MonoBehaviour {
 			if (powerUpCard.n_CardID == paras[0]) {
 				showNewInfo(powerUpCard.n_CardLevel, powerUpCard.n_CardATKMin + "-" + powerUpCard.n_CardATKMax, powerUpCard.n_CardDEFMin + "-" + powerUpCard.n_CardDEFMax);
 			} else {
-				showNewInfo(Lab_oldLv.text, Lab_oldAtk.text, Lab_oldDef.text);
+				showNewInfo(cardDB.F_GetPowerUpFinishLevel().ToString(), Lab_oldAtk.text, Lab_oldDef.text);	//新手引导的强化：等级取CardDB的强化结果
 			}
 		}
 

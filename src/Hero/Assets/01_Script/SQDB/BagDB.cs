@@ -114,7 +114,7 @@ public class BagDB : DataBase
 
     public override void F_ReSetData()
     {
-        
+        F_ClearDataArr();
     }
 
     public override void F_GetGameDataFromServer()
