@@ -65,7 +65,18 @@ namespace Game.Tests
 				GameHost.Game.Click(Find(panel, "MainBox/BoxGameAccount/ChangeAccount"));
 				Assert.True(game.RunUntil(() => Application.loadedLevelName == "login"));
 				Assert.True(game.ReachLoginScreens());
+				// Another account, then back: the settings show the account logged in, not the one before.
+				game.Server.World.AddPlayer("baihu2025", "白虎");
+				Assert.True(game.LogIn("baihu2025", "pwbaihu2025"));
+				game.EnterFirstServer();
+				Assert.True(game.EnterGame());
+				GameHost.Game.Click(Find(OpenSettings(game), "MainBox/BoxGameAccount/ChangeAccount"));
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "login"));
+				Assert.True(game.ReachLoginScreens());
 				Assert.True(game.LogIn("hero2026", "newpass99"));
+				game.EnterFirstServer();
+				Assert.True(game.EnterGame());
+				Assert.Equal("hero2026", Find(OpenSettings(game), "Account").GetComponent<UILabel>().text);
 			}
 		}
 

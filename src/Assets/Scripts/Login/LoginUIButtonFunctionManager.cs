@@ -1461,6 +1461,8 @@ public class LoginUIButtonFunctionManager : MonoBehaviour
                 if (n_DBManager.m_LoginDB.F_CheckDataStatus("LoginDB", n_LoginButtonDataArr[1].ToString()))
                 {
                     n_DBManager.m_LoginDB.F_SetLoginValue(LoginDB.LoginDataType.Account, n_LoginButtonDataArr[1].ToString());
+                    LoginDB.LoginType tmpLogin = n_DBManager.m_LoginDB.F_GetLoginValue();
+                    n_DBManager.m_LoginDB.F_SetLoginValue(new string[] {tmpLogin.m_strName, tmpLogin.m_strAccount, tmpLogin.m_strPassWord, tmpLogin.m_strEmail, tmpLogin.m_strServiceAddress, tmpLogin.m_strLoginCount, tmpLogin.m_strSessionID, n_LoginButtonDataArr[7].ToString()});
                 }
                 else
                 {
