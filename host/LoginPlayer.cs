@@ -91,11 +91,14 @@ namespace GameHost
 			Click(list.lastSelectedServiceObjs[0]);
 		}
 
-		/// <summary>After the server: choose the role and its name if the game asks, until the next scene loads.</summary>
+		/// <summary>
+		/// After the server: choose the role and its name if the game asks, until the next scene loads. At home the
+		/// login announcement shows first (GuanQiaCEOMgr): the player closes it.
+		/// </summary>
 		public bool EnterGame()
 		{
 			bool named = false;
-			return RunUntil(() =>
+			bool entered = RunUntil(() =>
 			{
 				if (Shown(Panels.SelectCharaterUI))
 				{
@@ -112,6 +115,14 @@ namespace GameHost
 				}
 				return Application.loadedLevelName != "login";
 			}, 5000);
+			if (entered && Application.loadedLevelName == "XianFu_XT")
+				lock (Server.Requests)	// the home's first frames come before any reply (a network's delay)
+				{
+					Frames(5);
+					GameObject announcement = AlertWindow(typeof(LoginADUI_Manager));
+					if (announcement != null) Click(announcement.transform.Find("Close").gameObject);
+				}
+			return entered;
 		}
 	}
 }

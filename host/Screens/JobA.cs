@@ -24,6 +24,8 @@ namespace GameHost
 		{
 			LoginADPrefab = LoginADPanel();
 			LoginRewardPrefab = LoginRewardPanel(LoginADPrefab);
+			Resources.Register("Prefabs/LoginADPanel", LoginADPrefab);
+			Resources.Register("Prefabs/LoginRewardPanel", LoginRewardPrefab);
 		}
 
 		void Resource_JobASetting()

@@ -9,6 +9,20 @@ namespace Game.Tests
 	[Collection("game")]
 	public class LoginAdTests
 	{
+		/// <summary>A player with a role logs in: the home scene shows the announcements first, by itself (no spin of the wheel left).</summary>
+		static LoginADUI_Manager LogIn(GameHost.Game game)
+		{
+			game.Server.World.AddPlayer("lingyun88", "云中君");
+			Assert.True(game.ReachLoginScreens());
+			Assert.True(game.LogIn("lingyun88", "pwlingyun88"));
+			game.EnterFirstServer();
+			LoginADUI_Manager ads = null;
+			Assert.True(game.RunUntil(() => (ads = (LoginADUI_Manager)Object.FindObjectOfType(typeof(LoginADUI_Manager))) != null));
+			game.Frames(5);
+			Assert.Null(Object.FindObjectOfType(typeof(LoginRewardPanelManager)));
+			return ads;
+		}
+
 		static LoginADUI_Manager OpenAnnouncements(GameHost.Game game)
 		{
 			GameHost.Game.Click(game.LoginADButton);
@@ -19,13 +33,13 @@ namespace Game.Tests
 		[Fact]
 		public void TheAnnouncementAndBannersShowAndAScreenLinkGoesThere()
 		{
-			using (GameHost.Game game = GameHost.Game.LoggedIn())
+			using (GameHost.Game game = new GameHost.Game())
 			{
+				LoginADUI_Manager ads = LogIn(game);
 				Transform banners = game.LoginADBanner.n_ADBannerListParent.transform;
 				Assert.Equal(3, banners.childCount);
 				Assert.Equal(new[] { 0, 1, 0 }, new[] { 0, 1, 2 }.Select(i => banners.GetChild(i).GetComponent<LoginADBannerUI_ADButtonManager>().F_GetButtonID()));
 
-				LoginADUI_Manager ads = OpenAnnouncements(game);
 				Assert.Equal(2, ads.n_ADListParent.transform.childCount);
 				Assert.False(ads.n_ADLinkContentParent.activeSelf);
 				GameHost.Game.Click(ads.n_ADListParent.transform.GetChild(0).gameObject);
@@ -54,13 +68,7 @@ namespace Game.Tests
 				game.Server.World.Ads.Clear();
 				game.Server.World.Ads.Add(new Ad { Index = 1, Type = 1, Image = "ad_image.png", Banner = "banner_image.png" });
 				game.Server.World.Ads.Add(new Ad { Index = 2, Type = 2, Url = "http://example.com/event", Image = "ad_web.png", Banner = "banner_web.png" });
-				Assert.True(game.ReachLoginScreens());
-				Assert.True(game.SignUp("hero2026", "secret88"));
-				game.EnterFirstServer();
-				Assert.True(game.EnterGame());
-				game.Frames(30);
-
-				LoginADUI_Manager ads = OpenAnnouncements(game);
+				LoginADUI_Manager ads = LogIn(game);
 				Assert.Null(ads.n_ADListParent.transform.GetChild(0).GetComponent<LoginADUI_ADButtonManager>());
 				GameHost.Game.Click(ads.n_ADListParent.transform.GetChild(1).gameObject);
 				Assert.Contains("http://example.com/event", Application.OpenedUrls);

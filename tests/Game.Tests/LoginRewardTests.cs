@@ -20,12 +20,12 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>The home screen's first view after a login: the wheel (GuanQiaCEOMgr.n_LoginRewardPrefab).</summary>
+		/// <summary>The home screen's first view after a login with a spin left: the wheel (GuanQiaCEOMgr.n_LoginRewardPrefab), shown by itself.</summary>
 		static LoginRewardPanelManager ShowWheel(GameHost.Game game)
 		{
-			GameHost.Game.Tagged<AlertMgr>("EventManager").F_ShowAlert(game.LoginRewardPrefab, string.Empty, null, string.Empty, string.Empty);
-			game.Frames(3);
-			return (LoginRewardPanelManager)Object.FindObjectOfType(typeof(LoginRewardPanelManager));
+			LoginRewardPanelManager wheel = null;
+			Assert.True(game.RunUntil(() => (wheel = (LoginRewardPanelManager)Object.FindObjectOfType(typeof(LoginRewardPanelManager))) != null));
+			return wheel;
 		}
 
 		[Fact]
@@ -34,7 +34,13 @@ namespace Game.Tests
 			using (GameHost.Game game = LogInWithSpins(1))
 			{
 				LoginRewardPanelManager wheel = ShowWheel(game);
-				Assert.Equal(12, wheel.n_LoginPriceTurn.n_IconParent.transform.childCount);
+				Transform items = wheel.n_LoginPriceTurn.n_IconParent.transform;
+				Assert.Equal(12, items.childCount);
+				Assert.NotNull(items.Find("0/Gold"));       // 500 gold
+				Assert.Equal("500", items.Find("0").GetComponent<LoginPriceItemManager>().n_Lable.text);
+				Assert.NotNull(items.Find("1/Cash"));
+				Assert.NotNull(items.Find("2/Exp"));
+				Assert.NotNull(items.Find("3/Card"));       // a card, named from the card tables
 				Assert.Equal("1", wheel.n_TimesManager.n_LableReward.text);
 
 				game.Server.World.Find("hero2026").RewardPick = 5;    // 1000 gold
@@ -49,29 +55,6 @@ namespace Game.Tests
 				// The wheel closes and the announcements follow.
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(LoginADUI_Manager)) != null, 60));
 				Assert.Null(Object.FindObjectOfType(typeof(LoginRewardPanelManager)));
-			}
-		}
-
-		[Fact]
-		public void TheWheelShowsEachPrizeByItsKindAndClaimsNothingWithNoSpinLeft()
-		{
-			using (GameHost.Game game = LogInWithSpins(0))
-			{
-				LoginRewardPanelManager wheel = ShowWheel(game);
-				Transform items = wheel.n_LoginPriceTurn.n_IconParent.transform;
-				Assert.NotNull(items.Find("0/Gold"));       // 500 gold
-				Assert.Equal("500", items.Find("0").GetComponent<LoginPriceItemManager>().n_Lable.text);
-				Assert.NotNull(items.Find("1/Cash"));
-				Assert.NotNull(items.Find("2/Exp"));
-				Assert.NotNull(items.Find("3/Card"));       // a card, named from the card tables
-				Assert.Equal("0", wheel.n_TimesManager.n_LableReward.text);
-
-				GameHost.Game.Click(wheel.n_LoginPriceButton.gameObject);
-				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(LoginADUI_Manager)) != null, 60));
-				game.Frames(10);
-				Assert.DoesNotContain("/game GET_REWARD", game.SentCommands());
-				Assert.Equal(1000, game.DB.m_PlayerDB.F_getPlayerGold());
-				Assert.Empty(game.Server.World.Find("hero2026").RewardsWon);
 			}
 		}
 	}
