@@ -93,14 +93,19 @@ namespace GameHost
 			cl.n_ProgressBGSprite = Child(p, "Progress").AddComponent<UIFilledSprite>();
 			cl.n_UpdateProgressLable = Label(p, "ProgressLabel", "0.00%").GetComponent<UILabel>();
 			cl.n_UpdateTipsLable = Label(p, "TipsLabel").GetComponent<UILabel>();
+			cu.n_AppVersionTipsPrefab = (GameObject)Resources.Load("Login/UpdatePanel_prefab");
+			return p;
+		}
 
+		/// <summary>The update prompt (UpdatePanelSP): update and cancel, which a forced update hides; it asks for the app's and the database's updates.</summary>
+		void Resource_LoginUpdatePrompt()
+		{
 			GameObject prompt = new GameObject("UpdatePanel_prefab");
 			UpdatePanelSP sp = prompt.AddComponent<UpdatePanelSP>();
 			sp.n_button_OK = MessageButton(prompt, "OK", prompt, "OnClick_Update");
 			sp.n_button_Canel = MessageButton(prompt, "Cancel", prompt, "OnClick_Canel");
 			Label(prompt, "Text");
-			cu.n_AppVersionTipsPrefab = Resources.AsPrefab(prompt);
-			return p;
+			Resources.Register("Login/UpdatePanel_prefab", Resources.AsPrefab(prompt));
 		}
 
 		/// <summary>A button that sends a message to a target (NGUI's UIButtonMessage).</summary>
@@ -156,9 +161,9 @@ namespace GameHost
 			p.AddComponent<RegisterUIManager>().TipsPanel = Child(p, "Tips");
 			GameObject box = Child(p, "BoxPanel");
 			BoxPanelManager b = box.AddComponent<BoxPanelManager>();
-			b.n_InputEmail = CheckedInput(box, "Account", CMMsgManager.CheckMsgType.Account, p);
-			b.n_InputPassWord1 = CheckedInput(box, "PassWord1", CMMsgManager.CheckMsgType.PassWord, p);
-			b.n_InputPassWord2 = CheckedInput(box, "PassWord2", CMMsgManager.CheckMsgType.PassWord2, p);
+			b.n_InputEmail = CheckedInput(box, "Account", CMMsgManager.CheckMsgType.Account, p, "已被使用");
+			b.n_InputPassWord1 = CheckedInput(box, "PassWord1", CMMsgManager.CheckMsgType.PassWord, p, null);
+			b.n_InputPassWord2 = CheckedInput(box, "PassWord2", CMMsgManager.CheckMsgType.PassWord2, p, "两次输入的密码不一致");
 			b.n_InputPassWord2.GetComponent<RegisterUICheckStatus>().n_CheckPassWordNeedInputOne = b.n_InputPassWord1;
 			b.n_InputUserName = Input(box, "UserName");
 			b.n_PhoneNumber = Input(box, "Phone");
@@ -171,13 +176,16 @@ namespace GameHost
 			return p;
 		}
 
-		static GameObject CheckedInput(GameObject box, string name, CMMsgManager.CheckMsgType type, GameObject registerUI)
+		/// <summary>An input that checks itself, with the words its check shows: empty, not letters or digits, length, and its own
+		/// last word (the account: already used; the repeated password: not the same), none for the first password.</summary>
+		static GameObject CheckedInput(GameObject box, string name, CMMsgManager.CheckMsgType type, GameObject registerUI, string lastWord)
 		{
 			GameObject i = Input(box, name);
 			RegisterUICheckStatus c = i.AddComponent<RegisterUICheckStatus>();
 			c.n_CheckMsgType = type;
 			c.RegisterUIManager = registerUI;
-			c.alertWords = new[] { "不能为空", "只能是字母或数字", "长度为6到12位", "已被使用" };
+			c.alertWords = lastWord == null ? new[] { "不能为空", "只能是字母或数字", "长度为6到12位" }
+				: new[] { "不能为空", "只能是字母或数字", "长度为6到12位", lastWord };
 			return i;
 		}
 
@@ -229,7 +237,7 @@ namespace GameHost
 			return p;
 		}
 
-		/// <summary>Naming the role: a random name, checked by the server, then saved.</summary>
+		/// <summary>Naming the role: a random or a typed name (checked when entered), checked by the server, then saved.</summary>
 		static GameObject NamePanel(GameObject anchor)
 		{
 			GameObject p = Panel(anchor, "Z_CMMsgUI");
@@ -238,6 +246,10 @@ namespace GameHost
 			GameObject box = Child(p, "BoxPanel");
 			CMMsgBoxPanelManager b = box.AddComponent<CMMsgBoxPanelManager>();
 			b.n_InputName = Input(box, "Name");
+			b.n_InputName.GetComponent<UIInput>().functionName = "F_CheckMsg";
+			CMMsgUICheckStatus name = b.n_InputName.AddComponent<CMMsgUICheckStatus>();
+			name.n_CheckMsgType = CMMsgManager.CheckMsgType.Name;
+			name.CMMsgUIManager = p;
 			b.n_InputPassWord = Input(box, "PassWord");
 			m.n_InputPassWord = b.n_InputPassWord;
 			Button(p, "RandomName", ButtonID.RandomNameButton);

@@ -38,6 +38,9 @@ namespace GameServerStandIn
 		/// <summary>The version of the resource database that the server holds.</summary>
 		public int DataBaseVersion = 1;
 
+		/// <summary>The app's latest version: the game asks for an update when it is newer than its own ("1.0").</summary>
+		public string AppVersion = "1.0";
+
 		public GameWorld(GameServer server)
 		{
 			m_Server = server;
@@ -79,7 +82,7 @@ namespace GameServerStandIn
 		//--------------------------------------------------------------- files
 		public string Version()
 		{
-			return "<data><Ver DataBaseVer=\"" + DataBaseVersion + "\" ImageResourceVer=\"0\" ADVer=\"0\" AppVersion=\"1.0\""
+			return "<data><Ver DataBaseVer=\"" + DataBaseVersion + "\" ImageResourceVer=\"0\" ADVer=\"0\" AppVersion=\"" + AppVersion + "\""
 				+ " ImageAllSize=\"0\" ADSize=\"0\" DataBaseSize=\"" + ResourcePack.AssetsGameZip().Length + "\""
 				+ " FTP=\"" + m_Server.BaseUrl + "\" FTPPath=\"files\"/></data>";
 		}

@@ -41,5 +41,79 @@ namespace Game.Tests
 				Assert.False(game.Panels.SelectServiceUI.activeInHierarchy);
 			}
 		}
+
+		[Fact]
+		public void RegisteringWithTwoDifferentPasswordsShowsTheMismatchAndRegistersNothing()
+		{
+			using (GameHost.Game game = new GameHost.Game())
+			{
+				Assert.True(game.ReachLoginScreens());
+				game.OpenLoginPanel();
+				GameHost.Game.Click(game.Panels.LoginUI.transform.Find("Register").gameObject);
+				Assert.True(game.RunUntil(() => GameHost.Game.Shown(game.Panels.RegisterUI)));
+				game.Frames(2);
+				BoxPanelManager box = game.Panels.RegisterUI.GetComponentInChildren<BoxPanelManager>();
+				GameHost.Game.Type(box.n_InputEmail, "lingyun88");
+				GameHost.Game.Type(box.n_InputPassWord1, "secret88");
+				GameHost.Game.Type(box.n_InputPassWord2, "secret89");
+				GameHost.Game.Click(game.RegisterButton);
+				Assert.Equal(GameServerStandIn.ResourcePack.Strings[14], GameHost.Game.TipText());
+				Assert.Null(game.Server.World.Find("lingyun88"));
+			}
+		}
+
+		[Fact]
+		public void ARoleNameTypedIsCheckedWhenEnteredAndTaken()
+		{
+			using (GameHost.Game game = new GameHost.Game())
+			{
+				game.Server.World.AddPlayer("baihu2025", "白虎");
+				game.Server.World.AddPlayer("lingyun88", "").NicknameSet = false;
+				Assert.True(game.ReachLoginScreens());
+				Assert.True(game.LogIn("lingyun88", "pwlingyun88"));
+				game.EnterFirstServer();
+				Assert.True(game.RunUntil(() => GameHost.Game.Shown(game.Panels.CMMsgUI)));
+				game.Frames(2);
+				GameObject name = game.Panels.CMMsgUI.GetComponentInChildren<CMMsgBoxPanelManager>().n_InputName;
+				GameHost.Game.Type(name, "白虎");
+				GameHost.Game.Submit(name);
+				Assert.Equal(game.DB.F_GetStrById(16), GameHost.Game.TipText());
+				Assert.False(game.Panels.CMMsgUI.GetComponent<CMMsgUIManager>().F_GetInputStatus()[0]);
+
+				GameHost.Game.Type(name, "云中君");
+				GameHost.Game.Submit(name);
+				GameHost.Game.Click(game.Panels.CMMsgUI.transform.Find("Confirm").gameObject);
+				Assert.True(game.RunUntil(() => Application.loadedLevelName == "XianFu_XT"));
+				Assert.Equal("云中君", game.Server.World.Find("lingyun88").Nickname);
+				Assert.Equal("云中君", game.DB.m_LoginDB.F_GetLoginValue().m_strName);
+			}
+		}
+
+		/// <summary>The resource check with a newer app on the server: its update prompt (Login/UpdatePanel_prefab).</summary>
+		static UpdatePanelSP AppUpdatePrompt(GameHost.Game game)
+		{
+			game.Server.World.AppVersion = "1.1";
+			UpdatePanelSP prompt = null;
+			Assert.True(game.RunUntil(() => (prompt = (UpdatePanelSP)Object.FindObjectOfType(typeof(UpdatePanelSP))) != null));
+			game.Frames(2);
+			Assert.True(prompt.n_button_Canel.activeSelf);
+			return prompt;
+		}
+
+		[Fact]
+		public void ANewerAppAsksForTheUpdateWhichOpensTheStoreOrIsPutOff()
+		{
+			using (GameHost.Game game = new GameHost.Game())
+			{
+				GameHost.Game.Click(AppUpdatePrompt(game).n_button_OK);
+				Assert.Equal(new[] { "itms-apps://itunes.apple.com/cn/app/sou-shen-lu-q-ban-shui-mo/idAPP_STORE_ID?mt=8" }, Application.OpenedUrls);
+			}
+			using (GameHost.Game game = new GameHost.Game())
+			{
+				GameHost.Game.Click(AppUpdatePrompt(game).n_button_Canel);
+				Assert.True(game.ReachLoginScreens());
+				Assert.Empty(Application.OpenedUrls);
+			}
+		}
 	}
 }
