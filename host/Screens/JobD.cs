@@ -1,8 +1,8 @@
 // The start of the game: the story and the challenge map of the home scene "XianFu_XT".
 // The ShouYe panel holds the story's manager GuanQiaCEO: the home page of the story (UIShouYe),
 // the chapter map (GuanQiaChoice: FairyMapActivity, whose chapters open GuanQiaChoiceMgr) and,
-// beside it, the XianFu panel where a level is fought (RefreshEnemy_ByGuanQia with the auto
-// battle BattleManager). The prefabs that these screens load (helper list, prop dialog, battle
+// beside the ShouYe panel, the XianFu panel where a level is fought (RefreshEnemy_ByGuanQia with
+// the auto battle BattleManager). The prefabs that these screens load (helper list, prop dialog, battle
 // UI and units, result, the challenge map "allPanel/ChuanguanPanel"...) are registered here.
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,10 +44,17 @@ namespace GameHost
 			return map;
 		}
 
-		/// <summary>The fight panel of a level inside the GuanQiaCEO (XianFuPanelManager_ByGuanQia with RefreshEnemy_ByGuanQia and the auto battle).</summary>
+		/// <summary>
+		/// The fight panel of a level (XianFuPanelManager_ByGuanQia with RefreshEnemy_ByGuanQia and the auto battle): beside the
+		/// ShouYe panel, hidden until a level is fought (GuanQiaCEOMgr keeps its parent active). Inside it, it would wake each time
+		/// the panel shows (UIShouYeMgr.ResetPanel activates all the panel holds) and, at the scene's start, be hidden again by
+		/// the other bar in the same frame, before its scripts' Start.
+		/// </summary>
 		GameObject GuanQiaCEO_XianFuPanel(GameObject ceoGo)
 		{
-			return XianFuPanelOf(ceoGo).gameObject;
+			GameObject panel = XianFuPanelOf(ceoGo.transform.parent.parent.gameObject).gameObject;
+			panel.SetActive(false);
+			return panel;
 		}
 
 		XianFuPanelManager_ByGuanQia XianFuPanelOf(GameObject parent)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using GameHost;
 using GameServerStandIn;
@@ -19,8 +20,10 @@ namespace Game.Tests
 		[Fact]
 		public void HomeShowsThePlayerAndTheNewsAndTheBarSwitchesPanels()
 		{
+			int logged = Debug.Lines.Count;
 			using (GameHost.Game game = GameHost.Game.LoggedIn())
 			{
+				lock (Debug.Lines) Assert.DoesNotContain(Debug.Lines.Skip(logged), l => l.StartsWith("Exception: "));	// the login and the home scene's start
 				Player p = game.Server.World.Find("hero2026");
 				GameObject info = game.HomeCommonUI;
 				Assert.Equal(p.Nickname, Label(info, "PlayerInfo/NickName").text);
