@@ -83,7 +83,19 @@ namespace Game.Tests
 				Assert.NotNull(alert);
 				Assert.StartsWith(game.DB.m_LoginDB.F_GetLoginValue().m_strName + ", 你的精力不足", alert.GetComponent<NotEnoughtPowerAlert>().info.text);
 				Assert.Null(FriendHelpPanel.getInstance());
-				Assert.DoesNotContain("/game ENTER_HURDLES", game.Server.Requests);
+				lock (game.Server.Requests) Assert.DoesNotContain("/game ENTER_HURDLES", game.Server.Requests);
+			}
+		}
+
+		[Fact]
+		public void TheMapShowsTheChaptersTheWorldHasOpen()
+		{
+			using (Host game = LoggedIn())
+			{
+				foreach (StoryLevel l in GameWorld.StoryLevels) if (l.Chapter == 1) game.Server.World.Find("hero2026").Story.Stars[l.Id] = 3;
+				Host.Click(game.StoryCEO.UIShouYe.transform.Find("Button_Choice").gameObject);
+				var chapters = game.StoryMap.chapterItemDict;
+				Assert.True(game.RunUntil(() => chapters.ContainsKey(2) && !chapters[2].lockSprite.enabled), "chapter 2 open, as the world has it");
 			}
 		}
 

@@ -61,6 +61,7 @@ public class FairyMapActivity : MonoBehaviour
         {
             Destroy(FairyChapterItem.chapterActivityInstance);
         }
+        FairyData.getInstance().isDataExsit = false;    //每次显示都向服务器取章节状态(首页每次显示都会先激活地图几帧)
         Show(type);
     }
 
