@@ -1,8 +1,8 @@
 // The new-player guide's first crusade (LoginDB.GameGuideType.Cursade): the scene "FirstCrusade"
 // that the home scene's crusade button sends a player to who has not taken it. It holds the
 // crusade screen as the guide draws it (the crusade/treasure choice, the opponents list and an
-// opponent's details, built as JobG.cs builds the home scene's Taofa panel), the guide's tips,
-// finger and cover (JobH2.cs's widgets), its step buttons and skip, and TrueData_FirstCrusade_Mgr.
+// opponent's details, built as CrusadeTreasureArena.cs builds the home scene's Taofa panel), the guide's tips,
+// finger and cover (GalleryFirstGuides.cs's widgets), its step buttons and skip, and TrueData_FirstCrusade_Mgr.
 // The fight of step four is BattleDB's guide fight (BattleManager in the alert
 // "AllPrefab/Battle/BattlePanel"), its result the alert "BattleView/BattleUI/PVPBattleResult".
 using UnityEngine;
@@ -33,7 +33,7 @@ namespace GameHost
 		void Build_FirstCrusade()
 		{
 			GameObject anchor = UIRoot().transform.Find("Camera/Anchor").gameObject;
-			GameObject gestures = JobH2Gestures();
+			GameObject gestures = GuideGestures();
 
 			GameObject managerObj = Child(anchor, "FirstCursadeUIManager");
 			managerObj.tag = "DataManager";
@@ -44,7 +44,7 @@ namespace GameHost
 			t.RW_getExp = Text(trueData, "GetExp");
 			t.RW_getGold = Text(trueData, "GetGold");
 			t.battlerName = "小试牛刀";
-			t.defAtlas = JobH2Kit.Atlas("FirstCrusadeIcon", 100f, 100f, "Icon");
+			t.defAtlas = GuideKit.Atlas("FirstCrusadeIcon", 100f, 100f, "Icon");
 
 			// The crusade screen: the crusade/treasure choice (CrusadeAnimManager), then the opponents list.
 			GameObject root = Panel(anchor, "TaofaPanel");
@@ -60,7 +60,7 @@ namespace GameHost
 			TitleBtnView list = OpponentList(crusade, root, fight);
 			GuideCrusadeStep(Child(crusade, "GuideStepTwo"), Step.Two, t);
 			GuideCrusadeStep(list.CursadeOpponent00, Step.Three, t);
-			list.CursadeOpponent00.GetComponent<CursadeOpponent>().cardId.GetComponent<UISprite>().atlas = JobH2Kit.Atlas("CardIcon", 100f, 100f, "Icon");
+			list.CursadeOpponent00.GetComponent<CursadeOpponent>().cardId.GetComponent<UISprite>().atlas = GuideKit.Atlas("CardIcon", 100f, 100f, "Icon");
 			// The guide's Fight starts the guide's own fight (step four), not the crusade's (TitleBtnView.F_clickFight_Pro).
 			GameObject fightButton = list.ProInfo.transform.Find("Fight").gameObject;
 			Object.DestroyImmediate(fightButton.GetComponent<UIButtonMessage>());
@@ -69,8 +69,8 @@ namespace GameHost
 
 			GameObject panel = Child(anchor, "FirstCursadePanel");
 			FirstCursade_PanelManager p = panel.AddComponent<FirstCursade_PanelManager>();
-			p.n_FingerAnimationManager = JobH2Finger(panel, 4);
-			p.n_TipsCoverManager = JobH2TipsCover(panel, 4);
+			p.n_FingerAnimationManager = GuideFinger(panel, 4);
+			p.n_TipsCoverManager = GuideTipsCover(panel, 4);
 			p.n_TipsManager = Widget<BeginnerGuide_TipsManager>(panel, "Tips");
 			GameObject skip;
 			p.n_TipsManager2 = GuideTips2(panel, gestures, anchor, out skip);

@@ -2,7 +2,7 @@
 // opens a feature: "FirstChallengeLevelGuide", the first challenge level (the bottom bar's
 // challenge button while LoginDB.GameGuideType.PassLevel is not taken), and "FirstShop", the
 // first lucky draw (the bag's no-item tip while ShopQKD is not taken). Art is blank: sprites
-// and labels are empty widgets; the fights are the fight playback of JobG.cs (FightPrefab).
+// and labels are empty widgets; the fights are the fight playback of CrusadeTreasureArena.cs (FightPrefab).
 using UnityEngine;
 using Step = BeginnerGuideDataType.BeginnerGuideStep;
 
@@ -38,7 +38,7 @@ namespace GameHost
 		void Build_FirstChallengeLevelGuide()
 		{
 			GameObject anchor = UIRoot().transform.Find("Camera/Anchor").gameObject;
-			GameObject gestures = JobH2Gestures();
+			GameObject gestures = GuideGestures();
 			GameObject fight = FightPrefab();
 
 			GameObject managerObj = Child(anchor, "FirstChallengeLevelGuide_UIPanelManager");
@@ -49,9 +49,9 @@ namespace GameHost
 			GameObject mainUI = Child(anchor, "MainUIPanel");
 			FirstChallengeLevelGuide_MainUIManager main = mainUI.AddComponent<FirstChallengeLevelGuide_MainUIManager>();
 			main.n_BGPanelManager = Child(mainUI, "BGPanel");
-			main.n_FingerAnimationManager = JobH2Finger(mainUI, 2);
-			main.n_TipsBoxAnimationManager = JobH2TipsBox(mainUI);
-			main.n_TipsCoverManager = JobH2TipsCover(mainUI, 2);
+			main.n_FingerAnimationManager = GuideFinger(mainUI, 2);
+			main.n_TipsBoxAnimationManager = GuideTipsBox(mainUI);
+			main.n_TipsCoverManager = GuideTipsCover(mainUI, 2);
 			GameObject unused;
 			main.n_TipsManager2 = GuideTips2(mainUI, gestures, anchor, out unused);
 			// Steps one and two (the home screen's challenge button), as the main panel's buttons.
@@ -82,10 +82,10 @@ namespace GameHost
 			bg.n_BGBossDetailUI = Child(bg.gameObject, "BossDetailUI");
 			Text(bg.n_BGBossDetailUI, "Name");
 			level.n_BGPanelManager = bg;
-			level.n_FingerAnimationManager = JobH2Finger(levelUI, 7);
-			level.n_TipsBoxAnimationManager = JobH2TipsBox(levelUI);
+			level.n_FingerAnimationManager = GuideFinger(levelUI, 7);
+			level.n_TipsBoxAnimationManager = GuideTipsBox(levelUI);
 			// Seven covers for steps three to eleven, the eighth is the opening one (m_Cover[0]).
-			level.n_TipsCoverManager = JobH2TipsCover(levelUI, 8);
+			level.n_TipsCoverManager = GuideTipsCover(levelUI, 8);
 			GameObject skipButton;
 			level.n_TipsManager2 = GuideTips2(levelUI, gestures, anchor, out skipButton);
 			skipButton.AddComponent<BoxCollider>();
@@ -137,8 +137,8 @@ namespace GameHost
 			next.target = trueData;
 			next.functionName = "Update_Step";
 			t.XiaoLongNv_Say = Text(say, "Say");
-			t.n_FingerAniamtionManager = JobH2Frames(trueData, "Finger", 3);
-			t.n_TapCover = JobH2Frames(trueData, "Cover", 3);
+			t.n_FingerAniamtionManager = GuideFrames(trueData, "Finger", 3);
+			t.n_TapCover = GuideFrames(trueData, "Cover", 3);
 
 			UIButtonMessage toDraw = shop.n_BGPanel.transform.Find("TopBar/LuckyPoke").gameObject.AddComponent<UIButtonMessage>();
 			toDraw.target = trueData;

@@ -1,7 +1,7 @@
 // The new-player guide's treasure part (LoginDB.GameGuideType.Duobao): BeginnerGuideMain's prefab
 // BeginnerGuideTreasure (BeginnerGuideGroupTreasure), which BeginnerGuideMain.OnTreasureGuide puts
 // on the treasure panel (tag "DuoBaoPanel") when the home scene's treasure button is tapped by a
-// player below level 30 who has not taken it. The panel (JobG.cs's "allPanel/DuobaoPanel") holds
+// player below level 30 who has not taken it. The panel (CrusadeTreasureArena.cs's "allPanel/DuobaoPanel") holds
 // the guide's helper, BeginnerGuideTreasureHelper: the shard button "4-2" (the second of the four
 // that DuoBaoView opens first, shard 82002) and the list of opponents (TitleBtnView) of its snatch.
 // The guide's steps, as BeginnerGuideGroupTreasure has them:

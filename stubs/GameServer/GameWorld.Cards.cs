@@ -96,7 +96,7 @@ namespace GameServerStandIn
 			new CardConfig { Id = 60002, Star = 2, Race = 1, MinAtk = 40, MaxAtk = 50, MinDef = 30, MaxDef = 35, GrowAtk = 2, GrowDef = 2, Job = 3, Name = "白衣书生", Desc = "读书的书生" },
 			new CardConfig { Id = 60001, Star = 4, Race = 4, MinAtk = 80, MaxAtk = 100, MinDef = 60, MaxDef = 80, GrowAtk = 5, GrowDef = 5, Skills = new[] { 1002, 0, 0, 0, 0 }, Name = "镇岳天王", Desc = "镇守山岳的天王" },
 			// the monsters of the story levels and the challenge map (EnemyInfoDB, CheckPoint)
-			// the crusade's and the arena's rivals (GameWorld.JobG.cs), and the captain shown for an empty formation
+			// the crusade's and the arena's rivals (GameWorld.CrusadeTreasureArena.cs), and the captain shown for an empty formation
 			new CardConfig { Id = 60010, Star = 2, Race = 3, MinAtk = 10, MaxAtk = 16, MinDef = 12, MaxDef = 16, GrowAtk = 1, GrowDef = 1, Name = "剑客", Desc = "行走江湖的剑客" },
 			new CardConfig { Id = 60341, Star = 4, Race = 3, MinAtk = 200, MaxAtk = 260, MinDef = 300, MaxDef = 400, GrowAtk = 5, GrowDef = 5, Name = "铁卫", Desc = "铁打的护卫" },
 			new CardConfig { Id = 60299, Star = 1, Race = 3, MinAtk = 10, MaxAtk = 20, MinDef = 10, MaxDef = 20, GrowAtk = 1, GrowDef = 1, Name = "无名", Desc = "无名的小卒" },
@@ -275,7 +275,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>USE_PROPS&amp;cnumber=id&amp;num=n: the items take effect and the count drops; an item the player lacks gives an empty reply;
-		/// mana and stamina pills beyond PillsPerDay a day are refused (limit 1); the truce item starts the truce (GameWorld.JobG.cs).</summary>
+		/// mana and stamina pills beyond PillsPerDay a day are refused (limit 1); the truce item starts the truce (GameWorld.CrusadeTreasureArena.cs).</summary>
 		string UseProps(Player p, Request r)
 		{
 			int id = r.Int("cnumber"), n = Math.Max(1, r.Int("num", 1)), have;

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the new-player guide's first crusade (FirstCrusade). The
-// guide is marked taken by GAME_GUIDE&SecenID=2 (GameWorld.JobH2.cs), its reward fight is
-// FIGHTING against the guide's opponent (GameWorld.JobG.cs); the resource pack gets its lines.
+// guide is marked taken by GAME_GUIDE&SecenID=2 (GameWorld.GalleryGuide.cs), its reward fight is
+// FIGHTING against the guide's opponent (GameWorld.CrusadeTreasureArena.cs); the resource pack gets its lines.
 using Microsoft.Data.Sqlite;
 
 namespace GameServerStandIn

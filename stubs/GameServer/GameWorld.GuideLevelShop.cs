@@ -1,8 +1,8 @@
 // Stand-in for the game's servers: two scenes of the new-player guide, the first challenge
 // level (FirstChallengeLevelGuide, LoginDB.GameGuideType.PassLevel) and the first shop
-// (FirstShop, ShopQKD). Both record themselves with GAME_GUIDE (GameWorld.JobH2.cs); the
-// challenge map (SMALLHURDLES_LIST, UPDATE_HURDLES) is the story job's (GameWorld.JobD.cs),
-// the lucky draw the shop's (GameWorld.JobF.cs). The challenge guide fights a point of its
+// (FirstShop, ShopQKD). Both record themselves with GAME_GUIDE (GameWorld.GalleryGuide.cs); the
+// challenge map (SMALLHURDLES_LIST, UPDATE_HURDLES) is the story's (GameWorld.StoryChallengeMap.cs),
+// the lucky draw the shop's (GameWorld.PowerUpShop.cs). The challenge guide fights a point of its
 // own (UPDATE_HURDLES&id=4, not on the map): won once, for the exp and silver the guide shows
 // (FirstChallengeLevelGuide_UIPanelManager step seven: 15 and 35). The texts are in the resource pack.
 using Microsoft.Data.Sqlite;

@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the new-player guide's treasure part (BeginnerGuideGroupTreasure
-// on the treasure panel). The guide is marked taken by GAME_GUIDE&SecenID=9 (GameWorld.JobH2.cs);
+// on the treasure panel). The guide is marked taken by GAME_GUIDE&SecenID=9 (GameWorld.GalleryGuide.cs);
 // its snatch is NEW_PLAYER_GUIDE_TREASURE, whose reply the game replaces with the guide's own fight
 // (FightingDB.RecvNet_ForResultInfo: won against "小试牛刀", shard 82002, 9 exp, 35 gold): the world
 // gives that reward, once.

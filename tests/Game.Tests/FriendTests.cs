@@ -8,7 +8,7 @@ using Game_ = GameHost.Game;
 namespace Game.Tests
 {
 	/// <summary>Steps the friend, ranking and task tests share.</summary>
-	static class H1Steps
+	static class PanelSteps
 	{
 		public static T[] All<T>() where T : Object { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
@@ -35,11 +35,11 @@ namespace Game.Tests
 	[Collection("game")]
 	public class FriendTests
 	{
-		static string[] Friends() { return H1Steps.All<Friend_ListCell_TitleManager>().OrderBy(t => -t.transform.parent.localPosition.y).Select(t => t.n_LableName.text + " " + t.n_LableLevel.text).ToArray(); }
+		static string[] Friends() { return PanelSteps.All<Friend_ListCell_TitleManager>().OrderBy(t => -t.transform.parent.localPosition.y).Select(t => t.n_LableName.text + " " + t.n_LableLevel.text).ToArray(); }
 
 		static void Tab(Game_ game, Friend_MainUIPanelManager.Friend_MainUIType type)
 		{
-			H1Steps.Click(game, H1Steps.All<Friend_BG_TopBar_CheckBox>().Single(c => c.n_UIType == type).gameObject);
+			PanelSteps.Click(game, PanelSteps.All<Friend_BG_TopBar_CheckBox>().Single(c => c.n_UIType == type).gameObject);
 		}
 
 		[Fact]
@@ -51,35 +51,35 @@ namespace Game.Tests
 				Player me = w.Find("hero2026"), li = w.AddPlayer("li01", "李逍遥", 12);
 				w.MakeFriends(me, li);
 				w.MakeFriends(me, w.AddPlayer("zhao02", "赵灵儿", 9));
-				H1Steps.Open(game, BtnType.Friend);
+				PanelSteps.Open(game, BtnType.Friend);
 				Assert.Equal(new[] { "李逍遥 12", "赵灵儿 9" }, Friends());
-				Assert.Equal("好友: 2/20", H1Steps.One<Friend_BG_TopBar_Manager>().n_LableTips.text);
+				Assert.Equal("好友: 2/20", PanelSteps.One<Friend_BG_TopBar_Manager>().n_LableTips.text);
 
-				H1Steps.Click(game, H1Steps.All<Friend_ListCell_Button>().First().gameObject);
-				Friend_MainUI_DetailManager detail = H1Steps.One<Friend_MainUI_DetailManager>();
+				PanelSteps.Click(game, PanelSteps.All<Friend_ListCell_Button>().First().gameObject);
+				Friend_MainUI_DetailManager detail = PanelSteps.One<Friend_MainUI_DetailManager>();
 				Assert.Equal("李逍遥", detail.nickName.text);
-				H1Steps.Click(game, detail, "LookOver");
-				Friend_MainUI_FormationIconManager icon = H1Steps.One<Friend_MainUI_FormationIconManager>();
+				PanelSteps.Click(game, detail, "LookOver");
+				Friend_MainUI_FormationIconManager icon = PanelSteps.One<Friend_MainUI_FormationIconManager>();
 				Assert.Equal(GameWorld.CardConfigs[60127].Name + " 10-20", icon.n_LableName.text + " " + icon.n_LableATK.text);
-				H1Steps.Click(game, icon.n_ButtonManager.gameObject);
-				Assert.Equal("1", H1Steps.One<CardDetail_InfoPanelManager>().n_CardLevelLable.text);
-				H1Steps.Click(game, H1Steps.One<Friend_MainUI_Formation_ThirdPanelManager>(), "Close");
-				H1Steps.Click(game, H1Steps.One<Friend_MainUI_Formation_Manager>(), "Close");
+				PanelSteps.Click(game, icon.n_ButtonManager.gameObject);
+				Assert.Equal("1", PanelSteps.One<CardDetail_InfoPanelManager>().n_CardLevelLable.text);
+				PanelSteps.Click(game, PanelSteps.One<Friend_MainUI_Formation_ThirdPanelManager>(), "Close");
+				PanelSteps.Click(game, PanelSteps.One<Friend_MainUI_Formation_Manager>(), "Close");
 
-				H1Steps.Click(game, detail, "SendMessage");
-				Friend_MainUI_SendMessage_ButtonManager send = H1Steps.One<Friend_MainUI_SendMessage_ButtonManager>();
-				H1Steps.Click(game, send, "OK");
+				PanelSteps.Click(game, detail, "SendMessage");
+				Friend_MainUI_SendMessage_ButtonManager send = PanelSteps.One<Friend_MainUI_SendMessage_ButtonManager>();
+				PanelSteps.Click(game, send, "OK");
 				Assert.Equal("请输入消息内容", Game_.TipText());
 				Game_.Type(send.n_InputMessage.gameObject, "明天一起讨伐");
-				H1Steps.Click(game, send, "OK");
+				PanelSteps.Click(game, send, "OK");
 				Assert.Equal("明天一起讨伐", li.Mails.Single(m => m.Type == 2 && m.From == me).Text);
-				Assert.Empty(H1Steps.All<Friend_MainUI_DetailManager>());
+				Assert.Empty(PanelSteps.All<Friend_MainUI_DetailManager>());
 
-				H1Steps.Click(game, H1Steps.All<Friend_ListCell_Button>().First().gameObject);
-				H1Steps.Click(game, H1Steps.One<Friend_MainUI_DetailManager>(), "Delete");
-				H1Steps.Click(game, H1Steps.One<Friend_MainUI_DeleteFriend_ButtonManager>(), "OK");
+				PanelSteps.Click(game, PanelSteps.All<Friend_ListCell_Button>().First().gameObject);
+				PanelSteps.Click(game, PanelSteps.One<Friend_MainUI_DetailManager>(), "Delete");
+				PanelSteps.Click(game, PanelSteps.One<Friend_MainUI_DeleteFriend_ButtonManager>(), "OK");
 				Assert.Equal(new[] { "赵灵儿 9" }, Friends());
-				Assert.Equal("好友: 1/20", H1Steps.One<Friend_BG_TopBar_Manager>().n_LableTips.text);
+				Assert.Equal("好友: 1/20", PanelSteps.One<Friend_BG_TopBar_Manager>().n_LableTips.text);
 				Assert.DoesNotContain(me, li.Friends);
 			}
 		}
@@ -92,26 +92,26 @@ namespace Game.Tests
 				GameWorld w = game.Server.World;
 				Player me = w.Find("hero2026"), wang = w.AddPlayer("wang03", "王小虎", 5);
 				w.AddPlayer("li01", "李逍遥", 12);
-				H1Steps.Open(game, BtnType.Friend);
-				H1Steps.Click(game, H1Steps.One<Friend_BG_TopBar_Button>().gameObject);
-				Assert.Equal(2, H1Steps.All<Friend_ListCell_InviteFriend_TitleManager>().Length);
+				PanelSteps.Open(game, BtnType.Friend);
+				PanelSteps.Click(game, PanelSteps.One<Friend_BG_TopBar_Button>().gameObject);
+				Assert.Equal(2, PanelSteps.All<Friend_ListCell_InviteFriend_TitleManager>().Length);
 
-				Friend_BG_TopBar_AddFriend_SearchButton search = H1Steps.One<Friend_BG_TopBar_AddFriend_SearchButton>();
+				Friend_BG_TopBar_AddFriend_SearchButton search = PanelSteps.One<Friend_BG_TopBar_AddFriend_SearchButton>();
 				Game_.Type(search.n_InputSearch, "王");
-				H1Steps.Click(game, search.gameObject);
-				Assert.Equal("王小虎", H1Steps.One<Friend_ListCell_InviteFriend_TitleManager>().n_LableName.text);
+				PanelSteps.Click(game, search.gameObject);
+				Assert.Equal("王小虎", PanelSteps.One<Friend_ListCell_InviteFriend_TitleManager>().n_LableName.text);
 				for (int i = 0; i < 2; i++)
 				{
-					H1Steps.Click(game, H1Steps.One<Friend_ListCell_InviteFriend_Button>().gameObject);
-					H1Steps.Click(game, H1Steps.One<Friend_MainUI_InviteFriendManager>(), "Invite");
+					PanelSteps.Click(game, PanelSteps.One<Friend_ListCell_InviteFriend_Button>().gameObject);
+					PanelSteps.Click(game, PanelSteps.One<Friend_MainUI_InviteFriendManager>(), "Invite");
 				}
 				Assert.Equal("好友邀请已发送", Game_.TipText());
 				Assert.Equal(me, wang.Mails.Single(m => m.Type == 4).From);
 
 				// an empty name finds no one; the game shows no tip of its own for it
 				Game_.Type(search.n_InputSearch, "");
-				H1Steps.Click(game, search.gameObject);
-				Assert.Empty(H1Steps.All<Friend_ListCell_InviteFriend_TitleManager>());
+				PanelSteps.Click(game, search.gameObject);
+				Assert.Empty(PanelSteps.All<Friend_ListCell_InviteFriend_TitleManager>());
 			}
 		}
 
@@ -125,15 +125,15 @@ namespace Game.Tests
 				w.MakeFriends(me, li);
 				w.Send(me, 4, li, li.Nickname);
 				w.Send(me, 4, wang, wang.Nickname);
-				H1Steps.Open(game, BtnType.Friend);
+				PanelSteps.Open(game, BtnType.Friend);
 				Tab(game, Friend_MainUIPanelManager.Friend_MainUIType.MessageUI);
-				Friend_MessageListCell_ItemButton_System[] accept = H1Steps.All<Friend_MessageListCell_ItemButton_System>().OrderBy(b => -b.transform.parent.localPosition.y).ToArray();
+				Friend_MessageListCell_ItemButton_System[] accept = PanelSteps.All<Friend_MessageListCell_ItemButton_System>().OrderBy(b => -b.transform.parent.localPosition.y).ToArray();
 				Assert.Equal("王小虎", accept[0].transform.parent.GetComponentInChildren<Friend_MessageListCell_ItemLableManager_System>().n_LableText.text);
 
-				H1Steps.Click(game, accept[1].gameObject);
-				Assert.Equal(GameServerStandIn.ResourcePack.JobH1Strings[204], Game_.TipText());
-				H1Steps.Click(game, accept[0].gameObject);
-				Assert.Equal(GameServerStandIn.ResourcePack.JobH1Strings[209], Game_.TipText());
+				PanelSteps.Click(game, accept[1].gameObject);
+				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[204], Game_.TipText());
+				PanelSteps.Click(game, accept[0].gameObject);
+				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[209], Game_.TipText());
 				Assert.Contains(wang, me.Friends);
 				Assert.Equal(2, game.DB.m_FriendDB.FriendListDataArr.Count);
 
@@ -141,8 +141,8 @@ namespace Game.Tests
 				w.Send(me, 4, w.AddPlayer("zhao02", "赵灵儿", 9), "赵灵儿");
 				Tab(game, Friend_MainUIPanelManager.Friend_MainUIType.FriendUI);
 				Tab(game, Friend_MainUIPanelManager.Friend_MainUIType.MessageUI);
-				H1Steps.Click(game, H1Steps.All<Friend_MessageListCell_ItemButton_System>().OrderBy(b => -b.transform.parent.localPosition.y).First().gameObject);
-				Assert.Equal(GameServerStandIn.ResourcePack.JobH1Strings[206], Game_.TipText());
+				PanelSteps.Click(game, PanelSteps.All<Friend_MessageListCell_ItemButton_System>().OrderBy(b => -b.transform.parent.localPosition.y).First().gameObject);
+				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[206], Game_.TipText());
 				Assert.Equal(GameWorld.FriendLimit, me.Friends.Count);
 			}
 		}
@@ -157,21 +157,21 @@ namespace Game.Tests
 				w.Send(me, 2, li, "在吗");
 				w.Send(me, 5, null, "李逍遥升到了12级");
 				w.Send(me, 3, li, "李逍遥打败了你");
-				H1Steps.Open(game, BtnType.Message);
-				Assert.Equal("李逍遥 在吗", string.Join(" ", H1Steps.All<Friend_MessageListCell_ItemLableManager_Reply>().Select(l => l.n_LableTitle.text + " " + l.n_LableDescription.text)));
-				H1Steps.Click(game, H1Steps.One<MessageManager>(), "Fight");
-				H1Steps.Click(game, H1Steps.One<Friend_MessageListCell_ItemButton_Revenge>().gameObject);
+				PanelSteps.Open(game, BtnType.Message);
+				Assert.Equal("李逍遥 在吗", string.Join(" ", PanelSteps.All<Friend_MessageListCell_ItemLableManager_Reply>().Select(l => l.n_LableTitle.text + " " + l.n_LableDescription.text)));
+				PanelSteps.Click(game, PanelSteps.One<MessageManager>(), "Fight");
+				PanelSteps.Click(game, PanelSteps.One<Friend_MessageListCell_ItemButton_Revenge>().gameObject);
 				Assert.Equal("1200", ((FriendNetDataType.FriendRevengeMessageData)game.DB.m_FriendDB.F_GetFriendSystemNetData(FriendDB.ParseXMLType.FriendRevengeType)[0]).n_WINGold);
-				H1Steps.Click(game, H1Steps.One<MessageManager>(), "Friend");
-				Assert.Empty(H1Steps.All<Friend_ListItem>());
-				H1Steps.Click(game, H1Steps.One<MessageManager>(), "All");
-				Friend_ListItem news = H1Steps.One<Friend_ListItem>();
+				PanelSteps.Click(game, PanelSteps.One<MessageManager>(), "Friend");
+				Assert.Empty(PanelSteps.All<Friend_ListItem>());
+				PanelSteps.Click(game, PanelSteps.One<MessageManager>(), "All");
+				Friend_ListItem news = PanelSteps.One<Friend_ListItem>();
 				Assert.Equal("李逍遥升到了12级", news.GetComponentInChildren<Friend_MessageListCell_Item_System_LableManager>().n_LableDescription.text);
-				H1Steps.Click(game, news, "Button");
+				PanelSteps.Click(game, news, "Button");
 
-				H1Steps.Open(game, BtnType.Friend);
+				PanelSteps.Open(game, BtnType.Friend);
 				Tab(game, Friend_MainUIPanelManager.Friend_MainUIType.MessageUI);
-				Assert.Equal("1", H1Steps.One<Friend_BG_TopBar_MessageTipsManager>().n_LableMessageTips.text);
+				Assert.Equal("1", PanelSteps.One<Friend_BG_TopBar_MessageTipsManager>().n_LableMessageTips.text);
 				Assert.Equal(1, me.Mails.Count(m => !m.Read));
 			}
 		}
@@ -183,19 +183,19 @@ namespace Game.Tests
 			{
 				GameWorld w = game.Server.World;
 				w.Send(w.Find("hero2026"), 1, null, "维护补偿", exp: 10, gold: 100, money: 5);
-				H1Steps.Open(game, BtnType.Message);
-				Friend_ListItem item = H1Steps.One<Friend_ListItem>();
+				PanelSteps.Open(game, BtnType.Message);
+				Friend_ListItem item = PanelSteps.One<Friend_ListItem>();
 				Assert.True(item.HasReward);
 				Assert.Equal("100", item.GetComponentInChildren<MsgCardDropDownBoard>().n_Value[1].text);
-				H1Steps.Click(game, item, "Button");
+				PanelSteps.Click(game, item, "Button");
 				Assert.Equal("收起", item.btnLabel.text);
-				H1Steps.Click(game, item, "Button");
+				PanelSteps.Click(game, item, "Button");
 				Assert.Equal(1100, game.DB.m_PlayerDB.F_getPlayerGold());
 				Assert.Equal(5, game.DB.m_PlayerDB.F_getPlayerCash());
 
-				H1Steps.Open(game, BtnType.Friend);
-				H1Steps.Open(game, BtnType.Message);
-				Assert.False(H1Steps.One<Friend_ListItem>().HasReward);
+				PanelSteps.Open(game, BtnType.Friend);
+				PanelSteps.Open(game, BtnType.Message);
+				Assert.False(PanelSteps.One<Friend_ListItem>().HasReward);
 				Assert.Equal(1100, game.DB.m_PlayerDB.F_getPlayerGold());
 			}
 		}

@@ -82,9 +82,9 @@ namespace GameHost
 				o.NickName = Label(seat, "NickName");
 				o.Atk = Label(seat, "Atk");
 				o.level = Label(seat, "Level");
-				o.cardId = JobGSprite(seat, "Card");
-				o.LV_Pic = JobGSprite(seat, "LvPic");
-				o.DaoZi_Pic = JobGSprite(seat, "DaoZiPic");
+				o.cardId = BlankSprite(seat, "Card");
+				o.LV_Pic = BlankSprite(seat, "LvPic");
+				o.DaoZi_Pic = BlankSprite(seat, "DaoZiPic");
 				if (i == 0) view.CursadeOpponent00 = seat;
 			}
 			GameObject popup = Child(popupParent, "ProInfo");
@@ -97,7 +97,7 @@ namespace GameHost
 			info.ShatterName = Label(popup, "ShatterName");
 			info.LostGold = Label(popup, "LostGold");
 			info.LostGetExp = Label(popup, "LostGetExp");
-			info.CardGnlId_Pic = JobGSprite(popup, "Card");
+			info.CardGnlId_Pic = BlankSprite(popup, "Card");
 			info.probabilityLabel = Label(popup, "Probability").GetComponent<UILabel>();
 			info.probabilityWords = new[] { "很低", "较低", "一般", "较高" };
 			MessageButton(popup, "Fight", list, "F_clickFight_Pro");
@@ -112,7 +112,7 @@ namespace GameHost
 		}
 
 		/// <summary>A prefab's root, an asset from the start: nothing built under it wakes (Awake) before it is instantiated.</summary>
-		static GameObject JobGSprite(GameObject parent, string name)
+		static GameObject BlankSprite(GameObject parent, string name)
 		{
 			GameObject go = Child(parent, name);
 			go.AddComponent<UIFilledSprite>();
@@ -120,7 +120,7 @@ namespace GameHost
 		}
 
 		/// <summary>An atlas of blank frames name00, name01... (the animations play its sprites in name order).</summary>
-		static UIAtlas JobGAtlas(string name, int frames)
+		static UIAtlas BlankFramesAtlas(string name, int frames)
 		{
 			GameObject go = Asset(name);
 			UIAtlas atlas = go.AddComponent<UIAtlas>();
@@ -129,9 +129,9 @@ namespace GameHost
 			return atlas;
 		}
 
-		static UIFilledSprite JobGFrames(GameObject parent, string name, UIAtlas atlas)
+		static UIFilledSprite FramesSprite(GameObject parent, string name, UIAtlas atlas)
 		{
-			UIFilledSprite s = JobGSprite(parent, name).GetComponent<UIFilledSprite>();
+			UIFilledSprite s = BlankSprite(parent, name).GetComponent<UIFilledSprite>();
 			s.atlas = atlas;
 			s.spriteName = atlas.spriteList[0].name;
 			return s;
@@ -150,10 +150,10 @@ namespace GameHost
 			view.ctrl = ctrl;
 			ctrl.Anim_Fighting = view;
 
-			UIAtlas frames = JobGAtlas("FightFrames", 3), win = JobGAtlas("StampWin", 3), lose = JobGAtlas("StampLose", 3);
-			anim.anim_ObAppera = JobGFrames(root, "Appear", frames).gameObject;
-			anim.anim_ObHit01 = JobGFrames(root, "Hit01", frames).gameObject;
-			anim.anim_ObHit02 = JobGFrames(root, "Hit02", frames).gameObject;
+			UIAtlas frames = BlankFramesAtlas("FightFrames", 3), win = BlankFramesAtlas("StampWin", 3), lose = BlankFramesAtlas("StampLose", 3);
+			anim.anim_ObAppera = FramesSprite(root, "Appear", frames).gameObject;
+			anim.anim_ObHit01 = FramesSprite(root, "Hit01", frames).gameObject;
+			anim.anim_ObHit02 = FramesSprite(root, "Hit02", frames).gameObject;
 			foreach (GameObject a in new[] { anim.anim_ObAppera, anim.anim_ObHit01, anim.anim_ObHit02 })
 			{
 				PlayAnim p = a.AddComponent<PlayAnim>();
@@ -165,11 +165,11 @@ namespace GameHost
 			GameObject[] players = new GameObject[3], opponents = new GameObject[3], stamps = new GameObject[3];
 			for (int i = 0; i < 3; i++)
 			{
-				players[i] = JobGSprite(root, "Player0" + (i + 1));
+				players[i] = BlankSprite(root, "Player0" + (i + 1));
 				players[i].transform.localPosition = new Vector3(-150 + 150 * i, -150, 0);
-				opponents[i] = JobGSprite(root, "Opponent0" + (i + 1));
+				opponents[i] = BlankSprite(root, "Opponent0" + (i + 1));
 				opponents[i].transform.localPosition = new Vector3(-150 + 150 * i, 150, 0);
-				stamps[i] = JobGFrames(root, "Stamp0" + (i + 1), win).gameObject;
+				stamps[i] = FramesSprite(root, "Stamp0" + (i + 1), win).gameObject;
 				stamps[i].AddComponent<Stamp_AnimMgr>();
 				stamps[i].AddComponent<StampOn>();
 				StampOnAnim s = stamps[i].AddComponent<StampOnAnim>();
@@ -194,14 +194,14 @@ namespace GameHost
 			ctrl.Stamp02 = ctrl.Stamp_AnimMgr02 = stamps[1];
 			ctrl.Stamp03 = ctrl.Stamp_AnimMgr03 = stamps[2];
 
-			GameObject pk = JobGSprite(root, "LordPK");
+			GameObject pk = BlankSprite(root, "LordPK");
 			pk.AddComponent<LordPKBlink>().m_Manager = root;
-			ctrl.PlayerLord = JobGSprite(root, "PlayerLord");
+			ctrl.PlayerLord = BlankSprite(root, "PlayerLord");
 			ctrl.PlayerLord.AddComponent<ObLordAppear>().f_LordPostionX = 184f;
 			LordMoveTo toRight = ctrl.PlayerLord.AddComponent<LordMoveTo>();
 			toRight.m_ItemMoveTo = LordMoveTo.ItemMoveTo.moveToRight;
 			toRight.LordPKBlink = pk;
-			ctrl.OpponentLord = JobGSprite(root, "OpponentLord");
+			ctrl.OpponentLord = BlankSprite(root, "OpponentLord");
 			ctrl.OpponentLord.AddComponent<ObLordAppear>().f_LordPostionX = -670f;
 			LordMoveTo toLeft = ctrl.OpponentLord.AddComponent<LordMoveTo>();
 			toLeft.m_ItemMoveTo = LordMoveTo.ItemMoveTo.moveToLeft;
@@ -211,7 +211,7 @@ namespace GameHost
 			PlayAnimGeneralManager general = ctrl.GeneralManager.AddComponent<PlayAnimGeneralManager>();
 			general.PlayerLord = ctrl.PlayerLord;
 			general.OpponentLord = ctrl.OpponentLord;
-			general.Dislog_BG = JobGSprite(ctrl.GeneralManager, "DislogBG");
+			general.Dislog_BG = BlankSprite(ctrl.GeneralManager, "DislogBG");
 			general.Dislog_Lable = Label(ctrl.GeneralManager, "Dislog").GetComponent<UILabel>();
 
 			ctrl.Pro_Fighting_HavePic = RewardCardAlert();
@@ -253,8 +253,8 @@ namespace GameHost
 			v.lab_OpponentLv_pro = Label(go, "OpponentLvPro");
 			v.lab_OpponentAllDef = Label(go, "OpponentAllDef");
 			v.lab_OpponentBasicDef = Label(go, "OpponentBasicDef");
-			v.Player_Icon = JobGSprite(go, "PlayerIcon");
-			v.Opponent_Icon = JobGSprite(go, "OpponentIcon");
+			v.Player_Icon = BlankSprite(go, "PlayerIcon");
+			v.Opponent_Icon = BlankSprite(go, "OpponentIcon");
 			v.CompGnl_Player = new GameObject[20];
 			v.CompGnl_Opponent = new GameObject[20];
 			for (int i = 0; i < 20; i++)
@@ -269,10 +269,10 @@ namespace GameHost
 		{
 			GameObject go = Child(parent, name);
 			CompStrength_Fight c = go.AddComponent<CompStrength_Fight>();
-			c.CardId_Pic = JobGSprite(go, "Pic");
+			c.CardId_Pic = BlankSprite(go, "Pic");
 			c.CardId_Name = Label(go, "Name");
-			c.Restraint = JobGSprite(go, "Restraint");
-			c.BeRestraint = JobGSprite(go, "BeRestraint");
+			c.Restraint = BlankSprite(go, "Restraint");
+			c.BeRestraint = BlankSprite(go, "BeRestraint");
 			c.AtkOrDef = Label(go, "AtkOrDef");
 			return go;
 		}
@@ -293,7 +293,7 @@ namespace GameHost
 		{
 			GameObject go = Asset("Pro_Fighting_HavePic");
 			PriReward_Fight_Lable r = go.AddComponent<PriReward_Fight_Lable>();
-			r.Pic_Card = JobGSprite(go, "Card");
+			r.Pic_Card = BlankSprite(go, "Card");
 			r.Lable_Exp = Label(go, "Exp").GetComponent<UILabel>();
 			r.Lable_Gold = Label(go, "Gold").GetComponent<UILabel>();
 			GameObject close = Child(go, "Close");
@@ -304,7 +304,7 @@ namespace GameHost
 
 		//--------------------------------------------------------------- treasure
 		/// <summary>The treasure panel (UnderBarNew_BtnMgr loads it for showBtn_type.Duobao) and its synthesis animation.</summary>
-		void Resource_JobGDuobao()
+		void Resource_Treasure()
 		{
 			GameObject root = Asset("DuobaoPanel");
 			root.AddComponent<UIPanel>();
@@ -348,7 +348,7 @@ namespace GameHost
 				GameObject s = Child(view.BasicUI_Mgr, "Shatter" + i);
 				s.AddComponent<BoxCollider>();
 				basic.ShatterBtns[i] = s.AddComponent<DuobaoShatterBtn>();
-				basic.ShatterBtns[i].Pic = JobGSprite(s, "Pic");
+				basic.ShatterBtns[i].Pic = BlankSprite(s, "Pic");
 				basic.ShatterBtns[i].CountLabel = Label(s, "Count", "0").GetComponent<UILabel>();
 				s.SetActive(false);
 			}
@@ -360,13 +360,13 @@ namespace GameHost
 			mgr.BasicUI_Mgr = view.BasicUI_Mgr;
 			mgr.n_SelLimitCheckTipsPrefab = TipsPrefab();
 			mgr.Button_MianZhan = HcMzButton(hm, "MianZhan", BtnType.Mian2Zhang4, view.BasicUI_Mgr);
-			mgr.MainZhanZhong_hui = JobGSprite(hm, "MianZhanZhong");
+			mgr.MainZhanZhong_hui = BlankSprite(hm, "MianZhanZhong");
 			mgr.CD_Mz_Font = Label(Child(hm, "MianZhanCD"), "Time");
 			mgr.Button_hecheng = HcMzButton(hm, "HeCheng", BtnType.He2Cheng2, view.BasicUI_Mgr);
 			mgr.hecheng_Btn_hui = MessageButton(hm, "HeChengHui", hm, "OnClickhechenghui");
 			mgr.hecheng_Btn_hui.AddComponent<UISprite>();
 			mgr.Button_shouBao = HcMzButton(hm, "ShouBao", BtnType.Shou1Bao2, view.BasicUI_Mgr);
-			mgr.shouBao_Btn_hui = JobGSprite(hm, "ShouBaoHui");
+			mgr.shouBao_Btn_hui = BlankSprite(hm, "ShouBaoHui");
 			mgr.CD_Hc_Font = Label(Child(hm, "HeChengCD"), "Time");
 
 			OpponentList(all.panel_ChooseOpp, root, FightPrefab());
@@ -411,10 +411,10 @@ namespace GameHost
 			a.CoolTime = Label(box, "CoolTime").GetComponent<UILabel>();
 			a.useCountLabel = Label(box, "UseCount").GetComponent<UILabel>();
 			a.useCountDesp = Label(box, "UseCountDesp").GetComponent<UILabel>();
-			a.PropImg = JobGSprite(box, "PropImg").GetComponent<UISprite>();
-			a.CashImg = JobGSprite(box, "CashImg").GetComponent<UISprite>();
-			a.GoldImg = JobGSprite(box, "GoldImg").GetComponent<UISprite>();
-			a.CanNotUse = JobGSprite(box, "CanNotUse").GetComponent<UISprite>();
+			a.PropImg = BlankSprite(box, "PropImg").GetComponent<UISprite>();
+			a.CashImg = BlankSprite(box, "CashImg").GetComponent<UISprite>();
+			a.GoldImg = BlankSprite(box, "GoldImg").GetComponent<UISprite>();
+			a.CanNotUse = BlankSprite(box, "CanNotUse").GetComponent<UISprite>();
 			a.Pre_ChongZhi = Resources.AsPrefab(Asset("ChongZhi"));
 			return Resources.AsPrefab(root);
 		}
@@ -424,19 +424,19 @@ namespace GameHost
 		{
 			GameObject go = Asset("Shou1Qu3Sucess");
 			He2Cheng2 h = go.AddComponent<He2Cheng2>();
-			UIAtlas frames = JobGAtlas("HeChengFrames", 20);
-			h.bg = JobGSprite(go, "Bg").GetComponent<UIFilledSprite>();
-			h.black = JobGSprite(go, "Black").GetComponent<UIFilledSprite>();
-			h.eff = JobGSprite(go, "Eff").GetComponent<UIFilledSprite>();
-			h.Item1 = JobGSprite(go, "Item1").GetComponent<UIFilledSprite>();
-			h.Item2 = JobGSprite(go, "Item2").GetComponent<UIFilledSprite>();
-			h.Item3 = JobGSprite(go, "Item3").GetComponent<UIFilledSprite>();
-			h.Item4 = JobGSprite(go, "Item4").GetComponent<UIFilledSprite>();
-			h.Item5 = JobGSprite(go, "Item5").GetComponent<UIFilledSprite>();
-			h.Item6 = JobGSprite(go, "Item6").GetComponent<UIFilledSprite>();
-			h.Stove = JobGSprite(go, "Stove").GetComponent<UIFilledSprite>();
-			h.Ball = JobGSprite(go, "Ball").GetComponent<UIFilledSprite>();
-			h.BallBlack = JobGSprite(go, "BallBlack").GetComponent<UIFilledSprite>();
+			UIAtlas frames = BlankFramesAtlas("HeChengFrames", 20);
+			h.bg = BlankSprite(go, "Bg").GetComponent<UIFilledSprite>();
+			h.black = BlankSprite(go, "Black").GetComponent<UIFilledSprite>();
+			h.eff = BlankSprite(go, "Eff").GetComponent<UIFilledSprite>();
+			h.Item1 = BlankSprite(go, "Item1").GetComponent<UIFilledSprite>();
+			h.Item2 = BlankSprite(go, "Item2").GetComponent<UIFilledSprite>();
+			h.Item3 = BlankSprite(go, "Item3").GetComponent<UIFilledSprite>();
+			h.Item4 = BlankSprite(go, "Item4").GetComponent<UIFilledSprite>();
+			h.Item5 = BlankSprite(go, "Item5").GetComponent<UIFilledSprite>();
+			h.Item6 = BlankSprite(go, "Item6").GetComponent<UIFilledSprite>();
+			h.Stove = BlankSprite(go, "Stove").GetComponent<UIFilledSprite>();
+			h.Ball = BlankSprite(go, "Ball").GetComponent<UIFilledSprite>();
+			h.BallBlack = BlankSprite(go, "BallBlack").GetComponent<UIFilledSprite>();
 			h.LightEff = Child(go, "LightEff").AddComponent<UISlicedSprite>();
 			h.blackImg = h.BallImg_part1 = h.BallImg_part2 = h.BallImg_part3 = h.LightPillar = frames;
 			h.flayImg_part1 = h.flayImg_part2 = h.flayImg_part3 = h.lightImg_part1 = h.lightImg_part2 = frames;
@@ -450,7 +450,7 @@ namespace GameHost
 		/// challenges, regain timer), the list of ArenaItem rows and the reward cards. The game's
 		/// UnderBar_ScrollMgr loads it for showBtn_type.Paihanbang.
 		/// </summary>
-		void Resource_JobGArena()
+		void Resource_Arena()
 		{
 			GameObject root = Asset("ArenaPanel");
 			root.AddComponent<UIPanel>();
@@ -470,7 +470,7 @@ namespace GameHost
 				Tab tab = b.AddComponent<Tab>();
 				tab.target = root;
 				tab.indexs = new[] { (int)t };
-				tab.selectedObj = JobGSprite(b, "Selected");
+				tab.selectedObj = BlankSprite(b, "Selected");
 			}
 
 			GameObject board = Child(root, "StatusBoard");
@@ -498,10 +498,10 @@ namespace GameHost
 		{
 			GameObject go = Asset("ArenaItem");
 			ArenaItem a = go.AddComponent<ArenaItem>();
-			a.background = JobGSprite(go, "Background").GetComponent<UISprite>();
-			a.forground = JobGSprite(go, "Forground").GetComponent<UISprite>();
+			a.background = BlankSprite(go, "Background").GetComponent<UISprite>();
+			a.forground = BlankSprite(go, "Forground").GetComponent<UISprite>();
 			a.heroIcons = new BtnHitItem[5];
-			for (int i = 0; i < 5; i++) a.heroIcons[i] = JobGHitItem(go, "Hero" + i);
+			for (int i = 0; i < 5; i++) a.heroIcons[i] = ArenaHitItem(go, "Hero" + i);
 			a.lev = Label(go, "Lv").GetComponent<UILabel>();
 			a.nickname = Label(go, "NickName").GetComponent<UILabel>();
 			a.getscore = Label(go, "GetScore").GetComponent<UILabel>();
@@ -509,10 +509,10 @@ namespace GameHost
 			a.ranking = Label(go, "Ranking").GetComponent<UILabel>();
 			a.wincount = Label(go, "WinCount").GetComponent<UILabel>();
 			a.getdesp = Label(go, "GetDesp").GetComponent<UILabel>();
-			a.getslot = JobGSprite(go, "GetSlot").GetComponent<UISprite>();
+			a.getslot = BlankSprite(go, "GetSlot").GetComponent<UISprite>();
 			a.challengebutton = MessageButton(go, "Challenge", go, "").GetComponent<UIButtonMessage>();
 			a.formationbutton = MessageButton(go, "Formation", go, "").GetComponent<UIButtonMessage>();
-			a.playerHint = JobGSprite(go, "PlayerHint").GetComponent<UISprite>();
+			a.playerHint = BlankSprite(go, "PlayerHint").GetComponent<UISprite>();
 			a.scoreareas = new[] { "0~5", "6~10", "11~999999" };
 			a.scorecolors = new[] { Color.white, Color.green, Color.yellow };
 			a.battleViewPrefab = ArenaBattleViewPrefab();
@@ -527,13 +527,13 @@ namespace GameHost
 			return Resources.AsPrefab(go);
 		}
 
-		static BtnHitItem JobGHitItem(GameObject parent, string name)
+		static BtnHitItem ArenaHitItem(GameObject parent, string name)
 		{
 			GameObject go = Child(parent, name);
 			go.AddComponent<BoxCollider>();
 			BtnHitItem h = go.AddComponent<BtnHitItem>();
-			h.Icon = JobGSprite(go, "Icon");
-			h.Bg = JobGSprite(go, "Bg");
+			h.Icon = BlankSprite(go, "Icon");
+			h.Bg = BlankSprite(go, "Bg");
 			h.FontCoutain = Label(go, "Count");
 			h.mNameLabel = Label(go, "Name").GetComponent<UILabel>();
 			return h;
@@ -571,21 +571,21 @@ namespace GameHost
 			r.resultTextSprites = new System.Collections.Generic.List<UISprite>();
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject s = JobGSprite(r.resultSlotsRoot, "Slot" + i);
+				GameObject s = BlankSprite(r.resultSlotsRoot, "Slot" + i);
 				s.AddComponent<TweenScale>().enabled = false;
 				r.resultTextSprites.Add(s.GetComponent<UISprite>());
 			}
 			GameObject coins = Asset("Coins");
-			JobGSprite(coins, "Coin");
+			BlankSprite(coins, "Coin");
 			r.resultCoinsPrefab = Resources.AsPrefab(coins);
 			r.resultCoinsParent = Child(go, "CoinsLayer").transform;
-			r.title = JobGSprite(go, "Title").GetComponent<UISprite>();
+			r.title = BlankSprite(go, "Title").GetComponent<UISprite>();
 			r.playerWord = Label(go, "Word").GetComponent<UILabel>();
 			r.score = Label(go, "Score").GetComponent<UILabel>();
 			r.spritenames = new[] { "win", "lose", "title_win", "title_lose" };
 			r.btnTra = Child(go, "Buttons").transform;
 			r.btnPoses = new[] { Vector3.zero, new Vector3(0, -100, 0) };
-			r.backgrounds = new[] { JobGSprite(go, "BgWin").GetComponent<UISprite>(), JobGSprite(go, "BgLose").GetComponent<UISprite>() };
+			r.backgrounds = new[] { BlankSprite(go, "BgWin").GetComponent<UISprite>(), BlankSprite(go, "BgLose").GetComponent<UISprite>() };
 			r.btnHintsPanel = Child(go, "Hints");
 			MessageButton(r.btnTra.gameObject, "Close", go, "OnClickClose");
 			return Resources.AsPrefab(go);
@@ -603,8 +603,8 @@ namespace GameHost
 			m.dallyCash = Label(go, "DallyCash").GetComponent<UILabel>();
 			m.dallyDesp = Label(go, "DallyDesp").GetComponent<UILabel>();
 			m.weekStrings = new[] { "周一", "周二", "周三", "周四", "周五", "周六", "周日" };
-			m.seasonItemGroups = JobGItemGroups(go, "Season");
-			m.dallyItemGroups = JobGItemGroups(go, "Dally");
+			m.seasonItemGroups = ArenaItemGroups(go, "Season");
+			m.dallyItemGroups = ArenaItemGroups(go, "Dally");
 			m.rewardPanels = new[] { Child(go, "SeasonCard"), Child(go, "DallyCard"), Child(go, "SeasonNone"), Child(go, "DallyNone") };
 			m.rewardPanels[2].SetActive(false);
 			m.rewardPanels[3].SetActive(false);
@@ -618,7 +618,7 @@ namespace GameHost
 			ArenaSeasonRewardsItem i = item.AddComponent<ArenaSeasonRewardsItem>();
 			i.seasonCoins = Label(item, "Coins").GetComponent<UILabel>();
 			i.seasonCash = Label(item, "Cash").GetComponent<UILabel>();
-			i.seasonItemGroups = JobGItemGroups(item, "Items");
+			i.seasonItemGroups = ArenaItemGroups(item, "Items");
 			i.despWords = new[] { "第", "名" };
 			i.rankLabel = Label(item, "Rank").GetComponent<UILabel>();
 			i.nocardtext = "无";
@@ -628,13 +628,13 @@ namespace GameHost
 		}
 
 		/// <summary>Three groups of one, two and three reward items, hidden until a reward fills one.</summary>
-		static GameObject[] JobGItemGroups(GameObject parent, string name)
+		static GameObject[] ArenaItemGroups(GameObject parent, string name)
 		{
 			GameObject[] groups = new GameObject[3];
 			for (int g = 0; g < 3; g++)
 			{
 				groups[g] = Child(parent, name + (g + 1));
-				for (int i = 0; i <= g; i++) JobGHitItem(groups[g], "Item" + i);
+				for (int i = 0; i <= g; i++) ArenaHitItem(groups[g], "Item" + i);
 				groups[g].SetActive(false);
 			}
 			return groups;

@@ -12,27 +12,27 @@ namespace GameHost
 {
 	public sealed partial class Game
 	{
-		void Resource_JobH1Friend()
+		void Resource_Friends()
 		{
 			GameObject tips = TipsPrefab();
-			GameObject formation = H1.FormationPanel();
-			GameObject detail = H1.FriendDetail(formation);
-			Resources.Register("allPanel/FriendPanel", H1.FriendPanel(detail, H1.InviteWindow(), tips));
-			Resources.Register("allPanel/MessagePanel", H1.MessagePanel(tips));
-			Resources.Register("allPanel/PaihanbangPanel", H1.RankingPanel(formation));
+			GameObject formation = FriendsRankingsTasksParts.FormationPanel();
+			GameObject detail = FriendsRankingsTasksParts.FriendDetail(formation);
+			Resources.Register("allPanel/FriendPanel", FriendsRankingsTasksParts.FriendPanel(detail, FriendsRankingsTasksParts.InviteWindow(), tips));
+			Resources.Register("allPanel/MessagePanel", FriendsRankingsTasksParts.MessagePanel(tips));
+			Resources.Register("allPanel/PaihanbangPanel", FriendsRankingsTasksParts.RankingPanel(formation));
 		}
 
-		void Resource_JobH1Task()
+		void Resource_Tasks()
 		{
-			GameObject item = H1.TaskItem();
-			Resources.Register("allPanel/TaskPanel", H1.TaskPanel(item));
-			Resources.Register("allPanel/ActivityCenterPanel", H1.ActivityPanel(item));
-			Resources.Register("AlertPrefab/Pro_TaskRw", H1.TaskRewardAlert());
-			Resources.Register("AlertPrefab/Pro_UpLv", H1.LevelUpAlert());
+			GameObject item = FriendsRankingsTasksParts.TaskItem();
+			Resources.Register("allPanel/TaskPanel", FriendsRankingsTasksParts.TaskPanel(item));
+			Resources.Register("allPanel/ActivityCenterPanel", FriendsRankingsTasksParts.ActivityPanel(item));
+			Resources.Register("AlertPrefab/Pro_TaskRw", FriendsRankingsTasksParts.TaskRewardAlert());
+			Resources.Register("AlertPrefab/Pro_UpLv", FriendsRankingsTasksParts.LevelUpAlert());
 		}
 
 		/// <summary>The prefabs of these panels: each is built inactive (nothing wakes) and made an asset.</summary>
-		static class H1
+		static class FriendsRankingsTasksParts
 		{
 			static UIDraggablePanel Scroll(GameObject go)
 			{

@@ -6,7 +6,7 @@
 // UI and units, result, the challenge map "allPanel/ChuanguanPanel"...) are registered here.
 using System.Collections.Generic;
 using UnityEngine;
-using static GameHost.Game.JobDParts;
+using static GameHost.Game.StoryMapParts;
 
 namespace GameHost
 {
@@ -19,7 +19,7 @@ namespace GameHost
 		public XianFuPanelManager_ByGuanQia StoryFight;
 
 		/// <summary>
-		/// The chapter map of the GuanQiaCEO (JobB's HomePanel_ShouYe builds the manager and its home page and calls this):
+		/// The chapter map of the GuanQiaCEO (HomeSceneObjects.cs's HomePanel_ShouYe builds the manager and its home page and calls this):
 		/// FairyMapActivity, whose chapters open GuanQiaChoiceMgr. With it the story's tip.
 		/// </summary>
 		GameObject GuanQiaCEO_GuanQiaChoice(GameObject ceoGo)
@@ -91,7 +91,7 @@ namespace GameHost
 		}
 
 		/// <summary>The prefabs of a story level: helper list, props, start animation, battle UI and units, result.</summary>
-		void Resource_JobDStory()
+		void Resource_Story()
 		{
 			Resources.Register("Guanqia/FriendHelpPanel", FriendHelpPanelPrefab());
 			Resources.Register("GuanqiaOhter/PropSelectDlg_Prefab", PropDialogPrefab());
@@ -103,11 +103,11 @@ namespace GameHost
 			Resources.Register("GuanqiaOhter/KO_Boss_Pre", KOBossPrefab());
 			Resources.Register("GuanqiaOhter/05ResultUI", ResultPrefab());
 			Resources.Register("GuanqiaOhter/ResultCard_Prefab", ResultCardPrefab());
-			// the alert "not enough energy" (AlertPrefab/Pro_NotEnoughtPower) is the shop's (Resource_JobFAlerts)
+			// the alert "not enough energy" (AlertPrefab/Pro_NotEnoughtPower) is the shop's (Resource_PowerUpShopAlerts)
 		}
 
 		/// <summary>The challenge map (ChuangGuan): scenes, the waves of points of a scene, the fight with friends.</summary>
-		void Resource_JobDChallenge()
+		void Resource_ChallengeMap()
 		{
 			GameObject root = Asset("ChuanguanPanel");
 			root.AddComponent<UIPanel>();
@@ -147,7 +147,7 @@ namespace GameHost
 		}
 
 		/// <summary>The objects of these screens, built as their scenes and prefabs hold them.</summary>
-		internal static class JobDParts
+		internal static class StoryMapParts
 		{
 			/// <summary>The bar over a level: score, gold, hp, combo, level name, the props in use.</summary>
 			internal static Top_UI_Mgr TopUI(GameObject top)

@@ -379,7 +379,7 @@ namespace GameHost
 
 		//--------------------------------------------------------------- prefabs loaded by name
 		/// <summary>The box-result window (AlertMgr's Home_Pro_ComfirmBox), the window of the features that can open, the player's basic info window, and the glow of a feature just unlocked, unless another screen registered them.</summary>
-		void Resource_JobBHome()
+		void Resource_HomeScene()
 		{
 			if (Resources.Load("AlertPrefab/Pro_ComfirmBox") == null)
 			{

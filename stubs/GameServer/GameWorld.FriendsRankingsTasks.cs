@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: friends and messages (FriendDB), rankings (TopDB), tasks
 // and gift codes (TaskDB), answered from the in-memory world: each player's friends, inbox,
 // task states and used gift codes. The task table and the texts the screens show go into the
-// resource pack (Tables_JobH1), so that the game's config and the server agree.
+// resource pack (Tables_FriendsRankingsTasks), so that the game's config and the server agree.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -65,7 +65,7 @@ namespace GameServerStandIn
 			new object[] { 4, 10, 20, 1000, 20, "" },
 		};
 
-		void Commands_JobH1()
+		void Commands_FriendsRankingsTasks()
 		{
 			m_Game["RANDOM_PLAYER_LIST"] = (p, r) => Rows("Row", Strangers(p, null), 5);
 			m_Game["FRIEND_SEARCH"] = (p, r) => Rows("Row", Strangers(p, r["nickname"]), 10);
@@ -367,7 +367,7 @@ namespace GameServerStandIn
 	public static partial class ResourcePack
 	{
 		/// <summary>Texts the friend, ranking and task screens show.</summary>
-		public static readonly Dictionary<int, string> JobH1Strings = new Dictionary<int, string>
+		public static readonly Dictionary<int, string> FriendsRankingsTasksStrings = new Dictionary<int, string>
 		{
 			{ 85, "好友: " }, { 99, "攻击" }, { 100, "防御" }, { 204, "对方已经是你的好友" }, { 205, "对方的好友已满" },
 			{ 206, "你的好友已满" }, { 209, "添加好友成功" }, { 216, "你还没有好友" }, { 501, "等级" },
@@ -376,7 +376,7 @@ namespace GameServerStandIn
 		};
 
 		/// <summary>The task table, beside the texts (the cards are the world's catalogue, Tables_Cards).</summary>
-		static void Tables_JobH1(SqliteConnection c)
+		static void Tables_FriendsRankingsTasks(SqliteConnection c)
 		{
 			Exec(c, "CREATE TABLE IF NOT EXISTS TaskConfigDB (id int, UIBgType int, titleStrId int, contentStrId int, tagStrId int, preType int, preId text, preLv int, preTime int,"
 				+ " comId1 int, comCount1 int, comId2 int, comCount2 int, comId3 int, comCount3 int, DesVal int, RwGold int, RwExp int, RwCash int,"
@@ -384,7 +384,7 @@ namespace GameServerStandIn
 			foreach (TaskDef t in GameWorld.TaskTable)
 				Exec(c, "INSERT INTO TaskConfigDB VALUES (" + t.Id + "," + t.UIBgType + "," + t.Title + "," + t.Content + "," + t.Tag + ",0,'',0,0,"
 					+ t.CollectId + "," + t.CollectCount + ",0,0,0,0,0," + t.Gold + "," + t.Exp + "," + t.Cash + ",0,0,0,0,0,0)");
-			foreach (KeyValuePair<int, string> s in JobH1Strings)
+			foreach (KeyValuePair<int, string> s in FriendsRankingsTasksStrings)
 			{
 				SqliteCommand cmd = c.CreateCommand();
 				cmd.CommandText = "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)";

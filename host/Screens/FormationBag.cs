@@ -166,7 +166,7 @@ namespace GameHost
 
 		//--------------------------------------------------------------- bag
 		/// <summary>The bag (allPanel/BeibaoPanel): capacity, the six tabs, sort, the list of cards, equipment or items.</summary>
-		void Resource_JobEBag()
+		void Resource_Bag()
 		{
 			GameObject bag = PrefabRoot("BeibaoPanel");
 			bag.tag = "BeibaoPanelManager";
@@ -246,7 +246,7 @@ namespace GameHost
 		}
 
 		//--------------------------------------------------------------- alerts
-		void Resource_JobEAlerts()
+		void Resource_FormationBagAlerts()
 		{
 			Resources.Register("AlertPrefab/CardInfo_DetailDesc", CardDetailAlert());
 			Resources.Register("AlertPrefab/ZZZ_CCQ/FormationDetailUIPanel", FormationDetailAlert());

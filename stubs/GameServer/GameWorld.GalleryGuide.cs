@@ -54,7 +54,7 @@ namespace GameServerStandIn
 		static readonly int[] s_GuideScenes = { GuidePowerUpFight, GuideFormation };
 		static readonly string[] s_GuideStatusNames = { "", "", "Cursade", "PowerUpFight", "PassLevel", "Formation", "SkillGuide", "EffectGuide", "ShopQKDStep", "DuoBaoFinishStatus" };
 
-		void Commands_JobH2()
+		void Commands_GalleryGuide()
 		{
 			m_Game["HAS_CARD_COUNT"] = (p, r) => GalleryCount(p);
 			m_Game["HAS_CARD_LIST"] = (p, r) => GalleryList(p, r["type"]);
@@ -194,7 +194,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>The gallery's title and the guide's lines (the gallery's config tables are the world's catalogue, Tables_Cards).</summary>
-		static void Tables_JobH2(SqliteConnection c)
+		static void Tables_GalleryGuide(SqliteConnection c)
 		{
 			Text(c, 58, "图鉴");
 			// The new-player guide's lines (FirstPowerUpFight 427-439, FirstFormation 418-425, 415 the error tip); {0} is the player's name.

@@ -2,7 +2,7 @@
 // regenerate with time up to the level's limits; the news the marquee shows; the features
 // that unlock with the player's level and are confirmed one by one; the ogre kills, boxes,
 // the boss and its box, the gold tree and the XianFu props. The config tables these
-// screens read (level limits; the story chapters are the story job's) are in the resource pack.
+// screens read (level limits; the story chapters are the story's) are in the resource pack.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -33,10 +33,10 @@ namespace GameServerStandIn
 	public static partial class ResourcePack
 	{
 		/// <summary>The home screen's texts.</summary>
-		static void Tables_JobB(SqliteConnection c)
+		static void Tables_HomeXianFu(SqliteConnection c)
 		{
 			// the level limits (LimitDB) are the card catalogue's (Tables_Cards), with the same hp, mana and exp as LimitHp, LimitMp, LimitExp
-			// the story chapters and levels (StoryObstacleDB, childObstacleDB) are the story's (Tables_JobD)
+			// the story chapters and levels (StoryObstacleDB, childObstacleDB) are the story's (Tables_StoryChallengeMap)
 			Strings[1] = "欢迎来到搜神录";
 			Strings[801] = "{0}升到了{1}级";
 			Strings[803] = "{0}击败了{1}";
@@ -65,7 +65,7 @@ namespace GameServerStandIn
 		/// <summary>The news the marquee shows (LAST_MESSAGE), newest last: type 1 a notice, 5 a level-up, 7 a boss killed.</summary>
 		public readonly List<KeyValuePair<int, string>> News = new List<KeyValuePair<int, string>> { new KeyValuePair<int, string>(1, "本地服开服了, 欢迎各位仙友") };
 
-		void Commands_JobB()
+		void Commands_HomeXianFu()
 		{
 			m_Game["LAST_MESSAGE"] = (p, r) => LastMessage();
 			m_Game["FEATURE_UNLOCK_STATUS"] = (p, r) => FeatureStatus(p);

@@ -44,23 +44,23 @@ namespace GameHost
 			Button<PUR_MainPanel_TabButton>(main, "PowerUpTab").n_ButtonType = PURTab.PowerUp;
 			Button<PUR_MainPanel_TabButton>(main, "ReBirthTab").n_ButtonType = PURTab.ReBirth;
 			foreach (PUR_MainPanel_TabButton t in main.GetComponentsInChildren<PUR_MainPanel_TabButton>(true)) t.n_Manager = m;
-			tabs.n_PowerUpSelSprite = JobFParts.Sprite<UISprite>(main.transform.Find("PowerUpTab").gameObject, "Selected").gameObject;
-			tabs.n_ReBirthSelSprite = JobFParts.Sprite<UISprite>(main.transform.Find("ReBirthTab").gameObject, "Selected").gameObject;
+			tabs.n_PowerUpSelSprite = PowerUpShopParts.Sprite<UISprite>(main.transform.Find("PowerUpTab").gameObject, "Selected").gameObject;
+			tabs.n_ReBirthSelSprite = PowerUpShopParts.Sprite<UISprite>(main.transform.Find("ReBirthTab").gameObject, "Selected").gameObject;
 
 			card.n_SelMainCardInfoLable = Text(main, "MainCardLabel");
-			card.n_SelMainCard = JobFParts.MainButton(main, "SelMainCard", m, PURButton.SelMainCardButton).gameObject;
-			card.n_SelCardInfo = JobFParts.MainButton(main, "SelCardInfo", m, PURButton.SelMainCardButton).gameObject;
-			JobFParts.CardInfo(card.n_SelCardInfo);
+			card.n_SelMainCard = PowerUpShopParts.MainButton(main, "SelMainCard", m, PURButton.SelMainCardButton).gameObject;
+			card.n_SelCardInfo = PowerUpShopParts.MainButton(main, "SelCardInfo", m, PURButton.SelMainCardButton).gameObject;
+			PowerUpShopParts.CardInfo(card.n_SelCardInfo);
 
-			GameObject material = JobFParts.MainButton(main, "MaterialButton", m, PURButton.MaterialButton).gameObject;
-			mat.n_SelMaterialIconBGSpriteStatus = JobFParts.Sprite<UIFilledSprite>(material, "IconBG");
+			GameObject material = PowerUpShopParts.MainButton(main, "MaterialButton", m, PURButton.MaterialButton).gameObject;
+			mat.n_SelMaterialIconBGSpriteStatus = PowerUpShopParts.Sprite<UIFilledSprite>(material, "IconBG");
 			mat.n_SelMaterialCardInfoLable = Text(main, "MaterialLabel");
-			mat.n_LBButton = JobFParts.Sprite<UISprite>(main, "LBButton");
-			tabs.n_PowerUpButton = JobFParts.MainButton(main, "PowerUpButton", m, PURButton.MakeSureButton).gameObject;
-			tabs.n_ReBirthButton = JobFParts.MainButton(main, "ReBirthButton", m, PURButton.MakeSureButton).gameObject;
+			mat.n_LBButton = PowerUpShopParts.Sprite<UISprite>(main, "LBButton");
+			tabs.n_PowerUpButton = PowerUpShopParts.MainButton(main, "PowerUpButton", m, PURButton.MakeSureButton).gameObject;
+			tabs.n_ReBirthButton = PowerUpShopParts.MainButton(main, "ReBirthButton", m, PURButton.MakeSureButton).gameObject;
 			mat.n_ButtonLablePowerUp = Text(tabs.n_PowerUpButton, "Label", "强化");
 			mat.n_ButtonLableRebirth = Text(tabs.n_ReBirthButton, "Label", "转生");
-			JobFParts.MainButton(main, "ResetButton", m, PURButton.ResetButton);
+			PowerUpShopParts.MainButton(main, "ResetButton", m, PURButton.ResetButton);
 			m.n_PowerCheckBox = Child(main, "PowerCheckBox").AddComponent<UICheckbox>();
 
 			GameObject list = Child(root, "ListPanelManager");
@@ -89,7 +89,7 @@ namespace GameHost
 				PUR_ListPanel_TabButton b = Button<PUR_ListPanel_TabButton>(listTabs.n_TabButtonPanel, tabNames[i]);
 				b.n_PUR_Manager = m;
 				b.n_ButtonType = BagTab.PowerUpCard + i;
-				tabSprites[i] = JobFParts.Sprite<UISlicedSprite>(b.gameObject, "Sprite");
+				tabSprites[i] = PowerUpShopParts.Sprite<UISlicedSprite>(b.gameObject, "Sprite");
 			}
 			listTabs.n_CardSprite = tabSprites[0];
 			listTabs.n_WeaponSprite = tabSprites[1];
@@ -101,19 +101,19 @@ namespace GameHost
 			GameObject scroll = Panel(list, "ListScrollPanel(Qianghua)");
 			scroll.AddComponent<UIDraggablePanel>().verticalScrollBar = Child(list, "ListScrollBar").AddComponent<UIScrollBar>();
 			cells.n_CellPraentPanel = scroll;
-			cells.n_PowerUpCellCardPrefab = JobFParts.PowerUpCell();
-			cells.n_PowerUpCellMaterialPrefab = JobFParts.MaterialCell();
-			cells.n_MoveButtonCellPrefab = JobFParts.ComponentPrefab<PUR_ListPanel_MoreButton>("MoreButtonCell");
+			cells.n_PowerUpCellCardPrefab = PowerUpShopParts.PowerUpCell();
+			cells.n_PowerUpCellMaterialPrefab = PowerUpShopParts.MaterialCell();
+			cells.n_MoveButtonCellPrefab = PowerUpShopParts.ComponentPrefab<PUR_ListPanel_MoreButton>("MoreButtonCell");
 			GameObject more2 = PrefabRoot("MoreButtonCell2");
 			more2.AddComponent<BoxCollider>();
-			more2.AddComponent<PUR_ListPanel_MoreButton2>().n_SlicedSprite = JobFParts.Sprite<UISlicedSprite>(more2, "Sprite");
+			more2.AddComponent<PUR_ListPanel_MoreButton2>().n_SlicedSprite = PowerUpShopParts.Sprite<UISlicedSprite>(more2, "Sprite");
 			cells.n_MoreButtonCellPrefab2 = Prefab(more2);
-			cells.n_AllSelButtonCellPrefab = JobFParts.ComponentPrefab<PUR_ListPanel_AllSelectButton>("AllSelButtonCell");
+			cells.n_AllSelButtonCellPrefab = PowerUpShopParts.ComponentPrefab<PUR_ListPanel_AllSelectButton>("AllSelButtonCell");
 			GameObject none = PrefabRoot("NoItemTipsCell");
 			none.AddComponent<NoItemTipsButtonManager>().n_TipsPrefab = DB_TipsPrefab();
 			none.AddComponent<NoItemTipsLableManager>().n_LabelText = Text(none, "Label");
 			cells.n_TipsButtonCellPrefab = Prefab(none);
-			cells.n_StarCheckTipsPrefab = JobFParts.StarCheckTips();
+			cells.n_StarCheckTipsPrefab = PowerUpShopParts.StarCheckTips();
 			cells.n_SelLimitCheckTipsPrefab = DB_TipsPrefab();
 
 			panels.n_MainPanel = main;
@@ -142,26 +142,26 @@ namespace GameHost
 			Shop_CreateListCellManager cells = list.AddComponent<Shop_CreateListCellManager>();
 			Shop_ListCell_ItemButtonManager items = list.AddComponent<Shop_ListCell_ItemButtonManager>();
 			Shop_ListCell_LuckyPokeButtonManager draws = list.AddComponent<Shop_ListCell_LuckyPokeButtonManager>();
-			list.AddComponent<Shop_BuyResultTipsManager>().n_BuyResultPrefab = JobFParts.BuySuccessTips();
+			list.AddComponent<Shop_BuyResultTipsManager>().n_BuyResultPrefab = PowerUpShopParts.BuySuccessTips();
 			items.n_ShopBuyTipsPrefab = draws.n_ShopBuyTipsPrefab = (GameObject)Resources.Load("AlertPrefab/Shop_BuyTips");
 			items.n_ShopNotEnoughTipsPrefab = draws.n_ShopNotEnoughTipsPrefab = (GameObject)Resources.Load("AlertPrefab/Shop_NotEnoughTips");
 			items.limitText = "大仙，今天你已经使用太多丹药，请明天再试。";
 			cells.ListCellParent = Child(list, "Cells");
 			cells.luckyPokeLayer = Child(list, "LuckyPokeLayer").transform;
-			cells.ListCell_ItemPrefab = JobFParts.ItemCell();
-			cells.ListCell_LuckyPokePrefab = JobFParts.LuckyPokeCell();
-			cells.ListCell_IndividualPrefab = JobFParts.IndividualCell();
-			cells.ListCell_MortButtonPrefab = JobFParts.ComponentPrefab<Shop_ListCell_MoreButton>("MoreButton");
-			cells.oneLuckyPokePrefab = JobFParts.LuckyPokePanel("OneLuckyPoke", LuckyPoke.Type.one);
-			cells.tenLuckyPokePrefab = JobFParts.LuckyPokePanel("TenLuckyPoke", LuckyPoke.Type.ten);
+			cells.ListCell_ItemPrefab = PowerUpShopParts.ItemCell();
+			cells.ListCell_LuckyPokePrefab = PowerUpShopParts.LuckyPokeCell();
+			cells.ListCell_IndividualPrefab = PowerUpShopParts.IndividualCell();
+			cells.ListCell_MortButtonPrefab = PowerUpShopParts.ComponentPrefab<Shop_ListCell_MoreButton>("MoreButton");
+			cells.oneLuckyPokePrefab = PowerUpShopParts.LuckyPokePanel("OneLuckyPoke", LuckyPoke.Type.one);
+			cells.tenLuckyPokePrefab = PowerUpShopParts.LuckyPokePanel("TenLuckyPoke", LuckyPoke.Type.ten);
 			list.SetActive(false);
 
 			GameObject top = Child(m.n_BGPanel, "TopBar");
 			Shop_TopBar_CheckBox_TitleManager titles = top.AddComponent<Shop_TopBar_CheckBox_TitleManager>();
-			m.n_CheckboxHot = JobFParts.SaleTab(top, "Hot", SaleType.Hot, list, out titles.n_LableHot);
-			GameObject draw = JobFParts.SaleTab(top, "LuckyPoke", SaleType.NewLuckyPoke, list, out titles.n_LableLuckyPoke).gameObject;
-			m.n_CheckboxItem = JobFParts.SaleTab(top, "Item", SaleType.Item, list, out titles.n_LableItem);
-			JobFParts.SaleTab(top, "Individual", SaleType.IndividualItem_BG, list, out titles.n_LableIndiviDual);
+			m.n_CheckboxHot = PowerUpShopParts.SaleTab(top, "Hot", SaleType.Hot, list, out titles.n_LableHot);
+			GameObject draw = PowerUpShopParts.SaleTab(top, "LuckyPoke", SaleType.NewLuckyPoke, list, out titles.n_LableLuckyPoke).gameObject;
+			m.n_CheckboxItem = PowerUpShopParts.SaleTab(top, "Item", SaleType.Item, list, out titles.n_LableItem);
+			PowerUpShopParts.SaleTab(top, "Individual", SaleType.IndividualItem_BG, list, out titles.n_LableIndiviDual);
 			cells.m_freeBuyNumObj = Text(draw, "FreeBuyNum").gameObject;
 			cells.m_freeBuyNumObj01 = Text(draw, "FreeBuyNum01").gameObject;
 			Button<Shop_RechargeButton>(m.n_BGPanel, "RechargeButton");
@@ -172,21 +172,21 @@ namespace GameHost
 			return m;
 		}
 
-		/// <summary>The alerts these screens open by name through AlertMgr ("AlertPrefab/..."); the sort box and the drawn card are the bag's (Resource_JobEAlerts).</summary>
-		void Resource_JobFAlerts()
+		/// <summary>The alerts these screens open by name through AlertMgr ("AlertPrefab/..."); the sort box and the drawn card are the bag's (Resource_FormationBagAlerts).</summary>
+		void Resource_PowerUpShopAlerts()
 		{
-			Resources.Register("AlertPrefab/general_Alert", JobFParts.GeneralAlert());
-			Resources.Register("AlertPrefab/QHZSSucess", JobFParts.SuccessAnimAlert());
-			Resources.Register("AlertPrefab/Qiang2Hua4HumanLvUp", JobFParts.LevelUpAlert());
-			Resources.Register("AlertPrefab/Zhuan3Sheng3_Success", JobFParts.RebirthAlert());
-			Resources.Register("AlertPrefab/Shop_BuyTips", JobFParts.BuyTips());
-			Resources.Register("AlertPrefab/Shop_NotEnoughTips", JobFParts.NotEnoughTips());
-			Resources.Register("AlertPrefab/ListCell_CashBuyUI", JobFParts.CashBuyUI());
-			Resources.Register("AlertPrefab/Pro_NotEnoughtPower", JobFParts.NotEnoughPowerAlert());
+			Resources.Register("AlertPrefab/general_Alert", PowerUpShopParts.GeneralAlert());
+			Resources.Register("AlertPrefab/QHZSSucess", PowerUpShopParts.SuccessAnimAlert());
+			Resources.Register("AlertPrefab/Qiang2Hua4HumanLvUp", PowerUpShopParts.LevelUpAlert());
+			Resources.Register("AlertPrefab/Zhuan3Sheng3_Success", PowerUpShopParts.RebirthAlert());
+			Resources.Register("AlertPrefab/Shop_BuyTips", PowerUpShopParts.BuyTips());
+			Resources.Register("AlertPrefab/Shop_NotEnoughTips", PowerUpShopParts.NotEnoughTips());
+			Resources.Register("AlertPrefab/ListCell_CashBuyUI", PowerUpShopParts.CashBuyUI());
+			Resources.Register("AlertPrefab/Pro_NotEnoughtPower", PowerUpShopParts.NotEnoughPowerAlert());
 		}
 
 		/// <summary>The widgets, cells and alerts of these two panels.</summary>
-		static class JobFParts
+		static class PowerUpShopParts
 		{
 			public static T Sprite<T>(GameObject parent, string name, bool enabled = true) where T : UISprite
 			{

@@ -20,7 +20,7 @@ namespace GameHost
 		public GameObject LoginADButton;
 		public LoginADBannerUI_BannerManager LoginADBanner;
 
-		void Resource_JobALogin()
+		void Resource_LoginAnnouncementsAndWheel()
 		{
 			LoginADPrefab = LoginADPanel();
 			LoginRewardPrefab = LoginRewardPanel(LoginADPrefab);
@@ -28,7 +28,7 @@ namespace GameHost
 			Resources.Register("Prefabs/LoginRewardPanel", LoginRewardPrefab);
 		}
 
-		void Resource_JobASetting()
+		void Resource_Settings()
 		{
 			Resources.Register("allPanel/SettingPanel", SettingPanel());
 		}
@@ -86,7 +86,7 @@ namespace GameHost
 		}
 
 		/// <summary>The home screen's parts: the announcement button and the banner that scrolls through the ads.</summary>
-		void HomePart_JobA(GameObject anchor)
+		void HomePart_Announcements(GameObject anchor)
 		{
 			LoginADButton = Child(anchor, "LoginADButton");
 			LoginADButton.AddComponent<BoxCollider>();

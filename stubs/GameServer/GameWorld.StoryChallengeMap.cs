@@ -2,7 +2,7 @@
 // level stars and challenges, helpers, fight props, fight result and star chests) and the
 // challenge map ChuangGuan (CheckPointDB: scenes with their reset cooldown, waves of points
 // with life and cooldown, the boss fought with friends). The resource pack gets the config
-// tables that these screens read (ResourcePack.Tables_JobD), from the same data as the world.
+// tables that these screens read (ResourcePack.Tables_StoryChallengeMap), from the same data as the world.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -102,7 +102,7 @@ namespace GameServerStandIn
 		/// <summary>Seconds a scene waits before it may be reset; seconds a point rests after a fight it survived.</summary>
 		public const int SceneResetSeconds = 3600, PointRestSeconds = 300;
 
-		void Commands_JobD()
+		void Commands_StoryChallengeMap()
 		{
 			// PILL_USE_COUNT (the pills used today, which the "not enough energy" alert asks) is the items' (GameWorld.Cards.cs)
 			// the story
@@ -428,7 +428,7 @@ namespace GameServerStandIn
 		/// The config tables of the story and the challenge map, with the columns their loaders read: chapters,
 		/// levels, star chests, the cards and monsters that fight, the fight props, the map's scenes and points.
 		/// </summary>
-		static void Tables_JobD(SqliteConnection c)
+		static void Tables_StoryChallengeMap(SqliteConnection c)
 		{
 			Exec(c, "CREATE TABLE IF NOT EXISTS StoryObstacleDB (bigID int, TabTitle text, name text, storyDesc text, obstacleNum int, backImageFile text, boxItemList int, monstList text, difficulty int, playerRank int, isActivity int, dazhaoId int, daoguangId int, mapimage text, chapterimageposition text, chapterimange text)");
 			Exec(c, "CREATE TABLE IF NOT EXISTS childObstacleDB (ID int, name text, dialogueType int, dialogue text, dialogueafter text, LevelType int, RefreshMonstInterval int, MonstNumListStr text, MonstListStr text, dropGold int, dropboxgoods text, BossID int, BossSkillType int, BossSkillAbout text, BossDropList text, GoldMonstDropGold int, Star2Score int, Star3Score int, NeedMP int, RewardExperience int, RewardSliver int, bigID int, levelnum int)");

@@ -1,7 +1,7 @@
 // The start of the game: the card gallery (allPanel/TujianPanel, opened from the home scene)
-// (its card detail alert, AlertPrefab/CardInfo_DetailDesc, is the one of JobE.cs), and the scenes
+// (its card detail alert, AlertPrefab/CardInfo_DetailDesc, is the one of FormationBag.cs), and the scenes
 // of the new-player guide that the login sends a new player to (FirstPowerUpFight, the first
-// fight, its play being the fights' alert of JobG.cs, its power-up the guide's own panels over the
+// fight, its play being the fights' alert of CrusadeTreasureArena.cs, its power-up the guide's own panels over the
 // bag's list; FirstFormation, the first formation). Art is blank: sprites and labels are empty
 // widgets; the few atlases the scripts measure hold named sprites with a size.
 using UnityEngine;
@@ -12,7 +12,7 @@ namespace GameHost
 	public sealed partial class Game
 	{
 		/// <summary>Small builders of this file's widgets.</summary>
-		static class JobH2Kit
+		static class GuideKit
 		{
 			/// <summary>An atlas asset whose sprites have the names and the size given.</summary>
 			public static UIAtlas Atlas(string name, float width, float height, params string[] sprites)
@@ -27,7 +27,7 @@ namespace GameHost
 
 		//--------------------------------------------------------------- gallery
 		/// <summary>The gallery panel that the bottom bar instantiates (UnderBarNew_BtnMgr, showBtn_type.Tujian).</summary>
-		void Resource_JobH2Gallery()
+		void Resource_Gallery()
 		{
 			GameObject root = PrefabRoot("TujianPanel");
 			root.AddComponent<UIPanel>();
@@ -87,7 +87,7 @@ namespace GameHost
 				sprites[2 * i] = "Tujian_XT_02_" + names[i];
 				sprites[2 * i + 1] = sprites[2 * i] + "2";
 			}
-			UIAtlas atlas = JobH2Kit.Atlas("TujianAtlas", 140f, 60f, sprites);
+			UIAtlas atlas = GuideKit.Atlas("TujianAtlas", 140f, 60f, sprites);
 			GameObject tab = PrefabRoot("TabBtn");
 			tab.AddComponent<UIPanel>();
 			tab.AddComponent<BoxCollider>();
@@ -119,7 +119,7 @@ namespace GameHost
 		}
 			//--------------------------------------------------------------- guide
 		/// <summary>Named children that the guide's managers switch on one at a time (finger, tips box, cover animations).</summary>
-		static GameObject[] JobH2Frames(GameObject parent, string name, int count)
+		static GameObject[] GuideFrames(GameObject parent, string name, int count)
 		{
 			GameObject[] frames = new GameObject[count];
 			for (int i = 0; i < count; i++)
@@ -131,29 +131,29 @@ namespace GameHost
 			return frames;
 		}
 
-		static BeginnerGuide_FingerAniamtionManager JobH2Finger(GameObject parent, int count)
+		static BeginnerGuide_FingerAniamtionManager GuideFinger(GameObject parent, int count)
 		{
 			BeginnerGuide_FingerAniamtionManager m = Widget<BeginnerGuide_FingerAniamtionManager>(parent, "Finger");
-			m.n_FingerAnimation = JobH2Frames(m.gameObject, "Animation", count);
+			m.n_FingerAnimation = GuideFrames(m.gameObject, "Animation", count);
 			return m;
 		}
 
-		static BeginnerGuide_TipsCoverManager JobH2TipsCover(GameObject parent, int count)
+		static BeginnerGuide_TipsCoverManager GuideTipsCover(GameObject parent, int count)
 		{
 			BeginnerGuide_TipsCoverManager m = Widget<BeginnerGuide_TipsCoverManager>(parent, "TipsCover");
-			m.n_TipsCoverAnimation = JobH2Frames(m.gameObject, "TipsCoverAnimation", count);
+			m.n_TipsCoverAnimation = GuideFrames(m.gameObject, "TipsCoverAnimation", count);
 			return m;
 		}
 
-		static BeginnerGuide_TipsBoxAnimationManager JobH2TipsBox(GameObject parent)
+		static BeginnerGuide_TipsBoxAnimationManager GuideTipsBox(GameObject parent)
 		{
 			BeginnerGuide_TipsBoxAnimationManager m = Widget<BeginnerGuide_TipsBoxAnimationManager>(parent, "TipsBox");
-			m.n_TipsBoxAnimation = JobH2Frames(m.gameObject, "TipsBoxAnimation", 3);
+			m.n_TipsBoxAnimation = GuideFrames(m.gameObject, "TipsBoxAnimation", 3);
 			return m;
 		}
 
 		/// <summary>The finger-gestures object that the tips instantiate when the scene has none.</summary>
-		static GameObject JobH2Gestures()
+		static GameObject GuideGestures()
 		{
 			GameObject g = PrefabRoot("Mouse Gestures");
 			g.AddComponent<FingerGestures>();
@@ -161,7 +161,7 @@ namespace GameHost
 		}
 
 		/// <summary>The dialogue tip (BeginnerGuideTips3): two speakers' heads, the text, and the cover that a tap takes to the next step.</summary>
-		static BeginnerGuideTips3Manager JobH2Tips3(GameObject parent, GameObject gestures)
+		static BeginnerGuideTips3Manager GuideTips3(GameObject parent, GameObject gestures)
 		{
 			GameObject tips = Child(parent, "Tips3");
 			BeginnerGuideTips3Manager m = tips.AddComponent<BeginnerGuideTips3Manager>();
@@ -194,7 +194,7 @@ namespace GameHost
 		}
 
 		/// <summary>An alert that the guide shows over its scene (fight lost / won): a panel with its text and the button the finger points at.</summary>
-		static GameObject JobH2Alert<T>(string name, string button, out T handler) where T : Component
+		static GameObject GuideAlert<T>(string name, string button, out T handler) where T : Component
 		{
 			GameObject a = PrefabRoot(name);
 			a.AddComponent<UIPanel>();
@@ -204,7 +204,7 @@ namespace GameHost
 		}
 
 		/// <summary>A step button of the first fight (FirstPowerUpFight_MainUIPanel_Button): it takes the manager and the true-data manager to its step.</summary>
-		static GameObject JobH2StepButton(GameObject parent, string name, Step step)
+		static GameObject GuideStepButton(GameObject parent, string name, Step step)
 		{
 			FirstPowerUpFight_MainUIPanel_Button b = Button<FirstPowerUpFight_MainUIPanel_Button>(parent, name);
 			b.n_ButtonType = step;
@@ -212,7 +212,7 @@ namespace GameHost
 		}
 
 		/// <summary>The card list that steps eight and ten open (PropsView, as the bag's list): tabs, the list, its buttons and cell prefabs.</summary>
-		static PropsView JobH2PropsView(GameObject parent)
+		static PropsView GuidePropsView(GameObject parent)
 		{
 			GameObject root = Child(parent, "ListPanel");
 			PropsView v = root.AddComponent<PropsView>();
@@ -237,7 +237,7 @@ namespace GameHost
 			c.img_head = Widget<UIFilledSprite>(cell, "Head").gameObject;
 			c.Lab_name = Text(cell, "Name");
 			c.Lab_lv = Text(cell, "Level");
-			c.start = JobFParts.Stars(cell);
+			c.start = PowerUpShopParts.Stars(cell);
 			v.Pre_UseCardItem = Prefab(cell);
 			return v;
 		}
@@ -250,7 +250,7 @@ namespace GameHost
 		void Build_FirstPowerUpFight()
 		{
 			GameObject anchor = UIRoot().transform.Find("Camera/Anchor").gameObject;
-			GameObject gestures = JobH2Gestures();
+			GameObject gestures = GuideGestures();
 
 			GameObject managerObj = Child(anchor, "FirstPowerUpFightUIManager");
 			managerObj.tag = "DataManager";
@@ -258,12 +258,12 @@ namespace GameHost
 
 			GameObject bossUI = Child(anchor, "BossFightUIPanel");
 			FirstPowerUpFight_BossFightUIPanelManager boss = bossUI.AddComponent<FirstPowerUpFight_BossFightUIPanelManager>();
-			boss.n_Tips3Manager = JobH2Tips3(bossUI, gestures);
-			boss.n_TipsCoverManager = JobH2TipsCover(bossUI, 5);
-			boss.n_FingerAnimationManager = JobH2Finger(bossUI, 7);
+			boss.n_Tips3Manager = GuideTips3(bossUI, gestures);
+			boss.n_TipsCoverManager = GuideTipsCover(bossUI, 5);
+			boss.n_FingerAnimationManager = GuideFinger(bossUI, 7);
 			boss.n_BossPanel = Child(bossUI, "BossPanel");
-			JobH2StepButton(boss.n_BossPanel, "Boss", Step.Five).AddComponent<UIFilledSprite>();
-			JobH2StepButton(bossUI, "FightAgain", Step.Seventeen);
+			GuideStepButton(boss.n_BossPanel, "Boss", Step.Five).AddComponent<UIFilledSprite>();
+			GuideStepButton(bossUI, "FightAgain", Step.Seventeen);
 			Button<FirstPowerUpFight_TipsButtonManager>(bossUI, "Skip");
 			m.n_FirstPowerUpFight_BossFightUIPanelManager = boss;
 
@@ -272,14 +272,14 @@ namespace GameHost
 			PowerUpPanelInitDataManager init = powerUp.AddComponent<PowerUpPanelInitDataManager>();
 			init.n_CardInfo = Child(powerUp, "IntoCard");
 			init.n_IntoCardLable = Text(init.n_CardInfo, "Label");
-			p.n_Tips3Manager = JobH2Tips3(powerUp, gestures);
-			p.n_TipsCoverManager = JobH2TipsCover(powerUp, 5);
-			p.n_FingerAnimationManager = JobH2Finger(powerUp, 5);
-			p.n_TipsBoxAnimationManager = JobH2TipsBox(powerUp);
+			p.n_Tips3Manager = GuideTips3(powerUp, gestures);
+			p.n_TipsCoverManager = GuideTipsCover(powerUp, 5);
+			p.n_FingerAnimationManager = GuideFinger(powerUp, 5);
+			p.n_TipsBoxAnimationManager = GuideTipsBox(powerUp);
 			p.n_MainUIPanelManager = Widget<PowerUpPanel_MainUIPanel>(powerUp, "MainUIPanel");
 			GameObject back = p.n_MainUIPanelManager.n_BackPanelManager = Child(p.n_MainUIPanelManager.gameObject, "BackPanel");
 			PowerUpPanel_MainUIPanel_InfoPanelManager info = Widget<PowerUpPanel_MainUIPanel_InfoPanelManager>(p.n_MainUIPanelManager.gameObject, "InfoPanel");
-			info.n_BtnSelectMainCard = JobH2StepButton(info.gameObject, "SelectMainCard", Step.Eight);
+			info.n_BtnSelectMainCard = GuideStepButton(info.gameObject, "SelectMainCard", Step.Eight);
 			info.n_CardInfo = Child(info.gameObject, "CardInfo");
 			info.n_SelectBack = Child(info.gameObject, "SelectBack");
 			p.n_MainUIPanelManager.n_InfoPanelManager = info;
@@ -287,8 +287,8 @@ namespace GameHost
 			BeginnerGuide_CoverButton material = Button<BeginnerGuide_CoverButton>(back, "SelectMaterial");
 			material.RecvTarget = powerUp;
 			material.FunctionName = "F_ChangeUI";
-			JobH2StepButton(back, "PowerUp", Step.Thirteen);
-			JobH2StepButton(back, "Next", Step.Fifteen);
+			GuideStepButton(back, "PowerUp", Step.Thirteen);
+			GuideStepButton(back, "Next", Step.Fifteen);
 			Button<Btn_xx>(powerUp, "Close").m_proType = Btn_xx.EM_ProType.XX;
 			p.n_FirstPowerUpFightUIManager = m;
 			p.n_Lable1 = Label(powerUp, "Lable1");
@@ -300,35 +300,35 @@ namespace GameHost
 			// The guide's list over the bag's list: its parts show from step eight; its buttons pick the card (9), a material (11) and OK (12).
 			GameObject listUI = Child(anchor, "ListPanelUI");
 			FirstPowerUpFight_ListPanelManager list = listUI.AddComponent<FirstPowerUpFight_ListPanelManager>();
-			list.n_FingerAnimationManager = JobH2Finger(listUI, 3);
-			list.n_TipsBoxAnimationManager = JobH2TipsBox(listUI);
-			list.n_TipsCoverManager = JobH2TipsCover(listUI, 3);
+			list.n_FingerAnimationManager = GuideFinger(listUI, 3);
+			list.n_TipsBoxAnimationManager = GuideTipsBox(listUI);
+			list.n_TipsCoverManager = GuideTipsCover(listUI, 3);
 			list.n_BackGroundPanel = Child(listUI, "BackGround");
 			// The material cells that PropsView's reply fills (it finds "ListViewPanel" by name).
 			list.n_ListViewPanel = Child(listUI, "ListViewPanel");
 			PUR_ListPanel_CreateListCellManager cells = list.n_ListViewPanel.AddComponent<PUR_ListPanel_CreateListCellManager>();
 			cells.n_CellPraentPanel = Panel(list.n_ListViewPanel, "Cells");
-			cells.n_PowerUpCellMaterialPrefab = JobFParts.MaterialCell();
+			cells.n_PowerUpCellMaterialPrefab = PowerUpShopParts.MaterialCell();
 			list.n_TabBackGroudnPanel = Child(listUI, "TabBackGround");
 			list.n_TabButtonPanel = Child(listUI, "TabButton");
 			list.n_GamePanelManager = Widget<FirstPowerUpFight_ListPanel_GamePanelManager>(listUI, "GamePanel");
 			list.n_GamePanelManager.n_BGPanel = Child(list.n_GamePanelManager.gameObject, "BG");
 			GameObject buttons = list.n_GamePanelManager.n_ButtonPanel = Child(list.n_GamePanelManager.gameObject, "Buttons");
-			JobH2StepButton(buttons, "Card", Step.Nine);
-			JobH2StepButton(buttons, "Material", Step.Eleven);
-			JobH2StepButton(buttons, "OK", Step.Twelve);
+			GuideStepButton(buttons, "Card", Step.Nine);
+			GuideStepButton(buttons, "Material", Step.Eleven);
+			GuideStepButton(buttons, "OK", Step.Twelve);
 			list.n_SelCardSign = Widget<UIFilledSprite>(listUI, "SelCardSign");
 			m.n_FirstPowerUpFight_ListPanelManager = list;
 			// The bag's list (PropsView) is awake from the start: step eight fills it, and step ten asks it again (initView).
-			m.n_ListPanel = JobH2PropsView(anchor).gameObject;
+			m.n_ListPanel = GuidePropsView(anchor).gameObject;
 
 			GameObject fight = FightPrefab();
 			m.n_FightAnimation = fight;
 			PowerUpPanel_UIButton toPowerUp;
-			m.n_FightFailTips = JobH2Alert("FightFailTips", "PowerUp", out toPowerUp);
+			m.n_FightFailTips = GuideAlert("FightFailTips", "PowerUp", out toPowerUp);
 			toPowerUp.nButtonType = PowerUpPanel_UIButton.ButtonType.PowerUpButton;
 			FirstPowerUpFight_MainUIPanel_Button reward;
-			m.n_FightSuccessTips = JobH2Alert("FightSuccessTips", "Reward", out reward);
+			m.n_FightSuccessTips = GuideAlert("FightSuccessTips", "Reward", out reward);
 			reward.n_ButtonType = Step.Nineteen;
 
 			GameObject trueData = Child(anchor, "00TrueData_FirstPowerUpFight");
@@ -352,7 +352,7 @@ namespace GameHost
 		void Build_FirstFormation()
 		{
 			GameObject anchor = UIRoot().transform.Find("Camera/Anchor").gameObject;
-			GameObject gestures = JobH2Gestures();
+			GameObject gestures = GuideGestures();
 
 			GameObject managerObj = Child(anchor, "FirstFormationUIManager");
 			FirstFormationUIManager m = managerObj.AddComponent<FirstFormationUIManager>();
@@ -374,9 +374,9 @@ namespace GameHost
 			f.n_FormationMainUIPanel = Child(ui, "MainUI");
 			f.n_FormationListUIPanel = Child(ui, "ListUI");
 			f.n_FormationDetailUIPanel = Child(ui, "DetailUI");
-			f.n_FingerAnimationManager = JobH2Finger(ui, 8);
-			f.n_TipsBoxAnimationManager = JobH2TipsBox(ui);
-			f.n_TipsCoverManager = JobH2TipsCover(ui, 8);
+			f.n_FingerAnimationManager = GuideFinger(ui, 8);
+			f.n_TipsBoxAnimationManager = GuideTipsBox(ui);
+			f.n_TipsCoverManager = GuideTipsCover(ui, 8);
 			f.n_TipsManager = Widget<BeginnerGuide_TipsManager>(ui, "Tips");
 			f.n_TipsManager.n_Input = Input(f.n_TipsManager.gameObject, "Input").GetComponent<UIInput>();
 
@@ -418,9 +418,9 @@ namespace GameHost
 			t.Label_DEF2 = new[] { Label(main.n_MainUI_OpenChangeSlotAfter, "DEF") };
 			t.BeginnerGuide_Tips2 = tips2;
 			// The list's cells show the bag's first cards (Formation_Index 1..): the third is the card that step five puts on the new slot.
-			t.n_TrueData_ListUI_ListScrollPanel = new[] { JobH2ListCell(lists.n_ListUI_Card, "Card", 1, true), JobH2ListCell(lists.n_ListUI_Card, "Card", 2, true), JobH2ListCell(lists.n_ListUI_Card, "Card", 3, true) };
-			t.n_TrueData_ListUI_ListScrollPanel_WuQi = new[] { JobH2ListCell(lists.n_ListUI_Weapon, "Weapon", 1, false) };
-			t.n_TrueData_AlertUI_CardInfoPanel = JobH2CardInfo(f.n_FormationDetailUIPanel);
+			t.n_TrueData_ListUI_ListScrollPanel = new[] { GuideListCell(lists.n_ListUI_Card, "Card", 1, true), GuideListCell(lists.n_ListUI_Card, "Card", 2, true), GuideListCell(lists.n_ListUI_Card, "Card", 3, true) };
+			t.n_TrueData_ListUI_ListScrollPanel_WuQi = new[] { GuideListCell(lists.n_ListUI_Weapon, "Weapon", 1, false) };
+			t.n_TrueData_AlertUI_CardInfoPanel = GuideCardInfo(f.n_FormationDetailUIPanel);
 
 			// Each step's button, in the part that the step before shows: the player presses what the finger points at; both managers take the step.
 			// Steps two to four sit on the old main UI (open the slot; the new card's alert: next, its OK), five on the new slot, six in the card list,
@@ -436,7 +436,7 @@ namespace GameHost
 			}
 		}
 
-		static TrueData_ListUI_ListScrollPanel JobH2ListCell(GameObject parent, string name, int index, bool human)
+		static TrueData_ListUI_ListScrollPanel GuideListCell(GameObject parent, string name, int index, bool human)
 		{
 			TrueData_ListUI_ListScrollPanel cell = Widget<TrueData_ListUI_ListScrollPanel>(parent, name + index);
 			cell.Formation_Index = index;
@@ -449,7 +449,7 @@ namespace GameHost
 			return cell;
 		}
 
-		static TrueData_AlertUI_CardInfoPanel JobH2CardInfo(GameObject parent)
+		static TrueData_AlertUI_CardInfoPanel GuideCardInfo(GameObject parent)
 		{
 			TrueData_AlertUI_CardInfoPanel c = Widget<TrueData_AlertUI_CardInfoPanel>(parent, "CardInfo");
 			c.Card_Img = Widget<UIFilledSprite>(c.gameObject, "Img").gameObject;

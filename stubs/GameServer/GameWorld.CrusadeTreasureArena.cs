@@ -44,7 +44,7 @@ namespace GameServerStandIn
 		readonly List<Player> m_ArenaLadder = new List<Player>();
 		Player m_GuideRival;
 
-		void Commands_JobG()
+		void Commands_CrusadeTreasureArena()
 		{
 			Rival("rival_01", "小试牛刀", 1, 60060, 8, 12, 5, 10);
 			Rival("rival_02", "初出茅庐", 2, 60010, 10, 16, 12, 16);
@@ -344,7 +344,7 @@ namespace GameServerStandIn
 	public static partial class ResourcePack
 	{
 		/// <summary>The treasures' shards and the arena's rewards, and the shards' texts.</summary>
-		static void Tables_JobG(SqliteConnection c)
+		static void Tables_CrusadeTreasureArena(SqliteConnection c)
 		{
 			Exec(c, "CREATE TABLE IF NOT EXISTS ShatterDB (Id int, faBaoId int, shatterNameId int, shatterDicId int, picName text,"
 				+ " ImgOffsetX text, ImgOffsetY text, ImgSize text, ImgName text)");

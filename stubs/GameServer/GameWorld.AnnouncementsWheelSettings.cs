@@ -41,7 +41,7 @@ namespace GameServerStandIn
 		/// <summary>Cash given for the first phone number bound to an account.</summary>
 		public int MobileReward = 100;
 
-		void Commands_JobA()
+		void Commands_AnnouncementsWheelSettings()
 		{
 			int[,] wheel = { { 2, 0, 500 }, { 3, 0, 10 }, { 4, 0, 100 }, { 1, 60127, 1 }, { 2, 0, 1000 }, { 3, 0, 20 },
 				{ 4, 0, 200 }, { 2, 0, 800 }, { 2, 0, 2000 }, { 3, 0, 50 }, { 4, 0, 500 }, { 2, 0, 5000 } };

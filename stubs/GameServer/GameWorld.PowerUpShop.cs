@@ -111,7 +111,7 @@ namespace GameServerStandIn
 		const string ReLifeColumns = "start, one_card, one_prop, one_cash, two_card, two_prop, two_cash, sec_card, sec_prop, sec_cash";
 		const string ShopColumns = "ShopItemBaseID, ShopItemCount, ShopItemNameID, ShopItemDescriptionID, ShopItemPrice, PriceType, BelongType, ShopItemOff, ShopItemSaleType, ShopItemStatus, ShopIndiviImage, Star";
 
-		/// <summary>The config tables of these screens, as the resource pack holds them: rebirth costs, the shop's goods (ShopDB, whose story props Tables_JobD adds) and their texts
+		/// <summary>The config tables of these screens, as the resource pack holds them: rebirth costs, the shop's goods (ShopDB, whose story props Tables_StoryChallengeMap adds) and their texts
 		/// (the cards, props and level limits are the card catalogue's, Tables_Cards).</summary>
 		public static void WriteTables(SqliteConnection c)
 		{
@@ -160,12 +160,12 @@ namespace GameServerStandIn
 	public static partial class ResourcePack
 	{
 		/// <summary>reLifeDB and ShopDB rows of the power-up and shop screens, and their texts.</summary>
-		static void Tables_JobF(SqliteConnection c) { CardShopConfig.WriteTables(c); }
+		static void Tables_PowerUpShop(SqliteConnection c) { CardShopConfig.WriteTables(c); }
 	}
 
 	public sealed partial class GameWorld
 	{
-		void Commands_JobF() { new CardShopCommands(this).Register(); }
+		void Commands_PowerUpShop() { new CardShopCommands(this).Register(); }
 
 		/// <summary>The commands of these screens, each answered from the world and changing it.</summary>
 		sealed class CardShopCommands
