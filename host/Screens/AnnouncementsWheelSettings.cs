@@ -10,11 +10,8 @@ namespace GameHost
 {
 	public sealed partial class Game
 	{
-		/// <summary>
-		/// The alerts that the home screen (GuanQiaCEOMgr.n_LoginRewardPrefab / n_LoginADPrefab) shows after the
-		/// login: the reward wheel while a spin is left, else the announcements.
-		/// </summary>
-		public GameObject LoginRewardPrefab, LoginADPrefab;
+		/// <summary>The announcements, which the home screen (GuanQiaCEOMgr.n_LoginADPrefab) shows after the login when no spin of the wheel is left.</summary>
+		public GameObject LoginADPrefab;
 
 		/// <summary>The home screen's announcement button and scrolling ad banner.</summary>
 		public GameObject LoginADButton;
@@ -23,9 +20,8 @@ namespace GameHost
 		void Resource_LoginAnnouncementsAndWheel()
 		{
 			LoginADPrefab = LoginADPanel();
-			LoginRewardPrefab = LoginRewardPanel(LoginADPrefab);
 			Resources.Register("Prefabs/LoginADPanel", LoginADPrefab);
-			Resources.Register("Prefabs/LoginRewardPanel", LoginRewardPrefab);
+			Resources.Register("Prefabs/LoginRewardPanel", LoginRewardPanel(LoginADPrefab));
 		}
 
 		void Resource_Settings()

@@ -44,7 +44,7 @@ namespace Game.Tests
 				game.Server.World.HpRate = 0;	// the HP that the fight spends, held from the clock's regeneration
 				TapCrusade(game);
 				Assert.True(game.RunUntil(() => Application.loadedLevelName == "FirstCrusade" && Guide() != null));
-				Assert.True(Me(game).GuideTaken[Cursade]);
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[Cursade]));
 				game.Frames(2);
 				Assert.Equal("引导440：" + game.DB.m_LoginDB.F_GetLoginValue().m_strName, Tip());
 				Assert.True(Guide().n_FingerAnimationManager.n_FingerAnimation[0].activeSelf);
@@ -106,7 +106,7 @@ namespace Game.Tests
 				Assert.Equal(UnderBarNew_BtnMgr.showBtn_type.ShouYe, GameHost.Game.Tagged<ControlManager>("ControlManager").mGshowBtn_type);
 				Assert.False(TaofaShown(game));
 				Assert.False(game.DB.m_LoginDB.F_GetGotoBeginnerGuideResult(LoginDB.GameGuideType.Cursade));
-				Assert.True(Me(game).GuideTaken[Cursade]);
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[Cursade]));
 
 				TapCrusade(game);
 				Assert.Equal("XianFu_XT", Application.loadedLevelName);

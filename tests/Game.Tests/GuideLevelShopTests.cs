@@ -101,7 +101,7 @@ namespace Game.Tests
 				Assert.True(Tap(game, guide.n_ChallengeLevelUIPanel.transform.Find("Tips2/Skip").gameObject));
 				Assert.True(Reach(game, "XianFu_XT"));
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType<ChuangGuanView>() != null));
-				Assert.True(Me(game).GuideTaken[(int)Guide.PassLevel]);
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)Guide.PassLevel]));
 
 				LogOutAndIn(game);
 				Assert.False(game.DB.m_LoginDB.F_GetGotoBeginnerGuideResult(Guide.PassLevel));
@@ -191,7 +191,7 @@ namespace Game.Tests
 				Assert.True(Reach(game, "XianFu_XT"));
 				Assert.True(game.RunUntil(() => GameHost.Game.Shown(game.ShopPanel.gameObject)));
 				Assert.False(game.DB.m_LoginDB.F_GetGotoBeginnerGuideResult(Guide.ShopQKD));
-				Assert.Equal(cards + 1, Me(game).Cards.Count);
+				Assert.True(game.RunUntil(() => Me(game).Cards.Count == cards + 1));
 			}
 		}
 

@@ -65,8 +65,8 @@ namespace Game.Tests
 				Assert.True(Tap(game, hit));
 				Assert.Equal(Step.Five, fight.F_GetBeginnerGuideStep());
 				Assert.NotNull(Object.FindObjectOfType<FightingAllViewCtrl>());
-				Assert.Equal((int)LoginDB.GameGuideType.Formation, Me(game).GuideScene);
-				Assert.True(Me(game).GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight]);
+				Assert.True(game.RunUntil(() => Me(game).GuideScene == (int)LoginDB.GameGuideType.Formation));
+				Assert.True(game.RunUntil(() => Me(game).GuideTaken[(int)LoginDB.GameGuideType.PowerUpFight]));
 
 				// The fight plays to its end (MoveAndDisappearCtrl): lost, the power-up button.
 				Assert.True(game.RunUntil(() => fight.F_GetBeginnerGuideStep() == Step.Six));
@@ -191,7 +191,7 @@ namespace Game.Tests
 				LoginDB.LoginType local = game.DB.m_LoginDB.F_GetLoginValue();
 				Assert.Equal(LoginDB.GameGuideType.Null, local.m_BeginnerGuideSceneID);
 				Assert.True(local.m_PowerUpFightFinishStatus);
-				Assert.Equal((int)LoginDB.GameGuideType.PowerUpFight, Me(game).GuideScene);
+				Assert.True(game.RunUntil(() => Me(game).GuideScene == (int)LoginDB.GameGuideType.PowerUpFight));
 
 				LogOutAndIn(game);
 				Assert.Equal("FirstPowerUpFight", Application.loadedLevelName);
