@@ -49,6 +49,20 @@ namespace GameHost
 
 		public void Frames(int count) { PlayerLoop.RunFrames(count); }
 
+		/// <summary>Runs frames at a pace (a frame, then a pause of the milliseconds given) until the condition holds, for what the game
+		/// counts in real seconds (its System.Timers, DelayDo); false if it did not within the seconds given.</summary>
+		public bool RunPaced(Func<bool> done, double seconds, int pauseMs = 5)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (!done())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds) return false;
+				Frames(1);
+				System.Threading.Thread.Sleep(pauseMs);
+			}
+			return true;
+		}
+
 		/// <summary>Runs frames until no request to the server has been open for a second of game time: the last reply is handled.</summary>
 		public bool Settle()
 		{

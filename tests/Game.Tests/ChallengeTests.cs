@@ -1,10 +1,7 @@
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
-using Func = System.Func<bool>;
 using Host = GameHost.Game;
 
 namespace Game.Tests
@@ -22,7 +19,7 @@ namespace Game.Tests
 				ChuangGuanView view = OpenMap(game);
 				CheckPointBtnGrp first = Scene(view, 1), second = Scene(view, 2);
 				Assert.Equal("青云山门", first.PtName.text);
-				Assert.True(Within(game, () => first.PtDesc.text.StartsWith("重置倒计时\n00:59:")));	// an hour before the scene may be reset
+				Assert.True(game.RunPaced(() => first.PtDesc.text.StartsWith("重置倒计时\n00:59:"), 3));	// an hour before the scene may be reset
 				Assert.Equal("需要等级10", second.PtDesc.text);
 
 				Host.Click(first.gameObject);
@@ -110,7 +107,7 @@ namespace Game.Tests
 				me.Challenge.SceneReset[1] = System.DateTime.UtcNow;
 				ChuangGuanView view = OpenMap(game);
 				CheckPointBtnGrp scene = Scene(view, 1);
-				Assert.True(Within(game, () => scene.PtDesc.text == "重置倒计时\n00:00:00"));
+				Assert.True(game.RunPaced(() => scene.PtDesc.text == "重置倒计时\n00:00:00", 3));
 				Host.Click(scene.gameObject);
 				RefreshAlert alert = Object.FindObjectOfType(typeof(RefreshAlert)) as RefreshAlert;
 				Assert.Equal("重置场景", alert.titleLab.text);
@@ -153,19 +150,6 @@ namespace Game.Tests
 		static PointMonstBtn Point(ChuangGuanView view, int id)
 		{
 			return view.PointPanel.GetComponentsInChildren<PointMonstBtn>().First(p => p.name == "MonstBtn" + id);
-		}
-
-		/// <summary>Frames with real pauses, for what the map times in real seconds (its timers tick each second).</summary>
-		static bool Within(Host game, Func done, double seconds = 3)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds) return false;
-				game.Frames(1);
-				Thread.Sleep(5);
-			}
-			return true;
 		}
 	}
 }

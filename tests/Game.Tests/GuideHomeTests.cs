@@ -49,19 +49,6 @@ namespace Game.Tests
 
 		static bool TapFinger(Host game, BeginnerGuideFairyMap map, int i) { return Tap(game, map.fingerPanels[i].transform.Find("Finger").gameObject); }
 
-		/// <summary>Frames with real pauses, for what the game times in real seconds (DelayDo).</summary>
-		static bool Within(Host game, System.Func<bool> done, double seconds = 4)
-		{
-			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds) return false;
-				game.Frames(1);
-				System.Threading.Thread.Sleep(5);
-			}
-			return true;
-		}
-
 		static Player Me(Host game) { return game.Server.World.Find(Account); }
 
 		static bool Shown(GameObject go) { return go != null && go.activeInHierarchy; }
@@ -100,7 +87,7 @@ namespace Game.Tests
 				GuanQiaChoiceMgr list = FairyChapterItem.chapterActivityInstance.GetComponent<GuanQiaChoiceMgr>();
 				Assert.True(game.RunUntil(() => list.GetSonList().Count > 0));
 				Assert.True(list.GetSonList()[2].activeSelf);	// the levels as the guide's step 4 has them: the first won
-				Assert.True(Within(game, () => list.totalStarsFont.text == "3/15"));	// its stars of chapter 1's five levels
+				Assert.True(game.RunPaced(() => list.totalStarsFont.text == "3/15", 4));	// its stars of chapter 1's five levels
 				Assert.False(list.GetSonList()[3].activeSelf);
 				Assert.Empty(Me(game).Story.Stars);
 
@@ -218,7 +205,7 @@ namespace Game.Tests
 					game.Frames(2);
 				}
 				Assert.True(game.RunUntil(() => captain.Level == 3 && Me(game).Cards.Count == 1));	// both materials fed
-				Assert.True(Within(game, () => Shown(power.talkBox)));	// two seconds after power up
+				Assert.True(game.RunPaced(() => Shown(power.talkBox), 4));	// two seconds after power up
 				GameObject alert = GameObject.Find("Alert_Qiang2Hua4HumanLvUp");
 				Assert.True(alert != null);
 				Assert.True(Tap(game, power.talkBox.transform.Find("Ok").gameObject));

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using GameHost;
 using GameServerStandIn;
 using UnityEngine;
@@ -57,19 +56,6 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>Frames at the pace of the clock, for what the game counts in real seconds (its System.Timers).</summary>
-		static bool RealTime(GameHost.Game game, Func<bool> done, double seconds)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-			while (DateTime.UtcNow < end)
-			{
-				if (done()) return true;
-				game.Frames(1);
-				Thread.Sleep(33);
-			}
-			return done();
-		}
-
 		static bool Asked(GameHost.Game game, string command)
 		{
 			lock (game.Server.Requests) return game.Server.Requests.Contains("/game " + command);
@@ -87,13 +73,13 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => player.F_getPlayerMp() == 98));
 				UILabel timer = Label(game.HomeCommonUI, "MpTimer/Time");
 				// the countdown to the next point (2 s at the world's rate), the point, then the client asks the server for it
-				Assert.True(RealTime(game, () => timer.text == "Mp:  00:00:01" && player.F_getPlayerMp() < 100, 10));
-				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 99, 10));
-				Assert.True(RealTime(game, () => Asked(game, "UPDATE_ENGERGY"), 10), "the regen clock asks the server");
+				Assert.True(game.RunPaced(() => timer.text == "Mp:  00:00:01" && player.F_getPlayerMp() < 100, 10, 33));
+				Assert.True(game.RunPaced(() => player.F_getPlayerMp() == 99, 10, 33));
+				Assert.True(game.RunPaced(() => Asked(game, "UPDATE_ENGERGY"), 10, 33), "the regen clock asks the server");
 				Assert.True(game.RunUntil(() => p.Mp >= 99));
-				Assert.True(RealTime(game, () => player.F_getPlayerMp() == 100 && p.Mp == 100, 10));
+				Assert.True(game.RunPaced(() => player.F_getPlayerMp() == 100 && p.Mp == 100, 10, 33));
 				// at the level's limit the countdown stops: a point's time later, neither has risen
-				RealTime(game, () => false, 2.5);
+				game.RunPaced(() => false, 2.5, 33);
 				game.Server.World.Regen(p);
 				Assert.Equal(new[] { 100, 100 }, new[] { player.F_getPlayerMp(), p.Mp });
 			}

@@ -1,7 +1,5 @@
-using Func = System.Func<bool>;
 using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -83,7 +81,7 @@ namespace Game.Tests
 				me.Story.Stars[1] = 3;
 				me.Story.Props[89025] = me.Story.Props[89029] = 1;
 				GuidePlayer.LogOutAndIn(game, "hero2026", "secret88");
-				Assert.True(Within(game, () => GameObject.Find("BeginnerGuide") == null && GameObject.Find("DelayDo") == null && !game.StoryMap.gameObject.activeInHierarchy));
+				Assert.True(game.RunPaced(() => GameObject.Find("BeginnerGuide") == null && GameObject.Find("DelayDo") == null && !game.StoryMap.gameObject.activeInHierarchy, 3));
 				me.Mp = me.MpSeen = 115;	// the world last wrote 115 a minute ago: 120 again by now, as the client's timer has it
 				me.MpSince = System.DateTime.UtcNow.AddSeconds(-60);
 				try
@@ -191,7 +189,7 @@ namespace Game.Tests
 		static Host LoggedIn()
 		{
 			Host game = Host.LoggedIn();
-			Assert.True(Within(game, () => GameObject.Find("BeginnerGuide") == null && GameObject.Find("DelayDo") == null));
+			Assert.True(game.RunPaced(() => GameObject.Find("BeginnerGuide") == null && GameObject.Find("DelayDo") == null, 3));
 			return game;
 		}
 
@@ -202,21 +200,8 @@ namespace Game.Tests
 			Assert.True(game.RunUntil(() => game.StoryMap.chapterItemDict.ContainsKey(1)));
 			Host.Click(game.StoryMap.chapterItemDict[1].gameObject);
 			GuanQiaChoiceMgr list = FairyChapterItem.chapterActivityInstance.GetComponent<GuanQiaChoiceMgr>();
-			Assert.True(Within(game, () => list.totalStarsFont.text.Length > 0));	// levels and chests answered (the chests 0.1 s after)
+			Assert.True(game.RunPaced(() => list.totalStarsFont.text.Length > 0, 3));	// levels and chests answered (the chests 0.1 s after)
 			return list;
-		}
-
-		/// <summary>Frames with real pauses, for what the game times in real seconds (DelayDo).</summary>
-		static bool Within(Host game, Func done, double seconds = 3)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds) return false;
-				game.Frames(1);
-				Thread.Sleep(5);
-			}
-			return true;
 		}
 
 		static GuanQiaChoiceSonMgr Level(GuanQiaChoiceMgr list, int id) { return list.GetSonList()[id].GetComponent<GuanQiaChoiceSonMgr>(); }
