@@ -33,13 +33,12 @@ namespace Game.Tests
 			return view;
 		}
 
+		/// <summary>Taps the first treasure and waits for the reply to its TREASURE_INFO: the shards then show the server's counts
+		/// (before it, a refresh can show the counts that FightingDB already holds).</summary>
 		static void ShowShards(GameHost.Game game, DuoBaoView view)
 		{
-			GameObject first = view.ScrollLayer_Mgr.GetComponent<ScrollLayerMgr>().m_Dictionary[79501];
-			DuobaoShatterBtn[] shards = view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns;
-			shards[3].gameObject.SetActive(true);
-			GameHost.Game.Click(first);
-			Assert.True(game.RunUntil(() => !shards[3].gameObject.activeSelf));
+			GameHost.Game.Click(view.ScrollLayer_Mgr.GetComponent<ScrollLayerMgr>().m_Dictionary[79501]);
+			Assert.True(game.Settle());
 		}
 
 		static string Counts(DuoBaoView view)
