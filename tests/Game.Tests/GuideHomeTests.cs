@@ -201,8 +201,7 @@ namespace Game.Tests
 				{
 					Assert.True(Tap(game, power.fingerPanels[i].transform.Find("Finger").gameObject));
 					Assert.True(game.RunUntil(() => i == 6 || Shown(power.fingerPanels[i + 1])));
-					Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0));	// the list's or the power-up's reply
-					game.Frames(2);
+					Assert.True(game.Settle());	// the list's or the power-up's reply
 				}
 				Assert.True(game.RunUntil(() => captain.Level == 3 && Me(game).Cards.Count == 1));	// both materials fed
 				Assert.True(game.RunPaced(() => Shown(power.talkBox), 4));	// two seconds after power up

@@ -39,13 +39,12 @@ namespace Game.Tests
 			PUR_MainPanel_SelMainCardInfoManager card = game.PowerUpPanel.n_PUR_MainPanel_SelMainCardInfoManager;
 			G.Click(G.Shown(card.n_SelMainCard) ? card.n_SelMainCard : card.n_SelCardInfo);
 			game.Frames(1);
-			Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0 && Cells<PUR_ListPanel_PowerUpCellManager>(game).Length > 0));
-			game.Frames(2);
+			Assert.True(game.RunUntil(() => Cells<PUR_ListPanel_PowerUpCellManager>(game).Length > 0));
+			Assert.True(game.Settle());
 			PUR_ListPanel_PowerUpCellManager cell = Cells<PUR_ListPanel_PowerUpCellManager>(game).First(c => Name(c.Lab_name) == name);
 			G.Click(cell.transform.Find("UseButton").gameObject);
 			game.Frames(2);
-			Assert.True(game.RunUntil(() => UnityEngine.WWW.Pending == 0));	// the choice's replies read, as a player waits for them
-			game.Frames(2);
+			Assert.True(game.Settle());	// the choice's replies read, as a player waits for them
 		}
 
 		/// <summary>The material button; the material cells listed, by name.</summary>
