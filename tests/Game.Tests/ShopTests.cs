@@ -24,12 +24,9 @@ namespace Game.Tests
 			game.DB.m_PropsDB.F_GetGameDataFromServer();
 			G.Click(game.UnderBar.transform.Find("F_Click_ShangCheng").gameObject);
 			Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerCash() == cash));
-			Settle(game);
+			PanelSteps.Settle(game);	// the list, made anew at each reply about the bag, is then the last one
 			return game;
 		}
-
-		/// <summary>Plays on until the game has sent nothing for a while: the list, made anew at each reply about the bag, is then the last one.</summary>
-		static void Settle(G game) { Assert.True(game.Settle()); }
 
 		static T[] Shown<T>(G game) where T : Component { return game.ShopPanel.GetComponentsInChildren<T>(); }
 
@@ -39,7 +36,7 @@ namespace Game.Tests
 			G.Click(game.ShopPanel.n_BGPanel.transform.Find("TopBar/" + tab).gameObject);
 			game.Frames(1);
 			Assert.True(game.RunUntil(() => Shown<T>(game).Length > 0));
-			Settle(game);
+			PanelSteps.Settle(game);
 			return Shown<T>(game);
 		}
 
