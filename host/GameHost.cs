@@ -53,14 +53,12 @@ namespace GameHost
 		/// counts in real seconds (its System.Timers, DelayDo); false if it did not within the seconds given.</summary>
 		public bool RunPaced(Func<bool> done, double seconds, int pauseMs = 5)
 		{
-			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-			while (!done())
+			return RunUntil(() =>
 			{
-				if (watch.Elapsed.TotalSeconds > seconds) return false;
-				Frames(1);
+				if (done()) return true;
 				System.Threading.Thread.Sleep(pauseMs);
-			}
-			return true;
+				return false;
+			}, (float)seconds);
 		}
 
 		/// <summary>Runs frames until no request to the server has been open for a second of game time: the last reply is handled.</summary>
