@@ -111,7 +111,7 @@ namespace GameHost
 			return view;
 		}
 
-		/// <summary>A prefab's root, an asset from the start: nothing built under it wakes (Awake) before it is instantiated.</summary>
+		/// <summary>A child that shows a blank sprite (an empty UIFilledSprite).</summary>
 		static GameObject BlankSprite(GameObject parent, string name)
 		{
 			GameObject go = Child(parent, name);
