@@ -385,13 +385,7 @@ namespace GameServerStandIn
 				Exec(c, "INSERT INTO TaskConfigDB VALUES (" + t.Id + "," + t.UIBgType + "," + t.Title + "," + t.Content + "," + t.Tag + ",0,'',0,0,"
 					+ t.CollectId + "," + t.CollectCount + ",0,0,0,0,0," + t.Gold + "," + t.Exp + "," + t.Cash + ",0,0,0,0,0,0)");
 			foreach (KeyValuePair<int, string> s in FriendsRankingsTasksStrings)
-			{
-				SqliteCommand cmd = c.CreateCommand();
-				cmd.CommandText = "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)";
-				cmd.Parameters.AddWithValue("$id", s.Key);
-				cmd.Parameters.AddWithValue("$cn", s.Value);
-				cmd.ExecuteNonQuery();
-			}
+				Exec(c, "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)", s.Key, s.Value);
 		}
 
 	}

@@ -111,7 +111,7 @@ namespace GameServerStandIn
 		const string ReLifeColumns = "start, one_card, one_prop, one_cash, two_card, two_prop, two_cash, sec_card, sec_prop, sec_cash";
 		const string ShopColumns = "ShopItemBaseID, ShopItemCount, ShopItemNameID, ShopItemDescriptionID, ShopItemPrice, PriceType, BelongType, ShopItemOff, ShopItemSaleType, ShopItemStatus, ShopIndiviImage, Star";
 
-		/// <summary>The config tables of these screens, as the resource pack holds them: rebirth costs, the shop's goods (ShopDB, whose story props Tables_StoryChallengeMap adds) and their texts
+		/// <summary>The config tables of these screens, as the resource pack holds them: rebirth costs and the shop's goods (ShopDB, whose story props Tables_StoryChallengeMap adds)
 		/// (the cards, props and level limits are the card catalogue's, Tables_Cards).</summary>
 		public static void WriteTables(SqliteConnection c)
 		{
@@ -127,15 +127,6 @@ namespace GameServerStandIn
 			foreach (Goods g in Shop)
 				Exec(c, "INSERT INTO ShopDB (" + ShopColumns + ") VALUES (" + g.BaseId + "," + g.Count + "," + g.NameId + "," + g.DescId + "," + g.Price + "," + g.PriceType + "," + g.BelongType + ","
 					+ g.Off.ToString(CultureInfo.InvariantCulture) + "," + g.SaleType + "," + g.Status + ",'" + g.Image + "'," + g.Star + ")");
-
-			foreach (KeyValuePair<int, string> s in Strings)
-			{
-				SqliteCommand cmd = c.CreateCommand();
-				cmd.CommandText = "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)";
-				cmd.Parameters.AddWithValue("$id", s.Key);
-				cmd.Parameters.AddWithValue("$cn", s.Value);
-				cmd.ExecuteNonQuery();
-			}
 		}
 
 		static void Exec(SqliteConnection c, string sql)
@@ -160,7 +151,12 @@ namespace GameServerStandIn
 	public static partial class ResourcePack
 	{
 		/// <summary>reLifeDB and ShopDB rows of the power-up and shop screens, and their texts.</summary>
-		static void Tables_PowerUpShop(SqliteConnection c) { CardShopConfig.WriteTables(c); }
+		static void Tables_PowerUpShop(SqliteConnection c)
+		{
+			CardShopConfig.WriteTables(c);
+			foreach (KeyValuePair<int, string> s in CardShopConfig.Strings)
+				Exec(c, "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)", s.Key, s.Value);
+		}
 	}
 
 	public sealed partial class GameWorld
