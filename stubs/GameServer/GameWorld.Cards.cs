@@ -327,7 +327,7 @@ namespace GameServerStandIn
 		static void Tables_Cards(SqliteConnection c)
 		{
 			foreach (KeyValuePair<int, string> s in CardStrings)
-				Exec(c, "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)", s.Key, s.Value);
+				TextUnlessHeld(c, s.Key, s.Value);
 			if (!Exists(c, "generalDB"))
 			{
 				Exec(c, "CREATE TABLE generalDB (id int, name int, start int, type int, desc int, pic text, maxAtk int, minAtk int, maxDef int, minDef int,"
@@ -391,11 +391,20 @@ namespace GameServerStandIn
 			return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
 		}
 
-		static void Exec(SqliteConnection c, string sql, int id = 0, string text = null)
+		static void Exec(SqliteConnection c, string sql)
 		{
 			SqliteCommand cmd = c.CreateCommand();
 			cmd.CommandText = sql;
-			if (text != null) { cmd.Parameters.AddWithValue("$id", id); cmd.Parameters.AddWithValue("$cn", text); }
+			cmd.ExecuteNonQuery();
+		}
+
+		/// <summary>A text of the language table (strDB), unless the table already holds one under its id.</summary>
+		static void TextUnlessHeld(SqliteConnection c, int id, string text)
+		{
+			SqliteCommand cmd = c.CreateCommand();
+			cmd.CommandText = "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)";
+			cmd.Parameters.AddWithValue("$id", id);
+			cmd.Parameters.AddWithValue("$cn", text);
 			cmd.ExecuteNonQuery();
 		}
 	}

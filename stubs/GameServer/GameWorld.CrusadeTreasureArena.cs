@@ -366,7 +366,7 @@ namespace GameServerStandIn
 			foreach (int[] shards in GameWorld.TreasureShards.Values)
 				for (int i = 0; i < shards.Length; i++) texts[shards[i]] = "碎片" + (i + 1);
 			foreach (KeyValuePair<int, string> t in texts)
-				if (!Strings.ContainsKey(t.Key)) Exec(c, "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)", t.Key, t.Value);
+				if (!Strings.ContainsKey(t.Key)) TextUnlessHeld(c, t.Key, t.Value);
 		}
 	}
 }

@@ -385,7 +385,7 @@ namespace GameServerStandIn
 				Exec(c, "INSERT INTO TaskConfigDB VALUES (" + t.Id + "," + t.UIBgType + "," + t.Title + "," + t.Content + "," + t.Tag + ",0,'',0,0,"
 					+ t.CollectId + "," + t.CollectCount + ",0,0,0,0,0," + t.Gold + "," + t.Exp + "," + t.Cash + ",0,0,0,0,0,0)");
 			foreach (KeyValuePair<int, string> s in FriendsRankingsTasksStrings)
-				Exec(c, "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)", s.Key, s.Value);
+				TextUnlessHeld(c, s.Key, s.Value);
 		}
 
 	}

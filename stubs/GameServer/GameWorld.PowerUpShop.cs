@@ -155,7 +155,7 @@ namespace GameServerStandIn
 		{
 			CardShopConfig.WriteTables(c);
 			foreach (KeyValuePair<int, string> s in CardShopConfig.Strings)
-				Exec(c, "INSERT INTO strDB SELECT $id, $cn, $cn WHERE NOT EXISTS (SELECT 1 FROM strDB WHERE strid = $id)", s.Key, s.Value);
+				TextUnlessHeld(c, s.Key, s.Value);
 		}
 	}
 
