@@ -391,7 +391,7 @@ namespace GameServerStandIn
 			return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
 		}
 
-		static void Exec(SqliteConnection c, string sql)
+		internal static void Exec(SqliteConnection c, string sql)
 		{
 			SqliteCommand cmd = c.CreateCommand();
 			cmd.CommandText = sql;

@@ -115,25 +115,18 @@ namespace GameServerStandIn
 		/// (the cards, props and level limits are the card catalogue's, Tables_Cards).</summary>
 		public static void WriteTables(SqliteConnection c)
 		{
-			Exec(c, "CREATE TABLE IF NOT EXISTS reLifeDB (" + ReLifeColumns + ")");
+			ResourcePack.Exec(c, "CREATE TABLE IF NOT EXISTS reLifeDB (" + ReLifeColumns + ")");
 			for (int i = 0; i < Rebirth.GetLength(0); i++)
 			{
 				StringBuilder row = new StringBuilder("INSERT INTO reLifeDB (" + ReLifeColumns + ") VALUES (");
 				for (int j = 0; j < 10; j++) row.Append(j == 0 ? "" : ",").Append(Rebirth[i, j]);
-				Exec(c, row.Append(")").ToString());
+				ResourcePack.Exec(c, row.Append(")").ToString());
 			}
 
-			Exec(c, "CREATE TABLE IF NOT EXISTS ShopDB (" + ShopColumns + ")");
+			ResourcePack.Exec(c, "CREATE TABLE IF NOT EXISTS ShopDB (" + ShopColumns + ")");
 			foreach (Goods g in Shop)
-				Exec(c, "INSERT INTO ShopDB (" + ShopColumns + ") VALUES (" + g.BaseId + "," + g.Count + "," + g.NameId + "," + g.DescId + "," + g.Price + "," + g.PriceType + "," + g.BelongType + ","
+				ResourcePack.Exec(c, "INSERT INTO ShopDB (" + ShopColumns + ") VALUES (" + g.BaseId + "," + g.Count + "," + g.NameId + "," + g.DescId + "," + g.Price + "," + g.PriceType + "," + g.BelongType + ","
 					+ g.Off.ToString(CultureInfo.InvariantCulture) + "," + g.SaleType + "," + g.Status + ",'" + g.Image + "'," + g.Star + ")");
-		}
-
-		static void Exec(SqliteConnection c, string sql)
-		{
-			SqliteCommand cmd = c.CreateCommand();
-			cmd.CommandText = sql;
-			cmd.ExecuteNonQuery();
 		}
 
 		/// <summary>The reLifeDB costs (card, pill, cash) of a card's next rebirth, or null when there is none.</summary>
