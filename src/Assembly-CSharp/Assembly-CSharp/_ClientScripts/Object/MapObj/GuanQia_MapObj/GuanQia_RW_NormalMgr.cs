@@ -214,6 +214,7 @@ public class GuanQia_RW_NormalMgr : IAlertBase
         if (_nGuanQiaPingJi == "S") { _nEMGuanQiaRatings = EM_GuanQiaRatings.S; }
         else if (_nGuanQiaPingJi == "A") { _nEMGuanQiaRatings = EM_GuanQiaRatings.A; }
         else if (_nGuanQiaPingJi == "B") { _nEMGuanQiaRatings = EM_GuanQiaRatings.B; }
+        else if (_nGuanQiaPingJi == "C") { _nEMGuanQiaRatings = EM_GuanQiaRatings.C; }
         SetRatings(_nEMGuanQiaRatings);
         m_isRating_FinshSer = true;
     }
