@@ -24,17 +24,17 @@ public class GuanQia_Use_CashToBuyDaoGuanMgr : IAlertBase
     void Update()
     {
         lbl_Time_CD.text = UseTimeChangeToStr_ByUseTimeSecond(tmp.DaoGuan);
-
-    }
-
-    ///显示提示
-    public override bool F_ShowAlert(string par)
-    {
         if (Is_RefServerCD)
         {
             Is_RefServerCD = false;
             script_DBManager.m_DaoGuanXT_DB.GetMsgFormServer_GetDaZhaoAndDaoGuan_CD(null);
         }
+    }
+
+    ///显示提示
+    public override bool F_ShowAlert(string par)
+    {
+        Is_RefServerCD = true;
         return true;
     }
 
