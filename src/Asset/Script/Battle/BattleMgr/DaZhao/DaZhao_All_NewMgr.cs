@@ -147,6 +147,17 @@ public class DaZhao_All_NewMgr : MonoBehaviour {
     //
     void Update()
     {
+        System.Action[] tmp_Actions;
+        lock (m_MainThreadActions)
+        {
+            tmp_Actions = m_MainThreadActions.ToArray();
+            m_MainThreadActions.Clear();
+        }
+        for (int i = 0; i < tmp_Actions.Length; i++)
+        {
+            tmp_Actions[i]();
+        }
+
         if (Is_PlayAllAnim)
         {
             f_PlayAllAnim -= Time.deltaTime;
@@ -334,11 +345,14 @@ public class DaZhao_All_NewMgr : MonoBehaviour {
             float tmp = 0.1F;
             m_Guang_ChangeAlphaUseTime.Elapsed += delegate(object sender, System.Timers.ElapsedEventArgs e)
             {
-                tmp_GuanQiu.alpha -= tmp;
-                if (tmp_GuanQiu.alpha <= 0)
+                RunOnMain(delegate
                 {
-                    m_Guang_ChangeAlphaUseTime.Enabled = false;
-                }
+                    tmp_GuanQiu.alpha -= tmp;
+                    if (tmp_GuanQiu.alpha <= 0)
+                    {
+                        m_Guang_ChangeAlphaUseTime.Enabled = false;
+                    }
+                });
             };
         }
         m_Guang_ChangeAlphaUseTime.AutoReset = true;
@@ -463,17 +477,20 @@ public class DaZhao_All_NewMgr : MonoBehaviour {
             float tmp_Alpha = 1f / (tmp_TotleUseTime * 10);
             m_ChangeAlphaUseTime.Elapsed += delegate(object sender, System.Timers.ElapsedEventArgs e)
             {
-                if (f_ChangeAlphaUseTime < 0f)
+                RunOnMain(delegate
                 {
-                    m_ChangeAlphaUseTime.Enabled = false;
+                    if (f_ChangeAlphaUseTime < 0f)
+                    {
+                        m_ChangeAlphaUseTime.Enabled = false;
 
-                    Boby_Color.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-                }
-                else
-                {
-                    Boby_Color.color = new Color(1.0f, 1.0f, 1.0f, tmp_Alpha);
-                    tmp_Alpha = tmp_Alpha - tmp_Alpha;
-                }
+                        Boby_Color.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+                    }
+                    else
+                    {
+                        Boby_Color.color = new Color(1.0f, 1.0f, 1.0f, tmp_Alpha);
+                        tmp_Alpha = tmp_Alpha - tmp_Alpha;
+                    }
+                });
             };
             m_ChangeAlphaUseTime.AutoReset = true;
             m_ChangeAlphaUseTime.Enabled = false;
@@ -503,27 +520,30 @@ public class DaZhao_All_NewMgr : MonoBehaviour {
             }
             m_Guang_zhuang_ChangeAlphaUseTime.Elapsed += delegate(object sender, System.Timers.ElapsedEventArgs e)
             {
-                f_Guang_zhuang_ChangeAlphaUseTime -= 0.01f;
-                if (tmp_Step == 1)
+                RunOnMain(delegate
                 {
-                    GuangZhuang.alpha += tmp;
-                    if (GuangZhuang.alpha >= 1f)
+                    f_Guang_zhuang_ChangeAlphaUseTime -= 0.01f;
+                    if (tmp_Step == 1)
                     {
-                        tmp_Step = 2;
+                        GuangZhuang.alpha += tmp;
+                        if (GuangZhuang.alpha >= 1f)
+                        {
+                            tmp_Step = 2;
+                        }
                     }
-                }
-                else if (tmp_Step == 2)
-                {
-                    GuangZhuang.alpha -= tmp;
-                    if (GuangZhuang.alpha <= 0f)
+                    else if (tmp_Step == 2)
                     {
-                        tmp_Step = 3;
+                        GuangZhuang.alpha -= tmp;
+                        if (GuangZhuang.alpha <= 0f)
+                        {
+                            tmp_Step = 3;
+                        }
                     }
-                }
-                else
-                {
-                    m_Guang_zhuang_ChangeAlphaUseTime.Enabled = false;
-                }
+                    else
+                    {
+                        m_Guang_zhuang_ChangeAlphaUseTime.Enabled = false;
+                    }
+                });
             };
         }
         m_Guang_zhuang_ChangeAlphaUseTime.AutoReset = true;
@@ -543,18 +563,21 @@ public class DaZhao_All_NewMgr : MonoBehaviour {
             float tmp_Color = 1 / (tmp_TotleUseTime * 10);
             m_ChangeColorUseTime.Elapsed += delegate(object sender, System.Timers.ElapsedEventArgs e)
             {
-                f_ChangeColorUseTime += 0.1F;
-                if (f_ChangeColorUseTime > tmp_TotleUseTime)
+                RunOnMain(delegate
                 {
-                    m_ChangeColorUseTime.Enabled = false;
+                    f_ChangeColorUseTime += 0.1F;
+                    if (f_ChangeColorUseTime > tmp_TotleUseTime)
+                    {
+                        m_ChangeColorUseTime.Enabled = false;
 
-                    Boby_Color.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-                }
-                else
-                {
-                    Boby_Color.color = new Color(tmp_Color, tmp_Color, tmp_Color, 1.0f);
-                    tmp_Color = tmp_Color + tmp_Color;
-                }
+                        Boby_Color.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+                    }
+                    else
+                    {
+                        Boby_Color.color = new Color(tmp_Color, tmp_Color, tmp_Color, 1.0f);
+                        tmp_Color = tmp_Color + tmp_Color;
+                    }
+                });
             };
             m_ChangeColorUseTime.AutoReset = true;
             m_ChangeColorUseTime.Enabled = true;
@@ -832,6 +855,19 @@ public class DaZhao_All_NewMgr : MonoBehaviour {
     #region < private > ---------------------------------------------------------
     
     private Ohter_EffectMgr.EM_Monster nEM;
+
+    private readonly System.Collections.Generic.List<System.Action> m_MainThreadActions = new System.Collections.Generic.List<System.Action>();
+
+    //
+    //  交给主线程在 Update 中执行
+    //
+    private void RunOnMain(System.Action _Action)
+    {
+        lock (m_MainThreadActions)
+        {
+            m_MainThreadActions.Add(_Action);
+        }
+    }
 
     #endregion -------------
 
