@@ -159,7 +159,7 @@ public class TrueData_FirstFormation_Mgr : MonoBehaviour {
 			n_AlertMgr.F_ShowAlert(AlertMgr.EM_AlertStyle.Anim_UseBagSucess, 
 				_strInfo, gameObject, "F_NewButtonFunction_LuckyPoke");
 				
-			string _strCardName = n_DBManager.F_GetStrById(int.Parse(tmpCardData.n_CardID));
+			string _strCardName = n_DBManager.F_GetStrById(n_DBManager.m_ConfigDB.m_GeneralConfig.F_GetCardInfoById(int.Parse(tmpCardData.n_CardID)).name);
             string _strPic = n_DBManager.m_ConfigDB.m_GeneralConfig.F_GetCardInfoById(int.Parse(tmpCardData.n_CardID)).pic;
 			for(int n=0; n<Pic2.Length; n++)
 			{
