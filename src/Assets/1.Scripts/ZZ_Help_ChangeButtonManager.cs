@@ -268,8 +268,18 @@ public class ZZ_Help_ChangeButtonManager : MonoBehaviour
 	{
 		bool temp = true;
 		int temp1 = 1;
-		while(temp == true && temp1 <= n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic().Count)
+		int tempMaxSlot = 0;
+		foreach(int tempSlot in n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic().Keys)
 		{
+			if(tempSlot > tempMaxSlot) tempMaxSlot = tempSlot;
+		}
+		while(temp == true && temp1 <= tempMaxSlot)
+		{
+			if(n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic().ContainsKey(temp1) == false)
+			{
+				temp1++;
+				continue;
+			}
 			FormationNetDataType.FormationItemGroupData temp2 = n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic()[temp1];
 			
 			switch(nType)
