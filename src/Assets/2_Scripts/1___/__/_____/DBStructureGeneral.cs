@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using System.Xml;
 using System.Data;
 using Mono.Data.Sqlite;
@@ -238,10 +239,10 @@ public class GeneralConfigDB : ConfigDBBase
                     temp.minAtk = int.Parse(x_node.Attributes["minAtk"].Value);
                     temp.maxDef = int.Parse(x_node.Attributes["maxDef"].Value);
                     temp.minDef = int.Parse(x_node.Attributes["minDef"].Value);
-                    temp.growMaxAtk = float.Parse(x_node.Attributes["growMaxAtk"].Value);
-                    temp.growMinAtk = float.Parse(x_node.Attributes["growMinAtk"].Value);
-                    temp.growMaxDef = float.Parse(x_node.Attributes["growMaxDef"].Value);
-                    temp.growMinDef = float.Parse(x_node.Attributes["growMinDef"].Value);
+                    temp.growMaxAtk = float.Parse(x_node.Attributes["growMaxAtk"].Value, CultureInfo.InvariantCulture);
+                    temp.growMinAtk = float.Parse(x_node.Attributes["growMinAtk"].Value, CultureInfo.InvariantCulture);
+                    temp.growMaxDef = float.Parse(x_node.Attributes["growMaxDef"].Value, CultureInfo.InvariantCulture);
+                    temp.growMinDef = float.Parse(x_node.Attributes["growMinDef"].Value, CultureInfo.InvariantCulture);
                     temp.skill_1 = int.Parse(x_node.Attributes["skill_1"].Value);
                     temp.skill_2 = int.Parse(x_node.Attributes["skill_2"].Value);
                     temp.skill_3 = int.Parse(x_node.Attributes["skill_3"].Value);
@@ -259,10 +260,10 @@ public class GeneralConfigDB : ConfigDBBase
                             + temp.minAtk + ","
                             + temp.maxDef + ","
                             + temp.minDef + ","
-                            + temp.growMaxAtk + ","
-                            + temp.growMinAtk + ","
-                            + temp.growMaxDef + ","
-                            + temp.growMinDef + ","
+                            + temp.growMaxAtk.ToString(CultureInfo.InvariantCulture) + ","
+                            + temp.growMinAtk.ToString(CultureInfo.InvariantCulture) + ","
+                            + temp.growMaxDef.ToString(CultureInfo.InvariantCulture) + ","
+                            + temp.growMinDef.ToString(CultureInfo.InvariantCulture) + ","
                             + temp.skill_1 + ","
                             + temp.skill_2 + ","
                             + temp.skill_3 + ","
