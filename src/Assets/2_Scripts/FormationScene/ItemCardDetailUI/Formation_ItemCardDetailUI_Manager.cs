@@ -286,6 +286,9 @@ public class Formation_ItemCardDetailUI_Manager : MonoBehaviour {
             }
         }
         
+        if( cIsFind || cChangeIndex == nIndex ){
+            return;
+        }
         FormationNetDataType.FormationItemGroupData cFormationItemDataFind = n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic()[cChangeIndex];
         FormationNetDataType.FormationItemGroupData cFormationItemDataTarget = n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic()[nIndex];
         
