@@ -98,6 +98,7 @@ public class BattleManager : MonoBehaviour {
     private int nOppNum = 0;
 
     private bool isStop = false;
+    private Thread nBattleThread = null;
     public BattleManager()
     {
        
@@ -345,7 +346,7 @@ public class BattleManager : MonoBehaviour {
         {
             m_SoundMgr.F_playSoundByName(nBossObj.gameObject, "Sound/Effect/Boss/Boss(Come)", false);
         }
-        if (IsBossBattle())
+        if (IsBossBattle() && (nBattleThread == null || !nBattleThread.IsAlive))
         {
             StartFight();
         }
@@ -604,6 +605,7 @@ public class BattleManager : MonoBehaviour {
 	}
     private void Reset()
     {
+        Monitor.Enter(this);
         isStartBattle = false;
         isStop = false;
         for (int j = 0; j<8; j++)
@@ -725,7 +727,7 @@ public class BattleManager : MonoBehaviour {
     public void StartFight()
     {
          isStartBattle = true;
-        new Thread(BattleUpdata) { IsBackground = false }.Start();
+        (nBattleThread = new Thread(BattleUpdata) { IsBackground = false }).Start();
         //pvp-用户操作记录
         if (IsPvp)
         {
