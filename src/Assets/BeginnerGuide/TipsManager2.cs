@@ -17,6 +17,7 @@ public class TipsManager2 : MonoBehaviour
     private float n_UpdateStopTime = 1000f;
     private bool n_isDisableDialogTip = false;
     public GameObject n_selectCharaterObj;
+    private int n_PendingTicks = 0;
 
     private void Start()
     {
@@ -30,6 +31,11 @@ public class TipsManager2 : MonoBehaviour
 
     private void Update()
     {
+        while (System.Threading.Interlocked.CompareExchange(ref this.n_PendingTicks, 0, 0) > 0)
+        {
+            System.Threading.Interlocked.Decrement(ref this.n_PendingTicks);
+            this.F_ApplyTick();
+        }
         if (this.n_isDisableDialogTip)
         {
             base.gameObject.SetActive(false);
@@ -86,8 +92,9 @@ public class TipsManager2 : MonoBehaviour
     {
         if (this.n_Timer != null)
         {
-            this.n_Timer.Close();
+            this.n_Timer.Stop();
             this.n_Timer.Enabled = false;
+            System.Threading.Interlocked.Exchange(ref this.n_PendingTicks, 0);
             this.n_CountUpdateTime = 0f;
             this.n_AlphaUpdateSpeed = Mathf.Abs(this.n_AlphaUpdateSpeed);
             this.n_UpdateStatus = true;
@@ -132,6 +139,11 @@ public class TipsManager2 : MonoBehaviour
     }
 
     private void F_Update(object source, System.Timers.ElapsedEventArgs e)
+    {
+        System.Threading.Interlocked.Increment(ref this.n_PendingTicks);
+    }
+
+    private void F_ApplyTick()
     {
         if (this.n_UpdateStatus)
         {
