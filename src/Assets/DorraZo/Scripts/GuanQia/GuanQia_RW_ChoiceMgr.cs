@@ -285,6 +285,10 @@ public class GuanQia_RW_ChoiceMgr : IAlertBase
         {
             _rating = EM_GuanQiaRatings.B;
         }
+        else if ("C" == _Pg)
+        {
+            _rating = EM_GuanQiaRatings.C;
+        }
         
 
         SetRatings(_rating);
