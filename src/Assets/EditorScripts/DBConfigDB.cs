@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using Mono.Data.Sqlite;
 
 #region StringConfigDB
@@ -772,17 +773,17 @@ public class WeaponConfigDB : ConfigDBBase
                     nEqu.minAtk = int.Parse(el.Attributes["minAtk"].Value);
                     nEqu.maxDef = int.Parse(el.Attributes["maxDef"].Value);
                     nEqu.minDef = int.Parse(el.Attributes["minDef"].Value);
-                    nEqu.growMaxAtk = float.Parse(el.Attributes["growMaxAtk"].Value);
-                    nEqu.growMinAtk = float.Parse(el.Attributes["growMinAtk"].Value);
-                    nEqu.growMaxDef = float.Parse(el.Attributes["growMaxDef"].Value);
-                    nEqu.growMinDef = float.Parse(el.Attributes["growMinDef"].Value);
+                    nEqu.growMaxAtk = float.Parse(el.Attributes["growMaxAtk"].Value, CultureInfo.InvariantCulture);
+                    nEqu.growMinAtk = float.Parse(el.Attributes["growMinAtk"].Value, CultureInfo.InvariantCulture);
+                    nEqu.growMaxDef = float.Parse(el.Attributes["growMaxDef"].Value, CultureInfo.InvariantCulture);
+                    nEqu.growMinDef = float.Parse(el.Attributes["growMinDef"].Value, CultureInfo.InvariantCulture);
                     nEqu.AddType = (EM_EquAddType)int.Parse(el.Attributes["addType"].Value);
-                    nEqu.AddValue = float.Parse(el.Attributes["addVal"].Value);
-                    nEqu.growValue = float.Parse(el.Attributes["addGrow"].Value);
+                    nEqu.AddValue = float.Parse(el.Attributes["addVal"].Value, CultureInfo.InvariantCulture);
+                    nEqu.growValue = float.Parse(el.Attributes["addGrow"].Value, CultureInfo.InvariantCulture);
 
                     query = "INSERT INTO equDB (id,name,start,type,desc,pic,maxAtk,minAtk,maxDef,minDef,growMaxAtk,growMinAtk,growMaxDef,growMinDef,AddType,AddVal,AddGrow) VALUES (" + nEqu.id + ","
                         + nEqu.name + "," + nEqu.start + "," + nEqu.type + "," + nEqu.desc + ",'" + nEqu.pic.Replace("'", "''") + "'," + nEqu.maxAtk + "," + nEqu.minAtk + "," + nEqu.maxDef + "," + nEqu.minDef + ","
-                        + nEqu.growMaxAtk + "," + nEqu.growMinAtk + "," + nEqu.growMaxDef + "," + nEqu.growMinDef + "," + (int)nEqu.AddType + "," + nEqu.AddValue + "," + nEqu.growValue + ");";
+                        + nEqu.growMaxAtk.ToString(CultureInfo.InvariantCulture) + "," + nEqu.growMinAtk.ToString(CultureInfo.InvariantCulture) + "," + nEqu.growMaxDef.ToString(CultureInfo.InvariantCulture) + "," + nEqu.growMinDef.ToString(CultureInfo.InvariantCulture) + "," + (int)nEqu.AddType + "," + nEqu.AddValue.ToString(CultureInfo.InvariantCulture) + "," + nEqu.growValue.ToString(CultureInfo.InvariantCulture) + ");";
 
                     m_DBMgr.m_SQLBaseHandle.ExecuteQuery(query);
                 }
