@@ -207,7 +207,7 @@ public class Dislog_ByGuanQaiMgr : MonoBehaviour {
 			m_AppDelegate();
 		}	
 		if(evenReceiver && !string.IsNullOrEmpty(callWhenFinished)){
-			evenReceiver.SendMessage("OnShowSkillBtn");					
+			evenReceiver.SendMessage(callWhenFinished);					
 		}
 	}
 	
