@@ -398,6 +398,7 @@ public class CreateIconManager : MonoBehaviour
 		else
 		{
 			Invoke("ReTryNewInitIcon", 0.6f);
+			return;
 		}
 		if(n_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count < CanScrollDataCount)
 		{
@@ -409,6 +410,7 @@ public class CreateIconManager : MonoBehaviour
 		}
 		CreateIcon(n_DBManager.m_FormationDB.F_GetOnFormationCardDataDic(),n_DBManager.m_FormationDB.F_GetOnFormationDataCount());
 		
+		IconCount = n_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count;
 		if(IconCount<IconMaxCount)
 		{
 			CreateNewIcon(n_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count, n_DBManager.m_FormationDB.F_GetOnFormationDataCount());
