@@ -81,6 +81,7 @@ public class AlertHumanReLife : MonoBehaviour {
 	/// 显示头像
 	/// </summary>
 	private void ShowHeadImg() {
+		if(m_human==null) return;
 		m_dbMgr.GetComponent<AtlasManager>().F_ChangeCardAtlas(img_head,
             m_human.pic,
             AtlasManager.ImageType.Icon,
