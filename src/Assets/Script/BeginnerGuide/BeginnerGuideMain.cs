@@ -388,7 +388,7 @@ public class BeginnerGuideMain : MonoBehaviour {
 			Transform storyTalkTf = storyGuideMgr.transform.FindChild("FingerPanel2");
 			if(go == null && PlayerPrefs.HasKey("strengthen") && PlayerPrefs.GetInt("strengthen")==1)
 			{
-				if(storyTalkTf.gameObject)
+				if(storyTalkTf)
 				{
 					Destroy(storyTalkTf.gameObject);
 				}
@@ -520,6 +520,7 @@ public class BeginnerGuideMain : MonoBehaviour {
 			if(m == null){
 
 				StartCoroutine("InitMonsterFingerAnimat",0.2f);
+				yield break;
 
 			}else if(m.transform.localPosition.x > wides[1]
 			         ||m.transform.localPosition.x < wides[0]
@@ -531,6 +532,7 @@ public class BeginnerGuideMain : MonoBehaviour {
 				}
 				
 				StartCoroutine("InitMonsterFingerAnimat",0.2f);
+				yield break;
 			}
 
 		}
