@@ -83,12 +83,16 @@ public class EnemyRefreshManager : MonoBehaviour
 
 	void RegFinger ()
 	{
+		FingerGestures.OnFingerDown += FingerGestures_OnFingerDown;
+		FingerGestures.OnFingerUp += FingerGestures_OnFingerUp;
 		FingerGestures.OnFingerDragBegin += FingerGestures_OnFingerDragBegin;
 		FingerGestures.OnFingerDragMove += FingerGestures_OnFingerDragMove;
 		FingerGestures.OnFingerDragEnd += FingerGestures_OnFingerDragEnd;
 	}
 	void UnRegFinger ()
 	{
+		FingerGestures.OnFingerDown -= FingerGestures_OnFingerDown;
+		FingerGestures.OnFingerUp -= FingerGestures_OnFingerUp;
 		FingerGestures.OnFingerDragBegin -= FingerGestures_OnFingerDragBegin;
 		FingerGestures.OnFingerDragMove -= FingerGestures_OnFingerDragMove;
 		FingerGestures.OnFingerDragEnd -= FingerGestures_OnFingerDragEnd;
@@ -499,7 +503,7 @@ public class EnemyRefreshManager : MonoBehaviour
 						if (script_DBManager.m_PlayerDB.F_getPlayerMp() <= 0)
 						{
                             script_DBManager.m_PlayerDB.F_ChangePlayerMp(-1);
-                            return;
+                            goto Cleanup;
 						}
 
 
@@ -541,7 +545,7 @@ public class EnemyRefreshManager : MonoBehaviour
 								else
 								{
                                     script_DBManager.m_PlayerDB.F_ChangePlayerMp(-1);
-                                    return;
+                                    goto Cleanup;
                                 }
 							}
 
@@ -557,6 +561,7 @@ public class EnemyRefreshManager : MonoBehaviour
 		#region 处理
 
 		//把要删除的怪物的索引进行倒排序
+		Cleanup:
 		Arr_RecordEnemyIndex.Sort();
 		for (int i = 0; i < Arr_RecordEnemyIndex.Count; i++)
 		{
