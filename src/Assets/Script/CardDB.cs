@@ -352,7 +352,7 @@ public class CardDB : DataBase {
         {
             if (n_GetNewCardDelegate == null)
             {
-                n_GetNewCardDelegate = F_GetPowerUpCardRequestData;
+                n_GetNewCardDelegate = F_GetNewCardRequestData;
             }
             string tmpArgument = "REBORN&id=" +
                     mainCardId + "&useCards=" +
@@ -757,13 +757,13 @@ public class CardDB : DataBase {
                         tmpCard.end_maxAtk = tmpCard.lv_maxAtk + (int)tmpCard.end_AddVal;
                         break;
                     case EM_EquAddType.addMaxDef:
-                        tmpCard.end_maxDef = tmpCard.lv_maxAtk + (int)tmpCard.end_AddVal;
+                        tmpCard.end_maxDef = tmpCard.lv_maxDef + (int)tmpCard.end_AddVal;
                         break;
                     case EM_EquAddType.addMinAtk:
-                        tmpCard.end_minAtk = tmpCard.lv_maxAtk + (int)tmpCard.end_AddVal;
+                        tmpCard.end_minAtk = tmpCard.lv_minAtk + (int)tmpCard.end_AddVal;
                         break;
                     case EM_EquAddType.addMinDef:
-                        tmpCard.end_minDef = tmpCard.lv_maxAtk + (int)tmpCard.end_AddVal;
+                        tmpCard.end_minDef = tmpCard.lv_minDef + (int)tmpCard.end_AddVal;
                         break;
                 }
                 tmpCard.End_Atk = tmpCard.end_minAtk.ToString() + "-" + tmpCard.end_maxAtk.ToString();
@@ -785,7 +785,8 @@ public class CardDB : DataBase {
                 tmpCard.end_minDef = int.Parse(nDEF_Min);
                 Debug.Log("First" + tmpCard.end_maxAtk);
             }
-            HasHumanCard tmp = n_CardDetailDataDic[nID];
+            HasHumanCard tmp;
+            if (n_CardDetailDataDic.TryGetValue(nID, out tmp))
             Debug.Log("End" + tmp.end_maxAtk);
         }
     #endregion
@@ -898,13 +899,13 @@ public class CardDB : DataBase {
                     CountCard.end_maxAtk = CountCard.lv_maxAtk + (int)CountCard.end_AddVal;
                     break;
                 case EM_EquAddType.addMaxDef:
-                    CountCard.end_maxDef = CountCard.lv_maxAtk + (int)CountCard.end_AddVal;
+                    CountCard.end_maxDef = CountCard.lv_maxDef + (int)CountCard.end_AddVal;
                     break;
                 case EM_EquAddType.addMinAtk:
-                    CountCard.end_minAtk = CountCard.lv_maxAtk + (int)CountCard.end_AddVal;
+                    CountCard.end_minAtk = CountCard.lv_minAtk + (int)CountCard.end_AddVal;
                     break;
                 case EM_EquAddType.addMinDef:
-                    CountCard.end_minDef = CountCard.lv_maxAtk + (int)CountCard.end_AddVal;
+                    CountCard.end_minDef = CountCard.lv_minDef + (int)CountCard.end_AddVal;
                     break;
             }
             CountCard.End_Atk = CountCard.end_minAtk.ToString() + "-" + CountCard.end_maxAtk.ToString();
@@ -1700,10 +1701,12 @@ public class CardDB : DataBase {
                     tmpEquStr = tmpEquStr + " where hasId=" + hasId;
                     if (n_SQLDataDic.ContainsKey("1"))
                     {
+                        tmpStr = n_SQLDataDic["1"] + ";" + tmpStr;
                         n_SQLDataDic.Remove("1");
                     }
                     if (n_SQLDataDic.ContainsKey("2"))
                     {
+                        tmpEquStr = n_SQLDataDic["2"] + ";" + tmpEquStr;
                         n_SQLDataDic.Remove("2");
                     }
                     n_SQLDataDic.Add("1", tmpStr);
