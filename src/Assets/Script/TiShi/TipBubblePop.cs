@@ -22,6 +22,8 @@ public class TipBubblePop : ITipBase
 	
 	public override void F_ShowTip(string par = "",GameObject CallObj = null,string Fun = "")
 	{
+		m_CallObj = CallObj;
+		m_CallFun = Fun;
 		string[] pars = par.Split(new char[]{','});
 		if(pars.Length == 2)
 		{
