@@ -77,6 +77,10 @@ public class TipTiShi : ITipBase
 			{
 				m_CallObj.SendMessage(m_CallFun,-1);
 			}
+			else if(m_CallBackDeleGate != null)
+			{
+				m_CallBackDeleGate(-1);
+			}
 			Destroy(gameObject);
 		}
 	}
