@@ -16,6 +16,7 @@ public class TipWaring : ITipBase {
 	private System.Timers.Timer n_EndTimer;
 
 	private float n_allWidgetAlpha = 0f;
+	private readonly object n_AlphaLock = new object();
 
 	private float n_AlphaChangeSpeed = 0.02f;
 	private float n_ShowTime = 800f;
@@ -35,6 +36,11 @@ public class TipWaring : ITipBase {
 	}
 
 	void Update(){
+		float curAlpha;
+		lock(n_AlphaLock){
+			curAlpha = n_allWidgetAlpha;
+		}
+		ChangeWidgetAlpha(curAlpha);
 		if(NeedDestroySelf){
 			GameObject.Destroy(this.gameObject);
 		}
@@ -59,6 +65,7 @@ public class TipWaring : ITipBase {
 	}
 
 	void F_UpdateAlpha(object source,ElapsedEventArgs e){
+		lock(n_AlphaLock){
 		n_allWidgetAlpha += n_AlphaChangeSpeed;
 		if(n_allWidgetAlpha > 1){ 
 			n_allWidgetAlpha = 1;
@@ -70,7 +77,7 @@ public class TipWaring : ITipBase {
 			}
 			n_ChangeTimer.Enabled	= true;
 		}
-		ChangeWidgetAlpha(n_allWidgetAlpha);
+		}
 	}
 
 	void ShowTimeEnd(object source,ElapsedEventArgs e){
@@ -84,12 +91,13 @@ public class TipWaring : ITipBase {
 	}	
 
 	void DisShowObj(object source,ElapsedEventArgs e){
+		lock(n_AlphaLock){
 		n_allWidgetAlpha -= n_AlphaChangeSpeed;
 		if(n_allWidgetAlpha < 0){ 
 			n_allWidgetAlpha = 0;
 			n_EndTimer.Enabled = false;
 			NeedDestroySelf = true;
 		}
-		ChangeWidgetAlpha(n_allWidgetAlpha);
+		}
 	}
 }
