@@ -213,7 +213,7 @@ public class BattleDB : DataBase
 
             var monsterIdList = currentObstacle.m_monstIdList;
 
-            Debug.LogWarning("BattleDB say : Enemy Count = " + monsterIdList.Count);
+            Debug.LogWarning("BattleDB say : Enemy Count = " + (monsterIdList != null ? monsterIdList.Count : 0));
 
             var bossId = currentObstacle.m_bossId;
 
