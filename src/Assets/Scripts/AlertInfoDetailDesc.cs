@@ -852,7 +852,7 @@ public class AlertInfoDetailDesc : MonoBehaviour {
 
             if (n_CreateListCellManager.F_GetCreateListType() == CreateListCellManager.CreateListType.MonsterListType)//给前阵的更换的UI处理
             {
-                CardDB.HasHumanCard tmpHumCard = m_dbMgr.m_CardDB.F_GetHumCardByIndex(n_MainUIButtonManager.F_GetOnPressButtonIndex(), n_CreateListCellManager.F_GetSearchSQLText());
+                CardDB.HasHumanCard tmpHumCard = m_dbMgr.m_CardDB.F_GetHumCardByIndex(m_ClickBtnIndex, n_CreateListCellManager.F_GetSearchSQLText());
                 if (!tmpHumCard.isUse)
                 {
                     FormationNetDataType.FormationCardData tmpCard =
@@ -896,7 +896,7 @@ public class AlertInfoDetailDesc : MonoBehaviour {
                                     cardLevel = tmpEquCardItem.level;
                                     cardExp = tmpEquCardItem.Exp;
                                 }
-                                CardDB.HasEquCard tmpHumCard = m_dbMgr.m_CardDB.F_GetEquCardByIndex(n_MainUIButtonManager.F_GetOnPressButtonIndex(), EM_ZBStyle.WuQi, n_CreateListCellManager.F_GetSearchSQLText());
+                                CardDB.HasEquCard tmpHumCard = m_dbMgr.m_CardDB.F_GetEquCardByIndex(m_ClickBtnIndex, EM_ZBStyle.WuQi, n_CreateListCellManager.F_GetSearchSQLText());
                                 if (tmpEquCardItem != null)
                                 {
                                     m_dbMgr.m_CardDB.F_UpdateCardInPlayer(tmpEquGID, id, cardLevel, cardExp, 0, -1, false);
@@ -915,7 +915,7 @@ public class AlertInfoDetailDesc : MonoBehaviour {
                                     cardLevel = tmpEquCardItem.level;
                                     cardExp = tmpEquCardItem.Exp;
                                 }
-                                CardDB.HasEquCard tmpHumCard = m_dbMgr.m_CardDB.F_GetEquCardByIndex(n_MainUIButtonManager.F_GetOnPressButtonIndex(), EM_ZBStyle.FangJu, n_CreateListCellManager.F_GetSearchSQLText());
+                                CardDB.HasEquCard tmpHumCard = m_dbMgr.m_CardDB.F_GetEquCardByIndex(m_ClickBtnIndex, EM_ZBStyle.FangJu, n_CreateListCellManager.F_GetSearchSQLText());
                                 if (tmpEquCardItem != null)
                                 {
                                     m_dbMgr.m_CardDB.F_UpdateCardInPlayer(tmpEquGID, id, cardLevel, cardExp, 0, -1, false);
@@ -933,7 +933,7 @@ public class AlertInfoDetailDesc : MonoBehaviour {
                                     cardLevel = tmpEquCardItem.level;
                                     cardExp = tmpEquCardItem.Exp;
                                 }
-                                CardDB.HasEquCard tmpHumCard = m_dbMgr.m_CardDB.F_GetEquCardByIndex(n_MainUIButtonManager.F_GetOnPressButtonIndex(), EM_ZBStyle.ZuoQi, n_CreateListCellManager.F_GetSearchSQLText());
+                                CardDB.HasEquCard tmpHumCard = m_dbMgr.m_CardDB.F_GetEquCardByIndex(m_ClickBtnIndex, EM_ZBStyle.ZuoQi, n_CreateListCellManager.F_GetSearchSQLText());
                                 if (tmpEquCardItem != null)
                                 {
                                     m_dbMgr.m_CardDB.F_UpdateCardInPlayer(tmpEquGID, id, cardLevel, cardExp, 0, -1, false);
@@ -951,7 +951,7 @@ public class AlertInfoDetailDesc : MonoBehaviour {
                                     cardLevel = tmpEquCardItem.level;
                                     cardExp = tmpEquCardItem.Exp;
                                 }
-                                CardDB.HasEquCard tmpHumCard = m_dbMgr.m_CardDB.F_GetEquCardByIndex(n_MainUIButtonManager.F_GetOnPressButtonIndex(), EM_ZBStyle.FaBao, n_CreateListCellManager.F_GetSearchSQLText());
+                                CardDB.HasEquCard tmpHumCard = m_dbMgr.m_CardDB.F_GetEquCardByIndex(m_ClickBtnIndex, EM_ZBStyle.FaBao, n_CreateListCellManager.F_GetSearchSQLText());
                                 if (tmpEquCardItem != null)
                                 {
                                     m_dbMgr.m_CardDB.F_UpdateCardInPlayer(tmpEquGID, id, cardLevel, cardExp, 0, -1, false);
