@@ -116,7 +116,7 @@ namespace Game.Tests
 				Assert.True(Tap(game, Find(Alert("Anim_Fighting"), "Buttons/JumpAnim")));
 				Assert.Equal(Step.Eighteen, fight.F_GetBeginnerGuideStep());
 				Assert.True(boss.n_FingerAnimationManager.n_FingerAnimation[5].activeSelf);
-				Assert.Equal("引导438", power.n_Tips3Manager.n_LabelPanelManager.n_Lable.text);
+				Assert.Equal("引导438", line.text);
 				Assert.True(Tap(game, Find(Alert("FightSuccessTips"), "Reward")));
 				Assert.Equal(Step.Nineteen, fight.F_GetBeginnerGuideStep());
 				Assert.True(game.RunUntil(() => Alert("Anim_UseBagSucess") != null));

@@ -299,10 +299,10 @@ public class FirstPowerUpFightUIManager : BeginnerGuideDataType {
 				n_FirstPowerUpFight_BossFightUIPanelManager.F_SetTipsCover(BeginnerGuide_TipsCoverManager.TipsCoverAnimation.TipsCoverAnimation4);     
 				n_FirstPowerUpFight_BossFightUIPanelManager.F_SetFingerAnimation(BeginnerGuide_FingerAniamtionManager.FingerAnimation.Animation6);     
 				n_FirstPowerUpFight_BossFightUIPanelManager.F_SetTips3ShowStatus(true);
-				n_PowerUpPanelManager.F_SetTipsIconShowStatus(BeginnerGuideTips3_IconPanelManager.IconShowStatus.Left);
-				n_PowerUpPanelManager.F_SetTipsPositionY(445);
-				n_PowerUpPanelManager.F_SetTipsText(438);
-				n_PowerUpPanelManager.F_SetTipsCoverPanelStatus(false);
+				n_FirstPowerUpFight_BossFightUIPanelManager.F_SetTipsIconShowStatus(BeginnerGuideTips3_IconPanelManager.IconShowStatus.Left);
+				n_FirstPowerUpFight_BossFightUIPanelManager.F_SetTipsPositionY(445);
+				n_FirstPowerUpFight_BossFightUIPanelManager.F_SetTipsText(438);
+				n_FirstPowerUpFight_BossFightUIPanelManager.F_SetTipsCoverPanelStatus(false);
 				break;
 			}
 		    case BeginnerGuideStep.Nineteen:   //开始第十九步 获得幸运扑克的一次机会
