@@ -358,8 +358,8 @@ public class CardInfo_DetailDescManager : MonoBehaviour
                     _alertParameter = nPar[0] + "," + nPar[1] + "," + nPar[4] + "," +
                                         nPar[3] + "," + nPar[6] + "," + nPar[5] + "," + nPar[2] + "," + nPar[7] + "," + nPar[8]
                                         + ","+ nPar[9];
+                    this.m_RebirthSkill = nPar[9];
                 }
-                this.m_RebirthSkill = nPar[9];
             }
             else if (long.Parse(nPar[2]) == 3)
             {
@@ -577,6 +577,15 @@ public class CardInfo_DetailDescManager : MonoBehaviour
                 this.m_endMinAtk = this.m_CardInfo.end_minAtk;
                 this.m_endMaxDef = this.m_CardInfo.end_maxDef;
                 this.m_endMinDef = this.m_CardInfo.end_minDef;
+            }
+            else
+            {
+                this.m_lv = -1;
+                this.m_exp = -1;
+                this.m_endMaxAtk = -1;
+                this.m_endMinAtk = -1;
+                this.m_endMaxDef = -1;
+                this.m_endMinDef = -1;
             }
         }
         else if(dbMgrObj.GetComponent<DBManager>().m_ConfigDB.m_WeaponConfig.F_IsEquCardId(_Cardid))
