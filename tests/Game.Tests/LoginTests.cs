@@ -90,9 +90,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>The resource check with a newer app on the server: its update prompt (Login/UpdatePanel_prefab).</summary>
-		static UpdatePanelSP AppUpdatePrompt(GameHost.Game game)
+		static UpdatePanelSP AppUpdatePrompt(GameHost.Game game, string version)
 		{
-			game.Server.World.AppVersion = "1.1";
+			game.Server.World.AppVersion = version;
 			UpdatePanelSP prompt = null;
 			Assert.True(game.RunUntil(() => (prompt = (UpdatePanelSP)Object.FindObjectOfType(typeof(UpdatePanelSP))) != null));
 			game.Frames(2);
@@ -105,12 +105,12 @@ namespace Game.Tests
 		{
 			using (GameHost.Game game = new GameHost.Game())
 			{
-				GameHost.Game.Click(AppUpdatePrompt(game).n_button_OK);
+				GameHost.Game.Click(AppUpdatePrompt(game, "1.1").n_button_OK);
 				Assert.Equal(new[] { "itms-apps://itunes.apple.com/cn/app/sou-shen-lu-q-ban-shui-mo/idAPP_STORE_ID?mt=8" }, Application.OpenedUrls);
 			}
 			using (GameHost.Game game = new GameHost.Game())
 			{
-				GameHost.Game.Click(AppUpdatePrompt(game).n_button_Canel);
+				GameHost.Game.Click(AppUpdatePrompt(game, "1.0.1").n_button_Canel);	// a version of three parts is newer too
 				Assert.True(game.ReachLoginScreens());
 				Assert.Empty(Application.OpenedUrls);
 			}

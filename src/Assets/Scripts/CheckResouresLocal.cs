@@ -143,7 +143,7 @@ public class CheckResouresLocal : MonoBehaviour {
 			n_UpdateImageStatus = true;
 		}
 		Debug.Log("n_VersionData.n_AppVersion___:" + n_VersionData.n_AppVersion + "_nData.n_AppVersion_:" + nData.n_AppVersion);
-		if(float.Parse(n_VersionData.n_AppVersion) < float.Parse(nData.n_AppVersion)){
+		if(CompareAppVersion(n_VersionData.n_AppVersion, nData.n_AppVersion) < 0){
 			n_UpdateAppStatus = true;
 			n_UpdateAppStatusType = 1;
 			if(nData.n_NeedUpdateApp ==1){
@@ -277,5 +277,19 @@ public class CheckResouresLocal : MonoBehaviour {
 			return nValue;
 		}
 		return nValue.Replace("'", "''");
+	}
+
+	private int CompareAppVersion(string nLocal, string nNet){
+		string[] nLocalParts = nLocal.Split('.');
+		string[] nNetParts = nNet.Split('.');
+		int nCount = Math.Max(nLocalParts.Length, nNetParts.Length);
+		for(int i = 0; i < nCount; i++){
+			int nLocalValue = i < nLocalParts.Length ? int.Parse(nLocalParts[i].Trim()) : 0;
+			int nNetValue = i < nNetParts.Length ? int.Parse(nNetParts[i].Trim()) : 0;
+			if(nLocalValue != nNetValue){
+				return nLocalValue < nNetValue ? -1 : 1;
+			}
+		}
+		return 0;
 	}
 }
