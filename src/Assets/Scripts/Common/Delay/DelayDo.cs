@@ -52,7 +52,7 @@ public class DelayDo : MonoBehaviour
                         {
                             d.onDelay();
                             delays.RemoveAt(i);
-														if(endToDestroy)
+														if(endToDestroy && delays.Count == 0)
 														{
 															this.enabled = false;
 															DestroyImmediate(gameObject);
