@@ -239,7 +239,7 @@ public class SQLDB
     public SqliteDataReader InsertX(string tableName, string name, int time, string Level)
     {
         string query;
-        string query1 = "SELECT * FROM " + tableName + "where time=" + time;
+        string query1 = "SELECT * FROM " + tableName + " where time=" + time;
         if (ExecuteQuery(query1) == null)
         {
 
