@@ -705,9 +705,10 @@ public class StoryObstacleConfigDB : ConfigDBBase
     /// <param name="_Progress"></param>
     public void SetStoryObstacleCompleteProgressByChildID(int _id, int _Progress)
     {
-        storyObstacleConfigBasic tmpBasic = Dic_StoryObstacleConfigBasic[Dic_ChildObstacleConfigBasic[_id].m_bigID];
+        int tmpBigID = Dic_ChildObstacleConfigBasic[_id].m_bigID;
+        storyObstacleConfigBasic tmpBasic = Dic_StoryObstacleConfigBasic[tmpBigID];
         tmpBasic.m_completeProgress = _Progress;
-        Dic_StoryObstacleConfigBasic[currentChapter] = tmpBasic;
+        Dic_StoryObstacleConfigBasic[tmpBigID] = tmpBasic;
     }
 
     /// <summary>
