@@ -141,8 +141,8 @@ public class SkillConfigDB : ConfigDBBase
 		        if (!m_SkillManage.ContainsKey(int.Parse(n_DataArr[0].ToString())))
 		        {
 			        string[] n_SkillData = {n_DataArr[0].ToString(),n_DataArr[1].ToString(),
-			                                n_DataArr[2].ToString(),n_DataArr[4].ToString(),
-			                                n_DataArr[3].ToString(),n_DataArr[5].ToString(),
+			                                n_DataArr[2].ToString(),n_DataArr[3].ToString(),
+			                                n_DataArr[4].ToString(),n_DataArr[5].ToString(),
 			                                n_DataArr[6].ToString(),n_DataArr[7].ToString(),
 			                                n_DataArr[8].ToString(),n_DataArr[9].ToString(),
 			                                n_DataArr[10].ToString(),n_DataArr[11].ToString()};
