@@ -18,7 +18,7 @@ public class Friend_MainUI_Formation_ThirdPanelManager : Friend_MainUI_TipsPanel
     {
         string[] _str = _info02str.Split(',');
         n_CardDetail_EquDetailPanel.F_SetEquImageData(_str[0], _str[1], _str[2], _str[3]);
-        string[] temp_str = _info02str.Split(',');
+        string[] temp_str = _info01str.Split(',');
         GetComponent<CardDetail_InfoPanelManager>().F_CardDetailInfo(temp_str[0], temp_str[1], temp_str[2], temp_str[3], temp_str[4]);
     }
 }
