@@ -250,7 +250,7 @@ public class GoldTreePre : MonoBehaviour {
 	 */
 	public void F_ReSetFun(){
 		script_DBManager.m_StoryObstacleDB.F_IsNeedAddMonster(true);
-		TreePic.transform.localPosition = new Vector3(0,420,0);
+		TreePic_obj.transform.localPosition = new Vector3(0,420,0);
 		setTip (false);
 		nDropStepAnim=0;
 		dropAnimCompletes   =  false;
