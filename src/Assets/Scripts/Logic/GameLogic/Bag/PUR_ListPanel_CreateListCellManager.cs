@@ -701,6 +701,8 @@ public class PUR_ListPanel_CreateListCellManager : MonoBehaviour {
 	//检查排序数据
 	private void F_CheckSortDataStatus () {
 		if (n_GetSortNetDataStatus && n_GetCheckSortNetDataStatus) {
+			n_GetSortNetDataStatus = false;
+			n_GetCheckSortNetDataStatus = false;
 			n_GetSortDataStatus = true;
 		}
 	}
@@ -878,7 +880,7 @@ public class PUR_ListPanel_CreateListCellManager : MonoBehaviour {
 
 		if (n_DBManager.m_BagDB.F_GetPowerMaterialCardGIDDic().Count < n_DataCopyArr.Count && n_DBManager.m_BagDB.F_GetPowerMaterialCardGIDDic().Count < 50) {
 			//检测是否超过2星 超过2星做提示
-			if (F_CheckStarStatus(n_CurrentCellIndex,n_DataCopyArr,n_DataCopyType)) {
+			if (F_CheckStarStatus(0,n_DataCopyArr,n_DataCopyType)) {
 				n_AlertManager.F_ShowAlert(n_StarCheckTipsPrefab,string.Empty,this.gameObject,"F_StarCheckTipsFunction",string.Empty);
 			}
 			else {
