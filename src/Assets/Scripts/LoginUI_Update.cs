@@ -21,6 +21,7 @@ public class LoginUI_Update : EventHandler
     private bool m_isDownDBFile = false;
     private bool m_isDownImgFile = false;
     private bool m_isNeedDownFile = false;
+    private bool m_isResNeedUpdate = false;
     private bool m_isNeedSelfRes = false;
     private int m_loadConfigIndex = -1;
     private System.Timers.Timer m_Timer;
@@ -92,6 +93,7 @@ public class LoginUI_Update : EventHandler
                 Debug.Log("m_DBMgr.m_ConfigDB.CheckResVer()--------------------------1");
                 m_DBMgr.m_ConfigDB.CheckResVer();
                 m_isNeedDownFile = m_DBMgr.m_ConfigDB.F_NeedUpdateRes();
+                m_isResNeedUpdate = m_isNeedDownFile;
             }
             m_Timer = new System.Timers.Timer(100);
             m_Timer.Elapsed += new System.Timers.ElapsedEventHandler(CheckTime);
@@ -114,9 +116,10 @@ public class LoginUI_Update : EventHandler
             m_isNeedSelfRes = false;
             useSelfZip();
             m_DBMgr.m_ConfigDB.CheckResVer();
-            m_isNeedDownFile = m_DBMgr.m_ConfigDB.F_NeedUpdateRes();
+            m_isResNeedUpdate = m_DBMgr.m_ConfigDB.F_NeedUpdateRes();
+            m_isNeedDownFile = m_isResNeedUpdate;
         }
-        if (!m_isNeedDownFile)
+        if (!m_isResNeedUpdate)
         {
             m_DBMgr.m_ConfigDB.F_StartDownRes();
         }
