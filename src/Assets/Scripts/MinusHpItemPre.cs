@@ -164,6 +164,15 @@ public class MinusHpItemPre : XianFuItemBasicPre
 	void Start () {
 		FindDB ();
 	}
+
+	void OnDestroy () {
+		if(m_LifeLengthTimer!=null)
+		{
+			m_LifeLengthTimer.Enabled = false;
+			m_LifeLengthTimer.Dispose();
+			m_LifeLengthTimer = null;
+		}
+	}
 	
 	// Update is called once per frame
 	void Update () {
