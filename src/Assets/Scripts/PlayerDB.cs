@@ -164,6 +164,10 @@ public class PlayerDB : DataBase {
                 m_PlayerInfo.m_UserPhoneNum = node.Attributes["Mobile"].Value;
             }
             PlayerDB.PlayerInfoType info = new PlayerDB.PlayerInfoType();
+            info.m_KillEnemyCount = m_PlayerInfo.m_KillEnemyCount;
+            info.m_KillBossCount = m_PlayerInfo.m_KillBossCount;
+            info.m_KillEnemyCount_Daily = m_PlayerInfo.m_KillEnemyCount_Daily;
+            info.m_KillBossCount_Daily = m_PlayerInfo.m_KillBossCount_Daily;
             m_DBMgr.m_XianFuPropsDB.F_Set_RemainingNumber(dropPropCount);
             info.m_nPlayerLv = level;
             Debug.LogWarning("玩家服务器设置到本地的等级=" + info.m_nPlayerLv);
@@ -414,6 +418,10 @@ public class PlayerDB : DataBase {
                 m_DBMgr.m_XianFuDB.F_set_KillEnemyCount_CreatBoss_Constant(int.Parse(node.Attributes["ogreConfigCount"].Value));
             }
             PlayerDB.PlayerInfoType info = new PlayerDB.PlayerInfoType();
+            info.m_KillEnemyCount = m_PlayerInfo.m_KillEnemyCount;
+            info.m_KillBossCount = m_PlayerInfo.m_KillBossCount;
+            info.m_KillEnemyCount_Daily = m_PlayerInfo.m_KillEnemyCount_Daily;
+            info.m_KillBossCount_Daily = m_PlayerInfo.m_KillBossCount_Daily;
             info.m_nPlayerLv = level;
             info.m_nGold = gold;
             info.m_nCash = cash;
@@ -520,6 +528,7 @@ public class PlayerDB : DataBase {
 
     private void BossIfAppear_Delegate(string xml, CustomDelegate.AppDelegate nAppDelegate = null) {
         if (xml.Equals("<Data></Data>")) {
+            BossIfAppearReal = true;
             CheckAllDataReal();
         } else {
             RecvNet_BossIfAppear(xml);
