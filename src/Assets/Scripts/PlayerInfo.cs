@@ -61,6 +61,7 @@ public class HelpPlayerInfo : MonoBehaviour {
 		if( nRestSprite.enabled ){
 			DBManager.getInstance().n_InitTipsManager.F_InitTipsPanel();
 			DBManager.getInstance().n_InitTipsManager.F_InitTips(DBManager.getInstance().n_TipsPrefab,lockTip,-70,false,null);
+			return;
 		}
 		
 		nSetFriendHlepDelegate = new CustomDelegate.ReqAsyncDelegate(SetFriendHlepCallFun);
@@ -209,7 +210,8 @@ public class HelpPlayerInfo : MonoBehaviour {
 	 	GuanQiaCEO.F_ChangeLayer( GuanQiaCEOMgr.GuanQiaCEOMgr_Type.XianFuPanel, false );
 		
 		// 推进新手引导
-		ServerNewerStatusHandle.getInstance().F_SendRequestForNewerStorage( 5 );
+		if( ServerNewerStatusHandle.getInstance() != null )
+			ServerNewerStatusHandle.getInstance().F_SendRequestForNewerStorage( 5 );
 
      	DBManager.getInstance().OnLevelWasLoaded(1);	//	跳转到战斗场景
 		
