@@ -1402,7 +1402,10 @@ public class RefreshEnemy_ByGuanQia : MonoBehaviour {
         {
             script_DBManager.m_StoryObstacleDB.isUseBigSkill = false;
             script_DBManager.m_StoryObstacleDB.F_IsNeedAddMonster(false);
-            m_AppBossTimer.Enabled = false;
+            if (m_AppBossTimer != null)
+            {
+                m_AppBossTimer.Enabled = false;
+            }
         }
         m_OpenId = _id;
         m_isBig = _isBig;
