@@ -207,6 +207,12 @@ public class ArenaConfigDB : ConfigDBBase
                 
             }
         }
-        return Dic_ArenaConfig[_groupId].ArenaReward_Dic[tempEndRank];
+        ArenaConfigBasic tempConfig;
+        ArenaRewardData tempReward;
+        if (Dic_ArenaConfig.TryGetValue(_groupId, out tempConfig) && tempConfig.ArenaReward_Dic.TryGetValue(tempEndRank, out tempReward))
+        {
+            return tempReward;
+        }
+        return new ArenaRewardData();
     }
 }
