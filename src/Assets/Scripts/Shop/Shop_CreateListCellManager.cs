@@ -197,6 +197,12 @@ public class Shop_CreateListCellManager : MonoBehaviour {
     {
         n_ListCellCurrentCount += n_ListCellAddCount;
         n_ListCellMaxCount += n_ListCellAddCount;
+        if (n_CellArr != null)
+        {
+            foreach (GameObject _Cell in n_CellArr)
+                Destroy(_Cell);
+            n_CellArr.Clear();
+        }
       CreateListCell ();
     }
 
@@ -432,13 +438,21 @@ public class Shop_CreateListCellManager : MonoBehaviour {
 	}
 
     public void F_ReflashCell(int Index) {
-        if (n_CellArr != null && n_CellArr.Count > 0
-            && Index < n_CellArr.Count)
+        if (n_CellArr != null && n_CellArr.Count > 0)
         {
-            GameObject _Instance = (GameObject)n_CellArr[Index];
-
             DBManager m_DBManager = GameObject.FindGameObjectWithTag("DBManager").GetComponent<DBManager>();
             ConfigDB m_ConfigDB = m_DBManager.m_ConfigDB;
+            int _CellIndex = Index;
+            for (int j = 0; j < Index; ++j)
+            {
+                ShopConfigDB.ShopData _SkipData = m_ConfigDB.m_ShopConfig.F_GetDatabyIndex(j, ShopConfigDB.SaleType.Item);
+                if (_SkipData.m_ShopItemBaseID>=89024&&_SkipData.m_ShopItemBaseID<=89031)  //temporate
+                    _CellIndex--;
+            }
+            if (_CellIndex >= n_CellArr.Count)
+                return;
+            GameObject _Instance = (GameObject)n_CellArr[_CellIndex];
+
             ShopConfigDB.ShopData _NewData = m_ConfigDB.m_ShopConfig.F_GetDatabyIndex(Index, ShopConfigDB.SaleType.Item);
             _Instance.GetComponent<Shop_ListCell_ItemManager>().F_InitItem(_NewData);
         }
@@ -452,8 +466,11 @@ public class Shop_CreateListCellManager : MonoBehaviour {
             {
                 if (n_CellArr.Count > 0 && n_ReUseBGIndex < n_CellArr.Count)
                 {
-                    GameObject _InstanceDestroy = (GameObject)n_CellArr[n_ReUseBGIndex];
-                    _InstanceDestroy.GetComponent<Shop_ListCell_IndividualManager>().n_ImageManager.F_InitItem(false);
+                    if (n_ReUseBGIndex >= 0)
+                    {
+                        GameObject _InstanceDestroy = (GameObject)n_CellArr[n_ReUseBGIndex];
+                        _InstanceDestroy.GetComponent<Shop_ListCell_IndividualManager>().n_ImageManager.F_InitItem(false);
+                    }
 
                     DBManager m_DBManager = GameObject.FindGameObjectWithTag("DBManager").GetComponent<DBManager>();
                     ShopDB m_ShopDB = m_DBManager.m_ShopDB;
@@ -465,10 +482,13 @@ public class Shop_CreateListCellManager : MonoBehaviour {
                         m_ShopDB.F_GetIndiviDualData().Remove(nChangeIconDataNameID);
                         m_ShopDB.F_GetIndiviDualData().Add(nChangeIconDataNameID, _AddIndiviData);
 
-                        ShopDB.IndiviData _RemoveIndiviData = m_ShopDB.F_GetIndiviDualData()[n_ReUseBGNameID];
-                        _RemoveIndiviData.n_UseStatus = false;
-                        m_ShopDB.F_GetIndiviDualData().Remove(n_ReUseBGNameID);
-                        m_ShopDB.F_GetIndiviDualData().Add(n_ReUseBGNameID, _RemoveIndiviData);
+                        if (m_ShopDB.F_GetIndiviDualData().ContainsKey(n_ReUseBGNameID))
+                        {
+                            ShopDB.IndiviData _RemoveIndiviData = m_ShopDB.F_GetIndiviDualData()[n_ReUseBGNameID];
+                            _RemoveIndiviData.n_UseStatus = false;
+                            m_ShopDB.F_GetIndiviDualData().Remove(n_ReUseBGNameID);
+                            m_ShopDB.F_GetIndiviDualData().Add(n_ReUseBGNameID, _RemoveIndiviData);
+                        }
                         n_ReUseBGNameID = nChangeIconDataNameID;
                     }
 
@@ -480,8 +500,11 @@ public class Shop_CreateListCellManager : MonoBehaviour {
             {
                 if (n_CellArr.Count > 0 && n_ReUseEffectIndex < n_CellArr.Count)
                 {
-                    GameObject _InstanceDestroy = (GameObject)n_CellArr[n_ReUseEffectIndex];
-                    _InstanceDestroy.GetComponent<Shop_ListCell_IndividualManager>().n_ImageManager.F_InitItem(false);
+                    if (n_ReUseEffectIndex >= 0)
+                    {
+                        GameObject _InstanceDestroy = (GameObject)n_CellArr[n_ReUseEffectIndex];
+                        _InstanceDestroy.GetComponent<Shop_ListCell_IndividualManager>().n_ImageManager.F_InitItem(false);
+                    }
 
                     DBManager m_DBManager = GameObject.FindGameObjectWithTag("DBManager").GetComponent<DBManager>();
                     ShopDB m_ShopDB = m_DBManager.m_ShopDB;
@@ -493,10 +516,13 @@ public class Shop_CreateListCellManager : MonoBehaviour {
                         m_ShopDB.F_GetIndiviDualData().Remove(nChangeIconDataNameID);
                         m_ShopDB.F_GetIndiviDualData().Add(nChangeIconDataNameID, _AddIndiviData);
 
-                        ShopDB.IndiviData _RemoveIndiviData = m_ShopDB.F_GetIndiviDualData()[n_ReUseEffectNameID];
-                        _RemoveIndiviData.n_UseStatus = false;
-                        m_ShopDB.F_GetIndiviDualData().Remove(n_ReUseEffectNameID);
-                        m_ShopDB.F_GetIndiviDualData().Add(n_ReUseEffectNameID, _RemoveIndiviData);
+                        if (m_ShopDB.F_GetIndiviDualData().ContainsKey(n_ReUseEffectNameID))
+                        {
+                            ShopDB.IndiviData _RemoveIndiviData = m_ShopDB.F_GetIndiviDualData()[n_ReUseEffectNameID];
+                            _RemoveIndiviData.n_UseStatus = false;
+                            m_ShopDB.F_GetIndiviDualData().Remove(n_ReUseEffectNameID);
+                            m_ShopDB.F_GetIndiviDualData().Add(n_ReUseEffectNameID, _RemoveIndiviData);
+                        }
                         n_ReUseEffectNameID = nChangeIconDataNameID;
                     }
 
