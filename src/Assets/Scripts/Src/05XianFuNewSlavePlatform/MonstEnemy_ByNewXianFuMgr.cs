@@ -177,7 +177,6 @@ public class MonstEnemy_ByNewXianFuMgr : MonoBehaviour {
 	public void F_ReSet_Type(){
 		iTween.Stop(gameObject);
 		Path_Index = 0;
-		ReadyPos.Set(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
 		gameObject.transform.localPosition = ReadyPos;
 		m_life = 1;
 	}
