@@ -25,6 +25,10 @@ public class Wan37Relate_LoginManager : MonoBehaviour {
 		if(n_GetLoginDataNetStatus == true)
 		{
 			n_GetLoginDataNetStatus = false;
+			if(n_LoginDataArr == null || n_LoginDataArr.Count < 7)
+			{
+				return;
+			}
 			n_DBManager.m_LoginDB.F_SetLastGamePlayerAccount(n_LoginDataArr[1].ToString());
 			if(n_DBManager.m_LoginDB.F_CheckDataStatus("LoginDB", n_LoginDataArr[1].ToString()) == true)
             {
