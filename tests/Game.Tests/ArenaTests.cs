@@ -50,7 +50,7 @@ namespace Game.Tests
 				Assert.Equal("铁壁将军", Row(arena, 4).nickname.text);
 				Assert.Equal(1050, game.DB.m_PlayerDB.F_getPlayerGold());
 				// The regain timer counts the next challenge down in real seconds.
-				Assert.True(System.Threading.SpinWait.SpinUntil(() => arena.statusBoard.regainTime.text.StartsWith("09:5"), 3000));
+				Assert.True(game.RunPaced(() => arena.statusBoard.regainTime.text.StartsWith("09:5"), 3));
 			}
 		}
 

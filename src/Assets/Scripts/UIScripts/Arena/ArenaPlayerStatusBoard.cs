@@ -11,6 +11,8 @@ public class ArenaPlayerStatusBoard : MonoBehaviour {
 
 	private int mSecond;
 
+	private int mPendingTicks;
+
 	private CustomDelegate.AppDelegate n_AppDelegate;
 	bool isChallengeRespondent = false;
 	bool isRegainRespondent = false;
@@ -19,6 +21,17 @@ public class ArenaPlayerStatusBoard : MonoBehaviour {
 
 	void Update()
 	{
+		int ticks = System.Threading.Interlocked.Exchange(ref mPendingTicks, 0);
+		if (ticks > 0)
+		{
+			mSecond -= ticks;
+			UpdateTime();
+			if (mSecond <= 0)
+			{
+				mSecond = 0;
+				m_Timer.Enabled = false;
+			}
+		}
 		if (isChallengeRespondent)
 		{
 			isChallengeRespondent = false;
@@ -108,13 +121,7 @@ public class ArenaPlayerStatusBoard : MonoBehaviour {
 
 	private void CheckTime(object source, System.Timers.ElapsedEventArgs e)
 	{
-		mSecond -- ;
-		UpdateTime();
-		if (mSecond <= 0)
-		{
-			mSecond = 0;
-			m_Timer.Enabled = false;
-		}
+		System.Threading.Interlocked.Increment(ref mPendingTicks);
 	}
 
 	private void OnChallengeResponse()
