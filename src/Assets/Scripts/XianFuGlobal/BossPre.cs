@@ -131,6 +131,9 @@ public class BossPre : MonoBehaviour
 				if ((m_HpNow) == 1) 
 				{
 					script_DBManager.m_XianFuDB.SendNet_ForHitTheBoss(m_HpMax, bossIFighting_AppDelegate);
+					
+					b_HitSignPointIn = false;
+					b_HitSignPointOut = false;
 				}
 				else if ((m_HpNow) > 0) 
 				{
