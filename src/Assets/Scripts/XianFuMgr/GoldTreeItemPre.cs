@@ -75,6 +75,14 @@ public class GoldTreeItemPre : XianFuItemBasicPre
 			m_LifeLengthTimer.Enabled = false;
 		}
 	}
+
+	void OnDestroy()
+	{
+		if (m_LifeLengthTimer != null)
+		{
+			m_LifeLengthTimer.Dispose();
+		}
+	}
 	#endregion
 	public void F_LifeCD(CustomDelegate.LifeCDDelegate n_LifeCDDelegate)
 	{
