@@ -933,7 +933,7 @@ public class FriendDB : DataBase
     {
         int tempIndex = -1;
         bool tempFind = false;
-        while(!tempFind)
+        while(!tempFind && n_FriendListDataArr != null && tempIndex + 1 < n_FriendListDataArr.Count)
         {
             tempIndex ++;
             FriendNetDataType.FriendData tempFriendData = (FriendNetDataType.FriendData)(n_FriendListDataArr[tempIndex]);
