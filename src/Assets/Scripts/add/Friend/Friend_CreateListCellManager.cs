@@ -185,7 +185,8 @@ public class Friend_CreateListCellManager : MonoBehaviour
         }
         FriendNetDataType.FriendCountData FCount = (FriendNetDataType.FriendCountData)m_FriendDB.F_GetFriendSystemNetData(FriendDB.ParseXMLType.FriendListCountType)[0];
         if (n_ListCellTipsButton != null && FCount.n_Amount != 0
-            || n_ListType == Friend_MainUIPanelManager.Friend_MainUIType.AddFriendUI)
+            || n_ListType == Friend_MainUIPanelManager.Friend_MainUIType.AddFriendUI
+            || n_ListType == Friend_MainUIPanelManager.Friend_MainUIType.SearchUI)
         {
             Destroy(n_ListCellTipsButton);
         }
