@@ -48,6 +48,8 @@ public class RestoreDefensePre : XianFuItemBasicPre
         float Vpy = vec_Point.y - Screen.height / 2 + IRectHeight / 2;//全屏483
 
         vec_Point.Set(Vpx, Vpy);
+        ItemRect.x = transform.localPosition.x;
+        ItemRect.y = transform.localPosition.y;
         if (ItemRect.Contains(vec_Point))
         {
             AddDefenseToPlayer();
