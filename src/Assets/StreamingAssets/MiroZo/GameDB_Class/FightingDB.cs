@@ -713,7 +713,7 @@ public class FightingDB : DataBase
             Is_Null = true;
         }
         
-        powerContrast = tempXmlDoc.SelectNodes("Data/powerContrast").Item(0).ChildNodes;
+        powerContrast = tempXmlDoc.SelectNodes("Data/powerContrast/*");
         if (powerContrast.Count == 0)
         {
             Is_Null = true;
@@ -984,7 +984,7 @@ public class FightingDB : DataBase
                         {
                             n_SaveCompositeButtomStatusDic.Remove(n_FaBao_Id);
                             n_SaveCompositeButtomStatusDic.Add(n_FaBao_Id, false);
-                            n_SaveGetResultDic.Add(n_FaBao_Id, true);
+                            n_SaveGetResultDic[n_FaBao_Id] = true;
                         }
 
                         if (n_Status == 4)
@@ -1095,7 +1095,7 @@ public class FightingDB : DataBase
                         {
                             n_SaveCompositeButtomStatusDic.Remove(faBaoId);
                             n_SaveCompositeButtomStatusDic.Add(faBaoId,false);
-                            n_SaveGetResultDic.Add(faBaoId, true);
+                            n_SaveGetResultDic[faBaoId] = true;
                         }
 
                         if (n_Status == 4)
