@@ -385,7 +385,7 @@ public class GuanQia_ShouYe_Anim : MonoBehaviour
             int _key = (ShowPic_Key - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + 1;
             if (ShowPic_Key - 1 < 0)
             {
-               _key = (ShowPic_Key - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count;
+               _key = ((ShowPic_Key - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + 1;
             }
 
             string _cardId = script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic()[_key].n_CardID;
@@ -423,7 +423,7 @@ public class GuanQia_ShouYe_Anim : MonoBehaviour
             int _key = (ShowPic_Key - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + 1;
             if (ShowPic_Key - 1 < 0)
             {
-                _key = (ShowPic_Key - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count;
+                _key = ((ShowPic_Key - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + 1;
             }
 
             string _cardId = script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic()[_key].n_CardID;
@@ -494,7 +494,7 @@ public class GuanQia_ShouYe_Anim : MonoBehaviour
         int _key = (showKey - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + 1;
         if (showKey - 1 < 0)
         {
-            _key = (showKey - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count;
+            _key = ((showKey - 1) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count) % script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic().Count + 1;
         }
 
         string CardId = script_DBManager.m_FormationDB.F_GetOnFormationCardDataDic()[_key].n_CardID;
@@ -561,7 +561,7 @@ public class GuanQia_ShouYe_Anim : MonoBehaviour
             Key++;
         }
 
-        NameBySJ.text = script_DBManager.F_GetStrById(CardId[Obj_Taget_Key]);
+        NameBySJ.text = script_DBManager.F_GetStrById(script_DBManager.m_ConfigDB.m_GeneralConfig.F_GetCardInfoById(CardId[Obj_Taget_Key]).name);
         for (int i = 0; i < 3; ++i)
         {
             Debug.Log("________XXX:::   " + CardId[i]);
