@@ -162,7 +162,7 @@ public class LoginADBannerUI_BannerManager : MonoBehaviour
 	void F_StopStillLessTimer ()
 	{
 		if (n_ScrollStillLessTimer != null) {
-			n_ScrollStillLessTimer.Dispose ();
+			n_ScrollStillLessTimer.Stop ();
 		}
 	}
 	
@@ -189,7 +189,7 @@ public class LoginADBannerUI_BannerManager : MonoBehaviour
 	void F_StopScrollTimer ()
 	{
 		if (n_ScrollTimer != null) {
-			n_ScrollTimer.Dispose ();
+			n_ScrollTimer.Stop ();
 		}
 	}
 	
