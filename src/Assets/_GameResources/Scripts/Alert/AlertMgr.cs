@@ -126,8 +126,8 @@ public class AlertMgr : EventHandler
         if (m_IsNeedReLogin)
         {
             string TipsStrr = "2,78,212";
-            F_ShowAlert( EM_AlertStyle.General, TipsStrr );
-            m_IsNeedReLogin	= false;
+            if (F_ShowAlert( EM_AlertStyle.General, TipsStrr ))
+                m_IsNeedReLogin	= false;
         }
 
 		if(m_IsTryAgain){
