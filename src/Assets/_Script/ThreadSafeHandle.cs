@@ -144,9 +144,11 @@ public class ThreadSafeHandle : MonoBehaviour {
             n_DBManager.m_ShopDB.F_SetBuyItemResult(false);
             ShopConfigDB.ShopData l_BaseData = n_DBManager.m_ShopDB.F_GetBuyItemBaseData();
             ArrayList l_BuyItemData = n_DBManager.m_ShopDB.F_GetBuyItemData();
+            bool l_BuySucceed = false;
             for (int i = 0; i < l_BuyItemData.Count; i++ ) {
                 Shop_NetManager.BuyItemReturnDataType l_BuyItemResult = (Shop_NetManager.BuyItemReturnDataType)l_BuyItemData[i];
                 if (l_BuyItemResult.n_Result == 1) {
+                    l_BuySucceed = true;
                     if (n_DBManager.m_ConfigDB.m_PropsConfig.F_IsPropsId(long.Parse(l_BuyItemResult.n_CardBaseID.ToString())) == true) {
                         n_DBManager.m_PropsDB.F_AddPropInPlayer(l_BaseData.m_ShopItemBaseID, 1);
                         if (n_DBManager.m_ShopDB.F_GetBuyItemUsedStatus() == true) {
@@ -156,6 +158,9 @@ public class ThreadSafeHandle : MonoBehaviour {
                 } else {
                     Debug.Log("BuyLuckyPokeFail");
                 }
+            }
+            if (l_BuySucceed == false) {
+                return;
             }
             if (l_BaseData.m_PriceType == ShopConfigDB.PriceType.Cash) {
                 if (l_BaseData.m_ShopItemStatus == ShopConfigDB.ShopItemStatus.Off) {
