@@ -53,8 +53,10 @@ public class ZZ_Help_DetailUIManager : MonoBehaviour {
 		string [] SplitDataArr = nDataText.Split(',');
 		//第6个参数是传递界面的Index参数位置
 		n_DetailIndex = int.Parse(SplitDataArr[6]);
-		n_WeaponID = SplitDataArr[10];
-		if (SplitDataArr.Length < 12){
+		if (SplitDataArr.Length > 10){
+			n_WeaponID = SplitDataArr[10];
+		}
+		if (SplitDataArr.Length < 14){
 			return;
 		}
 		n_ArmorID = SplitDataArr[11];
