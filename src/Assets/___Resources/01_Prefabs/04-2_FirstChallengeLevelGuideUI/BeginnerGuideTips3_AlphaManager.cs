@@ -65,7 +65,7 @@ public class BeginnerGuideTips3_AlphaManager : MonoBehaviour {
     {
         if (n_Timer != null)
         {
-            n_Timer.Close();
+            n_Timer.Stop();
             n_Timer.Enabled = false;
         }
     }
@@ -99,7 +99,7 @@ public class BeginnerGuideTips3_AlphaManager : MonoBehaviour {
     {
         if (n_KeepStatusTimer != null)
         {
-            n_KeepStatusTimer.Close();
+            n_KeepStatusTimer.Stop();
             n_KeepStatusTimer.Enabled = false;
         }
     }
