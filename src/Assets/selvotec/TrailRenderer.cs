@@ -101,8 +101,11 @@ public class TrailRenderer_AllEffect : MonoBehaviour
 			Lei_Render_adder.SetActiveRecursively(false);
 		}
 		
-		Lei_GuanQiuObj.SetActiveRecursively (false);
-		Lei_Render_adder.SetActiveRecursively(false);
+		if(script_DBManager.m_PlayerDB.F_getEffectType() != GameSoundManager.EM_FightEff.mine)
+		{
+			Lei_GuanQiuObj.SetActiveRecursively (false);
+			Lei_Render_adder.SetActiveRecursively(false);
+		}
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			m_Vector3 = AndroidApi.toAndroidVector3(fingerPos.x , fingerPos.y, tapGameObject.transform.localPosition.z);
