@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class PropsConfigDB : ConfigDBBase
 {
@@ -129,14 +130,14 @@ public class PropsConfigDB : ConfigDBBase
                 {
                     tep.nameId = int.Parse(xn.Attributes["name"].Value);
                     tep.type = int.Parse(xn.Attributes["type"].Value);
-                    tep.val = float.Parse(xn.Attributes["val"].Value);
+                    tep.val = float.Parse(xn.Attributes["val"].Value, CultureInfo.InvariantCulture);
                     tep.desc = int.Parse(xn.Attributes["desc"].Value);
                     tep.pic = xn.Attributes["pic"].Value;
 
                     query = "INSERT INTO propsDB (id, nameId, type, val, descId,pic) VALUES (" + tep.id
                             + "," + tep.nameId
                             + "," + tep.type
-                            + "," + tep.val
+                            + "," + tep.val.ToString(CultureInfo.InvariantCulture)
                             + "," + tep.desc + ",'" + tep.pic.Replace("'", "''")
                             + "');";
 
