@@ -90,7 +90,7 @@ public class ShatterConfigDB : ConfigDBBase
                 tep.ImgSize = float.Parse(sqliteDataReader.GetString(sqliteDataReader.GetOrdinal("ImgSize")));
                 tep.ImgName = sqliteDataReader.GetString(sqliteDataReader.GetOrdinal("ImgName"));
 
-                this.m_ShatterManage.Add(tep.nShatterNameId, tep);
+                this.m_ShatterManage.Add(tep.nId, tep);
             }    
         }
         sqliteDataReader.Close();
