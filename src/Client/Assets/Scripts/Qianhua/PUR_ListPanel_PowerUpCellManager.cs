@@ -60,6 +60,7 @@ public class PUR_ListPanel_PowerUpCellManager : MonoBehaviour
     public void F_SetItemInfo(string name, int startNum, int lv, string pic, long id, bool nbeOnFormation = false, bool nbeFormationEqu = false, long nBaseID = 60001,
                               Bag_TabButtonManager.TabButtonType nButtonType = Bag_TabButtonManager.TabButtonType.Null, CardDB.HasHumanCard nCardData = null, CardDB.HasEquCard nEquData = null)
     {
+        F_InitScript();
         n_beOnFormation = nbeOnFormation;
         n_beOnFormationEqu = nbeFormationEqu;
         n_CardBaseID = nBaseID;
