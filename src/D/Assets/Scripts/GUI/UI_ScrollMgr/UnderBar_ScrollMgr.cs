@@ -395,8 +395,8 @@ public class UnderBar_ScrollMgr : MonoBehaviour
         }
         else
         {
-            this.Script_ControlManager.mGshowBtn_type = UnderBarNew_BtnMgr.showBtn_type.Taofa;
-            this.script_DBManager.F_ChangeScence("XianFu_XT", UnderBarNew_BtnMgr.showBtn_type.Taofa);
+            this.Script_ControlManager.mGshowBtn_type = UnderBarNew_BtnMgr.showBtn_type.Duobao;
+            this.script_DBManager.F_ChangeScence("XianFu_XT", UnderBarNew_BtnMgr.showBtn_type.Duobao);
         }
         if (PlayerPrefs.HasKey("TreasureGuide"))
         {
