@@ -160,6 +160,9 @@ public class TrueData_Monster : EventHandler {
 		}
 		else
 		{
+			n_Enemy_Hp = nHpMax;
+			n_Enemy_HpMax = nHpMax;
+			n_Boss_HpMax = nHpMax;
 			Debug.LogError(0);
 		}
 	}
