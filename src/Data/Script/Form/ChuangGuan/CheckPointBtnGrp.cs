@@ -19,6 +19,7 @@ public class CheckPointBtnGrp : MonoBehaviour {
 	int m_needLv = 1;// 需要Lv才能进入
 	bool isCanIn;//是否可以进
 	int m_coolDown = 0;
+	int m_pendingTicks = 0;
 
 	System.Timers.Timer m_Timer;
 	
@@ -104,14 +105,21 @@ public void SetImage(string _BtImg)
 	}
 
 	void CheckTime(System.Object source, System.Timers.ElapsedEventArgs e){
+		System.Threading.Interlocked.Increment(ref m_pendingTicks);
+		}
+
+	void Update(){
+		int ticks = System.Threading.Interlocked.Exchange(ref m_pendingTicks, 0);
+		for(int i = 0; i < ticks; i++){
 		m_coolDown--;
 		drawDescLab();
 		
 		if(m_coolDown <= 0){
 			m_coolDown = 0;
 			m_Timer.Enabled = false;		
+			break;
 			}
-
+		}
 		}
 
 
