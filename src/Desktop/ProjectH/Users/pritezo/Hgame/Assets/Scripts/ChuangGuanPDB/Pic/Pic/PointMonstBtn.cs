@@ -26,6 +26,7 @@ public class PointMonstBtn : MonoBehaviour {
     private string m_XiaoMeiSprName = "UI_ChuanGuang_XT_samll_mie";//小眉头像名字
 
     private System.Timers.Timer m_Timer;
+    private int m_PendingTicks;//计时器线程累计的待处理次数
     //******************属性
 
     public bool V_IsCanShow
@@ -69,7 +70,7 @@ public class PointMonstBtn : MonoBehaviour {
             if (m_Timer == null)
             {
                 m_Timer = new System.Timers.Timer(1000);//实例化Timer类，设置间隔时间为1000毫秒（1秒）
-                m_Timer.Elapsed += new System.Timers.ElapsedEventHandler(CheckTime);//到达时间的时候执行事件；
+                m_Timer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimerElapsed);//到达时间的时候执行事件；
                 m_Timer.AutoReset = true;//设置是执行一次（false）还是一直执行(true)；
             }
             m_Timer.Enabled = true;
@@ -159,6 +160,21 @@ public class PointMonstBtn : MonoBehaviour {
         }
     }
     
+    //计时器线程回调，只记录次数，由主线程处理
+    private void OnTimerElapsed(object source, System.Timers.ElapsedEventArgs e)
+    {
+        System.Threading.Interlocked.Increment(ref m_PendingTicks);
+    }
+
+    private void Update()
+    {
+        int ticks = System.Threading.Interlocked.Exchange(ref m_PendingTicks, 0);
+        for (int i = 0; i < ticks && m_Timer != null && m_Timer.Enabled; i++)
+        {
+            CheckTime(m_Timer, null);
+        }
+    }
+
     //计时器
     private void CheckTime(object source, System.Timers.ElapsedEventArgs e)
     {
