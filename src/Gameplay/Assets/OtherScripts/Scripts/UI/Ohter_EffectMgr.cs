@@ -42,6 +42,7 @@ public class Ohter_EffectMgr : MonoBehaviour {
 			Update_QingLong();
 			Update_BaiHu();
 			Update_ZhuQie();
+			Update_XuanWu();
 		}
 	}
 	
