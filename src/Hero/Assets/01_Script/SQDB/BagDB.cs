@@ -281,11 +281,11 @@ public class BagDB : DataBase
                 int xnbaseCardId = int.Parse(xn.Attributes["baseCardId"].Value);
                 hasCardtemp.baseInfo = m_DBMgr.m_ConfigDB.m_GeneralConfig.F_GetCardInfoById(xnbaseCardId);
 
-                if (!n_CardDataIndexDic.ContainsKey(xn.Attributes["id"].Value))
+                if (hasCardtemp.baseInfo != null && !n_CardDataIndexDic.ContainsKey(xn.Attributes["id"].Value))
                 {
                     n_CardDataIndexDic.Add(xn.Attributes["id"].Value, n_DataArr.Count);
                 }
-                else
+                else if (hasCardtemp.baseInfo != null)
                 {
                     Debug.Log("find the same key :" + xn.Attributes["id"].Value);
                 }
@@ -638,6 +638,7 @@ public class BagDB : DataBase
         n_DataArr.Clear();
 
         n_CardDataIndexDic.Clear();
+        n_ItemDataCountDic.Clear();
     }
 
     /// <summary> 取得物品索引 字典 </summary>
