@@ -272,7 +272,7 @@ public class NotEnoughtPowerAlert : EventHandler
                         m_NeedCash = true;
                     }
 
-                    if (_ShopData.m_ShopItemPrice > m_DBMgr.m_PlayerDB.F_getPlayerCash())
+                    if (_ShopData.m_ShopItemPrice > (m_NeedCash ? m_DBMgr.m_PlayerDB.F_getPlayerCash() : m_DBMgr.m_PlayerDB.F_getPlayerGold()))
                     {
                         m_CanBuyProp = false;
                     }
@@ -308,7 +308,7 @@ public class NotEnoughtPowerAlert : EventHandler
                             m_NeedCash = true;
                         }
 
-                        if (_ShopData.m_ShopItemPrice > m_DBMgr.m_PlayerDB.F_getPlayerCash())
+                        if (_ShopData.m_ShopItemPrice > (m_NeedCash ? m_DBMgr.m_PlayerDB.F_getPlayerCash() : m_DBMgr.m_PlayerDB.F_getPlayerGold()))
                         {
                             m_CanBuyProp = false;
                         }
@@ -345,7 +345,7 @@ public class NotEnoughtPowerAlert : EventHandler
                             m_NeedCash = true;
                         }
 
-                        if (_ShopData.m_ShopItemPrice > m_DBMgr.m_PlayerDB.F_getPlayerCash())
+                        if (_ShopData.m_ShopItemPrice > (m_NeedCash ? m_DBMgr.m_PlayerDB.F_getPlayerCash() : m_DBMgr.m_PlayerDB.F_getPlayerGold()))
                         {
                             m_CanBuyProp = false;
                         }
