@@ -173,6 +173,12 @@ public class AtlasManager : DataStorageMonoBehaviour
 						UIAtlas nATtlas = n_ADDic[item];
 						if(nATtlas != null)
 						{
+								if(nATtlas.spriteMaterial != null)
+								{
+										if(nATtlas.spriteMaterial.mainTexture != null)
+												Destroy(nATtlas.spriteMaterial.mainTexture);
+										Destroy(nATtlas.spriteMaterial);
+								}
 								if(nATtlas.gameObject != null)
 								{
 										Destroy(nATtlas.gameObject);
@@ -242,7 +248,7 @@ public class AtlasManager : DataStorageMonoBehaviour
 						UIAtlas nAtlas = nObj.GetComponent<UIAtlas>();
 						n_IllstrationsBGImgAtlasDic.Add(nImgPath , nAtlas);
 						UIAtlas.Sprite nSpriteItem = new UIAtlas.Sprite();
-						nSpriteItem.name = "IllstrantionsBG";
+						nSpriteItem.name = "IllstrantionsImgBG";
 						nSpriteItem.outer.Set(n_IllstrantionsBGImgPositionX , n_IllstrantionsBGImgPositionY , n_IllstrantionsBGImgWidth , n_IllstrantionsBGImgHeight);
 						nObj.GetComponent<UIAtlas>().spriteList.Add(nSpriteItem);
 						nSprite.atlas = nAtlas;
@@ -266,6 +272,12 @@ public class AtlasManager : DataStorageMonoBehaviour
 						UIAtlas nATtlas = n_IllstrationsBGImgAtlasDic[item];
 						if(nATtlas != null)
 						{
+								if(nATtlas.spriteMaterial != null)
+								{
+										if(nATtlas.spriteMaterial.mainTexture != null)
+												Destroy(nATtlas.spriteMaterial.mainTexture);
+										Destroy(nATtlas.spriteMaterial);
+								}
 								if(nATtlas.gameObject != null)
 								{
 										Destroy(nATtlas.gameObject);
@@ -525,8 +537,8 @@ public class AtlasManager : DataStorageMonoBehaviour
 										if (m_resDic.ContainsKey(ImgName))
 										{
 												ImgName = (ImgName + "(Clone)") + (UnityEngine.Random.value);
-												m_resDic.Add(ImgName, tempRes);
 										}
+										m_resDic.Add(ImgName, tempRes);
 								}
 								spriteName = ImgName;
 						}
