@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 using System.Xml;
@@ -121,6 +122,8 @@ public class ClearanceConfigDB : ConfigDBBase
         {
             m_DBMgr.m_SQLBaseHandle.ExecuteQuery(DeleteDataQuery("Clearance"));
             m_ScenceConfig.Clear();
+            m_DBMgr.m_SQLBaseHandle.ExecuteQuery(DeleteDataQuery("CheckPoint"));
+            m_PointConfig.Clear();
         }
         string xml = m_NetMgr.F_SendResourcesRequest("BIG_HURDLES_CONFIG_TABLE");
         RecvCheckScenceConfig(xml);
@@ -198,10 +201,10 @@ public class ClearanceConfigDB : ConfigDBBase
                     item.back= node.Attributes["back"].Value;
                     item.Name = int.Parse(node.Attributes["name"].Value);
                     item.NeedLv = int.Parse(node.Attributes["lv"].Value);
-                    item.PosX = float.Parse(node.Attributes["posX"].Value);
-                    item.PosY = float.Parse(node.Attributes["posY"].Value);
+                    item.PosX = float.Parse(node.Attributes["posX"].Value, CultureInfo.InvariantCulture);
+                    item.PosY = float.Parse(node.Attributes["posY"].Value, CultureInfo.InvariantCulture);
 
-                    sqlQuery = "INSERT INTO Clearance (id , name , needLv  , PosX , PosY  , sprName , sprBack) VALUES (" + item.Id + "," + item.Name + "," + item.NeedLv + "," + item.PosX + "," + item.PosY +",'"+EscapeSqlText(item.spr)+"','"+EscapeSqlText(item.back)+"');";
+                    sqlQuery = "INSERT INTO Clearance (id , name , needLv  , PosX , PosY  , sprName , sprBack) VALUES (" + item.Id + "," + item.Name + "," + item.NeedLv + "," + item.PosX.ToString(CultureInfo.InvariantCulture) + "," + item.PosY.ToString(CultureInfo.InvariantCulture) +",'"+EscapeSqlText(item.spr)+"','"+EscapeSqlText(item.back)+"');";
                     m_DBMgr.m_SQLBaseHandle.ExecuteQuery(sqlQuery);
                 }
 
