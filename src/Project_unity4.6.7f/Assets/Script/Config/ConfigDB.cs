@@ -388,7 +388,7 @@ public class ConfigDB
         else
         {
             StreamReader sr = new StreamReader(localFile, false);
-            localFile = sr.ReadLine().ToString();
+            localFile = sr.ReadLine() ?? string.Empty;
             sr.Close();
             string[] sArray = localFile.Split(new Char[] { ',' });
             if (sArray.Length == 2)
