@@ -254,7 +254,7 @@ public class PropsDB : DataBase{
         if (num == 0)
         {
             Debug.Log("use prop is zero");
-            m_PropsManage.Remove(basePropsId);
+            return;
         }
         else
         {
@@ -359,6 +359,7 @@ public class PropsDB : DataBase{
                 if (num != -1)
                 {
                     hasProps temp = F_GetPropInfoById(basePropsId);
+                    if (temp != null && temp.propBase != null)
                     UseProps(basePropsId, (EM_PROPSTYPE)temp.propBase.type, temp.propBase.val, temp.num - num);
                 }            
             }
