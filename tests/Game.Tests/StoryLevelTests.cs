@@ -157,7 +157,7 @@ namespace Game.Tests
 				Assert.Equal("未达成", chests[1].statusLabel.text);
 				Host.Click(chests[0].transform.Find("Receive").gameObject);
 				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 1100));
-				Assert.Equal("已领取", chests[0].statusLabel.text);
+				Assert.True(game.RunUntil(() => chests[0].statusLabel.text == "已领取"));
 				Assert.Equal(1100, me.Gold);
 
 				list = OpenChapter(game);

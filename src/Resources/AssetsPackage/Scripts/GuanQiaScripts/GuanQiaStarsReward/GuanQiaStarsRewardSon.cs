@@ -173,7 +173,7 @@ public class GuanQiaStarsRewardSon : MonoBehaviour
 
     public void ClickCardBtn()
     {
-        nIsGetChapterStarsRewardServerFinish = true;
+        nIsGetChapterStarsRewardServerFinish = false;
         print("click btn!");
         if (getChapterStarsRewardDelegate == null)
         {
