@@ -126,7 +126,7 @@ public class ServiceURLDB{
 	#region 语句处理	=======================================================================================================================
 	//	获取表中数据	按服务器编号升序
 	string GetDataInSQL(string TableName){
-		string query = "Select * From " + TableName + " ORDER BY ServiceNum" ;
+		string query = "Select * From " + TableName + " ORDER BY CAST(ServiceNum AS INTEGER)" ;
 		return query;
 	}
 	
