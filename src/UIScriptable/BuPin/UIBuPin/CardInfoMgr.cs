@@ -90,7 +90,7 @@ public class CardInfoMgr : MonoBehaviour {
             if (m_CardInfo != null)
             {
                 m_infoStyle = EM_InfoStyle.human;
-                m_lv = nLevel;
+                m_lv = (nLevel != -1) ? nLevel : m_CardInfo.level;
                 Debug.Log("______Current Lev = "+m_lv);
                 m_exp = m_CardInfo.Exp;
                 m_needExp = m_CardInfo.NeedExp;
@@ -122,7 +122,7 @@ public class CardInfoMgr : MonoBehaviour {
                 }
                 else
                 {
-                    m_lv = 1;
+                    m_lv = m_CardInfo.level;
                 }
                 if (nExp != -1)
                 {
@@ -181,6 +181,14 @@ public class CardInfoMgr : MonoBehaviour {
             if (tempPropInfo != null)
             {
                 m_infoStyle = EM_InfoStyle.props;
+                m_nameStr = DBManager.GetComponent<DBManager>().F_GetStrById(tempPropInfo.propBase.nameId);
+                m_lv = (nLevel != -1) ? nLevel : 1;
+                m_exp = (nExp != -1) ? nExp : 0;
+                m_needExp = 100;
+                m_endMaxAtk = 0;
+                m_endMinAtk = 0;
+                m_endMaxDef = 0;
+                m_endMinDef = 0;
                 m_pic = tempPropInfo.propBase.pic;
                 m_start = 5;
                 m_type = 100;
@@ -572,6 +580,10 @@ public class CardInfoMgr : MonoBehaviour {
 	//显示卡牌说明
 	void ShowDescInfo()
 	{
+		CardAtk.GetComponent<UILabel>().enabled = true;
+		CardDef.GetComponent<UILabel>().enabled = true;
+		CardAtkImg.enabled = true;
+		CardAtkDefBackImg.enabled = true;
 		if (m_infoStyle == EM_InfoStyle.equ) 
         {
             float addValue = m_equInfo.baseInfo.growValue * (m_lv - 1) + m_equInfo.baseInfo.AddValue;
