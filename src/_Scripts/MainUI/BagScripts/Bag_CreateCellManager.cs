@@ -122,7 +122,7 @@ public class Bag_CreateCellManager : MonoBehaviour {
 			if(n_DBManager.m_BagDB.F_GetCheckListDataStatus() && n_MoreButtonCell == null) { //根据当前列表的状态读取列表数据，当列表还有数据时，添加更多按钮
 				n_MoreButtonCell = Instantiate(n_MoveButtonCellPrefab, Vector3.zero, Quaternion.identity) as GameObject; //实例化对象
 				n_MoreButtonCell.transform.parent = n_CellPraentPanel.transform;		//设置对象父级
-				n_MoreButtonCell.transform.localPosition = new Vector3(0, -(nDataArr.Count - 1) * m_ListItemH + 114, 0); //控制显示位置
+				n_MoreButtonCell.transform.localPosition = new Vector3(0, -(nDataArr.Count - 1) * (nDataType == Bag_TabButtonManager.TabButtonType.Item ? m_ListPropH : m_ListItemH) + 114, 0); //控制显示位置
 				n_MoreButtonCell.transform.localScale = new Vector3(1, 1, 1);			//设置大小默认为1
 			}
 			
@@ -227,10 +227,20 @@ public class Bag_CreateCellManager : MonoBehaviour {
 			tIndex =  n_DBManager.m_BagDB.F_GetItemDataIndexDic()[ID.ToString()];
 		}
 		
-		if(tIndex != -1 && tIndex < n_CellArr.Count){
-			GameObject tGameObject = n_CellArr[tIndex] as GameObject; 					//获取改变的对象
-			PropsDB.hasProps tPropInfo = (PropsDB.hasProps)n_DBManager.m_BagDB.F_GetDataArr()[tIndex]; //获取改变对象的数据
-			tGameObject.GetComponent<ListPropsMgr>().F_SetPropsInfo(tPropInfo.name, tPropInfo.desc, tPropInfo.num, tPropInfo.propBase.pic, tPropInfo.id); //设置对象数据
+		var tDataArr = n_DBManager.m_BagDB.F_GetDataArr();
+		if(tIndex != -1 && tIndex < tDataArr.Count){
+			PropsDB.hasProps tPropInfo = (PropsDB.hasProps)tDataArr[tIndex]; //获取改变对象的数据
+			int tCellIndex = tIndex;
+			for(int i = 0; i < tIndex; i++) {											//跳过不显示的物品
+				PropsDB.hasProps tSkipInfo = (PropsDB.hasProps)tDataArr[i];
+				if(tSkipInfo.id >= 89024 && tSkipInfo.id <= 89031) {
+					tCellIndex--;
+				}
+			}
+			if((tPropInfo.id < 89024 || tPropInfo.id > 89031) && tCellIndex < n_CellArr.Count) {
+				GameObject tGameObject = n_CellArr[tCellIndex] as GameObject; 			//获取改变的对象
+				tGameObject.GetComponent<ListPropsMgr>().F_SetPropsInfo(tPropInfo.name, tPropInfo.desc, tPropInfo.num, tPropInfo.propBase.pic, tPropInfo.id); //设置对象数据
+			}
 		}
 	}
 }
