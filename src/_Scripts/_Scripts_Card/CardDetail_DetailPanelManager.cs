@@ -15,9 +15,9 @@ public class CardDetail_DetailPanelManager : MonoBehaviour
 	void Start ()
 	{
 		n_DBManager = GameObject.FindGameObjectWithTag("DBManager").GetComponent<DBManager>();
-		F_SetCardName();
-		F_SetSimpleDescription();
-		F_SetSkillDescription();
+		F_SetCardName(n_CardID ?? "60001");
+		F_SetSimpleDescription(n_CardID ?? "60001");
+		F_SetSkillDescription(n_CardID ?? "60001", n_RebirthSkillID ?? "-1");
 	}
 
 	public void F_SetCardDetailID(	string nCardID = "60001",
