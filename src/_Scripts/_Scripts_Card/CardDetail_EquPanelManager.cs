@@ -85,10 +85,11 @@ public class CardDetail_EquPanelManager : MonoBehaviour
 			if (n_DBManager.m_ConfigDB.m_WeaponConfig.F_GetEquInfoById(int.Parse(nMountsID)) == null) {
 			
 				print("EquInfo is null !");
-			}
+			}else{
 			Debug.Log("nMountsID = "+nMountsID);
 			
 			n_AtlasManager.F_ChangeCardAtlas(n_MountsImg, n_DBManager.m_ConfigDB.m_WeaponConfig.F_GetEquInfoById(int.Parse(nMountsID)).pic, AtlasManager.ImageType.Icon, AtlasManager.SpriteType.SlicedSprite, false, false);
+			}
 		}
 		
 		if(nTreasureID.Equals("0"))
