@@ -61,7 +61,7 @@ public class MonstPath_PointMgr : MonoBehaviour
 
     public List<Vector3> F_getPath_List()
     {
-        int RandCount = Random.Range(0, RowCount);
+        int RandCount = Random.Range(0, Path_List_Package.Count);
         return Path_List_Package[RandCount];
     }
 
