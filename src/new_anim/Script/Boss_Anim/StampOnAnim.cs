@@ -55,6 +55,7 @@ public class StampOnAnim : MonoBehaviour {
 			if(ui.spriteName == str_NameChange && n_NameChange >0)
 			{
 				m_manager.GetComponent<MoveAndDisappearCtrl>().setMamagerNextStep();
+				str_NameChange = null;
 			}
 		}
 	}
