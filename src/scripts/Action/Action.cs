@@ -131,8 +131,10 @@ public class DelayBehaviour : DataStorageMonoBehaviour
 			action.manager.removeAction(action.name);
 		}
         if(isDestroy)
-        Destroy(this);
-        action = null;
-        _do = null;
+        {
+            Destroy(this);
+            action = null;
+            _do = null;
+        }
     }
 }
