@@ -80,8 +80,8 @@ public class BossEnemy_ByNewXianFuMgr : MonoBehaviour
                     Script_BoxListMgr.F_SetDropItem_Box_Pos_ByRandom(
                         this.gameObject.transform.localPosition);
                     this.gameObject.transform.localPosition = ReadyPos;
-                    m_life = 0;
                     F_ReSet_Type();
+                    m_life = 0;
                 }
             }
 
@@ -105,7 +105,7 @@ public class BossEnemy_ByNewXianFuMgr : MonoBehaviour
 
     void Update()
     {
-        if (Boss_Attack_NeedTime > 0)
+        if (Boss_Attack_NeedTime > 0 && m_life > 0)
         {
             Boss_Attack_NeedTime -= Time.deltaTime;
             if (Boss_Attack_NeedTime < 0)
