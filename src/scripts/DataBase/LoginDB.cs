@@ -370,7 +370,7 @@ public class LoginDB : DataBase
                 m_LoginInfo.m_PowerUpFightFinishStatus = F_GetStatusData(nSqliteDataReader.GetString(nSqliteDataReader.GetOrdinal("PowerUpFinishStatus")));
                 m_LoginInfo.m_PassLevelFinishStatus = F_GetStatusData(nSqliteDataReader.GetString(nSqliteDataReader.GetOrdinal("PassLevelFinishStatus")));
                 m_LoginInfo.m_FormationFinishStatus = F_GetStatusData(nSqliteDataReader.GetString(nSqliteDataReader.GetOrdinal("FormationFinishStatus")));
-                m_LoginInfo.m_DuoBaoFinish = false;
+                m_LoginInfo.m_DuoBaoFinish = F_GetStatusData(nSqliteDataReader.GetString(nSqliteDataReader.GetOrdinal("MissionFinishStatus")));
                 m_LoginInfo.m_SkillFinishStatus = true;
                 m_LoginInfo.m_EffectFinishStatus = true;
                 m_LoginInfo.m_strSessionID = string.Empty;
@@ -489,14 +489,13 @@ public class LoginDB : DataBase
                 break;
             case LoginDataType.Account:
                 m_LoginInfo.m_strAccount = Data;
-                F_SetLastGamePlayerAccount(m_LoginInfo.m_strAccount);
                 Tag = "Account";
                 break;
             case LoginDataType.BandingAccount:
                 m_LoginInfo.m_bandingAccount = Data;
                 F_SetLastGamePlayerAccount(m_LoginInfo.m_bandingAccount);
                 Tag = "BandingAccount";
-                break;
+                return;
             case LoginDataType.PassWord:
                 m_LoginInfo.m_strPassWord = Data;
                 Tag = "PassWord";
@@ -520,6 +519,10 @@ public class LoginDB : DataBase
         string nUpdate = UpdateDataQuery("LoginDB", Tag, Data);
         SqliteDataReader nSqliteDataReader = m_DBMgr.m_SQLBaseHandle.LoginExecuteQuery(nUpdate);
         nSqliteDataReader.Close();
+        if (n_LoginDataType == LoginDataType.Account)
+        {
+            F_SetLastGamePlayerAccount(m_LoginInfo.m_strAccount);
+        }
     }
 
     public void F_SetLoginValueStatus(LoginDataType n_LoginDataType, bool Data)
@@ -652,12 +655,12 @@ public class LoginDB : DataBase
     public void F_UpdateAccount(string Data)
     {
         m_LoginInfo.m_strAccount= Data;
-        F_SetLastGamePlayerAccount(m_LoginInfo.m_strAccount);
 
         if (string.IsNullOrEmpty(n_LastGamePlayerAccount) && string.IsNullOrEmpty(Data)) return;
         string nUpdate = UpdateDataQuery("LoginDB", "Account", Data);
         SqliteDataReader nSqliteDataReader = m_DBMgr.m_SQLBaseHandle.LoginExecuteQuery(nUpdate);
         nSqliteDataReader.Close();
+        F_SetLastGamePlayerAccount(m_LoginInfo.m_strAccount);
     }
 
     //是否通过账号注册成功
