@@ -39,6 +39,7 @@ public class StoryObstacleDB : DataBase
 	
 	Dictionary<int,int> m_UseMonstSeat = new Dictionary<int, int>();
 	List<int> m_IdleMonstSeat = new List<int>();
+	readonly object m_SeatLock = new object();
 	
 	int m_SeatNum = 16;
 
@@ -190,6 +191,8 @@ public class StoryObstacleDB : DataBase
 
 	public void ResetMonstSeat()
 	{
+		lock (m_SeatLock)
+		{
 		for(int i = 0; i < m_SeatNum; i++)
 		{
 			if(!m_IdleMonstSeat.Contains(i))
@@ -198,6 +201,7 @@ public class StoryObstacleDB : DataBase
 			}
 		}
 		m_UseMonstSeat.Clear();
+		}
 	}
 
 	private int GetNewMonstSeat()
@@ -308,6 +312,8 @@ public class StoryObstacleDB : DataBase
 	
 	public void F_IsNeedAddMonster(bool isNeed)
 	{
+		lock (m_SeatLock)
+		{
 		m_UseMonstSeat.Clear();
 		if(n_GoldMonstIndexList == null)
 		{
@@ -404,10 +410,13 @@ public class StoryObstacleDB : DataBase
 			m_AddMonstTimer.Enabled = isNeed;
 			AddMonstTime(null, null);
 		}
+		}
 	}
 	
 	public void F_IsNeedAddGoldMonster(bool isNeed)
 	{
+		lock (m_SeatLock)
+		{
 		m_UseMonstSeat.Clear();
 		if(m_AddMonstTimer != null)
 		{
@@ -430,10 +439,13 @@ public class StoryObstacleDB : DataBase
 		nWaveNum = 30;
 		m_AddGoldMonstTimer.Enabled = isNeed;
 		AddGoldMonstTime(null, null);
+		}
 	}
 
 	private void AddGoldMonstTime(object source, System.Timers.ElapsedEventArgs e)
 	{
+		lock (m_SeatLock)
+		{
 		if(script_DBManager.mIsPause)
 		{
 			return;
@@ -451,6 +463,7 @@ public class StoryObstacleDB : DataBase
 			return;
 		}
 		nWaveNum++;
+		}
 	}
 
 	public void F_PauseAddMonst(bool _isPause)
@@ -463,6 +476,8 @@ public class StoryObstacleDB : DataBase
 	
 	private void AddMonstTime(object source, System.Timers.ElapsedEventArgs e)
 	{
+		lock (m_SeatLock)
+		{
 		if(script_DBManager.mIsPause)
 		{
 			return;
@@ -510,6 +525,7 @@ public class StoryObstacleDB : DataBase
 			return;
 		}
 		nWaveNum++;
+		}
 	}
 
 	public int GetWaveNum()
@@ -1062,11 +1078,14 @@ public class StoryObstacleDB : DataBase
 	/// <returns>怪物的形象</returns>
 	public int F_GetNewMonstBaseIdBySeat(int seat)
 	{
+		lock (m_SeatLock)
+		{
 		if (m_UseMonstSeat.ContainsKey(seat))
 		{
 			return m_UseMonstSeat[seat];
 		}
 		return -1;
+		}
 	}
 
 	/// <summary>
@@ -1081,19 +1100,25 @@ public class StoryObstacleDB : DataBase
 
 	public void F_RemoveMonstInSeat(int seat)
 	{
+		lock (m_SeatLock)
+		{
 		if (m_UseMonstSeat.ContainsKey(seat))
 		{
 			m_UseMonstSeat.Remove(seat);
 			m_IdleMonstSeat.Add(seat);
 		}
+		}
 	}
 
 	public void F_RemoveItemInSeat(int seat)
 	{
+		lock (m_SeatLock)
+		{
 		if (m_UseMonstSeat.ContainsKey(seat))
 		{
 			m_UseMonstSeat.Remove(seat);
 			m_IdleMonstSeat.Add(seat);
+		}
 		}
 	}
 
@@ -1104,8 +1129,11 @@ public class StoryObstacleDB : DataBase
 	public void F_ResetItemInSeat()
 	{
 
+		lock (m_SeatLock)
+		{
 		m_UseMonstSeat.Clear();
 		F_Init();
+		}
 	}
 
 	public int F_GetUseMonstCount()
