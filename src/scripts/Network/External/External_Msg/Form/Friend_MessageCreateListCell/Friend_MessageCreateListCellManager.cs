@@ -203,6 +203,8 @@ public class Friend_MessageCreateListCellManager : MonoBehaviour
 	{
 		m_FriendDB.F_GetFriendSystemNetData(n_ListType).RemoveAt(m_FriendDB.F_GetFriendSystemNetData(n_ListType).Count - 1 - nIndex);
 		F_RemoveCellForIndex(nIndex);
+		n_ListCellCurrentCount--;
+		n_ListCellMaxCount--;
 		F_ReSortCellPositionForIndex(nIndex);
 	}
 	private void F_RemoveCellForIndex(int nIndex = 0)
