@@ -12,6 +12,7 @@ public class AlphaAnimationManager : MonoBehaviour
 	private float n_TimeInterval = 16;
 	private float n_UpdateStopTime = 1000;
 	private float n_AlphaUpdateSpeed;
+	private int n_PendingUpdates;
 	private CustomDelegate.AppDelegate n_AlphaAnimationFinishDelegate;
 	private CustomDelegate.AppDelegate n_ContinueAnimationDelegate;
 	private CustomDelegate.AppDelegate n_IconTipsAnimatonFinishDelegate;
@@ -73,8 +74,9 @@ public class AlphaAnimationManager : MonoBehaviour
 	{
 		if(n_Timer != null)
 		{
-			n_Timer.Close();
+			n_Timer.Stop();
 			n_Timer.Enabled = false;
+			System.Threading.Interlocked.Exchange(ref n_PendingUpdates, 0);
 			n_CountUpdateTime = 0;
 			n_AlphaUpdateSpeed = Mathf.Abs(n_AlphaUpdateSpeed);
 			n_UpdateStatus = true;
@@ -109,7 +111,21 @@ public class AlphaAnimationManager : MonoBehaviour
 		}
 	}
 
+	private void Update()
+	{
+		int nCount = System.Threading.Interlocked.Exchange(ref n_PendingUpdates, 0);
+		for(int i = 0; i < nCount && n_Timer != null && n_Timer.Enabled; i++)
+		{
+			F_UpdateAlphaStep();
+		}
+	}
+
 	private void F_Update(object source, ElapsedEventArgs e)
+	{
+		System.Threading.Interlocked.Increment(ref n_PendingUpdates);
+	}
+
+	private void F_UpdateAlphaStep()
 	{
 		if(n_UpdateStatus)
 		{
