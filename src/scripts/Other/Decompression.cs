@@ -44,6 +44,11 @@ public class Decompression
 				{
 					if(theEntry.Name!=string.Empty)
 					{
+						string parentDir = Path.GetDirectoryName(targetPath+theEntry.Name);
+						if (!string.IsNullOrEmpty(parentDir) && !Directory.Exists(parentDir))
+						{
+							Directory.CreateDirectory(parentDir);
+						}
 						using (FileStream streamWriter = File.Create(targetPath+theEntry.Name))
 						{
 							while (true)
