@@ -40,9 +40,9 @@ public class UnZipClass
                 if (dirName != " ")//說明是在根目錄下
                 {
                     //創建指定目錄
-                    if (F_IsInsideFolder(fileDir + "\\", fileDir + "\\" + dirName) && !Directory.Exists(fileDir + "\\" + dirName))
+                    path = fileDir + "\\" + dirName;
+                    if (F_IsInsideFolder(fileDir + "\\", path) && !Directory.Exists(path))
                     {
-                        path = fileDir + "\\" + dirName;
                         Directory.CreateDirectory(path);
                     }
                 }
