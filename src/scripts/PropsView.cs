@@ -677,6 +677,11 @@ public class PropsView : EventHandler
 
 	private void OnMoreBtnClick ()
 	{
+		Transform moreBtn = ListPanel.transform.Find("MoreItemBtn");
+		if (moreBtn != null)
+		{
+			Destroy(moreBtn.gameObject);
+		}
 		m_TempMaxItemCount += m_ListItemMaxCount;
 		m_TempMaxCardCount += m_ListCardMaxCount;
 		switch (m_selTabBtnId)
