@@ -91,7 +91,7 @@ public class TrueData_FirstPowerUpFightMgr : BeginnerGuideDataType
 				strATKInfo = n_DBManager.m_CardDB.F_GetCardDetailDataForID(long.Parse(tmpCardData.n_CardID)).end_minDef.ToString() + " - " + 
 					n_DBManager.m_CardDB.F_GetCardDetailDataForID(long.Parse(tmpCardData.n_CardID)).end_maxDef.ToString();
 				Label_Def.GetComponent<UILabel>().text = strATKInfo;
-				Card_Name.GetComponent<UILabel>().text = n_DBManager.F_GetStrById(int.Parse(tmpCardData.n_CardID ));
+				Card_Name.GetComponent<UILabel>().text = n_DBManager.F_GetStrById(n_DBManager.m_ConfigDB.m_GeneralConfig.F_GetCardInfoById(int.Parse(tmpCardData.n_CardID )).name);
 				
 				boss_Def_Min = n_DBManager.m_PlayerDB.F_getAllAtkMin()+5;
 				
