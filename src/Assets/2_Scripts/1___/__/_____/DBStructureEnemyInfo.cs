@@ -197,9 +197,9 @@ public class EnemyInfo_ConfigDB : ConfigDBBase
             temp.Attact = int.Parse(x_node.Attributes["Attact"].Value);
             temp.Defense = int.Parse(x_node.Attributes["Defense"].Value);
             temp.CardId = int.Parse(x_node.Attributes["CardId"].Value);
-            temp.MoveSpeed = float.Parse(x_node.Attributes["MoveSpeed"].Value);
+            temp.MoveSpeed = float.Parse(x_node.Attributes["MoveSpeed"].Value, System.Globalization.CultureInfo.InvariantCulture);
 
-            my_sqlquery_s = "INSERT INTO EnemyInfoDB VALUES (" + temp.ID + "," + temp.Attact + "," + temp.Defense + "," + temp.CardId + "," + temp.MoveSpeed + ");";
+            my_sqlquery_s = "INSERT INTO EnemyInfoDB VALUES (" + temp.ID + "," + temp.Attact + "," + temp.Defense + "," + temp.CardId + "," + temp.MoveSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");";
 
             m_DBMgr.m_SQLBaseHandle.ExecuteQuery(my_sqlquery_s);
 
