@@ -248,7 +248,15 @@ public class Formation_ItemCardDetailUI_Manager : MonoBehaviour {
     private void F_ChangeItemData(long nGID, int nIndex, CreateListCellManager.CreateListType nType){
         bool cIsFind = true;
         int cChangeIndex = 1;
-        while(cIsFind && cChangeIndex <= n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic().Count){
+        int cMaxSlot = 0;
+        foreach(int cSlot in n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic().Keys){
+            if(cSlot > cMaxSlot) cMaxSlot = cSlot;
+        }
+        while(cIsFind && cChangeIndex <= cMaxSlot){
+            if(!n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic().ContainsKey(cChangeIndex)){
+                cChangeIndex++;
+                continue;
+            }
             FormationNetDataType.FormationItemGroupData cFormationItemData = n_DBManager.m_FormationDB.F_GetOnFormationItemDataDic()[cChangeIndex];
             switch(nType){
             // 武器型別腳本
