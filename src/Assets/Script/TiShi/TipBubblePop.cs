@@ -58,6 +58,10 @@ public class TipBubblePop : ITipBase
 			{
 				m_CallObj.SendMessage(m_CallFun,-1);
 			}
+			else if(m_CallBackDeleGate != null)
+			{
+				m_CallBackDeleGate(-1);
+			}
 			Destroy(gameObject);
 		}
 	}
