@@ -165,6 +165,15 @@ public class MinusMpItemPre : XianFuItemBasicPre
 		FindDB ();
 	}
 	
+	void OnDestroy () {
+		if(m_LifeLengthTimer!=null)
+		{
+			m_LifeLengthTimer.Enabled = false;
+			m_LifeLengthTimer.Dispose();
+			m_LifeLengthTimer = null;
+		}
+	}
+	
 	// Update is called once per frame
 	void Update () {
 		if(Is_Death)

@@ -218,6 +218,16 @@ public class AddHpItemPre : XianFuItemBasicPre
         FindDB();
     }
 
+    void OnDestroy()
+    {
+        if (m_LifeLengthTimer != null)
+        {
+            m_LifeLengthTimer.Enabled = false;
+            m_LifeLengthTimer.Dispose();
+            m_LifeLengthTimer = null;
+        }
+    }
+
     // Update is called once per frame
     void Update()
     {
