@@ -330,10 +330,10 @@ public class BagDB : DataBase
 
                 hasEquipmenttemp.baseInfo = m_DBMgr.m_ConfigDB.m_WeaponConfig.F_GetEquInfoById(long.Parse(xn.Attributes["baseEquId"].Value));
 
-                n_CardDataIndexDic.Add(xn.Attributes["id"].Value, n_DataArr.Count);
 
                 if (hasEquipmenttemp.baseInfo != null)
                 {
+                    n_CardDataIndexDic.Add(xn.Attributes["id"].Value, n_DataArr.Count);
                     // v3.2
                     m_DBMgr.m_CardDB.CountEquCardInfo(hasEquipmenttemp);
                     n_DataArr.Add(hasEquipmenttemp);
