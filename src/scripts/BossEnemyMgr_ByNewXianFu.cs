@@ -154,7 +154,6 @@ public class BossEnemy_ByNewXianFuMgr : MonoBehaviour
     public void F_ReSet_Type()
     {
         iTween.Stop(this.gameObject);
-        ReadyPos.Set(this.gameObject.transform.localPosition.x, this.gameObject.transform.localPosition.y, this.gameObject.transform.localPosition.z);
         this.gameObject.transform.localPosition = ReadyPos;
         m_life = 1;
     }
