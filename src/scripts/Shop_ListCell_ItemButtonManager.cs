@@ -36,10 +36,12 @@ void Update () {
 		n_beBuyItemNetFinish = false;
 		n_beSendRequest = true;
 		
+		bool t_Bought = false;
         for (int i = 0; i < n_Shop_NetManager.F_GetBuyItemData().Count; i++)
         {
             if (((Shop_NetManager.BuyItemReturnDataType)n_Shop_NetManager.F_GetBuyItemData()[0]).n_Result == 1)
             {
+                t_Bought = true;
                 n_DBManager.m_PropsDB.F_AddPropInPlayer(n_ShopData.m_ShopItemBaseID, n_ShopData.m_ShopItemCount);
                 n_ShopManager.n_MainUIPanel.GetComponent<MainUIPanelManager>().n_ListScrollPanel.GetComponent<Shop_CreateListCellManager>().F_ReflashCell(n_BuyItemDataIndex);
                 n_ShopBuyResultTipsManager.F_ShowBuyResult();
@@ -52,7 +54,7 @@ void Update () {
         }
         
 		
-		if (n_ShopData.m_PriceType == ShopConfigDB.PriceType.Cash)
+		if (t_Bought && n_ShopData.m_PriceType == ShopConfigDB.PriceType.Cash)
 		{
 			if (n_ShopData.m_ShopItemStatus == ShopConfigDB.ShopItemStatus.Off)
 			{
@@ -64,7 +66,7 @@ void Update () {
 				n_DBManager.m_PlayerDB.F_ChangePlayerCash(-n_ShopData.m_ShopItemPrice);
 			}
 		}
-		else
+		else if (t_Bought)
 		{
 			if (n_ShopData.m_ShopItemStatus == ShopConfigDB.ShopItemStatus.Off)
 			{

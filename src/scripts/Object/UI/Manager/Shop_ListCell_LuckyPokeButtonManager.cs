@@ -72,12 +72,14 @@ public class Shop_ListCell_LuckyPokeButtonManager : MonoBehaviour {
 			cardNum = 0;
 			
 			ArrayList n_BuyItemData = n_ShopNetManager.F_GetBuyItemData();
+			bool t_Bought = false;
 			
 			for(int i = 0; i < n_BuyItemData.Count; ++i)
 			{
 				Shop_NetManager.BuyItemReturnDataType n_ItemData = (Shop_NetManager.BuyItemReturnDataType)n_BuyItemData[i];
 				if(n_ItemData.n_Result == 1)
 				{
+					t_Bought = true;
 					if(n_DBManager.m_ConfigDB.m_PropsConfig.F_IsPropsId(long.Parse(n_ItemData.n_CardBaseID.ToString())))
 					{
 						n_DBManager.m_PropsDB.F_AddPropInPlayer(n_ShopData.m_ShopItemBaseID, 1);
@@ -121,7 +123,7 @@ public class Shop_ListCell_LuckyPokeButtonManager : MonoBehaviour {
 				}
 			}
 			
-			if(n_ShopData.m_PriceType == ShopConfigDB.PriceType.Cash && n_isFreeButtonDown == false)
+			if(n_ShopData.m_PriceType == ShopConfigDB.PriceType.Cash && n_isFreeButtonDown == false && t_Bought)
 			{
 				if(n_ShopData.m_ShopItemStatus == ShopConfigDB.ShopItemStatus.Off)
 				{
@@ -133,7 +135,7 @@ public class Shop_ListCell_LuckyPokeButtonManager : MonoBehaviour {
 					n_DBManager.m_PlayerDB.F_ChangePlayerCash(-n_ShopData.m_ShopItemPrice);
 				}
 			}
-			else if(n_isFreeButtonDown == false)
+			else if(n_isFreeButtonDown == false && t_Bought)
 			{
 				if(n_ShopData.m_ShopItemStatus == ShopConfigDB.ShopItemStatus.Off)
 				{
