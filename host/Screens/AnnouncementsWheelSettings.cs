@@ -101,7 +101,7 @@ namespace GameHost
 			LoginADBanner.n_ADBannerListCellButtonPrefab = Resources.AsPrefab(cell);
 			LoginADBanner.n_ADBannerListCellImagePrefab = LoginADBanner.n_ADBannerListCellButtonPrefab;
 			// The bottom bar's buttons (UnderBar_ScrollMgr, whose Click_Activity a banner calls), where the scene has them.
-			UnderBar_ScrollMgr buttons = (UnderBar_ScrollMgr)Object.FindObjectOfType(typeof(UnderBar_ScrollMgr));
+			UnderBar_ScrollMgr buttons = Object.FindObjectOfType<UnderBar_ScrollMgr>();
 			if (buttons != null) LoginADBanner.n_CommonBtnPanel = buttons.gameObject;
 		}
 

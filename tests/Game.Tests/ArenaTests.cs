@@ -13,7 +13,7 @@ namespace Game.Tests
 		{
 			GameHost.Game.Click(game.HomeScroll.ScrollItemMenu.transform.Find("Slot8/Click_PaiHangBang").gameObject);
 			Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ArenaViewHandle)) != null));
-			ArenaViewHandle panel = (ArenaViewHandle)Object.FindObjectOfType(typeof(ArenaViewHandle));
+			ArenaViewHandle panel = Object.FindObjectOfType<ArenaViewHandle>();
 			game.Frames(2);
 			GameHost.Game.Click(panel.transform.Find("Tabs/" + tab).gameObject);
 			return panel;

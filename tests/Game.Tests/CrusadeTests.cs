@@ -44,7 +44,7 @@ namespace Game.Tests
 				Fight(game, view, 0);
 				Assert.Equal("25", Text(view.ProInfo.gameObject, "WinGetGold"));
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(Pro_CG_UnhavePic)) != null));
-				Pro_CG_UnhavePic result = (Pro_CG_UnhavePic)Object.FindObjectOfType(typeof(Pro_CG_UnhavePic));
+				Pro_CG_UnhavePic result = Object.FindObjectOfType<Pro_CG_UnhavePic>();
 				Assert.Equal("+9", result.Lable_Exp.text);
 				Assert.Equal("+25", result.Lable_Gold.text);
 				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 1025));
@@ -60,12 +60,12 @@ namespace Game.Tests
 				TitleBtnView view = OpenCrusade(game);
 				Fight(game, view, 2);
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(FightingAllViewCtrl)) != null));
-				FightingAllViewCtrl fight = (FightingAllViewCtrl)Object.FindObjectOfType(typeof(FightingAllViewCtrl));
+				FightingAllViewCtrl fight = Object.FindObjectOfType<FightingAllViewCtrl>();
 				Assert.False(fight.F_getIsWin());
 				UISprite stamp = fight.ctrl.Stamp02.GetComponent<UISprite>();
 				Assert.True(game.RunUntil(() => stamp.atlas.name == "StampLose"));
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(Pro_CG_UnhavePic)) != null));
-				Assert.Equal("+1", ((Pro_CG_UnhavePic)Object.FindObjectOfType(typeof(Pro_CG_UnhavePic))).Lable_Exp.text);
+				Assert.Equal("+1", (Object.FindObjectOfType<Pro_CG_UnhavePic>()).Lable_Exp.text);
 				Assert.Equal(-5, game.DB.m_FightingDB.F_getResult_loseGold());
 				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == 995));
 			}

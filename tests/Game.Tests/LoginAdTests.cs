@@ -17,7 +17,7 @@ namespace Game.Tests
 			Assert.True(game.LogIn("lingyun88", "pwlingyun88"));
 			game.EnterFirstServer();
 			LoginADUI_Manager ads = null;
-			Assert.True(game.RunUntil(() => (ads = (LoginADUI_Manager)Object.FindObjectOfType(typeof(LoginADUI_Manager))) != null));
+			Assert.True(game.RunUntil(() => (ads = Object.FindObjectOfType<LoginADUI_Manager>()) != null));
 			game.Settle();
 			Assert.Null(Object.FindObjectOfType(typeof(LoginRewardPanelManager)));
 			return ads;
@@ -27,7 +27,7 @@ namespace Game.Tests
 		{
 			GameHost.Game.Click(game.LoginADButton);
 			game.Settle();
-			return (LoginADUI_Manager)Object.FindObjectOfType(typeof(LoginADUI_Manager));
+			return Object.FindObjectOfType<LoginADUI_Manager>();
 		}
 
 		[Fact]

@@ -24,7 +24,7 @@ namespace Game.Tests
 		static LoginRewardPanelManager ShowWheel(GameHost.Game game)
 		{
 			LoginRewardPanelManager wheel = null;
-			Assert.True(game.RunUntil(() => (wheel = (LoginRewardPanelManager)Object.FindObjectOfType(typeof(LoginRewardPanelManager))) != null));
+			Assert.True(game.RunUntil(() => (wheel = Object.FindObjectOfType<LoginRewardPanelManager>()) != null));
 			return wheel;
 		}
 

@@ -94,7 +94,7 @@ namespace Game.Tests
 		{
 			game.Server.World.AppVersion = version;
 			UpdatePanelSP prompt = null;
-			Assert.True(game.RunUntil(() => (prompt = (UpdatePanelSP)Object.FindObjectOfType(typeof(UpdatePanelSP))) != null));
+			Assert.True(game.RunUntil(() => (prompt = Object.FindObjectOfType<UpdatePanelSP>()) != null));
 			game.Frames(2);
 			Assert.True(prompt.n_button_Canel.activeSelf);
 			return prompt;

@@ -85,7 +85,7 @@ namespace Game.Tests
 
 				G.Click(game.PowerUpPanel.n_PUR_MainPanel_TabButtonManager.n_PowerUpButton);
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(AlertHumanLvUp)) != null));
-				AlertHumanLvUp alert = (AlertHumanLvUp)Object.FindObjectOfType(typeof(AlertHumanLvUp));
+				AlertHumanLvUp alert = Object.FindObjectOfType<AlertHumanLvUp>();
 				Assert.Equal("1", alert.Lab_oldLv.text);
 				Assert.Equal(main.Level.ToString(), alert.Lab_newLv.text);
 				// level n takes 20n exp: the levels passed and what is left at the new level make up the exp gained
@@ -134,13 +134,13 @@ namespace Game.Tests
 				ChooseMain(game, "青云剑仙");
 				Assert.Equal(new[] { "小妖", "青云剑仙" }, OpenMaterials(game));
 				G.Click(game.PowerUpPanel.n_PUR_ListPanel_TopBarUIButtonManager.transform.Find("SortButton").gameObject);
-				AlertSelectItem sort = (AlertSelectItem)Object.FindObjectOfType(typeof(AlertSelectItem));
+				AlertSelectItem sort = Object.FindObjectOfType<AlertSelectItem>();
 				G.Click(sort.RadioBtn_Desc);
 				G.Click(sort.transform.Find("OK").gameObject);
 				Assert.True(game.RunUntil(() => Cells<PUR_ListPanel_PowerUpMaterialCellManager>(game).Select(c => Name(c.Lab_name)).SequenceEqual(new[] { "青云剑仙", "小妖" })));
 
 				G.Click(game.PowerUpPanel.GetComponentInChildren<PUR_ListPanel_AllSelectButton>().gameObject);
-				PUR_ListPanel_StarCheckTipsManager ask = (PUR_ListPanel_StarCheckTipsManager)Object.FindObjectOfType(typeof(PUR_ListPanel_StarCheckTipsManager));
+				PUR_ListPanel_StarCheckTipsManager ask = Object.FindObjectOfType<PUR_ListPanel_StarCheckTipsManager>();
 				Assert.NotNull(ask);
 				Assert.Equal(0, game.DB.m_BagDB.F_CheckPowerUpMaterialCardCount());
 				G.Click(ask.transform.Find("MakeSure").gameObject);
@@ -168,9 +168,9 @@ namespace Game.Tests
 				Assert.Contains("青云剑仙可转生为青云剑圣", MaterialText(game));
 				G.Click(game.PowerUpPanel.n_PUR_MainPanel_TabButtonManager.n_ReBirthButton);
 				game.Frames(2);
-				G.Click(((AlertGeneral)Object.FindObjectOfType(typeof(AlertGeneral))).Btn_forgo);
+				G.Click((Object.FindObjectOfType<AlertGeneral>()).Btn_forgo);
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(AlertHumanReLife)) != null));
-				AlertHumanReLife alert = (AlertHumanReLife)Object.FindObjectOfType(typeof(AlertHumanReLife));
+				AlertHumanReLife alert = Object.FindObjectOfType<AlertHumanReLife>();
 				Assert.Equal("青云剑仙", alert.Lab_oldName.GetComponent<UILabel>().text);
 				Assert.Equal("青云剑圣", alert.Lab_newName.GetComponent<UILabel>().text);
 				Card born = p.Cards.Single(c => c.Id == 62041);

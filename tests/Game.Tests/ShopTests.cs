@@ -46,7 +46,7 @@ namespace Game.Tests
 		static T Alert<T>(G game) where T : Object
 		{
 			game.RunUntil(() => Object.FindObjectOfType(typeof(T)) != null);
-			return (T)Object.FindObjectOfType(typeof(T));
+			return Object.FindObjectOfType<T>();
 		}
 
 		/// <summary>The buy button of a cell, then "sure" on the window that asks.</summary>

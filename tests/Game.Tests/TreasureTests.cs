@@ -27,7 +27,7 @@ namespace Game.Tests
 		{
 			game.DB.F_ChangeStats(UnderBarNew_BtnMgr.showBtn_type.Duobao);
 			game.Frames(2);
-			DuoBaoView view = (DuoBaoView)Object.FindObjectOfType(typeof(DuoBaoView));
+			DuoBaoView view = Object.FindObjectOfType<DuoBaoView>();
 			Assert.Equal(GameWorld.EquipmentConfigs[79501].Name, view.ScrollLayer_Mgr.GetComponent<ScrollLayerMgr>().FaBaoName.text);
 			Assert.True(game.RunUntil(() => !view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[3].gameObject.activeSelf));
 			return view;
@@ -59,14 +59,14 @@ namespace Game.Tests
 
 				// The shard's details answer "snatch" (OK): the players holding it are listed.
 				view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[2].SendMessage("F_AlertCallBack", AlertMgr.EM_AlertRetVal.OK);
-				TitleBtnView list = (TitleBtnView)Object.FindObjectOfType(typeof(TitleBtnView));
+				TitleBtnView list = Object.FindObjectOfType<TitleBtnView>();
 				Assert.True(game.RunUntil(() => list.CursadeOpponent00.GetComponent<CursadeOpponent>().NickName.GetComponent<UILabel>().text == "小试牛刀"));
 				GameHost.Game.Click(list.CursadeOpponent00);
 				game.Frames(2);
 				Assert.Equal("碎片3", list.ProInfo.ShatterName.GetComponent<UILabel>().text);
 				GameHost.Game.Click(list.ProInfo.transform.Find("Fight").gameObject);
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PriReward_Fight_Lable)) != null));
-				PriReward_Fight_Lable won = (PriReward_Fight_Lable)Object.FindObjectOfType(typeof(PriReward_Fight_Lable));
+				PriReward_Fight_Lable won = Object.FindObjectOfType<PriReward_Fight_Lable>();
 				Assert.Equal("+9 +0", won.Lable_Exp.text + " " + won.Lable_Gold.text);
 				won.GetComponentInChildren<Btn_xx>().SendMessage("OnPress", true);
 
@@ -120,7 +120,7 @@ namespace Game.Tests
 				game.Server.World.Find("hero2026").Level = 10;
 				DuoBaoView view = OpenTreasure(game);
 				view.BasicUI_Mgr.GetComponent<BasicUIMgr_Duobao>().ShatterBtns[0].SendMessage("F_AlertCallBack", AlertMgr.EM_AlertRetVal.OK);
-				TitleBtnView list = (TitleBtnView)Object.FindObjectOfType(typeof(TitleBtnView));
+				TitleBtnView list = Object.FindObjectOfType<TitleBtnView>();
 				Assert.True(game.RunUntil(() => game.DB.m_FightingDB.F_getCrusadeArr(2) != null));
 				// three opponents: the two empty seats hide
 				Assert.True(game.RunUntil(() => list.ViewContent.GetComponentsInChildren<CursadeOpponent>().Length == 3));
