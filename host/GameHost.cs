@@ -233,7 +233,7 @@ namespace GameHost
 		{
 			GameObject tip = new GameObject("TipsPrefab");
 			LoginUI_TipsManager m = tip.AddComponent<LoginUI_TipsManager>();
-			m.n_LabelTips = Label(tip, "Label").GetComponent<UILabel>();
+			m.n_LabelTips = Text(tip, "Label");
 			m.n_SlicedSpriteTipsBG = Child(tip, "BG").AddComponent<UISlicedSprite>();
 			m.npc = Child(tip, "Npc").AddComponent<UISprite>();
 			return Resources.AsPrefab(tip);

@@ -77,7 +77,7 @@ namespace GameHost
 		static GameObject Input(GameObject parent, string name)
 		{
 			GameObject i = Child(parent, name);
-			i.AddComponent<UIInput>().label = Label(i, "Label").GetComponent<UILabel>();
+			i.AddComponent<UIInput>().label = Text(i, "Label");
 			return i;
 		}
 
@@ -91,8 +91,8 @@ namespace GameHost
 			p.AddComponent<CheckResouresNet>();
 			cu.n_GamePanelManager = gp;
 			cl.n_ProgressBGSprite = Child(p, "Progress").AddComponent<UIFilledSprite>();
-			cl.n_UpdateProgressLable = Label(p, "ProgressLabel", "0.00%").GetComponent<UILabel>();
-			cl.n_UpdateTipsLable = Label(p, "TipsLabel").GetComponent<UILabel>();
+			cl.n_UpdateProgressLable = Text(p, "ProgressLabel", "0.00%");
+			cl.n_UpdateTipsLable = Text(p, "TipsLabel");
 			cu.n_AppVersionTipsPrefab = (GameObject)Resources.Load("Login/UpdatePanel_prefab");
 			return p;
 		}
@@ -124,7 +124,7 @@ namespace GameHost
 		{
 			GameObject box = new GameObject("AlertBox");
 			UIAlertBox a = box.AddComponent<UIAlertBox>();
-			a.messageLabel = Label(box, "Text").GetComponent<UILabel>();
+			a.messageLabel = Text(box, "Text");
 			a.confirmBtn = MessageButton(box, "Confirm", box, "OnClose").GetComponent<UIButtonMessage>();
 			a.cancelBtn = MessageButton(box, "Cancel", box, "OnClose").GetComponent<UIButtonMessage>();
 			return Resources.AsPrefab(box);
@@ -137,7 +137,7 @@ namespace GameHost
 			NormalGameStartHandle h = p.AddComponent<NormalGameStartHandle>();
 			h.myLoginButtons = new[] { Button(p, "Enter", ButtonID.NormalButton), Button(p, "Inputer", ButtonID.NormalChangeAccountButton) };
 			h.accountGroup = Child(p, "Account");
-			h.myAccountLabel = Label(h.accountGroup, "Label").GetComponent<UILabel>();
+			h.myAccountLabel = Text(h.accountGroup, "Label");
 			return p;
 		}
 
@@ -168,7 +168,7 @@ namespace GameHost
 			b.n_InputUserName = Input(box, "UserName");
 			b.n_PhoneNumber = Input(box, "Phone");
 			b.title = Child(box, "Title").AddComponent<UISprite>();
-			b.titleBanding = Label(box, "TitleBanding").GetComponent<UILabel>();
+			b.titleBanding = Text(box, "TitleBanding");
 			b.returnButton = Button(box, "Return", ButtonID.BackButton);
 			RegisterButton = MessageButton(box, "Register", box, "ChackAllWritedown");
 			RegisterButton.AddComponent<LoginUIButton>().n_ButtonType = ButtonID.NormalRegisterButton;
@@ -200,7 +200,7 @@ namespace GameHost
 			m.ItemParent = Child(m.selectServiceItemPanel, "Items");
 			m.arrows = Child(m.selectServiceItemPanel, "Arrows").AddComponent<UISprite>();
 			m.drager = m.ItemParent.AddComponent<UIDraggablePanel>();
-			m.lastLoginTitle = Label(m.lastServiceItemPanel, "Title").GetComponent<UILabel>();
+			m.lastLoginTitle = Text(m.lastServiceItemPanel, "Title");
 			m.lastLoginBg = Child(m.lastServiceItemPanel, "Bg").AddComponent<UISprite>();
 			m.acterWord = new[] { "(有角色)", "区" };
 			m.lastSelectedServiceObjs = new[] { ServerItem(m.lastServiceItemPanel, "Selected", true), ServerItem(m.lastServiceItemPanel, "Last", false) };
@@ -217,8 +217,8 @@ namespace GameHost
 			ServiceItemManager s = i.AddComponent<ServiceItemManager>();
 			s.n_Button = i;
 			s.n_Lable = Label(i, "Name");
-			s.n_ServerStatusLabel = Label(i, "Status").GetComponent<UILabel>();
-			s.n_AreaCode = Label(i, "Area").GetComponent<UILabel>();
+			s.n_ServerStatusLabel = Text(i, "Status");
+			s.n_AreaCode = Text(i, "Area");
 			if (enters) i.AddComponent<LoginUIButton>().n_ButtonType = ButtonID.ServiceButton;
 			return i;
 		}

@@ -52,7 +52,7 @@ namespace GameHost
 			m.n_ADListCellButtonPrefab = ADCell("ADButtonCell", true);
 			m.n_ADListCellImagePrefab = ADCell("ADImageCell", false);
 			m.n_ADLinkContentParent = Child(p, "Content");
-			m.n_ADLinkContentLabel = Label(m.n_ADLinkContentParent, "Text").GetComponent<UILabel>();
+			m.n_ADLinkContentLabel = Text(m.n_ADLinkContentParent, "Text");
 			MessageButton(m.n_ADLinkContentParent, "Back", p, "F_HideContent");
 			m.n_TipsPrefab = TipsPrefab();
 			m.alertWord = "活动关卡尚未开启";
@@ -72,7 +72,7 @@ namespace GameHost
 			if (button)
 			{
 				LoginADUI_ADButtonManager b = c.AddComponent<LoginADUI_ADButtonManager>();
-				b.n_ButtonLabel = Label(c, "Label").GetComponent<UILabel>();
+				b.n_ButtonLabel = Text(c, "Label");
 				b.buttonWords = new[] { "查看详情", "立即前往" };
 				UIButtonMessage click = c.AddComponent<UIButtonMessage>();
 				click.target = c;
@@ -129,13 +129,13 @@ namespace GameHost
 			spin.AddComponent<BoxCollider>();
 			LoginPriceButton button = spin.AddComponent<LoginPriceButton>();
 			button.n_LoginRewardPanelManager = m;
-			button.n_SpriteButtonLable1 = Label(spin, "Label1", "开始").GetComponent<UILabel>();
-			button.n_SpriteButtonLable2 = Label(spin, "Label2", "抽奖").GetComponent<UILabel>();
+			button.n_SpriteButtonLable1 = Text(spin, "Label1", "开始");
+			button.n_SpriteButtonLable2 = Text(spin, "Label2", "抽奖");
 			m.n_LoginPriceButton = button;
 
 			GameObject times = Child(p, "Times");
 			LoginReward_Message_RewardTimesManager t = times.AddComponent<LoginReward_Message_RewardTimesManager>();
-			t.n_LableReward = Label(times, "Label").GetComponent<UILabel>();
+			t.n_LableReward = Text(times, "Label");
 			t.n_SpriteOne = Child(times, "One").AddComponent<UIFilledSprite>();
 			t.n_SpriteTwo = Child(times, "Two").AddComponent<UIFilledSprite>();
 			t.n_SpriteThree = Child(times, "Three").AddComponent<UIFilledSprite>();
@@ -147,8 +147,8 @@ namespace GameHost
 			im.n_SpriteGold = HiddenFilledSprite(message, "Gold");
 			im.n_SpriteCash = HiddenFilledSprite(message, "Cash");
 			im.n_SpriteExp = HiddenFilledSprite(message, "Exp");
-			im.n_LableFront = Label(message, "Front", "恭喜获得").GetComponent<UILabel>();
-			im.n_LableDescription = Label(message, "Description").GetComponent<UILabel>();
+			im.n_LableFront = Text(message, "Front", "恭喜获得");
+			im.n_LableDescription = Text(message, "Description");
 			im.n_LableFront.enabled = false;
 			im.n_LableDescription.enabled = false;
 			m.n_ImageManager = im;
@@ -173,7 +173,7 @@ namespace GameHost
 			GameObject i = new GameObject(name);
 			Child(i, kind).AddComponent<UISprite>();
 			LoginPriceItemManager m = i.AddComponent<LoginPriceItemManager>();
-			m.n_Lable = Label(i, "Label").GetComponent<UILabel>();
+			m.n_Lable = Text(i, "Label");
 			m.n_SpriteIcon = Child(i, "Icon").AddComponent<UIFilledSprite>();
 			return Resources.AsPrefab(i);
 		}
@@ -183,8 +183,8 @@ namespace GameHost
 		{
 			GameObject tip = new GameObject("LoginRewardTips");
 			LoginReward_TipsManager m = tip.AddComponent<LoginReward_TipsManager>();
-			m.n_Lable1 = Label(tip, "Label1", "恭喜获得").GetComponent<UILabel>();
-			m.n_Lable2 = Label(tip, "Label2").GetComponent<UILabel>();
+			m.n_Lable1 = Text(tip, "Label1", "恭喜获得");
+			m.n_Lable2 = Text(tip, "Label2");
 			m.n_Sprite = Child(tip, "Icon").AddComponent<UIFilledSprite>();
 			m.n_SpriteBG = Child(tip, "BG").AddComponent<UISlicedSprite>();
 			return Resources.AsPrefab(tip);
@@ -238,7 +238,7 @@ namespace GameHost
 			sm.m_CloseObj = new[] { accountBox };
 
 			net.nBindPhoneNum_Btn = MessageButton(p, "BindPhone", p, "BindPhoneNum_btn");
-			net.n_PhoneNum_Label = Label(p, "Phone").GetComponent<UILabel>();
+			net.n_PhoneNum_Label = Text(p, "Phone");
 			net.n_Box_BindPhoneNumberDlg_Prefab = BindPhonePrefab();
 			return Resources.AsPrefab(p);
 		}
@@ -327,7 +327,7 @@ namespace GameHost
 			p.AddComponent<IAlertBase>();
 			BindPhoneNumberDlg d = p.AddComponent<BindPhoneNumberDlg>();
 			d.n_InputWt = Input(p, "Number").GetComponent<UIInput>();
-			d.n_ErrorLabel = Label(p, "Error").GetComponent<UILabel>();
+			d.n_ErrorLabel = Text(p, "Error");
 			MessageButton(p, "OK", p, "OK_Btn");
 			MessageButton(p, "Close", p, "Close_Btn");
 			return Resources.AsPrefab(p);

@@ -98,7 +98,7 @@ namespace GameHost
 			info.LostGold = Label(popup, "LostGold");
 			info.LostGetExp = Label(popup, "LostGetExp");
 			info.CardGnlId_Pic = BlankSprite(popup, "Card");
-			info.probabilityLabel = Label(popup, "Probability").GetComponent<UILabel>();
+			info.probabilityLabel = Text(popup, "Probability");
 			info.probabilityWords = new[] { "很低", "较低", "一般", "较高" };
 			MessageButton(popup, "Fight", list, "F_clickFight_Pro");
 			GameObject closeButton = Child(popup, "Close");
@@ -212,7 +212,7 @@ namespace GameHost
 			general.PlayerLord = ctrl.PlayerLord;
 			general.OpponentLord = ctrl.OpponentLord;
 			general.Dislog_BG = BlankSprite(ctrl.GeneralManager, "DislogBG");
-			general.Dislog_Lable = Label(ctrl.GeneralManager, "Dislog").GetComponent<UILabel>();
+			general.Dislog_Lable = Text(ctrl.GeneralManager, "Dislog");
 
 			ctrl.Pro_Fighting_HavePic = RewardCardAlert();
 			ctrl.Pro_Fighting_UnhavePic = ctrl.Pro_CG_UnhavePic = ResultAlert("Pro_CG_UnhavePic");
@@ -282,8 +282,8 @@ namespace GameHost
 		{
 			GameObject go = Asset(name);
 			Pro_CG_UnhavePic r = go.AddComponent<Pro_CG_UnhavePic>();
-			r.Lable_Exp = Label(go, "Exp").GetComponent<UILabel>();
-			r.Lable_Gold = Label(go, "Gold").GetComponent<UILabel>();
+			r.Lable_Exp = Text(go, "Exp");
+			r.Lable_Gold = Text(go, "Gold");
 			MessageButton(go, "OK", go, "OnClickOK");
 			return Resources.AsPrefab(go);
 		}
@@ -294,8 +294,8 @@ namespace GameHost
 			GameObject go = Asset("Pro_Fighting_HavePic");
 			PriReward_Fight_Lable r = go.AddComponent<PriReward_Fight_Lable>();
 			r.Pic_Card = BlankSprite(go, "Card");
-			r.Lable_Exp = Label(go, "Exp").GetComponent<UILabel>();
-			r.Lable_Gold = Label(go, "Gold").GetComponent<UILabel>();
+			r.Lable_Exp = Text(go, "Exp");
+			r.Lable_Gold = Text(go, "Gold");
 			GameObject close = Child(go, "Close");
 			close.AddComponent<BoxCollider>();
 			close.AddComponent<Btn_xx>().m_proType = Btn_xx.EM_ProType.XX;
@@ -317,7 +317,7 @@ namespace GameHost
 			view.ScrollLayer_Mgr.tag = "ScrollLayerMgr_DuoBao";
 			ScrollLayerMgr scroll = view.ScrollLayer_Mgr.AddComponent<ScrollLayerMgr>();
 			scroll.m_DuoBaoView = root;
-			scroll.FaBaoName = Label(view.ScrollLayer_Mgr, "FaBaoName").GetComponent<UILabel>();
+			scroll.FaBaoName = Text(view.ScrollLayer_Mgr, "FaBaoName");
 			scroll.n_FatherPanel = scroll.n_ScrollPanel = Panel(view.ScrollLayer_Mgr, "ScrollPanel");
 			scroll.n_ScrollPanelScript = scroll.n_ScrollPanel.GetComponent<UIPanel>();
 			GameObject item = Asset("FaBaoItem");
@@ -349,7 +349,7 @@ namespace GameHost
 				s.AddComponent<BoxCollider>();
 				basic.ShatterBtns[i] = s.AddComponent<DuobaoShatterBtn>();
 				basic.ShatterBtns[i].Pic = BlankSprite(s, "Pic");
-				basic.ShatterBtns[i].CountLabel = Label(s, "Count", "0").GetComponent<UILabel>();
+				basic.ShatterBtns[i].CountLabel = Text(s, "Count", "0");
 				s.SetActive(false);
 			}
 
@@ -403,14 +403,14 @@ namespace GameHost
 			a.BtnBuy = MessageButton(box, "Buy", box, "OnClickBuy");
 			a.BtnUse = MessageButton(box, "Use", box, "OnClickUsing");
 			a.BtnMoney = MessageButton(box, "Money", box, "OnClickMoney");
-			a.title = Label(box, "Title").GetComponent<UILabel>();
-			a.info = Label(box, "Info").GetComponent<UILabel>();
-			a.propNum = Label(box, "PropNum").GetComponent<UILabel>();
-			a.needMoney = Label(box, "NeedMoney").GetComponent<UILabel>();
-			a.CoolTimeStr = Label(box, "CoolTimeStr").GetComponent<UILabel>();
-			a.CoolTime = Label(box, "CoolTime").GetComponent<UILabel>();
-			a.useCountLabel = Label(box, "UseCount").GetComponent<UILabel>();
-			a.useCountDesp = Label(box, "UseCountDesp").GetComponent<UILabel>();
+			a.title = Text(box, "Title");
+			a.info = Text(box, "Info");
+			a.propNum = Text(box, "PropNum");
+			a.needMoney = Text(box, "NeedMoney");
+			a.CoolTimeStr = Text(box, "CoolTimeStr");
+			a.CoolTime = Text(box, "CoolTime");
+			a.useCountLabel = Text(box, "UseCount");
+			a.useCountDesp = Text(box, "UseCountDesp");
 			a.PropImg = BlankSprite(box, "PropImg").GetComponent<UISprite>();
 			a.CashImg = BlankSprite(box, "CashImg").GetComponent<UISprite>();
 			a.GoldImg = BlankSprite(box, "GoldImg").GetComponent<UISprite>();
@@ -475,10 +475,10 @@ namespace GameHost
 
 			GameObject board = Child(root, "StatusBoard");
 			handle.statusBoard = board.AddComponent<ArenaPlayerStatusBoard>();
-			handle.statusBoard.currentRank = Label(board, "Rank").GetComponent<UILabel>();
-			handle.statusBoard.currentScore = Label(board, "Score").GetComponent<UILabel>();
-			handle.statusBoard.challengeCount = Label(board, "Challenges").GetComponent<UILabel>();
-			handle.statusBoard.regainTime = Label(board, "Regain").GetComponent<UILabel>();
+			handle.statusBoard.currentRank = Text(board, "Rank");
+			handle.statusBoard.currentScore = Text(board, "Score");
+			handle.statusBoard.challengeCount = Text(board, "Challenges");
+			handle.statusBoard.regainTime = Text(board, "Regain");
 
 			GameObject list = Child(root, "List");
 			handle.creater = list.AddComponent<ArenaItemCreater>();
@@ -502,13 +502,13 @@ namespace GameHost
 			a.forground = BlankSprite(go, "Forground").GetComponent<UISprite>();
 			a.heroIcons = new BtnHitItem[5];
 			for (int i = 0; i < 5; i++) a.heroIcons[i] = ArenaHitItem(go, "Hero" + i);
-			a.lev = Label(go, "Lv").GetComponent<UILabel>();
-			a.nickname = Label(go, "NickName").GetComponent<UILabel>();
-			a.getscore = Label(go, "GetScore").GetComponent<UILabel>();
-			a.score = Label(go, "Score").GetComponent<UILabel>();
-			a.ranking = Label(go, "Ranking").GetComponent<UILabel>();
-			a.wincount = Label(go, "WinCount").GetComponent<UILabel>();
-			a.getdesp = Label(go, "GetDesp").GetComponent<UILabel>();
+			a.lev = Text(go, "Lv");
+			a.nickname = Text(go, "NickName");
+			a.getscore = Text(go, "GetScore");
+			a.score = Text(go, "Score");
+			a.ranking = Text(go, "Ranking");
+			a.wincount = Text(go, "WinCount");
+			a.getdesp = Text(go, "GetDesp");
 			a.getslot = BlankSprite(go, "GetSlot").GetComponent<UISprite>();
 			a.challengebutton = MessageButton(go, "Challenge", go, "").GetComponent<UIButtonMessage>();
 			a.formationbutton = MessageButton(go, "Formation", go, "").GetComponent<UIButtonMessage>();
@@ -535,7 +535,7 @@ namespace GameHost
 			h.Icon = BlankSprite(go, "Icon");
 			h.Bg = BlankSprite(go, "Bg");
 			h.FontCoutain = Label(go, "Count");
-			h.mNameLabel = Label(go, "Name").GetComponent<UILabel>();
+			h.mNameLabel = Text(go, "Name");
 			return h;
 		}
 
@@ -555,7 +555,7 @@ namespace GameHost
 			GameObject box = Asset("ArenaAlertBox");
 			UIAlertBox a = box.AddComponent<UIAlertBox>();
 			GameObject buttons = Child(box, "Buttons");
-			a.messageLabel = Label(box, "Text").GetComponent<UILabel>();
+			a.messageLabel = Text(box, "Text");
 			a.confirmBtn = MessageButton(buttons, "Confirm", box, "OnClose").GetComponent<UIButtonMessage>();
 			a.cancelBtn = MessageButton(buttons, "Cancel", box, "OnClose").GetComponent<UIButtonMessage>();
 			Label(a.confirmBtn.gameObject, "Label", "确定");
@@ -580,8 +580,8 @@ namespace GameHost
 			r.resultCoinsPrefab = Resources.AsPrefab(coins);
 			r.resultCoinsParent = Child(go, "CoinsLayer").transform;
 			r.title = BlankSprite(go, "Title").GetComponent<UISprite>();
-			r.playerWord = Label(go, "Word").GetComponent<UILabel>();
-			r.score = Label(go, "Score").GetComponent<UILabel>();
+			r.playerWord = Text(go, "Word");
+			r.score = Text(go, "Score");
 			r.spritenames = new[] { "win", "lose", "title_win", "title_lose" };
 			r.btnTra = Child(go, "Buttons").transform;
 			r.btnPoses = new[] { Vector3.zero, new Vector3(0, -100, 0) };
@@ -596,12 +596,12 @@ namespace GameHost
 		{
 			GameObject go = Asset("ArenaReward");
 			ArenaRewardUIManager m = go.AddComponent<ArenaRewardUIManager>();
-			m.seasonCoins = Label(go, "SeasonCoins").GetComponent<UILabel>();
-			m.seasonCash = Label(go, "SeasonCash").GetComponent<UILabel>();
-			m.seasonDesp = Label(go, "SeasonDesp").GetComponent<UILabel>();
-			m.dallyCoins = Label(go, "DallyCoins").GetComponent<UILabel>();
-			m.dallyCash = Label(go, "DallyCash").GetComponent<UILabel>();
-			m.dallyDesp = Label(go, "DallyDesp").GetComponent<UILabel>();
+			m.seasonCoins = Text(go, "SeasonCoins");
+			m.seasonCash = Text(go, "SeasonCash");
+			m.seasonDesp = Text(go, "SeasonDesp");
+			m.dallyCoins = Text(go, "DallyCoins");
+			m.dallyCash = Text(go, "DallyCash");
+			m.dallyDesp = Text(go, "DallyDesp");
 			m.weekStrings = new[] { "周一", "周二", "周三", "周四", "周五", "周六", "周日" };
 			m.seasonItemGroups = ArenaItemGroups(go, "Season");
 			m.dallyItemGroups = ArenaItemGroups(go, "Dally");
@@ -616,11 +616,11 @@ namespace GameHost
 			MessageButton(all, "Close", all, "OnClickClose");
 			GameObject item = Asset("SeasonRewardItem");
 			ArenaSeasonRewardsItem i = item.AddComponent<ArenaSeasonRewardsItem>();
-			i.seasonCoins = Label(item, "Coins").GetComponent<UILabel>();
-			i.seasonCash = Label(item, "Cash").GetComponent<UILabel>();
+			i.seasonCoins = Text(item, "Coins");
+			i.seasonCash = Text(item, "Cash");
 			i.seasonItemGroups = ArenaItemGroups(item, "Items");
 			i.despWords = new[] { "第", "名" };
-			i.rankLabel = Label(item, "Rank").GetComponent<UILabel>();
+			i.rankLabel = Text(item, "Rank");
 			i.nocardtext = "无";
 			c.rewardItemPrefab = Resources.AsPrefab(item);
 			m.allSeasonRewardsPrefab = Resources.AsPrefab(all);

@@ -47,9 +47,9 @@ namespace GameHost
 			MainUI_BGPanelManager bg = mm.BGPanel.AddComponent<MainUI_BGPanelManager>();
 			bg.TopBar = Child(mm.BGPanel, "TopBar");
 			TopBarManager top = bg.TopBar.AddComponent<TopBarManager>();
-			top.n_LableATK = Label(bg.TopBar, "ATK").GetComponent<UILabel>();
-			top.n_LableDEF = Label(bg.TopBar, "DEF").GetComponent<UILabel>();
-			top.n_LableMonsterCount = Label(bg.TopBar, "Count").GetComponent<UILabel>();
+			top.n_LableATK = Text(bg.TopBar, "ATK");
+			top.n_LableDEF = Text(bg.TopBar, "DEF");
+			top.n_LableMonsterCount = Text(bg.TopBar, "Count");
 			GameObject switcher = MessageButton(mm.BGPanel, "SwitchCaptain", main, "OnClickSwitchCaptainButton");
 			ci.SwitchBtnFg = Child(switcher, "Fg").AddComponent<UISprite>();
 			mm.ScrollPanel = Panel(main, "ScrollPanel");
@@ -75,7 +75,7 @@ namespace GameHost
 			im.n_BtnIcon = SlotButton(buttons, "BtnIcon", MainUIButtonManager.MainUIButtonType.IconButton);
 			Child(im.n_BtnIcon.gameObject, "Sprite").AddComponent<UISlicedSprite>();
 			im.n_BtnChange = SlotButton(buttons, "BtnChange", MainUIButtonManager.MainUIButtonType.ChangeButton);
-			im.n_LabelLevel = Label(icon, "Level").GetComponent<UILabel>();
+			im.n_LabelLevel = Text(icon, "Level");
 			im.n_IconFrame = Child(icon, "Frame").AddComponent<UIFilledSprite>();
 			im.n_CaptainFrame = Child(icon, "CaptainFrame").AddComponent<UISprite>();
 			im.n_CaptainTitle = Child(icon, "CaptainTitle").AddComponent<UISprite>();
@@ -126,7 +126,7 @@ namespace GameHost
 			Label(more, "Label");
 			cl.ListCellMortButtonPrefab = Prefab(more);
 			GameObject tips = PrefabRoot("ListCellTips");
-			tips.AddComponent<Formation_ListCellTipsManager>().n_LableDescription = Label(tips, "Description").GetComponent<UILabel>();
+			tips.AddComponent<Formation_ListCellTipsManager>().n_LableDescription = Text(tips, "Description");
 			GameObject tipsButton = Child(tips, "Button");
 			tipsButton.AddComponent<BoxCollider>();
 			tipsButton.AddComponent<Formation_ListCellTipsButton>().n_TipsPrefab = DB_TipsPrefab();
@@ -139,8 +139,8 @@ namespace GameHost
 		{
 			GameObject cell = PrefabRoot("ListCell");
 			CellManager cm = cell.AddComponent<CellManager>();
-			cm.n_LableName = Label(cell, "Name").GetComponent<UILabel>();
-			cm.n_LableLevel = Label(cell, "Level").GetComponent<UILabel>();
+			cm.n_LableName = Text(cell, "Name");
+			cm.n_LableLevel = Text(cell, "Level");
 			cm.n_BtnIcon = CellButtonOf(cell, "BtnIcon", CellButton.CellButtonType.IconButton);
 			Child(cm.n_BtnIcon.gameObject, "Sprite").AddComponent<UISlicedSprite>();
 			cm.n_BtnChange = CellButtonOf(cell, "BtnChange", CellButton.CellButtonType.ChangeButton);
@@ -178,7 +178,7 @@ namespace GameHost
 			sort.n_Bag_TabButtonManager = tabs;
 			tabs.n_CreateCellManager = cells;
 			Label(bag, "Lab_RongLiang", "容量:");
-			bm.n_LableText = Label(bag, "Lab_RLStr").GetComponent<UILabel>();
+			bm.n_LableText = Text(bag, "Lab_RLStr");
 			bm.m_CloseObj = new GameObject[0];
 			string[] names = { "Tab_SJ", "Tab_WQ", "Tab_FJ", "Tab_ZQ", "Tab_BW", "Tab_DJ" };
 			tabs.n_TabSpriteArr = new UISlicedSprite[names.Length];
@@ -208,7 +208,7 @@ namespace GameHost
 			tips.AddComponent<BoxCollider>();
 			NoItemTipsButtonManager tm = tips.AddComponent<NoItemTipsButtonManager>();
 			tm.n_TipsPrefab = TipsPrefab();
-			tips.AddComponent<NoItemTipsLableManager>().n_LabelText = Label(tips, "Text").GetComponent<UILabel>();
+			tips.AddComponent<NoItemTipsLableManager>().n_LabelText = Text(tips, "Text");
 			tips.AddComponent<NoItemTipsButton>().n_ButtonManager = tm;
 			cells.n_TipsButtonCellPrefab = Prefab(tips);
 			Resources.Register("allPanel/BeibaoPanel", Prefab(bag));
@@ -222,8 +222,8 @@ namespace GameHost
 			ListItemMgr m = cell.AddComponent<ListItemMgr>();
 			m.img_head = Child(cell, "Head");
 			m.img_head.AddComponent<UIFilledSprite>();
-			m.Lab_name = Label(cell, "Name").GetComponent<UILabel>();
-			m.Lab_lv = Label(cell, "Level").GetComponent<UILabel>();
+			m.Lab_name = Text(cell, "Name");
+			m.Lab_lv = Text(cell, "Level");
 			m.start = Child(cell, "Stars");
 			for (int i = 0; i < 5; i++) Child(m.start, "Star" + i).AddComponent<UISprite>();
 			m.img_isUse = Child(cell, "IsUse");
@@ -239,9 +239,9 @@ namespace GameHost
 			ListPropsMgr m = cell.AddComponent<ListPropsMgr>();
 			m.img_head = Child(cell, "Head");
 			m.img_head.AddComponent<UIFilledSprite>();
-			m.Lab_name = Label(cell, "Name").GetComponent<UILabel>();
-			m.Lab_desc = Label(cell, "Desc").GetComponent<UILabel>();
-			m.Lab_num = Label(cell, "Num").GetComponent<UILabel>();
+			m.Lab_name = Text(cell, "Name");
+			m.Lab_desc = Text(cell, "Desc");
+			m.Lab_num = Text(cell, "Num");
 			return Prefab(cell);
 		}
 
@@ -269,8 +269,8 @@ namespace GameHost
 			m.m_NormalDetailPanelObj = Child(alert, "NormalDetail");
 			CardDetail_NormalDetailPanelManager normal = m.m_NormalDetailPanelObj.AddComponent<CardDetail_NormalDetailPanelManager>();
 			normal.n_CardDetailNormalDetail = Child(m.m_NormalDetailPanelObj, "Detail");
-			normal.n_CardNameLable = Label(m.m_NormalDetailPanelObj, "Name").GetComponent<UILabel>();
-			normal.n_SimpleDescriptionLable = Label(m.m_NormalDetailPanelObj, "Description").GetComponent<UILabel>();
+			normal.n_CardNameLable = Text(m.m_NormalDetailPanelObj, "Name");
+			normal.n_SimpleDescriptionLable = Text(m.m_NormalDetailPanelObj, "Description");
 			m.nArrowObj_left = Child(alert, "ArrowLeft");
 			m.nArrowObj_right = Child(alert, "ArrowRight");
 			return Prefab(alert);
@@ -291,10 +291,10 @@ namespace GameHost
 			GameObject panel = Child(parent, "MonsterDetail");
 			CardDetail_MonsterDetailPanelManager m = panel.AddComponent<CardDetail_MonsterDetailPanelManager>();
 			m.n_MonsterDetailPanel = Child(panel, "Detail");
-			m.n_CardNameLable = Label(panel, "Name").GetComponent<UILabel>();
-			m.n_SimpleDescriptionLable = Label(panel, "Description").GetComponent<UILabel>();
-			m.n_SkillDescriptionLable = Label(panel, "Skills").GetComponent<UILabel>();
-			m.n_BattleSkillDescriptionLable = Label(panel, "BattleSkills").GetComponent<UILabel>();
+			m.n_CardNameLable = Text(panel, "Name");
+			m.n_SimpleDescriptionLable = Text(panel, "Description");
+			m.n_SkillDescriptionLable = Text(panel, "Skills");
+			m.n_BattleSkillDescriptionLable = Text(panel, "BattleSkills");
 			return m;
 		}
 
@@ -303,18 +303,18 @@ namespace GameHost
 		{
 			GameObject panel = Child(parent, "InfoPanel");
 			CardDetail_InfoPanelManager m = panel.AddComponent<CardDetail_InfoPanelManager>();
-			m.n_CardNameLable = Label(panel, "Name").GetComponent<UILabel>();
-			m.n_CardLevelLable = Label(panel, "Level").GetComponent<UILabel>();
+			m.n_CardNameLable = Text(panel, "Name");
+			m.n_CardLevelLable = Text(panel, "Level");
 			m.n_CardATKTitleIco = Child(panel, "ATKIco").AddComponent<UISprite>();
 			m.n_CardDEFTitleIco = Child(panel, "DEFIco").AddComponent<UISprite>();
-			m.n_CardATKTitleLable = Label(panel, "ATKTitle").GetComponent<UILabel>();
-			m.n_CardDEFTitleLable = Label(panel, "DEFTitle").GetComponent<UILabel>();
-			m.n_CardATKLable = Label(panel, "ATK").GetComponent<UILabel>();
-			m.n_CardDEFLable = Label(panel, "DEF").GetComponent<UILabel>();
+			m.n_CardATKTitleLable = Text(panel, "ATKTitle");
+			m.n_CardDEFTitleLable = Text(panel, "DEFTitle");
+			m.n_CardATKLable = Text(panel, "ATK");
+			m.n_CardDEFLable = Text(panel, "DEF");
 			m.n_CardJOBTitleIco = Child(panel, "JOBIco").AddComponent<UISprite>();
 			m.n_CardHPTitleIco = Child(panel, "HPIco").AddComponent<UISprite>();
-			m.n_CardJOBLabel = Label(panel, "JOB").GetComponent<UILabel>();
-			m.n_CardHPLabel = Label(panel, "HP").GetComponent<UILabel>();
+			m.n_CardJOBLabel = Text(panel, "JOB");
+			m.n_CardHPLabel = Text(panel, "HP");
 			m.n_CardImageSprite = Child(Child(panel, "Image"), "Sprite").AddComponent<UIFilledSprite>();
 			m.n_CardBoxStyleSprite = Child(panel, "BoxStyle").AddComponent<UISprite>();
 			m.n_CardPropertySprite = Child(panel, "Property").AddComponent<UISprite>();
@@ -390,11 +390,11 @@ namespace GameHost
 		{
 			GameObject alert = PrefabRoot("UsePropsQKD");
 			UseBag m = alert.AddComponent<UseBag>();
-			m.Lab_title = Label(alert, "Title").GetComponent<UILabel>();
+			m.Lab_title = Text(alert, "Title");
 			m.CardImg = Child(alert, "Card").AddComponent<UIFilledSprite>();
-			m.Lab_cardName = Label(alert, "CardName").GetComponent<UILabel>();
-			m.Lab_cardNum = Label(alert, "CardNum").GetComponent<UILabel>();
-			m.Lab_cardIndex = Label(alert, "CardIndex").GetComponent<UILabel>();
+			m.Lab_cardName = Text(alert, "CardName");
+			m.Lab_cardNum = Text(alert, "CardNum");
+			m.Lab_cardIndex = Text(alert, "CardIndex");
 			MessageButton(alert, "Next", alert, "OnClick_next");
 			MessageButton(alert, "Detail", alert, "OnClick_detail");
 			MessageButton(alert, "Close", alert, "OnClick_close");
