@@ -70,10 +70,10 @@ namespace GameServerStandIn
 
 		public static readonly Goods[] Shop =
 		{
-			new Goods { BaseId = 80001, Count = 1, NameId = 9301, DescId = 9311, Price = 20, PriceType = PriceCash, BelongType = 1, Off = 1f, SaleType = SaleItem, Status = StatusHot },
-			new Goods { BaseId = 80003, Count = 1, NameId = 9303, DescId = 9313, Price = 50, PriceType = PriceCash, BelongType = 1, Off = 0.8f, SaleType = SaleItem, Status = StatusOff },
+			new Goods { BaseId = GameWorld.ManaPill, Count = 1, NameId = 9301, DescId = 9311, Price = 20, PriceType = PriceCash, BelongType = 1, Off = 1f, SaleType = SaleItem, Status = StatusHot },
+			new Goods { BaseId = GameWorld.StaminaPill, Count = 1, NameId = 9303, DescId = 9313, Price = 50, PriceType = PriceCash, BelongType = 1, Off = 0.8f, SaleType = SaleItem, Status = StatusOff },
 			new Goods { BaseId = RebirthPill, Count = 1, NameId = 9304, DescId = 9314, Price = 100, PriceType = PriceCash, BelongType = 1, Off = 1f, SaleType = SaleItem, Status = StatusRecommend },
-			new Goods { BaseId = 80002, Count = 5, NameId = 9302, DescId = 9312, Price = 1000, PriceType = PriceGold, BelongType = 1, Off = 0.5f, SaleType = SaleHot, Status = StatusOff },
+			new Goods { BaseId = GameWorld.BigManaPill, Count = 5, NameId = 9302, DescId = 9312, Price = 1000, PriceType = PriceGold, BelongType = 1, Off = 0.5f, SaleType = SaleHot, Status = StatusOff },
 			// the lucky draws: 90001/90002 are the price of one and ten draws, the rows after them the draws that are bought
 			new Goods { BaseId = 90001, Count = 1, NameId = 9321, DescId = 9331, Price = 280, PriceType = PriceCash, BelongType = 2, Off = 1f, SaleType = SaleLuckyPoke, Status = StatusHot, Star = 5 },
 			new Goods { BaseId = 90002, Count = 10, NameId = 9322, DescId = 9332, Price = 2520, PriceType = PriceCash, BelongType = 2, Off = 1f, SaleType = SaleLuckyPoke, Status = StatusHot, Star = 5 },

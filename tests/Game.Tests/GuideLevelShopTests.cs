@@ -74,8 +74,8 @@ namespace Game.Tests
 				Assert.True(level.n_BGPanelManager.n_BGMonsterDetailUI.activeSelf);
 				Assert.True(Tap(game, StepButton(level, 2, Step.Six)));
 				Assert.True(game.RunUntil(() => guide.F_GetGameGuideStep() == Step.Seven));
-				Assert.Equal("+15", Object.FindObjectOfType<Pro_CG_UnhavePic>().Lable_Exp.text);
-				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == gold + 35));	// the guide's point, won once
+				Assert.Equal("+" + GameWorld.GuideLevelExp, Object.FindObjectOfType<Pro_CG_UnhavePic>().Lable_Exp.text);
+				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerGold() == gold + GameWorld.GuideLevelGold));	// the guide's point, won once
 
 				Assert.True(Tap(game, StepButton(level, 3, Step.Eight)));
 				Assert.Null(Object.FindObjectOfType<Pro_CG_UnhavePic>());

@@ -68,7 +68,7 @@ namespace Game.Tests
 				Assert.True(hot.n_ImageManager.n_SignOff.enabled && hot.n_ImageManager.n_IconGold.enabled);
 				BuyAndConfirm(game, hot.n_ButtonManager.n_ButtonBuy);	// a pack of 5
 				G.Click(Alert<Shop_BuySuccessTipsManager>(game).transform.Find("OK").gameObject);
-				Assert.Equal(new[] { 5, 5 }, new[] { p.Props[80002], game.DB.m_PropsDB.F_GetHasPropsNum(80002) });
+				Assert.Equal(new[] { 5, 5 }, new[] { p.Props[GameWorld.BigManaPill], game.DB.m_PropsDB.F_GetHasPropsNum(GameWorld.BigManaPill) });
 				LuckyPoke[] draws = Tab<LuckyPoke>(game, "LuckyPoke");
 				Assert.Equal(new[] { "280", "2520" }, draws.Select(d => d.priceLabel.text).ToArray());
 				Assert.Equal(2, Tab<Shop_ListCell_IndividualManager>(game, "Individual").Length);
@@ -85,8 +85,8 @@ namespace Game.Tests
 				}
 				Assert.Equal(1000 - 20 - 40, p.Cash);
 				Assert.Equal(p.Cash, game.DB.m_PlayerDB.F_getPlayerCash());
-				Assert.Equal(new[] { 1, 1 }, new[] { p.Props[80001], p.Props[80003] });
-				Assert.Equal(new[] { 1, 1 }, new[] { game.DB.m_PropsDB.F_GetHasPropsNum(80001), game.DB.m_PropsDB.F_GetHasPropsNum(80003) });
+				Assert.Equal(new[] { 1, 1 }, new[] { p.Props[GameWorld.ManaPill], p.Props[GameWorld.StaminaPill] });
+				Assert.Equal(new[] { 1, 1 }, new[] { game.DB.m_PropsDB.F_GetHasPropsNum(GameWorld.ManaPill), game.DB.m_PropsDB.F_GetHasPropsNum(GameWorld.StaminaPill) });
 			}
 		}
 
@@ -153,7 +153,7 @@ namespace Game.Tests
 				Shop_NotEnoughTipsButtonManager notEnough = Alert<Shop_NotEnoughTipsButtonManager>(game);
 				Assert.NotNull(notEnough);
 				Assert.Null(Object.FindObjectOfType(typeof(Shop_BuyTipsButtonManager)));
-				Assert.False(p.Props.ContainsKey(80003));
+				Assert.False(p.Props.ContainsKey(GameWorld.StaminaPill));
 
 				G.Click(notEnough.transform.Find("Buttons/Cancel").gameObject);
 				game.Frames(1);
@@ -195,9 +195,9 @@ namespace Game.Tests
 				Assert.Equal(80, game.DB.m_PlayerDB.F_getPlayerCash());
 				G.Click(refill.BtnUse);
 				Assert.True(game.RunUntil(() => game.DB.m_PlayerDB.F_getPlayerMp() == 50));
-				Assert.Equal(new[] { 50, 0, 1 }, new[] { p.Mp, p.Props.GetValueOrDefault(80001), p.PillsUsedToday });
+				Assert.Equal(new[] { 50, 0, 1 }, new[] { p.Mp, p.Props.GetValueOrDefault(GameWorld.ManaPill), p.PillsUsedToday });
 
-				p.PillsUsedToday = 3;
+				p.PillsUsedToday = GameWorld.PillsPerDay;
 				G.Tagged<AlertMgr>("EventManager").F_ShowAlert(AlertMgr.EM_AlertStyle.Homg_Pro_NotEnoughtPower);
 				refill = Alert<NotEnoughtPowerAlert>(game);
 				Assert.True(game.RunUntil(() => refill.useCountLabel.text == "0"));
@@ -206,7 +206,7 @@ namespace Game.Tests
 				G.Click(refill.BtnUse);
 				game.Frames(1);
 				Assert.Equal("大仙，今天你已经使用太多丹药，请明天再试。", G.TipText());
-				Assert.Equal(new[] { 50, 1 }, new[] { p.Mp, p.Props[80001] });
+				Assert.Equal(new[] { 50, 1 }, new[] { p.Mp, p.Props[GameWorld.ManaPill] });
 			}
 		}
 	}
