@@ -33,7 +33,7 @@ namespace GameHost
 		}
 
 		/// <summary>An atlas of animation frames "name_01".. (AnimHandle and UISpriteAnimation play them in name order).</summary>
-		static UIAtlas Frames(GameObject parent, string name, int count)
+		static UIAtlas FrameAtlas(GameObject parent, string name, int count)
 		{
 			UIAtlas atlas = Child(parent, name).AddComponent<UIAtlas>();
 			for (int i = 1; i <= count; i++) atlas.spriteList.Add(new UIAtlas.Sprite { name = name + "_" + i.ToString("00") });
@@ -130,7 +130,7 @@ namespace GameHost
 			anim.BtnMgr = bar;
 			anim.m_UnderBarUIType = EM_UnderBarUI.XianFu;
 			anim.BoxAnim = Sprite(bar, "BoxAnim");
-			anim.BoxAnim_UIAtlas = Frames(bar, "BoxOpen", 5);
+			anim.BoxAnim_UIAtlas = FrameAtlas(bar, "BoxOpen", 5);
 			BoxButton(bar);
 		}
 
@@ -245,7 +245,7 @@ namespace GameHost
 			b.AddComponent<BoxCollider>();
 			Btn_Box btn = b.AddComponent<Btn_Box>();
 			btn.obj_BoxAnim = Sprite(b, "BoxAnim");
-			btn.obj_BoxAnim.GetComponent<UISprite>().atlas = Frames(b, "xianfu_fx_bao3xiang1", 4);
+			btn.obj_BoxAnim.GetComponent<UISprite>().atlas = FrameAtlas(b, "xianfu_fx_bao3xiang1", 4);
 			btn.obj_BoxAnim.GetComponent<UISprite>().spriteName = "xianfu_fx_bao3xiang1_01";
 			BoxAnim anim = btn.obj_BoxAnim.AddComponent<BoxAnim>();
 			anim.enabled = false;
@@ -263,7 +263,7 @@ namespace GameHost
 			item.Guan = Sprite(box, "Lid");
 			item.BoxPic = Sprite(box, "Pic").GetComponent<UISprite>();
 			item.BoxPic.transform.localScale = new Vector3(120, 120, 1);
-			item.BoxAnimRes = new[] { Frames(box, "bao3xiang1", 12) };
+			item.BoxAnimRes = new[] { FrameAtlas(box, "bao3xiang1", 12) };
 			return box;
 		}
 
@@ -329,7 +329,7 @@ namespace GameHost
 			foreach (string f in new[] { "EffAnim", "BoxAnimRes" })
 			{
 				FieldInfo field = typeof(T).GetField(f);
-				if (field != null) field.SetValue(item, new[] { Frames(go, f, 12) });
+				if (field != null) field.SetValue(item, new[] { FrameAtlas(go, f, 12) });
 			}
 			FieldInfo lid = typeof(T).GetField("Guan");
 			if (lid != null) lid.SetValue(item, Sprite(go, "Lid"));
@@ -403,7 +403,7 @@ namespace GameHost
 				item.AddComponent<BoxCollider>();
 				FeatureItem f = item.AddComponent<FeatureItem>();
 				f.icon = Sprite(item, "Icon").GetComponent<UISprite>();
-				f.icon.atlas = Frames(item, "FeatureIcons", 0);
+				f.icon.atlas = FrameAtlas(item, "FeatureIcons", 0);
 				foreach (string icon in FeaturePrompt.iconNames) f.icon.atlas.spriteList.Add(new UIAtlas.Sprite { name = icon });
 				f.extendAtlas = f.icon.atlas;
 				f.desp = Text(item, "Desc");
