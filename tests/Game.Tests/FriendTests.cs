@@ -3,7 +3,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 using BtnType = UnderBarNew_BtnMgr.showBtn_type;
-using Game_ = GameHost.Game;
+using Host = GameHost.Game;
 
 namespace Game.Tests
 {
@@ -14,18 +14,18 @@ namespace Game.Tests
 
 		public static T One<T>() where T : Object { return All<T>().Single(); }
 
-		public static void Settle(Game_ game) { Assert.True(game.Settle()); }
+		public static void Settle(Host game) { Assert.True(game.Settle()); }
 
-		public static void Click(Game_ game, GameObject button)
+		public static void Click(Host game, GameObject button)
 		{
-			Game_.Click(button);
+			Host.Click(button);
 			Settle(game);
 		}
 
-		public static void Click(Game_ game, Component button, string child) { Click(game, button.transform.Find(child).gameObject); }
+		public static void Click(Host game, Component button, string child) { Click(game, button.transform.Find(child).gameObject); }
 
 		/// <summary>A panel of the home scene, as the bar adder's buttons open it.</summary>
-		public static void Open(Game_ game, BtnType panel)
+		public static void Open(Host game, BtnType panel)
 		{
 			game.DB.F_ChangeStats(panel);
 			Settle(game);
@@ -37,7 +37,7 @@ namespace Game.Tests
 	{
 		static string[] Friends() { return PanelSteps.All<Friend_ListCell_TitleManager>().OrderBy(t => -t.transform.parent.localPosition.y).Select(t => t.n_LableName.text + " " + t.n_LableLevel.text).ToArray(); }
 
-		static void Tab(Game_ game, Friend_MainUIPanelManager.Friend_MainUIType type)
+		static void Tab(Host game, Friend_MainUIPanelManager.Friend_MainUIType type)
 		{
 			PanelSteps.Click(game, PanelSteps.All<Friend_BG_TopBar_CheckBox>().Single(c => c.n_UIType == type).gameObject);
 		}
@@ -45,7 +45,7 @@ namespace Game.Tests
 		[Fact]
 		public void FriendsShowAndAFriendsWindowShowsTheFormationSendsAMessageAndDeletes()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				GameWorld w = game.Server.World;
 				Player me = w.Find("hero2026"), li = w.AddPlayer("li01", "李逍遥", 12);
@@ -69,8 +69,8 @@ namespace Game.Tests
 				PanelSteps.Click(game, detail, "SendMessage");
 				Friend_MainUI_SendMessage_ButtonManager send = PanelSteps.One<Friend_MainUI_SendMessage_ButtonManager>();
 				PanelSteps.Click(game, send, "OK");
-				Assert.Equal("请输入消息内容", Game_.TipText());
-				Game_.Type(send.n_InputMessage.gameObject, "明天一起讨伐");
+				Assert.Equal("请输入消息内容", Host.TipText());
+				Host.Type(send.n_InputMessage.gameObject, "明天一起讨伐");
 				PanelSteps.Click(game, send, "OK");
 				Assert.Equal("明天一起讨伐", li.Mails.Single(m => m.Type == 2 && m.From == me).Text);
 				Assert.Empty(PanelSteps.All<Friend_MainUI_DetailManager>());
@@ -87,7 +87,7 @@ namespace Game.Tests
 		[Fact]
 		public void ASearchFindsPlayersByNameAndAnInviteSendsThemOneRequest()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				GameWorld w = game.Server.World;
 				Player me = w.Find("hero2026"), wang = w.AddPlayer("wang03", "王小虎", 5);
@@ -97,7 +97,7 @@ namespace Game.Tests
 				Assert.Equal(2, PanelSteps.All<Friend_ListCell_InviteFriend_TitleManager>().Length);
 
 				Friend_BG_TopBar_AddFriend_SearchButton search = PanelSteps.One<Friend_BG_TopBar_AddFriend_SearchButton>();
-				Game_.Type(search.n_InputSearch, "王");
+				Host.Type(search.n_InputSearch, "王");
 				PanelSteps.Click(game, search.gameObject);
 				Assert.Equal("王小虎", PanelSteps.One<Friend_ListCell_InviteFriend_TitleManager>().n_LableName.text);
 				for (int i = 0; i < 2; i++)
@@ -105,11 +105,11 @@ namespace Game.Tests
 					PanelSteps.Click(game, PanelSteps.One<Friend_ListCell_InviteFriend_Button>().gameObject);
 					PanelSteps.Click(game, PanelSteps.One<Friend_MainUI_InviteFriendManager>(), "Invite");
 				}
-				Assert.Equal("好友邀请已发送", Game_.TipText());
+				Assert.Equal("好友邀请已发送", Host.TipText());
 				Assert.Equal(me, wang.Mails.Single(m => m.Type == 4).From);
 
 				// an empty name finds no one; the game shows no tip of its own for it
-				Game_.Type(search.n_InputSearch, "");
+				Host.Type(search.n_InputSearch, "");
 				PanelSteps.Click(game, search.gameObject);
 				Assert.Empty(PanelSteps.All<Friend_ListCell_InviteFriend_TitleManager>());
 			}
@@ -118,7 +118,7 @@ namespace Game.Tests
 		[Fact]
 		public void AcceptingARequestAddsTheFriendUnlessAlreadyAFriendOrTheListIsFull()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				GameWorld w = game.Server.World;
 				Player me = w.Find("hero2026"), li = w.AddPlayer("li01", "李逍遥", 12), wang = w.AddPlayer("wang03", "王小虎", 5);
@@ -131,9 +131,9 @@ namespace Game.Tests
 				Assert.Equal("王小虎", accept[0].transform.parent.GetComponentInChildren<Friend_MessageListCell_ItemLableManager_System>().n_LableText.text);
 
 				PanelSteps.Click(game, accept[1].gameObject);
-				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[204], Game_.TipText());
+				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[204], Host.TipText());
 				PanelSteps.Click(game, accept[0].gameObject);
-				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[209], Game_.TipText());
+				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[209], Host.TipText());
 				Assert.Contains(wang, me.Friends);
 				Assert.Equal(2, game.DB.m_FriendDB.FriendListDataArr.Count);
 
@@ -142,7 +142,7 @@ namespace Game.Tests
 				Tab(game, Friend_MainUIPanelManager.Friend_MainUIType.FriendUI);
 				Tab(game, Friend_MainUIPanelManager.Friend_MainUIType.MessageUI);
 				PanelSteps.Click(game, PanelSteps.All<Friend_MessageListCell_ItemButton_System>().OrderBy(b => -b.transform.parent.localPosition.y).First().gameObject);
-				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[206], Game_.TipText());
+				Assert.Equal(GameServerStandIn.ResourcePack.FriendsRankingsTasksStrings[206], Host.TipText());
 				Assert.Equal(GameWorld.FriendLimit, me.Friends.Count);
 			}
 		}
@@ -150,7 +150,7 @@ namespace Game.Tests
 		[Fact]
 		public void MessagesListByTypeAndTheUnreadCountFallsAsOneIsRead()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				GameWorld w = game.Server.World;
 				Player me = w.Find("hero2026"), li = w.AddPlayer("li01", "李逍遥", 12);
@@ -179,7 +179,7 @@ namespace Game.Tests
 		[Fact]
 		public void ASystemMessagesRewardIsGivenOnce()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				GameWorld w = game.Server.World;
 				w.Send(w.Find("hero2026"), 1, null, "维护补偿", exp: 10, gold: 100, money: 5);

@@ -3,7 +3,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 using BtnType = UnderBarNew_BtnMgr.showBtn_type;
-using Game_ = GameHost.Game;
+using Host = GameHost.Game;
 
 namespace Game.Tests
 {
@@ -13,7 +13,7 @@ namespace Game.Tests
 		static TopItem[] Items() { return PanelSteps.All<TopItem>().OrderBy(t => -t.transform.localPosition.y).ToArray(); }
 
 		/// <summary>Three players besides the new one: 甲 richest and 丙 highest.</summary>
-		static GameWorld Players(Game_ game)
+		static GameWorld Players(Host game)
 		{
 			GameWorld w = game.Server.World;
 			w.AddPlayer("a1", "甲", 30, 9000);
@@ -25,7 +25,7 @@ namespace Game.Tests
 		[Fact]
 		public void RankingsListPlayersInOrderWithTheTopThreeSpritesAndShowAPlayersFormation()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				Players(game);
 				// The bottom bar's "more" rankings button (UnderBarNew_BtnAdderMgr.F_Click_PaiHangBang).
@@ -53,7 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheScoreAndSilverListsShowTheRewardsByPlace()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				PanelSteps.Open(game, BtnType.Paihanbang);
 				TopReception list = PanelSteps.One<TopReception>();
@@ -73,7 +73,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnInviteFromTheRankingsReachesAStrangerOnceAndIsNotOfferedForFriendsOrOneself()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				GameWorld w = Players(game);
 				Player me = w.Find("hero2026");
@@ -85,7 +85,7 @@ namespace Game.Tests
 					Top_MainUI_DetailManager detail = PanelSteps.One<Top_MainUI_DetailManager>();
 					Assert.True(detail.InviteFriendMgr.activeSelf);
 					PanelSteps.Click(game, detail.InviteFriendMgr.GetComponentInChildren<UIButtonMessage>().gameObject);
-					Assert.Equal("好友邀请已发送", Game_.TipText());
+					Assert.Equal("好友邀请已发送", Host.TipText());
 				}
 				Assert.Equal(me, w.Find("a1").Mails.Single(m => m.Type == 4).From);
 

@@ -3,7 +3,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 using BtnType = UnderBarNew_BtnMgr.showBtn_type;
-using Game_ = GameHost.Game;
+using Host = GameHost.Game;
 
 namespace Game.Tests
 {
@@ -17,7 +17,7 @@ namespace Game.Tests
 		[Fact]
 		public void TasksShowTitleContentAndProgressAndAFinishedOnesAwardIsGivenOnce()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				Player me = game.Server.World.Find("hero2026");
 				PanelSteps.Open(game, BtnType.TaskStats);
@@ -53,7 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheActivitysAwardAndAGiftCodeAreGivenOnceAndAnEmptyUnknownUsedOrExpiredCodeIsRefused()
 		{
-			using (Game_ game = Game_.LoggedIn())
+			using (Host game = Host.LoggedIn())
 			{
 				PanelSteps.Open(game, BtnType.Activity);
 				Assert.Equal("开服活动", Text(Rows().Single().ItemNameBig));
@@ -67,7 +67,7 @@ namespace Game.Tests
 				string[] codes = { "", "NEWBIE2026GIFT0", "NEWBIE2026GIFT1", "NEWBIE2026GIFT2", "SPRING2025GIFT1" };
 				for (int i = 0; i < codes.Length; i++)
 				{
-					Game_.Type(code.mUIInput.gameObject, codes[i]);
+					Host.Type(code.mUIInput.gameObject, codes[i]);
 					PanelSteps.Click(game, code.gameObject);
 					answers[i] = code.mUILabel.text;
 					Assert.True(game.RunUntil(() => code.mUILabel.text == ""));
