@@ -96,7 +96,7 @@ namespace GameHost
 				if (m.Name.StartsWith("Resource_")) m.Invoke(this, null);
 		}
 
-		/// <summary>A scene that the host does not build yet: its UI root only.</summary>
+		/// <summary>A scene that the host does not build: its UI root only.</summary>
 		void BuildEmptyScene(string name)
 		{
 			UIRoot();
