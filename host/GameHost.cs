@@ -96,7 +96,7 @@ namespace GameHost
 				if (m.Name.StartsWith("Resource_")) m.Invoke(this, null);
 		}
 
-		/// <summary>A scene that the host does not build yet: its UI root only.</summary>
+		/// <summary>A scene that the host does not build: its UI root only.</summary>
 		void BuildEmptyScene(string name)
 		{
 			UIRoot();
@@ -233,7 +233,7 @@ namespace GameHost
 		{
 			GameObject tip = new GameObject("TipsPrefab");
 			LoginUI_TipsManager m = tip.AddComponent<LoginUI_TipsManager>();
-			m.n_LabelTips = Label(tip, "Label").GetComponent<UILabel>();
+			m.n_LabelTips = Text(tip, "Label");
 			m.n_SlicedSpriteTipsBG = Child(tip, "BG").AddComponent<UISlicedSprite>();
 			m.npc = Child(tip, "Npc").AddComponent<UISprite>();
 			return Resources.AsPrefab(tip);

@@ -13,7 +13,7 @@ namespace Game.Tests
 		{
 			GameHost.Game.Click(game.HomeScroll.ScrollItemMenu.transform.Find("Slot8/Click_PaiHangBang").gameObject);
 			Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(ArenaViewHandle)) != null));
-			ArenaViewHandle panel = (ArenaViewHandle)Object.FindObjectOfType(typeof(ArenaViewHandle));
+			ArenaViewHandle panel = Object.FindObjectOfType<ArenaViewHandle>();
 			game.Frames(2);
 			GameHost.Game.Click(panel.transform.Find("Tabs/" + tab).gameObject);
 			return panel;
@@ -50,7 +50,7 @@ namespace Game.Tests
 				Assert.Equal("铁壁将军", Row(arena, 4).nickname.text);
 				Assert.Equal(1050, game.DB.m_PlayerDB.F_getPlayerGold());
 				// The regain timer counts the next challenge down in real seconds.
-				Assert.True(System.Threading.SpinWait.SpinUntil(() => arena.statusBoard.regainTime.text.StartsWith("09:5"), 3000));
+				Assert.True(game.RunPaced(() => arena.statusBoard.regainTime.text.StartsWith("09:5"), 3));
 			}
 		}
 

@@ -22,6 +22,8 @@ public class TipBubblePop : ITipBase
 	
 	public override void F_ShowTip(string par = "",GameObject CallObj = null,string Fun = "")
 	{
+		m_CallObj = CallObj;
+		m_CallFun = Fun;
 		string[] pars = par.Split(new char[]{','});
 		if(pars.Length == 2)
 		{
@@ -55,6 +57,10 @@ public class TipBubblePop : ITipBase
 			if(m_CallObj != null)
 			{
 				m_CallObj.SendMessage(m_CallFun,-1);
+			}
+			else if(m_CallBackDeleGate != null)
+			{
+				m_CallBackDeleGate(-1);
 			}
 			Destroy(gameObject);
 		}
