@@ -67,7 +67,7 @@ public class GuanQia_RW_NormalMgr : IAlertBase
         StoryObstacleConfigDB.ChildObstacleConfigBasic _Obstacle = script_DBManager.m_ConfigDB.m_StoryObstacleConfigDB.GetChildObstacleConfigBasicOfId(nCurrentObstacleId);
         SetTitleFont(_Obstacle.m_name);
         SetContent(_District.m_storyDesc);
-        SetReward_GoldAndCash(_Obstacle.m_rewardSliver, _Obstacle.m_rewardSliver); SetEvaluate(_Obstacle);
+        SetReward_GoldAndCash(_Obstacle.m_rewardSliver, _Obstacle.m_rewardExperience); SetEvaluate(_Obstacle);
         //评价
         GuanQia_PingJia m_PingJia = new GuanQia_PingJia();
         if (Rating_AppDelegate == null) { Rating_AppDelegate = new CustomDelegate.AppDelegate(Rating_FinshSer); }
