@@ -6,7 +6,7 @@ public class Enemy_Info : EventHandler {
 	private bool BossDeath;
 	bool BossTall_Leave;
 	private int n_Boss_HpMax;
-	int n_BossLeaveCD;
+	int n_BossLeaveCD = 10;
 	public int n_Enemy_Hp;
 	int n_CCBossHp_Sub;
 	private int n_Enemy_HpMax;
@@ -136,6 +136,9 @@ public class Enemy_Info : EventHandler {
 			n_Enemy_Hp = nHpMax;
 			n_Enemy_HpMax = nHpMax;
 		}else{
+			n_Enemy_Hp = nHpMax;
+			n_Enemy_HpMax = nHpMax;
+			n_Boss_HpMax = nHpMax;
 			Debug.LogError(0);
 			
 		}

@@ -230,6 +230,7 @@ public class EnemyRefreshManager : MonoBehaviour
 			objTran.localPosition = new Vector3(f_randomPosX, f_randomPosY, 1);
 			//怪物数列表记录
 			ObjArr.Add(obj);
+			obj.GetComponent<Enemy_Info>().setEnemyHpAndHpMax(script_DBManager.m_PlayerDB.F_getBossHpMax());
 			//通过服务器记录的BOSS卡牌ID来查询BOSS卡牌ICON名字
 			for (int i = 0; i < monsterObjChild.Length; i++)
 			{
