@@ -193,7 +193,6 @@ public class ChildObstacle_Monster_ConfigDB : ConfigDBBase {
     /// <returns></returns>
     public ChildObstacle_Monster F_getChildObstacle_Monster_ByID(int _ID)
     {
-        _ID = 230001;//测试数据
         if (!Dic_ChildObstacle_MonsterBasic.ContainsKey(_ID))
         {
             UnityEngine.Debug.LogError("ChildObstacle_Monster_ConfigDB_______F_getChildObstacle_Monster_ByID");
