@@ -201,7 +201,7 @@ public class Login91_ModifyNickNameUI_RandomNameButton : MonoBehaviour
     {
         bool nReturnValue = false;      //默认为false
 
-        string nMyStr = @"[^a-zA-Z0-9/_/u4e00-/u9fa5]";
+        string nMyStr = @"^[a-zA-Z0-9_\u4e00-\u9fa5]+$";
 
         Regex tmpRegexStr = new Regex(nMyStr);
         if (tmpRegexStr.IsMatch(UserName))
