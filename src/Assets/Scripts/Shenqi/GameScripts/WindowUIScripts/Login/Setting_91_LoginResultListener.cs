@@ -53,6 +53,10 @@ public class Setting91_LoginResultListener : EventHandler
                             n_DBManager.m_DeviceFun.loginOut(0);
                             n_DBManager.F_ChangeScence("login",UnderBarNew_BtnMgr.showBtn_type.ShouYe); //网页版直接跳转至登录
                         }
+                        else
+                        {
+                            n_CoverObject.SetActiveRecursively(false);
+                        }
                     }
                     else //当前玩家与session相同
                     {
@@ -60,6 +64,10 @@ public class Setting91_LoginResultListener : EventHandler
                     }                 
                 }
             }                      
+            else
+            {
+                n_CoverObject.SetActiveRecursively(false);
+            }
         }
     }
 
