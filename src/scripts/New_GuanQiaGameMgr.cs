@@ -74,7 +74,7 @@ public class New_GuanQiaGameMgr : MonoBehaviour
     {
         if (CreateMonsterCount_ByRound == null)
         {
-            CreateMonsterCount_ByRound = new System.Collections.Generic.List<int>();
+            CreateMonsterCount_ByRound = m_DBMgr.m_ConfigDB.m_StoryObstacleConfigDB.GetCurrObstacleInfo().m_monstNumListInt;
         }
         Test();
     }
