@@ -96,6 +96,7 @@ public class ActionManager
 			arr[i] = null;
 			a.pause();
 			a.end();
+			if (a.delayCall != null) a.delayCall.stop();
 		}
 		arr = null;
 		Trashcan.trash();

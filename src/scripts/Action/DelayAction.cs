@@ -39,8 +39,8 @@ public class DelayAction : Action
         DelayAction temp = new DelayAction(duration, go, func);
         if (manager != null)
         {
-            manager.create(name, temp);
-            temp.manager = manager;
+            if (manager.create(name, temp))
+                temp.manager = manager;
         }
         temp.name = name;
         if (isRun)
@@ -53,8 +53,8 @@ public class DelayAction : Action
         DelayAction temp = new DelayAction(duration, go, LinkFunc);
         if (manager != null)
         {
-            manager.create(name, temp);
-            temp.manager = manager;
+            if (manager.create(name, temp))
+                temp.manager = manager;
         }
         temp.name = name;
         if (isRun)
