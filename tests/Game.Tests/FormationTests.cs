@@ -150,6 +150,29 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The change list sorted, then its next page: the page's cards are added after the sorted ones, once each.</summary>
+		[Fact]
+		public void TheSortedChangeListAddsItsNextPageOnce()
+		{
+			Player p;
+			using (GameHost.Game game = OpenFormation(out p))
+			{
+				for (int i = 0; i < GameWorld.ListPageSize; i++) game.Server.World.NewCard(p, 60060);
+				int cards = p.Cards.Count;
+				GameHost.Game.Click(Slot(game, 3).n_BtnChange.gameObject);
+				Assert.True(game.RunUntil(() => ListCells(game, "山野小妖").Length > 0));
+				CellManager unsorted = ListCells(game, "山野小妖")[0];
+				GameHost.Game.Click(Formation(game).n_ListUI.transform.Find("BGPanel/Sort").gameObject);
+				GameHost.Game.Click(Object.FindObjectOfType<AlertSelectItem>().transform.Find("OK").gameObject);
+				Assert.True(game.RunUntil(() => unsorted == null && Formation(game).n_ListUI.GetComponentsInChildren<CellManager>().Length == GameWorld.ListPageSize));
+
+				Formation(game).n_ListUI.GetComponent<CreateListCellManager>().F_MoreButton();	// the list's more button
+				Assert.True(game.RunUntil(() => game.DB.m_BagDB.F_GetDataArr().Count == cards));
+				game.Settle();
+				Assert.Equal(cards, Formation(game).n_ListUI.GetComponentsInChildren<CellManager>().Length);
+			}
+		}
+
 		/// <summary>The other request shape (&amp;slot&amp;id&amp;type, as the home panel's helper and the guides send it): an equipment goes only into its own place, on a slot with a card.</summary>
 		[Fact]
 		public void AnEquipmentGoesOnlyIntoItsOwnPlaceOnASlotWithACard()

@@ -286,8 +286,8 @@ public class CreateListCellManager : MonoBehaviour
 		n_ListCellCurrentCount = n_LastCellIndex;
 		if (n_DBManager.m_BagDB.F_GetDataArr() != null)
 		{
-			n_LastCellIndex = n_DBManager.m_BagDB.F_GetDataArr().Count;
 			F_ClearAllCell();
+			n_LastCellIndex = n_DBManager.m_BagDB.F_GetDataArr().Count;
 			CreateListCell();
 		}
 	}

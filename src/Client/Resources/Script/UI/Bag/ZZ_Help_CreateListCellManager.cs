@@ -110,9 +110,9 @@ public class ZZ_Help_CreateListCellManager : MonoBehaviour {
 		n_ListCellCurrentCount = n_LastCellIndex;
 		
 		if(n_DBManager.m_BagDB.F_GetDataArr() != null){
-			n_LastCellIndex = n_DBManager.m_BagDB.F_GetDataArr().Count;
-			
 			F_ClearAllCell();
+			
+			n_LastCellIndex = n_DBManager.m_BagDB.F_GetDataArr().Count;
 			
 			CreateListCell();
 		}
