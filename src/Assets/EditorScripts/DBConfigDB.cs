@@ -409,7 +409,7 @@ public class TuJianConfigDB : ConfigDBBase
 
     public override void F_CreateSqlTable()
     {
-        string query = "CREATE TABLE TuJian (id int, name int, desc int , isReLife int, pic text)";
+        string query = "CREATE TABLE TuJian (id int, name int, desc int , isReLife int, pic text, ImgOffsetX text default '0', ImgOffsetY text default '0', ImgSize text default '1', ImgName text default '')";
         m_DBMgr.m_SQLBaseHandle.ExecuteQuery(query);
     }
 
@@ -699,7 +699,7 @@ public class WeaponConfigDB : ConfigDBBase
 
     public override void F_CreateSqlTable()
     {
-        string query = "CREATE TABLE equDB (id int, name int, start int, type int,desc int,maxAtk int,minAtk int,maxDef int,minDef int,growMaxAtk float, growMinAtk float,growMaxDef float,growMinDef float,pic text,AddType int,AddVal float,AddGrow float)";
+        string query = "CREATE TABLE equDB (id int, name int, start int, type int,desc int,maxAtk int,minAtk int,maxDef int,minDef int,growMaxAtk float, growMinAtk float,growMaxDef float,growMinDef float,pic text,AddType int,AddVal float,AddGrow float, ImgOffsetX text default '0', ImgOffsetY text default '0', ImgSize text default '1', ImgName text default '')";
         m_DBMgr.m_SQLBaseHandle.ExecuteQuery(query);
     }
 

@@ -223,9 +223,9 @@ public class StoryObstacleConfigDB : ConfigDBBase
      * */ 
     public override void F_CreateSqlTable()
     {
-        string tmpStr = "CREATE TABLE StoryObstacleDB (bigID int,TabTitle text,name text,storyDesc text,obstacleNum int,backImageFile text,boxItemList int,monstList text,difficulty int ,playerRank int,isActivity int ,dazhaoId int,daoguangId int)";
+        string tmpStr = "CREATE TABLE StoryObstacleDB (bigID int,TabTitle text,name text,storyDesc text,obstacleNum int,backImageFile text,boxItemList int,monstList text,difficulty int ,playerRank int,isActivity int ,dazhaoId int,daoguangId int,mapimage text default '',chapterimageposition text default '',chapterimange text default '')";
         m_DBMgr.m_SQLBaseHandle.ExecuteQuery(tmpStr);
-        tmpStr = "CREATE TABLE childObstacleDB (ID int, name text,dialogueType int,dialogue text,dialogueafter text,LevelType int,RefreshMonstInterval int,MonstNumListStr text,MonstListStr text,dropGold int,dropboxgoods text,BossID int,BossDropList text,GoldMonstDropGold int,Star2Score int,Star3Score int,NeedMP int,RewardExperience int,RewardSliver int)";
+        tmpStr = "CREATE TABLE childObstacleDB (ID int, name text,dialogueType int,dialogue text,dialogueafter text,LevelType int,RefreshMonstInterval int,MonstNumListStr text,MonstListStr text,dropGold int,dropboxgoods text,BossID int,BossSkillType int default 0,BossSkillAbout text default '',BossDropList text,GoldMonstDropGold int,Star2Score int,Star3Score int,NeedMP int,RewardExperience int,RewardSliver int,bigID int,levelnum int default 0)";
         m_DBMgr.m_SQLBaseHandle.ExecuteQuery(tmpStr);
 
         tmpStr = "CREATE TABLE dialogueDB (ID int, dialogueStr text,lordID int)";
@@ -530,7 +530,7 @@ public class StoryObstacleConfigDB : ConfigDBBase
             tmpBasic.m_dazhaoId = int.Parse(node.Attributes["maxSkillType"].Value);
 
 
-            tmpStr = "INSERT INTO StoryObstacleDB VALUES (" +
+            tmpStr = "INSERT INTO StoryObstacleDB (bigID,TabTitle,name,storyDesc,obstacleNum,backImageFile,boxItemList,monstList,difficulty,playerRank,isActivity,dazhaoId,daoguangId) VALUES (" +
                 tmpBasic.m_bigID + ",'" +
                 EscapeSqlText(tmpBasic.m_TabTitle) + "','" +
                 EscapeSqlText(tmpBasic.m_name) + "','" +
@@ -575,7 +575,7 @@ public class StoryObstacleConfigDB : ConfigDBBase
             tmpChildBasic.m_NeedMP = int.Parse(node.Attributes["needmp"].Value);
             tmpChildBasic.m_rewardSliver = int.Parse(node.Attributes["rewardSliver"].Value);
             tmpChildBasic.m_rewardExperience = int.Parse(node.Attributes["rewardExperience"].Value);
-            tmpStr = "INSERT INTO childObstacleDB VALUES (" +
+            tmpStr = "INSERT INTO childObstacleDB (ID,name,dialogueType,dialogue,dialogueafter,LevelType,RefreshMonstInterval,MonstNumListStr,MonstListStr,dropGold,dropboxgoods,BossID,BossDropList,GoldMonstDropGold,Star2Score,Star3Score,NeedMP,RewardExperience,RewardSliver,bigID) VALUES (" +
                 tmpChildBasic.m_id + ",'" +
                 EscapeSqlText(tmpChildBasic.m_name) + "'," +
                 tmpChildBasic.m_dialogueType + ",'" +
@@ -594,7 +594,8 @@ public class StoryObstacleConfigDB : ConfigDBBase
                 tmpChildBasic.m_Star3Score + "," +
                 tmpChildBasic.m_NeedMP + "," +
                 tmpChildBasic.m_rewardExperience + "," +
-                tmpChildBasic.m_rewardSliver +
+                tmpChildBasic.m_rewardSliver + "," +
+                tmpChildBasic.m_bigID +
                 ");";
             m_DBMgr.m_SQLBaseHandle.ExecuteQuery(tmpStr);
         }

@@ -106,7 +106,7 @@ public class ShopConfigDB : ConfigDBBase
 
     public override void F_CreateSqlTable()
     {
-	    string tableQuery = "CREATE TABLE ShopDB (ShopItemBaseID int, ShopItemCount int, ShopItemNameID int, ShopItemDescriptionID int, ShopItemPrice int, PriceType int, BelongType int, ShopItemOff float, ShopItemSaleType int, ShopItemStatus int, ShopIndiviImage text)";
+	    string tableQuery = "CREATE TABLE ShopDB (ShopItemBaseID int, ShopItemCount int, ShopItemNameID int, ShopItemDescriptionID int, ShopItemPrice int, PriceType int, BelongType int, ShopItemOff float, ShopItemSaleType int, ShopItemStatus int, ShopIndiviImage text, Star int default 0)";
 	    m_DBMgr.m_SQLBaseHandle.ExecuteQuery(tableQuery);
     }
 	
@@ -295,7 +295,7 @@ public class ShopConfigDB : ConfigDBBase
 	
     void F_SetShopData(string[] n_ShopData)
     {
-	    string tableQuery = InsertDataQuery("ShopDB", n_ShopData);
+	    string tableQuery = InsertDataQuery("ShopDB (ShopItemBaseID, ShopItemCount, ShopItemNameID, ShopItemDescriptionID, ShopItemPrice, PriceType, BelongType, ShopItemOff, ShopItemSaleType, ShopItemStatus, ShopIndiviImage)", n_ShopData);
         SqliteDataReader reader = m_DBMgr.m_SQLBaseHandle.ExecuteQuery(tableQuery);
         reader.Close();
     }

@@ -69,7 +69,7 @@ public class SkillConfigDB : ConfigDBBase
 
     public override void F_CreateSqlTable()
     {
-        string tableQuery = "CREATE TABLE SkillDB (SkillID int, NameID int, DescriptionID int, SkillType int, SkillEffectType int, Value float, SkillRelateCount int, Tag1ID int, Tag2ID int, Tag3ID int, Tag4ID int, Tag5ID int)";
+        string tableQuery = "CREATE TABLE SkillDB (SkillID int, NameID int, DescriptionID int, SkillType int, SkillEffectType int, Value float, SkillRelateCount int, Tag1ID int, Tag2ID int, Tag3ID int, Tag4ID int, Tag5ID int, EffectsResourceId int default 0, CdTimer int default 0)";
         m_DBMgr.m_SQLBaseHandle.ExecuteQuery(tableQuery);
     }
 	
@@ -180,7 +180,7 @@ public class SkillConfigDB : ConfigDBBase
 
     void F_SetSkillData(string[] n_SkillData)
     {
-	    string tableQuery = InsertDataQuery("SkillDB",n_SkillData);
+	    string tableQuery = InsertDataQuery("SkillDB (SkillID, NameID, DescriptionID, SkillType, SkillEffectType, Value, SkillRelateCount, Tag1ID, Tag2ID, Tag3ID, Tag4ID, Tag5ID)",n_SkillData);
         SqliteDataReader reader = m_DBMgr.m_SQLBaseHandle.ExecuteQuery(tableQuery);
         reader.Close();
     }

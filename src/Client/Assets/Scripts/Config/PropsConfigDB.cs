@@ -55,7 +55,7 @@ public class PropsConfigDB : ConfigDBBase
     /// </summary>
     public override void F_CreateSqlTable()
     {
-        string query = "CREATE TABLE propsDB (id int, nameId int, type int, val float, descId int,pic text)";
+        string query = "CREATE TABLE propsDB (id int, nameId int, type int, val float, descId int,pic text, ImgOffsetX text default '0', ImgOffsetY text default '0', ImgSize text default '1', ImgName text default '')";
         this.m_DBMgr.m_SQLBaseHandle.ExecuteQuery(query);
     }
 

@@ -60,7 +60,7 @@ public class ShatterConfigDB : ConfigDBBase
     /// </summary>
     public override void F_CreateSqlTable()
     {
-        string query = "CREATE TABLE ShatterDB (Id int, faBaoId int, shatterNameId int, shatterDicId int, picName text)";
+        string query = "CREATE TABLE ShatterDB (Id int, faBaoId int, shatterNameId int, shatterDicId int, picName text, ImgOffsetX text default '0', ImgOffsetY text default '0', ImgSize text default '1', ImgName text default '')";
         this.m_DBMgr.m_SQLBaseHandle.ExecuteQuery(query);
     }
 

@@ -81,7 +81,7 @@ public class EnemyInfo_ConfigDB : ConfigDBBase
 
         //敌人信息表
 
-        string sqlCreateQuery = "CREATE TABLE EnemyInfoDB (" + "EnemyId int, Attact int, Defense int, CardId int, MoveSpeed float)";
+        string sqlCreateQuery = "CREATE TABLE EnemyInfoDB (" + "EnemyId int, Attact int, Defense int, CardId int, Move_speed float, Job_type int default 0, Hp int default 0, Battle_Skill1 int default 0, Battle_Skill2 int default 0, Atk_range int default 0, Anger_limit int default 0, Atk_anger int default 0, Def_anger int default 0, Atk_time int default 0, Battle_size float default 1, Battle_x int default 0, Battle_y int default 0)";
 
         m_DBMgr.m_SQLBaseHandle.ExecuteQuery(sqlCreateQuery);
 
@@ -199,7 +199,7 @@ public class EnemyInfo_ConfigDB : ConfigDBBase
             temp.CardId = int.Parse(x_node.Attributes["CardId"].Value);
             temp.MoveSpeed = float.Parse(x_node.Attributes["MoveSpeed"].Value, System.Globalization.CultureInfo.InvariantCulture);
 
-            my_sqlquery_s = "INSERT INTO EnemyInfoDB VALUES (" + temp.ID + "," + temp.Attact + "," + temp.Defense + "," + temp.CardId + "," + temp.MoveSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");";
+            my_sqlquery_s = "INSERT INTO EnemyInfoDB (EnemyId, Attact, Defense, CardId, Move_speed) VALUES (" + temp.ID + "," + temp.Attact + "," + temp.Defense + "," + temp.CardId + "," + temp.MoveSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");";
 
             m_DBMgr.m_SQLBaseHandle.ExecuteQuery(my_sqlquery_s);
 

@@ -111,7 +111,10 @@ public class GeneralConfigDB : ConfigDBBase
         //武将表数据
         string sqlCreateQuery = "CREATE TABLE generalDB (id int, name int, start int, type int,desc int," +
             "maxAtk int,minAtk int,maxDef int,minDef int,growMaxAtk float, growMinAtk float,growMaxDef float,growMinDef float," +
-            "pic text,skill_1 int, skill_2 int,skill_3 int,skill_4 int,skill_5 int,win text,fight text,lose text,grp int)";
+            "pic text,skill_1 int, skill_2 int,skill_3 int,skill_4 int,skill_5 int,win text,fight text,lose text,grp int," +
+            "skill_6 int default 0,skill_7 int default 0,ImgOffsetX int default 0,ImgOffsetY int default 0,ImgSize float default 1,ImgName text default ''," +
+            "Move_speed float default 0,Job_type int default 0,Hp int default 0,Hp_grow float default 0,Battle_Skill int default 0,Atk_range int default 0," +
+            "Anger_limit int default 0,Atk_anger int default 0,Def_anger int default 0,Atk_time float default 0,Battle_size float default 1,Battle_x int default 0,Battle_y int default 0)";
         m_DBMgr.m_SQLBaseHandle.ExecuteQuery(sqlCreateQuery);
     }
 
