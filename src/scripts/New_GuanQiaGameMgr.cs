@@ -76,6 +76,7 @@ public class New_GuanQiaGameMgr : MonoBehaviour
         {
             CreateMonsterCount_ByRound = m_DBMgr.m_ConfigDB.m_StoryObstacleConfigDB.GetCurrObstacleInfo().m_monstNumListInt;
         }
+        CreateMonster_DicTime = m_DBMgr.m_ConfigDB.m_StoryObstacleConfigDB.GetCurrObstacleInfo().m_RefreshMonstInterval / 1000f;
         Test();
     }
     private void Test()
